@@ -1,0 +1,26 @@
+using System;
+using System.Runtime.CompilerServices;
+using System.Runtime.InteropServices;
+
+namespace fbStorage.interop
+{
+  #region COM interface IqmStorage definition
+
+  /// <summary>
+  /// A local type-equivalent declaration. Only SelectDataFeed2 is declared, and its DispId must
+  /// match the storage object.
+  /// </summary>
+  [ComImport]
+  //Interface ID: {66F2B708-F034-48E2-A79C-ACF78B2E9576}
+  [Guid("66F2B708-F034-48E2-A79C-ACF78B2E9576")]
+  [TypeIdentifier]
+  public interface IqmStorage
+  {
+    // visible methods are....
+    [DispId(53)]
+    [return: MarshalAs(UnmanagedType.Interface)]
+    ItsTable SelectDataFeed2([In] [MarshalAs(UnmanagedType.Interface)] ItsRequest Request);
+  }
+
+  #endregion
+}

@@ -1,0 +1,32 @@
+using System;
+using System.Runtime.InteropServices;
+
+namespace OptimizationAlgoritms.interop
+{
+  /// <summary>
+  /// Getters come after the inherited setters in the vtable, so their order must match the native
+  /// interface exactly.
+  /// </summary>
+  [ComImport, Guid("4CC412C8-34E2-46A9-A16D-E0E7B735A3BC")]
+  [TypeIdentifier]
+  [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
+  public interface IIncrementaGAProperties : IGeneticAlgorithmProperties
+  {
+    uint GetPopulationSize();
+    Double GetCrossOverProbability();
+    Double GetMutationProbability();
+    EGeneticAlgorithmConvergenceType GetConvergenceType();
+    uint GetGenerationCount();
+    uint GetMinGenerationCount();
+    Double GetConvergenceRate();
+
+    /// <summary>
+    /// Replacement scheme and offspring count exist only on the incremental variant.
+    /// </summary>
+    void SetReplacementScheme([In] EReplacementScheme _Val);
+    EReplacementScheme GetReplacementScheme();
+
+    void SetOffspringNumber([In] uint _Val);
+    uint GetOffspringNumber();
+  }
+}

@@ -1,0 +1,68 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Windows.Forms;
+
+using ActiproSoftware.SyntaxEditor;
+
+using PowerLanguage.Common;
+
+internal sealed partial class EditorParserHost : EditorServiceBase, IDisposable
+{
+    public void Dispose()
+    {
+        if (apg)
+            return;
+        apg = true;
+        try
+        {
+            SemanticParserService.Stop();
+            ((IDisposable)aoy).Dispose();
+            aoy.PruneCache();
+        }
+        catch (Exception ex)
+        {
+            Trace.TraceError(ex.ToString());
+        }
+    }
+
+    private void InitializeCache()
+    {
+        string path = Path.Combine(ProductPathInfo.ProductPathInfo.ApplicationData, "CSharp.ASTCache");
+        if (!Directory.Exists(path))
+        {
+            Directory.CreateDirectory(path);
+            DirectoryUtilities.SetUserAccess(path, true, false, false);
+        }
+
+        aoy.CachePath = path;
+        aoy.CodeSnippetFolders.Clear();
+
+        SemanticParserService.Start();
+        try
+        {
+            aoy.AddExternalReferenceForMSCorLib();
+        }
+        catch (Exception exception)
+        {
+            Trace.TraceError(exception.ToString());
+        }
+
+        AddSystemReferences(CSCompiler.StandardAssemblies);
+    }
+
+    public void AddSystemReferences(string[] assemblies)
+    {
+        foreach (string str in assemblies)
+        {
+            try
+            {
+                aoy.AddExternalReferenceForSystemAssembly(str);
+            }
+            catch (Exception exception)
+            {
+                Trace.TraceError(exception.ToString());
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+using BrineLia;
+using BrineLia.SimplesWPF;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Threading;
+using BeldeRia.AutoTrading.ViewModels;
+using VisualLibrary;
+
+namespace BeldeRia.AutoTrading.ViewElements
+{
+    /// <summary>
+    /// Interaction logic for DynamicTradingControl.xaml
+    /// </summary>
+    public partial class DynamicTradingControl : UserControl
+    {
+        /// <summary>
+        /// The panel only shows a report folder label and a path field with a browse control; no
+        /// behaviour is attached in code.
+        /// </summary>
+        public DynamicTradingControl()
+        {
+            this.InitializeComponent();
+        }
+    }
+}

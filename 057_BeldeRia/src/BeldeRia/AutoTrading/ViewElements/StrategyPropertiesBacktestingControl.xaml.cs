@@ -1,0 +1,22 @@
+#region Using
+
+using System.Windows;
+using System.Windows.Controls;
+using SimplesNET.Wpf;
+
+
+#endregion
+
+namespace BeldeRia.AutoTrading.ViewElements {
+  /// <summary>
+  /// Interaction logic for StrategyPropertiesBacktestingControl.xaml
+  /// </summary>
+  public partial class StrategyPropertiesBacktestingControl : UserControl {
+    /// <summary>
+    /// Loads the XAML-defined backtesting mode, bar magnifier and price-by-ticks controls.
+    /// </summary>
+    public StrategyPropertiesBacktestingControl() {
+      InitializeComponent();
+    }
+  }
+}

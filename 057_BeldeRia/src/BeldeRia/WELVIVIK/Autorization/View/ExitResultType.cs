@@ -1,0 +1,19 @@
+using System.Windows;
+using System.Windows.Controls;
+
+using ResourcesManaged.ViewModel;
+
+
+namespace BeldeRia.WELVIVIK.Autorization.View
+{
+    /// <summary>
+    /// Choice made when leaving the authorization view.
+    /// </summary>
+    public enum ExitResultType
+    {
+        Cancel,
+        Terminate,
+        LicenseManager,
+        LicenseManagerPay
+    }
+}
