@@ -33,24 +33,6 @@ namespace ATPluginInterface
 		public DateTime TIFGTDDate;
 	}
 
-	public enum MTPA_SymbolFields
-	{
-		/// <summary>
-		/// Values are bit flags that can be combined; -1 sets every bit and so selects all fields.
-		/// Value 2 is not assigned.
-		/// </summary>
-		eMTPA_SF_ALL = -1,
-		eMTPA_SF_Root = 1,
-		eMTPA_SF_Exchange = 4,
-		eMTPA_SF_Description = 8,
-		eMTPA_SF_Category = 16,
-		eMTPA_SF_Expiry = 32,
-		eMTPA_SF_PutOrCall = 64,
-		eMTPA_SF_StrikePrice = 128,
-		eMTPA_SF_Multiplier = 256,
-		eMTPA_SF_Currency = 512
-	}
-
 	public enum MTPA_TraderProperties
 	{
 		eMTPA_TP_Account
