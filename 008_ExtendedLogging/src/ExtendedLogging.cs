@@ -106,7 +106,7 @@ namespace ExtendedLogging {
             // "a\\b\\" as the prefix, and "" at the root.
             String extDir = (pureDir == ModulePure) ? "" : (pureDir.Substring(pureDir.IndexOf(ModulePure) + ModulePure.Length + 1));
             if (extDir.Length > 0) {
-                extDir += "\\";
+                extDir += Path.DirectorySeparatorChar;
             }
 
             List<String> pureModules = new List<String>(Directory.GetFiles(pureDir));
@@ -139,7 +139,7 @@ namespace ExtendedLogging {
                 foreach(String dir in Directory.GetDirectories(logsDir)) {
                     String folderName = new DirectoryInfo(dir).Name;
                     if (pures.Contains(folderName)) {
-                        check_dirs(pureDir + "\\" + folderName, logsDir + "\\" + folderName);
+                        check_dirs(pureDir + Path.DirectorySeparatorChar + folderName, logsDir + Path.DirectorySeparatorChar + folderName);
                     }
                 }
             }
@@ -168,7 +168,7 @@ namespace ExtendedLogging {
                         // This copies from the chosen root to the same relative path under the
                         // working directory, overwriting it. The first failed copy ends the loop,
                         // and earlier copies stay in place.
-                        String checkedModulePath = (m_loggingData.ExtendedLogs ? ModuleLogs : ModulePure) + "\\" + checkedModule;
+                        String checkedModulePath = (m_loggingData.ExtendedLogs ? ModuleLogs : ModulePure) + Path.DirectorySeparatorChar + checkedModule;
                         File.Copy(checkedModulePath, checkedModule, true);
                     }
                 }
