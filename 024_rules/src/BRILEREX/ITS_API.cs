@@ -167,6 +167,20 @@ namespace BRILEREX
 	}
 
 	/// <summary>
+	/// Parallel arrays, one tick per index across all of them.
+	/// </summary>
+	[Guid("f373dd02-8de8-479f-b37a-b934e83c8e6c"), ComVisible(true), StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 1)]
+	public struct TORLAFENTickData
+	{
+		public DateTime[] m_Time;
+		public double[] m_Price;
+		public int[] m_Size;
+		public int[] m_Type;
+		public double[] m_AskPrice;
+		public double[] m_BidPrice;
+	}
+
+	/// <summary>
 	/// Parallel arrays, one bar per index across all of them.
 	/// </summary>
 	[Guid("2c0f1e03-0f5c-473f-a3cd-4a671d8cae6f"), ComVisible(true), StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode, Pack = 1)]
