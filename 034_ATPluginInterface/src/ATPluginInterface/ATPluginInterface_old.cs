@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
-namespace ATPluginInterface
+namespace ATPluginInterfaceInterop
 {
 	/// <summary>
 	/// Sequential layout with 8-byte packing fixes the field order and alignment the host expects,
@@ -35,8 +35,9 @@ namespace ATPluginInterface
 
 	public enum MTPA_TraderProperties
 	{
-		eMTPA_TP_Account
-	}
+		eMTPA_TP_Account,
+        MTPA_ACCOUNT = eMTPA_TP_Account,
+    }
 
 	public enum MTPA_UpdatableItems
 	{
@@ -45,6 +46,9 @@ namespace ATPluginInterface
 		/// </summary>
 		eMTPA_UI_Positions = 1,
 		eMTPA_UI_Accounts = 2,
-		eMTPA_UI_Orders = 4
-	}
+		eMTPA_UI_Orders = 4,
+        MTPA_POSITIONS = eMTPA_UI_Positions,
+        MTPA_ACCOUNTS = eMTPA_UI_Accounts,
+        MTPA_ORDERS = eMTPA_UI_Orders,
+    }
 }

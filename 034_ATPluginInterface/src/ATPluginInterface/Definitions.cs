@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
-namespace ATPluginInterface
+namespace ATPluginInterfaceInterop
 {
     /// <summary>
     /// Main plugin interface called by the host. The GUID and the DispIds are the COM contract, so
@@ -88,6 +88,9 @@ namespace ATPluginInterface
 
         [DispId(2)]
         object TraderAdditionalParams { [return: MarshalAs(UnmanagedType.Struct)] get; [param: In, MarshalAs(UnmanagedType.Struct)] set; }        
+
+        [DispId(3)]
+        int TraderId { get; }
     }
 
     [ComVisibleAttribute(true)]
@@ -143,11 +146,11 @@ namespace ATPluginInterface
     public interface MTPA_ITraderPropertiesInfo
     {        
         /// <summary>
-        /// IndexerName makes the indexer visible to COM as a "Property" member rather than "Item".
+        /// The "Property" member of the type library, seen from .NET as its get_ accessor.
         /// </summary>
-        [IndexerName("Property")]
         [DispId(1)]
-        object this[[In] int TraderId, [In, MarshalAs(UnmanagedType.Struct)] object _additional_params, [In] MTPA_TraderProperties _property] { [return: MarshalAs(UnmanagedType.Struct)] get; }       
+        [return: MarshalAs(UnmanagedType.Struct)]
+        object get_Property([In] int TraderId, [In, MarshalAs(UnmanagedType.Struct)] object _additional_params, [In] MTPA_TraderProperties _property);
     }        
 
     [ComVisibleAttribute(true)]
@@ -301,6 +304,10 @@ namespace ATPluginInterface
         eMTPA_MOF_Quantity     = 1 << 1,
         eMTPA_MOF_Category     = 1 << 2,
         eMTPA_MOF_TimeInForce  = 1 << 3,
+        MTPA_SL = eMTPA_MOF_Price,
+        MTPA_TP = 1 << 4,
+        MTPA_ORDER_QTY = eMTPA_MOF_Quantity,
+        MTPA_EXPIRATION = eMTPA_MOF_TimeInForce,
     }
 
     /// <summary>
@@ -371,7 +378,10 @@ namespace ATPluginInterface
     {
         eMTPA_MT_Information = 0,
         eMTPA_MT_Warning = 1,
-        eMTPA_MT_Error = 2
+        eMTPA_MT_Error = 2,
+        MTPA_MSG_INFO = eMTPA_MT_Information,
+        MTPA_MSG_WARNING = eMTPA_MT_Warning,
+        MTPA_MSG_FAIL = eMTPA_MT_Error,
     }
 
     public enum MTPA_AccountAttribites
@@ -385,6 +395,12 @@ namespace ATPluginInterface
         eMTPA_AA_Margin             = 6,
         eMTPA_AA_MarginPrcnt        = 7,
         eMTPA_AA_AvailableForTrade  = 8,
+        MTPA_Balance = eMTPA_AA_Balance,
+        MTPA_OpenGainLoss = eMTPA_AA_OpenPL,
+        MTPA_InitMargin = eMTPA_AA_Margin,
+        MTPA_MarginLevel = eMTPA_AA_MarginPrcnt,
+        MTPA_B2Trade = eMTPA_AA_AvailableForTrade,
+        MTPA_AvailableCash = 9,
     }
 
     public enum MTPA_PositionAttribites
@@ -393,13 +409,17 @@ namespace ATPluginInterface
         eMTPA_PA_AvgEntryPrice = 2,
         eMTPA_PA_OpenPL = 3,
         eMTPA_PA_RealizedPL = 4,
+        MTPA_UnrealisedGainLoss = eMTPA_PA_OpenPL,
+        MTPA_GainLoss = eMTPA_PA_RealizedPL,
     }
 
     public enum MTPA_ErrorCodes
     {
         eMTPA_EC_Success            = 0,
         eMTPA_EC_ConnectionError    = 1,
-        eMTPA_EC_ConnectionLost     = 2
+        eMTPA_EC_ConnectionLost     = 2,
+        MTPA_ERR_NO_ERROR = eMTPA_EC_Success,
+        MTPA_ERR_CONNECT_FAIL = eMTPA_EC_ConnectionError,
     }
 
     public enum MTPA_ConnectionState
@@ -410,7 +430,10 @@ namespace ATPluginInterface
         /// </summary>
         eMTPA_CS_Disconnected  = 0x0100,
         eMTPA_CS_Connecting    = 0x0200,
-        eMTPA_CS_Connected     = 0x0300
+        eMTPA_CS_Connected     = 0x0300,
+        MTPA_DISCONNECTED = eMTPA_CS_Disconnected,
+        MTPA_RECONNECTING = eMTPA_CS_Connecting,
+        MTPA_CONNECTED = eMTPA_CS_Connected,
     }
 
     public enum MTPA_OrdrTimeInForce
@@ -438,7 +461,11 @@ namespace ATPluginInterface
         eMTPA_OC_Stop           = 2,
         eMTPA_OC_Limit          = 3,
         eMTPA_OC_StopLimit      = 4,
-        eMTPA_OC_MarketRange    = 5
+        eMTPA_OC_MarketRange    = 5,
+        MTPA_MARKET = eMTPA_OC_Market,
+        MTPA_STOP = eMTPA_OC_Stop,
+        MTPA_LIMIT = eMTPA_OC_Limit,
+        MTPA_STOPLIMIT = eMTPA_OC_StopLimit,
     }
 
     public enum MTPA_OrdrType
@@ -483,12 +510,23 @@ namespace ATPluginInterface
         /// </summary>
         eMTPA_OrdrsStatusMask       = 0xff,
         eMTPA_OS_InternalFlag       = 0x0100,
+        MTPA_OS_Sent = eMTPA_OS_Sent,
+        MTPA_OS_Submitted = eMTPA_OS_Submitted,
+        MTPA_OS_PartiallyFilled = eMTPA_OS_PartiallyFilled,
+        MTPA_OS_Filled = eMTPA_OS_Filled,
+        MTPA_OS_Cancelled = eMTPA_OS_Cancelled,
+        MTPA_OS_RejectByTS = eMTPA_OS_Rejected,
+        MTPA_OS_fPseudo = 0x0200,
+        MTPA_OS_fDelete = 0x0400,
+        MTPA_OS_RejectByTS_fOrder = eMTPA_OS_Rejected | 0x0800,
+        MTPA_OS_RejectByTS_fCancel = eMTPA_OS_Rejected | 0x1000,
     }
 
     public enum MTPA_OrdrsProcessingBasis
     {
         eMTPA_OPB_PerPositionBasis = 0,
-        eMTPA_OPB_PerTradeBasis = 1
+        eMTPA_OPB_PerTradeBasis = 1,
+        MTPA_PROCESS_BY_ORDREQUESTID = eMTPA_OPB_PerTradeBasis,
     }
 
     public enum MTPA_RTPriceType
