@@ -1,0 +1,52 @@
+using System;
+using System.Threading;
+using System.Windows;
+using System.Windows.Threading;
+
+namespace BrineLia
+{
+    /// <summary>Base of the view models that work on the UI thread they were made on.</summary>
+    [Serializable]
+    public class BaseViewModel : Notify, IDisposable
+    {
+        [NonSerialized]
+        private SynchronizationContext _syncContext;
+
+        protected SynchronizationContext syncContext
+        {
+            get { return _syncContext; }
+            set { _syncContext = value; }
+        }
+
+        /// <summary>The object that owns this model (a window, a COM host, a parent model).</summary>
+        protected object owner;
+
+        public BaseViewModel() : this(null)
+        {
+        }
+
+        public BaseViewModel(object owner)
+        {
+            this.owner = owner;
+            syncContext = GetSynchronizationContext();
+        }
+
+        /// <summary>The current thread's context; on a thread without one, a WPF dispatcher context is installed.</summary>
+        public static SynchronizationContext GetSynchronizationContext()
+        {
+            var context = SynchronizationContext.Current;
+            if (context == null)
+            {
+                context = new DispatcherSynchronizationContext(Application.Current != null
+                    ? Application.Current.Dispatcher
+                    : Dispatcher.CurrentDispatcher);
+                SynchronizationContext.SetSynchronizationContext(context);
+            }
+            return context;
+        }
+
+        public virtual void Dispose()
+        {
+        }
+    }
+}
