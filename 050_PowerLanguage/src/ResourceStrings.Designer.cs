@@ -12,7 +12,7 @@ using System.Resources;
 // Для добавления или удаления члена измените файл .ResX, а затем перезапустите ResGen
 // с параметром /str или перестройте свой проект VS.
 [GeneratedCode("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0"), DebuggerNonUserCode]
-internal sealed class ResourceStrings
+internal sealed partial class ResourceStrings
 {
 
     private static ResourceManager resourceMan;

@@ -4,7 +4,7 @@ using System.CodeDom.Compiler;
 /// Holds the parts used to generate a study's source: class name, code, descriptions, author,
 /// version, filter files, usings and guid.
 /// </summary>
-internal sealed class StudyTemplate
+internal sealed partial class StudyTemplate
 {
     readonly string m_className;
     readonly string m_code;

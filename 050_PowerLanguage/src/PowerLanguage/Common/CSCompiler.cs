@@ -328,7 +328,7 @@ reader.ReadToEnd(), pythonScript ) );
         private static void ExtractRefrences(string asmName, HashSet<string> _references, string[] _exclude)
         {
             AppDomain domain = AppDomain.CreateDomain(Guid.NewGuid().ToString());
-            IReferenceCollector checker = (IReferenceCollector)domain.CreateInstanceAndUnwrap(Assembly.GetExecutingAssembly().FullName, "PowerLanguage.Common.Checker");
+            IReferenceCollector checker = (IReferenceCollector)domain.CreateInstanceAndUnwrap(Assembly.GetExecutingAssembly().FullName, "PowerLanguage.Common.AssemblyLoader");
 			try
 			{
 				foreach (string refer in checker.CollectReferences(asmName, _exclude))
@@ -655,7 +655,7 @@ reader.ReadToEnd(), pythonScript ) );
 		  try
 		  {
 		    var checker = (IAssemblyVerifier) domain.CreateInstanceAndUnwrap(
-		      Assembly.GetExecutingAssembly().FullName, "PowerLanguage.Common.Verifier");
+		      Assembly.GetExecutingAssembly().FullName, "PowerLanguage.Common.AssemblyVerifier");
 		    var techs = new List<IStudy>(_techs);
 		    checker.DoVerifyAssembly(ref _notifier, ref _result, _pathToAssembly, ref techs, _used_techs);
 		    // write new descriptors
@@ -676,7 +676,7 @@ reader.ReadToEnd(), pythonScript ) );
 		private static CompilerParameters PrepareCompilerParams(StudiesCompileParams _params, ref FileInfo _asmFileInfo)
 		{
 			var parameters = new CompilerParameters { GenerateInMemory = false };
-			if ( _params.Mode == CompilationMode.Debug )
+			if ( _params.Mode == StudiesCompileMode.Debug )
 			{
 				parameters.IncludeDebugInformation = true;
 			}
@@ -699,7 +699,7 @@ reader.ReadToEnd(), pythonScript ) );
 		private static CompilerParameters PrepareCompilerParamsForLibrary(StudiesCompileParams _params, ref FileInfo _asmFileInfo)
 		{
 			var parameters = new CompilerParameters { GenerateInMemory = false };
-			if (_params.Mode == CompilationMode.Debug)
+			if (_params.Mode == StudiesCompileMode.Debug)
 			{
 				parameters.IncludeDebugInformation = true;
 			}

@@ -111,7 +111,7 @@ namespace PowerLanguage.Common
         Function _cc = new Function(_id, m_Lang, true, _base_type)
         {
           Text = CreateFuncImpl(StudyType.Function,
-          TemplateFunctionText, _id.Name, "SimpleVectorFunction", lang == StudyLanguage.PY ? _base_type.ToString().Replace("System.", string.Empty) : _base_type.ToString())
+          TemplateFunctionText, _id.Name, "FunctionSimple", lang == StudyLanguage.PY ? _base_type.ToString().Replace("System.", string.Empty) : _base_type.ToString())
         };
         return _cc;
       }
@@ -119,7 +119,7 @@ namespace PowerLanguage.Common
       {
         Text = CreateFuncImpl(StudyType.Function,
          TemplateFunctionText, _id.Name,
-         "VectorFunction", lang == StudyLanguage.PY ?  _base_type.ToString().Replace("System.", string.Empty) : _base_type.ToString())
+         "FunctionSeries", lang == StudyLanguage.PY ?  _base_type.ToString().Replace("System.", string.Empty) : _base_type.ToString())
       };
       return _fs;
     }

@@ -60,11 +60,11 @@ namespace PowerLanguage.Common {
 		{
 			switch (_type) {
 				case StudyType.Indicator:
-					return Utils.GetRootNamespace(_type) + ".IndicatorObject";
+					return Utils.PureRootNamespaceName(_type) + ".IndicatorObject";
 				case StudyType.Strategy:
-					return Utils.GetRootNamespace(_type) + ".SignalObject";
+					return Utils.PureRootNamespaceName(_type) + ".SignalObject";
 				case StudyType.Function:
-					return Utils.GetRootNamespace(_type) + string.Format(_series ? ".FunctionSeries<{0}>" : ".FunctionSingle<{0}>", _ret_type);
+					return Utils.PureRootNamespaceName(_type) + string.Format(_series ? ".FunctionSeries<{0}>" : ".FunctionSingle<{0}>", _ret_type);
 				default:
 					throw new NotSupportedException("Unknown study type = " + _type);
 			}

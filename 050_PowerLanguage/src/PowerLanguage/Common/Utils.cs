@@ -74,6 +74,10 @@ namespace PowerLanguage.Common {
 			DirSec.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, AccessControlType.Allow));
         }
 
+		/// <summary>The start of a compiled studies assembly's file name in the assemblies folder.</summary>
+		public static readonly string StudyAssemblyPrefix = Path.DirectorySeparatorChar + "PLStudies_";
+		public const string LibraryExtension = "dll";
+
 		public static FileInfo CreateClientCfgFile(string _content)
         {
             string tempFilePath = Path.GetTempFileName();
@@ -172,7 +176,7 @@ namespace PowerLanguage.Common {
 		}
 		public static string PureRootNamespaceName(StudyType _type)
 		{
-			return string.Format(@"\{0}", _type);
+			return string.Format(@"PowerLanguage.{0}", _type);
 		}
 		private static bool ValidateTechNameChar(Char c)
 		{
