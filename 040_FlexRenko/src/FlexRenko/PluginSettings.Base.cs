@@ -2,6 +2,7 @@ using System;
 using System.Xml.Serialization;
 using Microsoft.Win32;
 
+using CustomResolutionsTypes;
 using Renko;
 
 namespace FlexRenko
