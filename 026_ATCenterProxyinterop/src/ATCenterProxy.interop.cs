@@ -12,6 +12,13 @@ namespace ATCenterProxy.interop {
     [Guid("6A127643-4A8E-41E4-94E3-1CF1F8BEA686")]
     [ComSourceInterfaces("ATCenterProxy.interop.ITC_TradingProfileDataChange\0\0")]
     public class CProfileClass : ITC_TradingProfile, CProfile, ITC_TradingProfileDataChange_Event, ITC_ManualTrading, ITC_ATMTrading, ITC_ATMTradingContext, ITS_ProfileDataChanged, ITS_DataChanged, ITS_RTDataSink {
+        public virtual extern event ITC_TradingProfileDataChange_OnRealTimeEventHandler OnRealTime;
+        public virtual extern event ITC_TradingProfileDataChange_OnConnectionChangedEventHandler OnConnectionChanged;
+        public virtual extern event ITC_TradingProfileDataChange_OnEzirohtuaChangedEventHandler OnEzirohtuaChanged;
+        public virtual extern event ITC_TradingProfileDataChange_OnSymbolMappingChangedEventHandler OnSymbolMappingChanged;
+        public virtual extern event ITC_TradingProfileDataChange_OnRealTime2EventHandler OnRealTime2;
+        public virtual extern event ITC_TradingProfileDataChange_OnRealTime3EventHandler OnRealTime3;
+
         
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(5)]
@@ -141,6 +148,9 @@ namespace ATCenterProxy.interop {
     [Guid("729585ED-6B06-4CAA-97B0-43DA59703A9C")]
     [ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CStrategyPositionsCollClass : ITC_OpenPositionList, CStrategyPositionsColl, ITC_ListItemsChanged_Event, ITC_PositionListFilter, ITC_Clearable, ITC_ItemContent, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         public virtual extern void Apply();
@@ -165,6 +175,8 @@ namespace ATCenterProxy.interop {
     [Guid("432378B4-EB6C-373F-B206-1CA59D0F81E2")]
     [ComSourceInterfaces("ATCenterProxy.interop.ITC_CommandChanged\0\0")]
     public class CmdBaseClass : ITC_Command, CmdBase, ITC_CommandChanged_Event {
+        public virtual extern event ITC_CommandChanged_OnChangeEventHandler OnChange;
+
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(3)]

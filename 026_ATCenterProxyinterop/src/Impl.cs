@@ -46,6 +46,8 @@ namespace ATCenterProxy.interop {
     /// </summary>
     [ComImport, Guid("01667794-4CCC-4EE7-8ADE-B954CBF64C70"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CATMSStorageClass : ITC_ATMStrategiesStorage, CATMSStorage, ITC_ItemsChanged_Event, ITS_DataChanged, ITC_ATMTradingDataChange {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+
 
         /// <summary>
         /// Returns a managed array marshaled from a SAFEARRAY. The element types are whatever the
@@ -100,6 +102,9 @@ namespace ATCenterProxy.interop {
     /// </summary>
     [ComImport, Guid("DFD0A1EC-C94C-4C93-A5AE-54E3C2ED8BB7"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CAccountsCollClass : ITC_AccountList, CAccountsColl, ITC_ListItemsChanged_Event, ITC_Clearable, ITC_ItemContent, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
 
         #region ITC_Clearable
         /// <summary>
@@ -117,6 +122,9 @@ namespace ATCenterProxy.interop {
     /// </summary>
     [ComImport, Guid("31E2FD7E-EFB9-4023-8873-769A64B4A031"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CActiveATMsCollClass : ITC_ActiveATMsList, CActiveATMsColl, ITC_ListItemsChanged_Event, ITC_PositionListFilter, ITC_Clearable, ITC_ItemContent, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
 
         #region ITC_PositionListFilter
         public virtual extern void Apply();
@@ -131,6 +139,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("E9106858-9CCC-472B-9F4D-0A4E20329104"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CAlertsCollClass : ITC_AlertList, CAlertsColl, ITC_ListItemsChanged_Event, ITC_Clearable, ITC_ItemContent, ITC_AlertListFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         #region ITC_Clearable
         public virtual extern void Clear();
         #endregion
@@ -145,6 +156,9 @@ namespace ATCenterProxy.interop {
     /// </summary>
     [ComImport, Guid("6851FEC0-0D7D-4D99-999A-0882659672EF"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CListLikeFilterAccountsClass : ITC_ListLikeFilterContent, CListLikeFilterAccounts, ITC_ListItemsChanged_Event, ITC_ListLikeFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         /// <summary>
         /// Val is a VARIANT, so the comparison value can be any boxed type the filter accepts.
         /// </summary>
@@ -156,6 +170,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("71B428B5-D9F0-46D4-B8ED-A1D1CF85620F"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CListLikeFilterIntClass : ITC_ListLikeFilterContent, CListLikeFilterInt, ITC_ListItemsChanged_Event, ITC_ListLikeFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         public virtual extern bool IsDefault([In, MarshalAs(UnmanagedType.Struct)] object Val);
         public virtual extern void SetCurrentAsDefault();
         public virtual extern void ResetEmptyFilter2Default([In] bool _val);
@@ -164,6 +181,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("EE871F10-44A9-493E-ADBB-24FCC8FC925D"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CListLikeFilterMaskIntClass : ITC_ListLikeFilterContent, CListLikeFilterMaskInt, ITC_ListItemsChanged_Event, ITC_ListLikeFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         public virtual extern bool IsDefault([In, MarshalAs(UnmanagedType.Struct)] object Val);
         public virtual extern void SetCurrentAsDefault();
         public virtual extern void ResetEmptyFilter2Default([In] bool _val);
@@ -172,6 +192,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("10B31D9B-D44C-43AA-8B4E-938F11E2E61B"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CListLikeFilterStringsClass : ITC_ListLikeFilterContent, CListLikeFilterStrings, ITC_ListItemsChanged_Event, ITC_ListLikeFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         public virtual extern bool IsDefault([In, MarshalAs(UnmanagedType.Struct)] object Val);
         public virtual extern void SetCurrentAsDefault();
         public virtual extern void ResetEmptyFilter2Default([In] bool _val);
@@ -180,6 +203,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("F769CB2B-8F09-4237-979E-ED227FCA2D01"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CListLikeFilterSymbolsClass : ITC_ListLikeFilterContent, CListLikeFilterSymbols, ITC_ListItemsChanged_Event, ITC_ListLikeFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         public virtual extern bool IsDefault([In, MarshalAs(UnmanagedType.Struct)] object Val);
         public virtual extern void SetCurrentAsDefault();
         public virtual extern void ResetEmptyFilter2Default([In] bool _val);
@@ -188,6 +214,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("A23E70BC-BE0F-4773-A41E-8B94D8980695"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CListLikeFilterZerroClass : ITC_ListLikeFilterContent, CListLikeFilterZerro, ITC_ListItemsChanged_Event, ITC_ListLikeFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         public virtual extern bool IsDefault([In, MarshalAs(UnmanagedType.Struct)] object Val);
         public virtual extern void SetCurrentAsDefault();
         public virtual extern void ResetEmptyFilter2Default([In] bool _val);
@@ -196,6 +225,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("6FB27189-D991-4750-B255-22E8B0E333A7"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CLogsCollClass : ITC_LogList, CLogsColl, ITC_ListItemsChanged_Event, ITC_Clearable, ITC_ItemContent, ITC_LogListFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
 
         #region ITC_LogList
         /// <summary>
@@ -252,6 +284,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("46CC1386-CAAD-4EED-AC77-9F6EACB87ACA"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class COrdersCollClass : ITC_OrderList, COrdersColl, ITC_ListItemsChanged_Event, ITC_Clearable, ITC_ItemContent, ITC_OrderListFilter, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
 
         #region ITC_Clearable
         public virtual extern void Clear();
@@ -266,6 +301,9 @@ namespace ATCenterProxy.interop {
 
     [ComImport, Guid("0F667142-D3D4-460F-90E8-63CF1E1124A1"), ClassInterface(ClassInterfaceType.None), ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0")]
     public class CPositionsCollClass : ITC_OpenPositionList, CPositionsColl, ITC_ListItemsChanged_Event, ITC_PositionListFilter, ITC_Clearable, ITC_ItemContent, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
 
         #region ITC_PositionListFilter
         public virtual extern void Apply();
@@ -284,6 +322,9 @@ namespace ATCenterProxy.interop {
     /// </summary>
     [ComImport, ComSourceInterfaces("ATCenterProxy.interop.ITC_ListItemsChanged\0ATCenterProxy.interop.ITC_ItemsChanged\0\0"), ClassInterface(ClassInterfaceType.None), Guid("CFEC8235-5BB2-45D8-AED6-DD25E925E05A")]
     public class CPositionsHistoryCollClass : ITC_OpenPositionList, CPositionsHistoryColl, ITC_ListItemsChanged_Event, ITC_PositionListFilter, ITC_Clearable, ITC_ItemContent, ITC_ItemsChanged_Event {
+        public virtual extern event ITC_ItemsChanged_OnItemChangedEventHandler OnItemChanged;
+        public virtual extern event ITC_ListItemsChanged_OnDataChangedEventHandler OnDataChanged;
+
         #region ITC_PositionListFilter
         public virtual extern void Apply();
         public virtual extern void ApplySync();
