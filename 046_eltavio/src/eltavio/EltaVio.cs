@@ -1,6 +1,4 @@
 using System;
-using TradeStationInterface2;
-using OrderPipe;
 
 namespace eltavio { 
 /// <summary>
