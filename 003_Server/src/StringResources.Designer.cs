@@ -8,7 +8,7 @@
 [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
 [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
 [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
-internal sealed class StringResources {
+internal sealed partial class StringResources {
     
     private static global::System.Resources.ResourceManager resourceMan;
     

@@ -95,7 +95,7 @@ namespace PowerLanguage.Server
             #endregion Methods
         }
 
-        private sealed class StudyImporter: ITechniquesImporter, IDisposable
+        private sealed partial class StudyImporter: ITechniquesImporter, IDisposable
         {
             private ServerProxy _server;
 

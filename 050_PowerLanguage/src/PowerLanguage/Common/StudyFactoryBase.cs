@@ -124,6 +124,11 @@ namespace PowerLanguage.Common
       return _fs;
     }
 
+    public IStudy CreateF(StudyID _id, bool _is_simple, Type _base_type)
+    {
+      return CreateF(m_Lang, _id, _is_simple, _base_type);
+    }
+
     public IStudy CreateF(StudyLanguage lang , string _name, bool _is_simple,
       Type _base_type)
     {
