@@ -267,10 +267,18 @@ namespace HistoryLoaderShedulerLib
         }
     }
 
+    /// <summary>
+    /// The other versions' names stand for the same values: itInterval and FIXED for Interval,
+    /// itTimesBack and AUTO for TimesBack.
+    /// </summary>
     public enum HlIntervalType
     {
         Interval,
-        TimesBack
+        TimesBack,
+        itInterval = Interval,
+        itTimesBack = TimesBack,
+        FIXED = Interval,
+        AUTO = TimesBack
     }
 
     public enum HlTimesBack
@@ -278,6 +286,12 @@ namespace HistoryLoaderShedulerLib
         DaysBack,
         WeeksBack,
         MonthsBack,
-        Nothing = 999
+        Nothing = 999,
+        tbDays = DaysBack,
+        tbWeeks = WeeksBack,
+        tbMonthes = MonthsBack,
+        DAYS = DaysBack,
+        WEEKS = WeeksBack,
+        MONTHS = MonthsBack
     }
 }

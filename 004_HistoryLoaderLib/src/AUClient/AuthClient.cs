@@ -76,6 +76,14 @@ namespace AUClient
 
 		#endregion
 		
+		public void Dispose()
+		{
+			ReleaseComRef(pAUClient);
+			pAUClient = null;
+			ReleaseComRef(tsServer);
+			tsServer = null;
+		}
+
 		#region HELPERS METHODS
         private static void ReleaseComRef<T>(T _ptr)
         {

@@ -64,7 +64,15 @@ namespace HistoryLoaderLib
         /// <summary>
         /// User interrupted the load
         /// </summary>
-        Aborted = -4
+        Aborted = -4,
+        /// <summary>
+        /// Another version's name for Backup: erasing old data begins with a backup.
+        /// </summary>
+        ERASE = Backup,
+        /// <summary>
+        /// Another version's name for Connecting: the symbols are added and the load starts.
+        /// </summary>
+        ADDING = Connecting
     }
     /// <summary>
     /// Represents different types of history data that can loaded: Last transaction, Minute Data and Day Data
@@ -213,6 +221,12 @@ namespace TsEnums
     /// </summary>
     public enum TagTsFieldID : int 
     {
+        ///['Field] Application id of a request: the data-feed request sets field 0 under this name
+        ApplicationID = 0,
+        ///['Field] Names of the history query for Exchange, StartDate and FinishDate
+        DataFeedExchange = Exchange,
+        StartDateTime = StartDate,
+        EndDateTime = FinishDate,
         ///['Field] Description
         Description = 62,
         ///['Field] Holiday CPC object
@@ -875,7 +889,13 @@ namespace TsBaseEnums
         /// <summary>
         /// Erase definition for existing exchanges and symbols in a portfolio
         /// </summary>
-        ReloadEraseAllData = 128
+        ReloadEraseAllData = 128,
+        /// <summary>
+        /// Another version's names: load without erasing, erase only the requested data, erase all.
+        /// </summary>
+        tshrt_HistoryRequest_FireAndForget = Reload,
+        tshrt_HistoryRequest_LoadPeriodic = ReloadEraseData,
+        tshrt_HistoryRequest_LoadManual = ReloadEraseAllData
     }
     /// <summary>
     /// Represents TimeZone Types

@@ -136,9 +136,7 @@ namespace HistoryLoaderLib
             foreach (var item in settings)
             {
                 String keyName = HistoryLoader.RegSettings + @"\" + item.Key;
-                // Written under "Spliting" while LoadDataFeedSettings reads "SplitInterval", so
-                // this value is not read back there.
-                RegHelpers.SaveRegistryDWORD(keyName, "Spliting",
+                RegHelpers.SaveRegistryDWORD(keyName, "SplitInterval",
                                                                  Convert.ToInt32(item.Value.SplitInterval));
                 RegHelpers.SaveRegistryDWORD(keyName, "PortionLength",
                                                                  item.Value.DurationLength);

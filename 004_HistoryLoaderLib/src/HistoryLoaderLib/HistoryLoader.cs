@@ -8,12 +8,8 @@ using fbStorage.interop;
 using HistoryLoaderLib.Helpers;
 using BrineLia;
 using tsServer.interop;
-using AUServer = tsAuCommon2_5.interop.TagAUServer;
-using AUClient = tsAuClient2_5.interop.TagAUClient;
 using HistoryLoaderLib.Properties;
 using TsBaseEnums;
-using ServerManager;
-using TsEnums = tsServer.Enums;
 namespace HistoryLoaderLib
 {
     /// <summary>
@@ -986,7 +982,7 @@ namespace HistoryLoaderLib
         /// Sets the report writer. A different writer already set is disposed only if this loader
         /// owned it. isDispose decides whether Dispose closes the new one.
         /// </summary>
-        public void SetReporter(StreamWriter sw, bool isDispose)
+        public void SetReporter(StreamWriter sw, bool isDispose = false)
         {
             if (_reporter != null && _reporter != sw)
             {

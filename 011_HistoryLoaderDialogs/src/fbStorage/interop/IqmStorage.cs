@@ -20,6 +20,9 @@ namespace fbStorage.interop
     [DispId(53)]
     [return: MarshalAs(UnmanagedType.Interface)]
     ItsTable SelectDataFeed2([In] [MarshalAs(UnmanagedType.Interface)] ItsRequest Request);
+
+    void ExecuteSQL([In] [MarshalAs(UnmanagedType.BStr)] string SQL, [In] [MarshalAs(UnmanagedType.Struct)] object Params,
+      [In] [MarshalAs(UnmanagedType.Interface)] ItsTable Table);
   }
 
   #endregion
