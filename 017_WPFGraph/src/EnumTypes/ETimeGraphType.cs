@@ -10,6 +10,7 @@ namespace WPFGraph.EnumTypes
         /// changes.
         /// </summary>
         Compact = 0,
-        Full = 1
+        Full = 1,
+        EEventAttach = 2
     }
 }

@@ -12,6 +12,7 @@ namespace WPFGraph.EnumTypes
         VerticalLeft = 0,
         VerticalRight = 1,
         HorizontalBottom = 2,
-        HorizontalTop = 3
+        HorizontalTop = 3,
+        EEndFromZero = 4
     }
 }

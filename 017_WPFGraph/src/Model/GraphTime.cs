@@ -57,9 +57,9 @@ namespace WPFGraph.Model
         {
             get
             {
-                // Only Vertical and VerticalRight give a vertical graph; every other time
+                // Only VerticalLeft and VerticalRight give a vertical graph; every other time
                 // orientation counts as horizontal.
-                if (OrientationTime != ETimeOrientation.Vertical && OrientationTime != ETimeOrientation.VerticalRight)
+                if (OrientationTime != ETimeOrientation.VerticalLeft && OrientationTime != ETimeOrientation.VerticalRight)
                 {
                     return Orientation.Horizontal;
                 }

@@ -7,7 +7,6 @@ using System.Windows.Media.Animation;
 using System.Windows.Media;
 
 using WPFGraph.Model;
-using WPFGraph.Events;
 using WPFGraph.EnumTypes;
 using WPFGraph.Interface;
 
