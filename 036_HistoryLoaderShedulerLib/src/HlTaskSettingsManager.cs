@@ -61,7 +61,7 @@ namespace HistoryLoaderShedulerLib
             return CurrentTasks[KeyFromTask(taskName, false, false)];
         }
 
-        public static string KeyFromTask(string taskName, bool isEvent, bool isEventGlobal)
+        public static string KeyFromTask(string taskName, bool isEvent, bool isEventGlobal = false)
         {
             string str = taskName.Replace(" ", "");
 

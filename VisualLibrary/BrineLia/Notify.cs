@@ -11,6 +11,9 @@ namespace BrineLia
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>Some handler listens to PropertyChanged.</summary>
+        public bool isPropertyChanged { get { return PropertyChanged != null; } }
+
         public static string GetPropertyName<T>(Expression<Func<T>> property)
         {
             return GetMemberName(property.Body);

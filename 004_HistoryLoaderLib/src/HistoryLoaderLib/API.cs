@@ -69,10 +69,12 @@ namespace HistoryLoaderLib
         /// Another version's name for Backup: erasing old data begins with a backup.
         /// </summary>
         ERASE = Backup,
+        hlsBackup = Backup,
         /// <summary>
         /// Another version's name for Connecting: the symbols are added and the load starts.
         /// </summary>
-        ADDING = Connecting
+        ADDING = Connecting,
+        hlsWaitForStart = Connecting
     }
     /// <summary>
     /// Represents different types of history data that can loaded: Last transaction, Minute Data and Day Data
@@ -166,6 +168,10 @@ namespace TsEnums
         /// </summary>
         ChangeIstrument = ChangeCf | ChangePortfolio,
         ChangeCurrency = 524288,
+        /// <summary>
+        /// Another version's name for the instrument changes that a history download watches.
+        /// </summary>
+        nmHistory = ChangeIstrument,
     }
 
     /// <summary>
@@ -895,7 +901,10 @@ namespace TsBaseEnums
         /// </summary>
         tshrt_HistoryRequest_FireAndForget = Reload,
         tshrt_HistoryRequest_LoadPeriodic = ReloadEraseData,
-        tshrt_HistoryRequest_LoadManual = ReloadEraseAllData
+        tshrt_HistoryRequest_LoadManual = ReloadEraseAllData,
+        rqLoadNewData = Reload,
+        rqFullReload = ReloadEraseData,
+        rqBackupReload = ReloadEraseAllData
     }
     /// <summary>
     /// Represents TimeZone Types
@@ -1036,7 +1045,11 @@ namespace TsBaseEnums
         STOCKOPTIONROOT = 17,
         Custom_Futures = 18,
         CMDTY = 19,
-        Cryptocurrencies = 20
+        Cryptocurrencies = 20,
+        /// <summary>
+        /// Another version's name for Nothing.
+        /// </summary>
+        tctInvalid = Nothing
     }
     /// <summary>
     /// Known field values that can be retrieved.

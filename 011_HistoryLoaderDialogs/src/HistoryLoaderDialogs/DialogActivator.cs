@@ -119,6 +119,35 @@ namespace HistoryLoaderDialogs
         }
 
 
+        /// <summary>
+        /// The ids of the instruments of the active scheduled tasks, each with its task's next run.
+        /// </summary>
+        public void GetPlanSymbols(out object ids, out object dates)
+        {
+            var symbols = new CSymbolList();
+            var storage = m_storage as fbStorage.interop.IqmStorage;
+            if (storage != null)
+                symbols.Load(storage);
+            var idList = new System.Collections.Generic.List<int>();
+            var dateList = new System.Collections.Generic.List<DateTime>();
+            foreach (var task in new HlTaskManager().CurrentTasks.Values)
+            {
+                if (!task.Active || !task.IsEnabled)
+                    continue;
+                foreach (var instrument in task.Instruments)
+                {
+                    SymbolInfo symbol;
+                    if (symbols.Get(instrument.Name, instrument.DataFeedName, instrument.ExchangeName, instrument.Category, out symbol))
+                    {
+                        idList.Add(symbol.SymbolID);
+                        dateList.Add(task.NextRun);
+                    }
+                }
+            }
+            ids = idList.ToArray();
+            dates = dateList.ToArray();
+        }
+
         public void IsInProgress(out bool inProgress)
         {
             inProgress = Loader.IsInProgress();

@@ -224,6 +224,23 @@ namespace HistoryLoaderDialogs
       m_Loader.ReloadData();
     }
 
+    /// <summary>
+    /// The storage tells of a change under the advised mask: an instrument that was deleted stops
+    /// loading in every running download.
+    /// </summary>
+    public void DoStorageNotify(uint Mask, int ValueID)
+    {
+      if ((Mask & (uint)(TagNotifymask.DeletePortfolio | TagNotifymask.DeleteCf)) == 0)
+        return;
+      HistoryLoader[] tasks;
+      lock (_synkObj)
+      {
+        tasks = m_LoadTaskList.ToArray();
+      }
+      foreach (HistoryLoader loader in tasks)
+        loader.StopLoad(ValueID);
+    }
+
     private bool isSymbolInUse(int id)
     {
       return LoadSymbols.ToArray().Any(s => s.SymbolID == id);

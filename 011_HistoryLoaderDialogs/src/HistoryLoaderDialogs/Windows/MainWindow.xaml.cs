@@ -56,7 +56,7 @@ namespace HistoryLoaderDialogs.Windows
             if (task.Active)
             {
               var res = CustomMessageBox.Show(Properties.Resources.ShowWarningAutorize, ProductPathInfo.ProductPathInfo.ProductName,
-                CustomMessageBoxButtons.OkCancel, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, this);
+                CustomMessageBoxButtons.OKCancel, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, this);
               if (res == CustomMessageBoxResult.Cancel)
               {
                 // Cancel turns the warning off for all later closings.

@@ -13,7 +13,6 @@ namespace fbStorage.interop
   [ComImport]
   //Interface ID: {66F2B708-F034-48E2-A79C-ACF78B2E9576}
   [Guid("66F2B708-F034-48E2-A79C-ACF78B2E9576")]
-  [TypeIdentifier]
   public interface IqmStorage
   {
     // visible methods are....

@@ -9,7 +9,6 @@ namespace fbStorage.interop
   [ComImport]
   //Interface ID: A435A129-B765-43CF-A0A8-1787EA20D792
   [Guid("A435A129-B765-43CF-A0A8-1787EA20D792")]
-  [TypeIdentifier]
   public interface IqmStorageNotify
   {
     // visible methods are....

@@ -9,7 +9,6 @@ namespace fbStorage.interop
   [ComImport]
   //Interface ID: 6E5845CB-BEC9-4C0C-8996-9401B4AE5F19
   [Guid("6E5845CB-BEC9-4C0C-8996-9401B4AE5F19")]
-  [TypeIdentifier]
   public interface IqmStorageNotifySink
   {
     // visible methods are....

@@ -8,7 +8,6 @@ namespace tsServer.interop
     /// </summary>
     [ComImport]
     [Guid("3BB3BDBD-7468-4224-83DC-71D66B506B75")]
-    [TypeIdentifier]
     public interface ItsDataSink2
     {
         [DispId(1)]
