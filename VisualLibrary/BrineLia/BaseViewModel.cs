@@ -45,6 +45,18 @@ namespace BrineLia
             return context;
         }
 
+        [NonSerialized]
+        private readonly object _safeLock = new object();
+
+        /// <summary>Runs the action under this model's lock, so that threads do not interleave in it.</summary>
+        protected void ActionSafe(Action action)
+        {
+            lock (_safeLock ?? this)
+            {
+                action();
+            }
+        }
+
         public virtual void Dispose()
         {
         }
