@@ -5,8 +5,7 @@ using System.Runtime.InteropServices;
 namespace PowerLanguage.Function
 {
     /// <summary>
-    /// Stores one result per bar in a series and computes CalcBar at most once per bar, unless a
-    /// read asks again.
+    /// Stores one result per bar in a series and computes CalcBar at most once per bar.
     /// </summary>
     public abstract class FunctionSeries<T> : FunctionObject<T>
     {
@@ -19,13 +18,6 @@ namespace PowerLanguage.Function
                 if (!m_calculating)
                 {
                     bool isNeedSaveState = false;
-                    // A second read on an already calculated bar clears the flag to force a new
-                    // calculation, with saved state recovered first.
-                    if (m_calculated)
-                    {
-                        m_calculated = false;
-                        isNeedSaveState = true;
-                    }
                     _calculate(isNeedSaveState);
                 }
                  return m_var[barsAgo];
