@@ -15,7 +15,7 @@ namespace PowerLanguage.Function {
 
         private static double CalcEaseOfMovement(this IInstrument o, int barsAgo) {
             // This reads the bar at barsAgo+1, so a previous bar must exist.
-            return (100 * MoneyFlowIndex.MFI(o, barsAgo) * (o.High[barsAgo] + o.Low[barsAgo] - (o.High[barsAgo + 1] + o.Low[barsAgo + 1 ])))/2;
+            return (100 * _MFI.MFI(o, barsAgo) * (o.High[barsAgo] + o.Low[barsAgo] - (o.High[barsAgo + 1] + o.Low[barsAgo + 1 ])))/2;
         }
     }
 }

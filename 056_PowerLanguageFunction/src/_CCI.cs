@@ -18,7 +18,7 @@ namespace PowerLanguage.Function
 			int i;
 			// Although named HLC3, this uses AvgPrice, which averages four prices whenever Open is
 			// positive.
-			Lambda<Double> HLC3 = new Lambda<double>(() => { return Bars.AvgPrice(0); });
+			Lambda<Double> HLC3 = new Lambda<double>((bb) => { return Bars.AvgPrice(bb); });
 
 			_ptyOfAve = PublicFunctions.Average(HLC3, length);
 

@@ -1,4 +1,3 @@
-using PowerLanguage.Data;
 
 namespace PowerLanguage.Function {
 public static class _PortfolioDataUtils{

@@ -16,6 +16,13 @@ public static class _Range {
     // current bar.
     return Bars.High[_bb] - Bars.Low[_bb];
   }
+
+  /// <summary>
+  /// H-L of every bar, as a series.
+  /// </summary>
+  public static ISeries<double> RangeSeries(this IInstrument Bars) {
+    return new Lambda<double>(_bb => Bars.Range(_bb));
+  }
 }
 
 }

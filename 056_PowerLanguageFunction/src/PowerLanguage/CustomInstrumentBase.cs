@@ -762,7 +762,7 @@ namespace PowerLanguage
 			tdr.Resolution = m_resolution;
 			tdr.Symbol = m_symbol_info.SymbolName;
 			tdr.RTSymbol = m_symbol_info.SymbolName;
-			tdr.Category = m_symbol_info.SymbolCategory;
+			tdr.Category = (ESymbolCategory)m_symbol_info.SymbolCategory;
 			tdr.DataFeed = m_datafeed;
 			tdr.RTDataFeed = m_datafeed;
 			tdr.Exchange = m_symbol_info.SymbolExchange;
@@ -839,7 +839,7 @@ namespace PowerLanguage
 			{
 				get
 				{
-					return ASymbolInfo2.SymbolCategory;
+					return (ESymbolCategory)ASymbolInfo2.SymbolCategory;
 				}
 			}
 
