@@ -94,6 +94,7 @@ namespace PowerLanguage
         protected virtual void StartCalc() { }
         protected virtual void StopCalc() { }
 
+        internal virtual void BeforeCreate() { }
         internal void DoCreate() { Create(); }
         internal void DoStartCalc() { StartCalc(); }
         internal void DoStopCalc() { StopCalc(); }

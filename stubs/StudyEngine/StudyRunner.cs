@@ -82,7 +82,10 @@ namespace StudyEngine
             study.DoCreate();
             IList<CStudyControl> functions = study.Functions;
             for (int i = 0; i < functions.Count; i++)
+            {
+                functions[i].BeforeCreate();
                 functions[i].DoCreate();
+            }
             study.DoStartCalc();
             foreach (CStudyControl f in functions.ToArray())
                 f.DoStartCalc();

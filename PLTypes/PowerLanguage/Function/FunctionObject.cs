@@ -16,7 +16,6 @@ namespace PowerLanguage.Function
         protected FunctionObject(CStudyControl master, bool isFunction, int dataStream)
             : base(master, dataStream)
         {
-            BeforeConstructImpl();
         }
 
         /// <summary>The function's handle into the engine, for the context switches.</summary>
@@ -52,6 +51,12 @@ namespace PowerLanguage.Function
         protected void DoRecoveryVars(int dataStream)
         {
             RecoverVars();
+        }
+
+        /// <summary>Called by the engine once the function is constructed, before its Create.</summary>
+        internal override void BeforeCreate()
+        {
+            BeforeConstructImpl();
         }
 
         internal override void BeginBar()
