@@ -59,6 +59,16 @@ namespace StudyFunctions.Tests
         }
 
         [Fact]
+        public void CCI_measures_the_price_against_the_mean_of_its_window()
+        {
+            // Window 5, 4, 3: mean 4, mean deviation 2/3, so (5 - 4) / (0.015 * 2/3) = 100.
+            var study = new Study();
+            var values = Run(Closes(1, 2, 3, 4, 5), 2, study, () => study.Bars.CCI(3));
+
+            Assert.Equal(100, values.Last(), 6);
+        }
+
+        [Fact]
         public void ADX_reads_the_smoothed_history_of_DirMovement()
         {
             // A steady rise: +DM 1 and -DM 0 on every bar, so DX is 100 from the second bar and
