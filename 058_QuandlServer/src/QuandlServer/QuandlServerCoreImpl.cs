@@ -6,7 +6,7 @@ using QuandlServer.View;
 using QuandlServer.ViewModel;
 using QuandlServerProxy;
 using BrineLia;
-using BrineLia.SyraRia;
+using BrineLia.SimplesWPF;
 using System;
 using System.Collections;
 using System.Collections.Concurrent;
@@ -792,7 +792,7 @@ namespace QuandlServer
                 string error = "";
 
                 // Only daily bars are served. Any other resolution gets an empty completed reply.
-                if (parameters.Resolution == Resolution.Day)
+                if (parameters.Resolution == Resolution.eR_DAY)
                 {
                     data = Packer.ProtoPack(GetHT(symbol, parameters, out hasError, out error));
                 }
@@ -913,7 +913,7 @@ namespace QuandlServer
                     return GSettings.Exchanges.Select(s => s.Category).Distinct().ToArray();
                 }
 
-                return new SymbolCategory[] { SymbolCategory.Stock };
+                return new SymbolCategory[] { SymbolCategory.eSC_STOCK };
             }
 
             public bool ShowProperties(out SettingsDataFeed settings, out string error)
@@ -974,7 +974,7 @@ namespace QuandlServer
             }
 
             private ConcurrentDictionary<WebClient, QuandlServer.ViewModel.SymbolsFileVM> _downloadFiles { get; set; }
-            private BrineLia.SyraRia.ViewThreadAdapter _viewThreadDownloadProgress { get; set; }
+            private BrineLia.SimplesWPF.ViewThreadAdapter _viewThreadDownloadProgress { get; set; }
             private QuandlServer.View.SymbolsProgressView _downloadProgressView { get; set; }
 
             private object _synkDownloadProgressThread = new object();

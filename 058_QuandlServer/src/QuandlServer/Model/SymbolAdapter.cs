@@ -1,4 +1,3 @@
-using BugSlayerNET;
 using QuandlServerProxy;
 using System;
 using System.Collections.Generic;
