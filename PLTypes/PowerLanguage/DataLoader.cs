@@ -8,25 +8,15 @@ namespace PowerLanguage
     public struct BarPriceLevels
     {
         public Bar Bar;
-        public double[] Prices;
-        public double[] Volumes;
     }
 
     /// <summary>A time-price-opportunity profile of one bar.</summary>
     public struct TPOProfile
     {
-        public DateTime Time;
-        public double[] Prices;
-        public long[] Blocks;
     }
 
     public struct StatusLineData
     {
-        public DateTime Time;
-        public double Open;
-        public double High;
-        public double Low;
-        public double Close;
     }
 
     /// <summary>What a data load has brought so far, and the event of this call.</summary>

@@ -22,14 +22,11 @@ namespace PowerLanguage
     /// <summary>A drawing that a study put on the chart.</summary>
     public interface IDrawObject
     {
-        bool Exist { get; }
         void Delete();
     }
 
     public interface ITrendLineObject : IDrawObject
     {
-        ChartPoint Begin { get; set; }
-        ChartPoint End { get; set; }
         bool ExtRight { get; set; }
         bool ExtLeft { get; set; }
         Color Color { get; set; }
@@ -39,7 +36,6 @@ namespace PowerLanguage
     public interface ITextObject : IDrawObject
     {
         ChartPoint Location { get; set; }
-        string Text { get; set; }
         ETextStyleH HStyle { get; set; }
         ETextStyleV VStyle { get; set; }
         Color Color { get; set; }
@@ -59,8 +55,5 @@ namespace PowerLanguage
     /// <summary>The chart's registry of custom drawings, which add-ins draw through.</summary>
     public interface IChartCustomDrawRegistrator
     {
-        void Register(object drawer);
-        void Unregister(object drawer);
-        void ReDraw();
     }
 }

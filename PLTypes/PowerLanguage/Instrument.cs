@@ -196,23 +196,16 @@ namespace PowerLanguage
     /// <summary>Price formatting of an instrument: the tick and its scale.</summary>
     public sealed class PriceCtx
     {
+        private readonly IInstrumentSettings m_settings;
+
         public PriceCtx(IInstrumentSettings settings)
         {
-            MinMove = settings.MinMove;
-            PriceScale = settings.PriceScale;
+            m_settings = settings;
         }
-
-        public double MinMove { get; private set; }
-        public double PriceScale { get; private set; }
     }
 
     public interface IStatusLine
     {
-        double Open { get; }
-        double High { get; }
-        double Low { get; }
-        double Close { get; }
-        DateTime Time { get; }
     }
 
     public struct DOMPrice
@@ -223,8 +216,6 @@ namespace PowerLanguage
 
     public interface IDOMData
     {
-        DOMPrice[] Ask { get; }
-        DOMPrice[] Bid { get; }
     }
 
     /// <summary>The bars of a data stream, read by barsAgo from the current bar.</summary>

@@ -32,7 +32,6 @@ namespace StudyEngine
 
             protected DrawObject(Drawings owner) { m_owner = owner; }
 
-            public bool Exist { get { return m_owner.Objects.Contains(this); } }
             public void Delete() { m_owner.Objects.Remove(this); }
             public Color Color { get; set; }
         }
