@@ -17,10 +17,12 @@ namespace PortfolioCommon
         
         public event ChangesHandler Changed;
         
-        public abstract void Do();
-        public abstract void DoCmdID(int cmdID);
-        public abstract void Do(object _data);
-        public abstract void DoCmdID(int cmdID, object _data);
+        // A command overrides the forms it handles; the others throw NotImplementedException, on which
+        // a wrapping command falls back to the plain form.
+        public virtual void Do() { throw new NotImplementedException(); }
+        public virtual void DoCmdID(int cmdID) { throw new NotImplementedException(); }
+        public virtual void Do(object _data) { throw new NotImplementedException(); }
+        public virtual void DoCmdID(int cmdID, object _data) { throw new NotImplementedException(); }
         
         #endregion ICommand members
 

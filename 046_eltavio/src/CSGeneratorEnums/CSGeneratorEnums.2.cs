@@ -162,6 +162,10 @@ namespace CSGeneratorEnums
 
     public enum EUIElementType
     {
+        eEnableSymbol = 10,
+        eStopSymbol = 9,
+        eClosePosition = 8,
+        eMouseClick = 7,
         eUICtxMenu = 6,
         eUIClosePositionBtn = 5,
         eUIResumeBtn = 4,

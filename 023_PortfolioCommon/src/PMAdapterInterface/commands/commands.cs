@@ -109,7 +109,8 @@ namespace PMAdapterInterface.commands
     [Flags]
     public enum DropDirection
     {
-        None = 0, Up = 1, Into = 2, Down = 4
+        None = 0, Up = 1, Into = 2, Down = 4,
+        NoDrop = None, ToBegin = Up, ToEnd = Down
     }
 
     public interface ICommand

@@ -30,6 +30,11 @@ namespace PMAdapterInterface.environment
         StartTest,
         StopTest,
         WSPLoadEvent,
+        WORKSPACE_CHANGED_EVENT,
+        VerifyData,
+        RunBackTestBegin,
+        RunBackTestEnd,
+        PortfolioChanged,
     }
 
     /// <summary>
@@ -60,6 +65,11 @@ namespace PMAdapterInterface.environment
         ProbablySignalsInputsChanged,
         DataRangeTypeChanged,
         WSPCompleteLoadEvent,
+        GeneralInitChanged,
+        SwitchRTmodeOn,
+        SwitchRTmodeOff,
+        TradingModeChanged,
+        WorkspaceLoadingChanged,
     }
 
     public delegate void ChangesHandler(object data);
@@ -125,6 +135,8 @@ namespace PMAdapterInterface.environment
         string WspName { get; set; }
 
         object ChartEvnts { get; }
+
+        PortfolioCommon.DataMediator DataMediator { get; }
     }
 
     /// <summary>
@@ -136,6 +148,9 @@ namespace PMAdapterInterface.environment
         Original = 0x01,
         RT = 0x02,
         AT = 0x04,
-        Invariant = Original | RT | AT
+        Invariant = Original | RT | AT,
+        AT_OPT = 0x08,
+        CurrentMode_Default = Original,
+        CurrentMode_All = Invariant | AT_OPT
     }
 }

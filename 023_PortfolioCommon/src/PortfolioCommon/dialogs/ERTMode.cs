@@ -2,8 +2,6 @@ using System.Windows.Forms;
 using PMAdapterInterface;
 using PMAdapterInterface.commands;
 using PMAdapterInterface.environment;
-using SourceGrid;
-using SourceGrid.Cells;
 
 
 namespace PortfolioCommon.dialogs

@@ -7,6 +7,9 @@ using PMAdapterInterface.portfolio;
 
 namespace PortfolioCommon.dialogs.controls
 {
+    /// <summary>Reads one value (closed equity, open profit, ...) of a bar's performance.</summary>
+    public delegate double TPerformanceGetter(PortfolioBarPerformance _performance);
+
     internal static class TPerformanceExtracter
     {
         /// <summary>
