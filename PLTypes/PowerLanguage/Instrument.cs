@@ -41,10 +41,10 @@ namespace PowerLanguage
 
     /// <summary>Symbol categories, numbered as the data server's MTPA_MCSymbolCategories.</summary>
     public enum ESymbolCategory { Future, FutureOption, Stock, StockOption, Index, CurrencyOption, MutualFund, MoneyMarketFund, IndexOption, Cash, Bond, Spread, Forex, Composite = 14, CustomFutures = 18, Commodity = 19, Crypto = 20 }
-    public enum OptionType { None, Put, Call }
-    public enum RequestTimeZone { Exchange, Local, GMT }
-    public enum RequestQuoteField { Trade, Ask, Bid }
-    public enum BuildVolumeOn { TickCount, TradeVolume }
+    public enum OptionType { None, Put, Call, NotAnOption = None }
+    public enum RequestTimeZone { Exchange, Local, GMT, Default = Exchange }
+    public enum RequestQuoteField { Trade, Ask, Bid, Default = Trade }
+    public enum BuildVolumeOn { TickCount, TradeVolume, Hide }
     public enum EDataRequestType { Count, FromTo, BarsBack }
 
     public sealed class Resolution

@@ -5,6 +5,7 @@ namespace DormeMex.Controls
 	using Aga.Controls.Tree.NodeControls;
 	using DormeMex.views;
 	using PMAdapterInterface.portfolio;
+	using IPortfolioStrategy = PMAdapterInterface.portfolio.IPortfolioStrategy;
 	using DormeMex.Properties;
     using PowerLanguage;
     using BugSlayerClientNET;

@@ -2,6 +2,7 @@ using System.Windows.Forms;
 using Aga.Controls.Tree;
 using DormeMex.views;
 using DormeMex.views.tree;
+using TreeView = DormeMex.views.TreeView;
 
 namespace DormeMex.Controls {
 	public class TreeViewDragDrop : TreeViewAdv {

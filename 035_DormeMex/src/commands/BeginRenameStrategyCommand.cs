@@ -1,7 +1,5 @@
 using BugSlayerClientNET;
 using DormeMex.Controls;
-using DormeMex.DTO;
-using DormeMex.Logic.Tree;
 using PMAdapterInterface.portfolio;
 using DormeMex.views;
 

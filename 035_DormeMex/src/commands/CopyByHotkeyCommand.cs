@@ -1,6 +1,5 @@
 using BugSlayerClientNET;
 using DormeMex.Controls;
-using DormeMex.Logic.Tree;
 using DormeMex.views;
 
 namespace DormeMex.commands

@@ -20,6 +20,7 @@ using PowerLanguage.Function;
 using PowerLanguage;
 
 using WPFControls;
+using Instrument = PMAdapterInterface.Instrument;
 
 namespace DormeMex.commands
 {
@@ -738,7 +739,7 @@ namespace DormeMex.commands
               }
               else if (isTypeSignal && signalData.Count > 0)
               {
-                CustomMessageBox.Show("Not implemented yet", String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Stop, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
+                CustomMessageBox.Show("Not implemented yet", String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Error, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
                 return;
               }
             }
@@ -749,7 +750,7 @@ namespace DormeMex.commands
             // -
             if (log.Length > 0)
             {
-              CustomMessageBox.Show(log.ToString(), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Exclamation, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
+              CustomMessageBox.Show(log.ToString(), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
               return;
             }
           }

@@ -1,7 +1,5 @@
 using BugSlayerClientNET;
 using DormeMex.Controls;
-using DormeMex.Logic.Tree;
-using DormeMex.viewmodel;
 using DormeMex.views;
 
 namespace DormeMex.commands

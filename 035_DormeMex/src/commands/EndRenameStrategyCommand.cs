@@ -1,9 +1,7 @@
 using Aga.Controls.Tree;
 using DevAge.Windows.Forms;
-using DormeMex.Logic.Tree;
 using PMAdapterInterface.portfolio;
 using DormeMex.views;
-using DormeMex.Logic.Managers;
 
 namespace DormeMex.commands
 {

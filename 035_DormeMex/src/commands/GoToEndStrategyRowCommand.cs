@@ -1,10 +1,7 @@
 using BugSlayerClientNET;
 using DormeMex.Controls;
-using DormeMex.DTO;
-using DormeMex.Logic.Managers;
 using PMAdapterInterface.portfolio;
 using DormeMex.views;
-using DormeMex.viewmodel;
 
 namespace DormeMex.commands
 {

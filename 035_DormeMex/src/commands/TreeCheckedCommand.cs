@@ -1,5 +1,4 @@
 using Aga.Controls.Tree;
-using DormeMex.Logic.Managers;
 using DormeMex.views;
 using System.Linq;
 

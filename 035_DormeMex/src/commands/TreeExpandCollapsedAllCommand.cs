@@ -1,6 +1,5 @@
 using System.Linq;
 using Aga.Controls.Tree;
-using DormeMex.Logic.Managers;
 using DormeMex.views;
 
 namespace DormeMex.commands

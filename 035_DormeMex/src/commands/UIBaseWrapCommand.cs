@@ -19,7 +19,7 @@ namespace DormeMex.commands
             : base(_id, _context)
         {
             uIEnvironment = _context.UIEnvironment;
-            blCommand = _context.PortfolioManager.Commands.GetCommand(id);
+            blCommand = _context.PortfolioManager.Commands.GetCommand(UICommandsFactory.ToCommandID(id));
             // Changes on the wrapped command drive this command's change handling; state is read
             // from it once at construction.
             blCommand.Changed += OnChangeEvent;

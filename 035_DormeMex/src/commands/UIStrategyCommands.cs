@@ -49,7 +49,7 @@ namespace DormeMex.commands
         readonly IPortfolioManager portfolioManager;
 
         public CheckcedStrategiesCommand_UI(UICommandContext _context, bool isCheck)
-            : base(isCheck ? UICommandID.CheckAllStrategies : UICommandID.UnCheckAllStrategies, _context)
+            : base(isCheck ? UICommandID.CheckAllStrategies : UICommandID.UncheckAllStrategies, _context)
         {
             m_enabled = true;
             portfolioManager = _context.PortfolioManager;

@@ -1,5 +1,6 @@
 using DormeMex.commands;
 using PMAdapterInterface.commands;
+using ICommandsCollection = DormeMex.commands.ICommandsCollection;
 
 namespace DormeMex.controllers
 {

@@ -3,6 +3,7 @@ using DormeMex.commands;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using PMAdapterInterface.commands;
+using ICommandsCollection = DormeMex.commands.ICommandsCollection;
 using PMAdapterInterface.environment;
 
 

@@ -2,7 +2,8 @@ using System.Windows.Forms;
 using Aga.Controls.Tree; 
 using System.Collections.Generic; 
 using DormeMex.commands; 
-using PMAdapterInterface.commands; 
+using PMAdapterInterface.commands;
+using ICommandsCollection = DormeMex.commands.ICommandsCollection;
 using DormeMex.Controls;
 namespace DormeMex.menus
 {

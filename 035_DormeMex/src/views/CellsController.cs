@@ -11,10 +11,7 @@ using DormeMex.commands;
 using DormeMex.Common;
 using DormeMex.Strings;
 using DevAge.Windows.Forms;
-using PVPMaths;
 using Aga.Controls;
-using PMAdapterInterface.strategy;
-using PMAdapterInterface.symbol;
 using PMAdapterInterface.environment;
 using Controller = SourceGrid.Cells.Controllers.Controller;
 

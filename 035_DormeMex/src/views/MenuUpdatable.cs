@@ -2,6 +2,7 @@ namespace DormeMex.views
 {
     using PMAdapterInterface.environment;
     using PMAdapterInterface.commands;
+    using ICommandsCollection = DormeMex.commands.ICommandsCollection;
     using System.Collections.Generic;
 	using System.Windows.Forms;
     using BugSlayerClientNET;
@@ -155,7 +156,7 @@ namespace DormeMex.views
             // Each click gets a fresh command id so the logged UI action and the command run can
             // be matched.
             int _cmdID = IDSGeneratorNet.nextCmdID();
-            BSClientNET.WriteTALog("P6", new PortfolioUIAction(_cmdID, _uitype, item.Text));
+            BSClientNET.WriteTALog("P6", new PortfolioUIAction(_cmdID, (CSGeneratorEnums.EUIElementType)_uitype, item.Text));
             Do(_cmdID);
         }
 

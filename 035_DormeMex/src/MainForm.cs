@@ -1,0 +1,277 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Windows.Forms;
+using DormeMex.commands;
+using DormeMex.Common;
+using DormeMex.controllers;
+using DormeMex.views;
+using DormeMex.windows;
+using PMAdapterInterface.environment;
+using PMAdapterInterface.portfolio;
+using WeifenLuo.WinFormsUI.Docking;
+
+namespace DormeMex
+{
+    /// <summary>
+    /// The main window: the open workspace, its environment and commands, the menu, and the dockable
+    /// tool windows (strategy tree, symbol list, data range, portfolio settings, ...). Creating,
+    /// opening, saving and closing workspaces go through it (IWorkspaceManager).
+    /// </summary>
+    public class MainForm : Form, IUIEnvironment, IWorkspaceManager, IVerificator
+    {
+        private readonly DockPanel dockPanel = new DockPanel { Dock = DockStyle.Fill, DocumentStyle = DocumentStyle.DockingWindow };
+        private readonly MenuStrip mainMenu = new MenuStrip();
+        private readonly ToolStripMenuItem recentMenu = new ToolStripMenuItem("Recent Portfolios");
+        private Workspace workspace;
+        private MainController controller;
+        private MenuUpdatable mainMenuUpdatable;
+        private DormeMex.views.TreeView treeView;
+        private GridView gridView;
+        private readonly List<DockContentSpec> windows = new List<DockContentSpec>();
+
+        public MainForm() : this(null) { }
+
+        /// <param name="_path">A workspace file to open, or null for a new workspace.</param>
+        public MainForm(string _path)
+        {
+            Font = Program.GlobalFont;
+            Size = Properties.Settings.Default.MainFormSize;
+            IsMdiContainer = true;
+            MainMenuStrip = mainMenu;
+            Controls.Add(dockPanel);
+            Controls.Add(mainMenu);
+            Environment = new PortfolioCommon.Environment(Handle);
+            PortfolioManagerSite = new PortfolioEngine.PortfolioManagerSite();
+            if (_path != null && File.Exists(_path))
+                SetWorkspace(new Workspace(BugSlayerClientNET.IDSGeneratorNet.nextCmdID(), Environment, this, _path));
+            else
+                SetWorkspace(new Workspace(Environment, this));
+        }
+
+        public PortfolioCommon.Environment Environment { get; private set; }
+        /// <summary>Creates the portfolio managers of the workspaces.</summary>
+        public PortfolioEngine.PortfolioManagerSite PortfolioManagerSite { get; private set; }
+        public IPortfolioManager PortfolioManager { get { return workspace == null ? null : workspace.PortfolioManager; } }
+        public ICommandsCollection Commands { get { return controller.Commands; } }
+        internal Workspace Workspace { get { return workspace; } }
+
+        public TreeWindow TreeWindow { get; private set; }
+        public GridWindow GridWindow { get; private set; }
+        public DataRangeWindow DataRangeWindow { get; private set; }
+        public PortfolioSettingsWindow PortfolioSettingsWindow { get; private set; }
+        public IWorkspaceManager WorkspaceManager { get { return this; } }
+        public RTProgressWindow RTPorogressWindow { get; private set; }
+        public ATOPT ATOPTWindow { get; private set; }
+        public RTGraphForm RTGraphWindow { get; private set; }
+        public GraphWnd GraphWnd { get; private set; }
+        public RTGraphPropertiesWindow RTGraphPropertiesWindow { get; private set; }
+        public StrategyDetails StrategyDetailsWindow { get; private set; }
+
+        public event VerifyHandler Verifying;
+
+        /// <summary>Runs every window's check; a failing one throws VerifyingException.</summary>
+        public void Verify()
+        {
+            DataRangeWindow.Verify();
+            if (Verifying != null)
+                Verifying();
+        }
+
+        public static void ResetObject<T>(ref T _obj) where T : class, IDisposable
+        {
+            if (_obj != null)
+                _obj.Dispose();
+            _obj = null;
+        }
+
+        /// <summary>What the workspace file keeps: the portfolio and the tree's state.</summary>
+        public WorkspaceData MakeWSPData()
+        {
+            return new WorkspaceData
+            {
+                PortfolioManager = PortfolioManagerSite.Save(PortfolioManager),
+                Gui = workspace.TreeNodesStates,
+                ATOPT = workspace.ATOPTState,
+                StrategyDetailsState = workspace.StrategyDetailsState,
+            };
+        }
+
+        /// <summary>Makes the workspace current: its commands, windows and menus replace the old ones.</summary>
+        private void SetWorkspace(Workspace _workspace)
+        {
+            TearDownUI();
+            ResetObject(ref workspace);
+            workspace = _workspace;
+            Environment.DataMediator.PortfolioManager = workspace.PortfolioManager;
+            Environment.WspName = workspace.Name;
+            controller = new MainController(this);
+            BuildUI();
+            Text = string.Format("{0} - {1}", workspace.Name, Properties.Resources.MainFormPortfolio_Backtester);
+            Environment.EventsGenerators.GetGenerator(EventsID.WSPLoadEvent).Generate(new WSPEventInfo(true));
+        }
+
+        private void BuildUI()
+        {
+            TreeWindow = Add(new TreeWindow(this), DockState.DockLeft);
+            GridWindow = Add(new GridWindow(this), DockState.Document);
+            DataRangeWindow = Add(new DataRangeWindow(this), DockState.DockRight);
+            PortfolioSettingsWindow = Add(new PortfolioSettingsWindow(this), DockState.DockRight);
+            RTPorogressWindow = Add(new RTProgressWindow(), DockState.Hidden);
+            ATOPTWindow = Add(new ATOPT(), DockState.Hidden);
+            RTGraphWindow = Add(new RTGraphForm(), DockState.Hidden);
+            GraphWnd = Add(new GraphWnd(), DockState.Hidden);
+            RTGraphPropertiesWindow = Add(new RTGraphPropertiesWindow(), DockState.Hidden);
+            StrategyDetailsWindow = Add(new StrategyDetails(), DockState.Hidden);
+
+            treeView = new DormeMex.views.TreeView(TreeWindow.Tree, Environment, PortfolioManager, controller);
+            gridView = new GridView(GridWindow.Grid, Environment, PortfolioManager, Commands);
+            UICommandsFactory f = (UICommandsFactory)Commands;
+            ((CopyByHotkeyCommand)f.GetCommand(UICommandID.CopyByHotkey)).GridView = gridView;
+            ((CopyByHotkeyCommand)f.GetCommand(UICommandID.CopyByHotkey)).TreeView = treeView;
+            ((PasteByHotkeyCommand)f.GetCommand(UICommandID.PasteByHotkey)).GridView = gridView;
+            ((PasteByHotkeyCommand)f.GetCommand(UICommandID.PasteByHotkey)).TreeView = treeView;
+            ((DeleteByHotkeyCommand)f.GetCommand(UICommandID.DeleteByHotkey)).GridView = gridView;
+            ((DeleteByHotkeyCommand)f.GetCommand(UICommandID.DeleteByHotkey)).TreeView = treeView;
+            ((GridSelectAllStrategySymbolsCommand)f.GetCommand(UICommandID.GridSelectAllStrategySymbols)).GridView = gridView;
+            ((GoToFirstStrategyRowCommand)f.GetCommand(UICommandID.GoToFirstStrategyRow)).GridView = gridView;
+            ((GoToEndStrategyRowCommand)f.GetCommand(UICommandID.GoToEndStrategyRow)).GridView = gridView;
+            ((BeginRenameStrategyCommand)f.GetCommand(UICommandID.BeginRenameStrategy)).Editor = TreeWindow.Editor;
+            BuildMenu();
+        }
+
+        private T Add<T>(T _window, DockState _state) where T : DockContentSpec
+        {
+            windows.Add(_window);
+            _window.Show(dockPanel, _state);
+            return _window;
+        }
+
+        private void TearDownUI()
+        {
+            ResetObject(ref mainMenuUpdatable);
+            ResetObject(ref treeView);
+            ResetObject(ref gridView);
+            foreach (DockContentSpec w in windows)
+                w.Dispose();
+            windows.Clear();
+            mainMenu.Items.Clear();
+            if (controller != null)
+                ((UICommandsFactory)controller.Commands).Dispose();
+        }
+
+        private void BuildMenu()
+        {
+            mainMenuUpdatable = new MenuUpdatable(Environment, Commands, mainMenu, EUIElementType.eUIMenu);
+            ToolStripMenuItem file = Menu("&File",
+                Item("&New", UICommandID.NewPortfolio), Item("&Open...", UICommandID.LoadPortfolio),
+                Item("&Save", UICommandID.SavePortfolio), Item("Save &As...", UICommandID.SavePortfolioAs),
+                recentMenu, Item("E&xit", UICommandID.ExitApp));
+            Menu("&View", Item("Strategies", UICommandID.ViewStrategyTree), Item("Symbol List", UICommandID.ViewSymbolList),
+                Item("Data Range", UICommandID.ViewDataRange), Item("Portfolio Settings", UICommandID.ViewPortfolioSettings),
+                Item("RT Progress", UICommandID.ViewRTProgress), Item("Performance Graph", UICommandID.ViewPortfolioGraph));
+            Menu("&Strategy", Item("&Add Strategy", UICommandID.AddStrategy), Item("&Remove Strategy", UICommandID.RemoveStrategy),
+                Item("Check All", UICommandID.CheckAllStrategies), Item("Uncheck All", UICommandID.UncheckAllStrategies),
+                Item("Paste CSV", UICommandID.PasteAllCSV));
+            Menu("&Run", Item("&Backtest", UICommandID.BackTest), Item("&Real-Time Backtest", UICommandID.RTBackTest),
+                Item("&Auto Trade", UICommandID.AutoTrade), Item("&Finish", UICommandID.FinishRT));
+            Menu("&Tools", Item("&Preferences...", UICommandID.Preferences), Item("Restart with Defaults", UICommandID.RestartWithDefault));
+            Menu("&Help", Item("&About", UICommandID.HelpAbout));
+            UpdateRecentMenu();
+        }
+
+
+        private ToolStripMenuItem Item(string _text, UICommandID _id)
+        {
+            ToolStripMenuItem i = new ToolStripMenuItem(_text);
+            mainMenuUpdatable.RegisterItem(i, _id);
+            return i;
+        }
+
+        private ToolStripMenuItem Menu(string _text, params ToolStripItem[] _items)
+        {
+            ToolStripMenuItem m = new ToolStripMenuItem(_text);
+            m.DropDownItems.AddRange(_items);
+            mainMenu.Items.Add(m);
+            return m;
+        }
+
+        private void UpdateRecentMenu()
+        {
+            recentMenu.DropDownItems.Clear();
+            foreach (string path in workspace.RecentList.Items)
+            {
+                string p = path;
+                recentMenu.DropDownItems.Add(p, null, (s, e) => OpenWorkspace(BugSlayerClientNET.IDSGeneratorNet.nextCmdID(), p));
+            }
+            recentMenu.Enabled = recentMenu.DropDownItems.Count > 0;
+        }
+
+        private void OpenWorkspace(int cmdID, string _path)
+        {
+            SetWorkspace(new Workspace(cmdID, Environment, this, _path));
+        }
+
+        #region IWorkspaceManager
+        public bool SaveWorkspace(int cmdID)
+        {
+            bool saved = workspace.Save(cmdID);
+            if (saved)
+                AfterSave();
+            return saved;
+        }
+
+        public bool SaveWorkspaceAs(int cmdID)
+        {
+            bool saved = workspace.SaveAs(cmdID);
+            if (saved)
+                AfterSave();
+            return saved;
+        }
+
+        private void AfterSave()
+        {
+            Text = string.Format("{0} - {1}", workspace.Name, Properties.Resources.MainFormPortfolio_Backtester);
+            Environment.WspName = workspace.Name;
+            UpdateRecentMenu();
+        }
+
+        public void CreateWorkspace(int cmdID, WspCreateType _createType)
+        {
+            if (_createType == WspCreateType.New)
+            {
+                SetWorkspace(new Workspace(Environment, this));
+                return;
+            }
+            using (OpenFileDialog dlg = new OpenFileDialog { Filter = Strings.ResourceStr.SaveWSPDialogFilter })
+                if (dlg.ShowDialog(this) == DialogResult.OK)
+                    OpenWorkspace(cmdID, dlg.FileName);
+        }
+
+        public void CloseWorkspace(int cmdID)
+        {
+            SetWorkspace(new Workspace(Environment, this));
+        }
+
+        public void ExitApp(int cmdID)
+        {
+            Close();
+        }
+
+        /// <summary>Starts the program again with the default layout: the saved window settings are dropped.</summary>
+        public void RestartWithDefaultApp()
+        {
+            new Persist.PortfolioGUISettings().Reset();
+            Application.Restart();
+        }
+        #endregion
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            Properties.Settings.Default.MainFormSize = Size;
+            TearDownUI();
+            ResetObject(ref workspace);
+            base.OnFormClosed(e);
+        }
+    }
+}
