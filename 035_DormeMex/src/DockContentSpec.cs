@@ -1,15 +1,15 @@
 using System.Windows.Forms;
 using DormeMex.commands;
 using DormeMex.views;
-using WeifenLuo.WinFormsUI.Docking;
 
 namespace DormeMex
 {
     /// <summary>
-    /// A dockable window of the main form. Its hot keys are items of a hidden menu, bound to their
-    /// commands through hotkeysMenuUpdatable; closing only hides it.
+    /// A tool window of the main form (an MDI child: DockPanelSuite, served here, holds no public
+    /// theme, and its DockPanel shows nothing without one). Its hot keys are items of a hidden menu,
+    /// bound to their commands through hotkeysMenuUpdatable; closing only hides it.
     /// </summary>
-    public class DockContentSpec : DockContent
+    public class DockContentSpec : Form
     {
         private readonly MenuStrip hotkeysStrip = new MenuStrip();
         protected readonly ToolStripMenuItem hotkeysMenu = new ToolStripMenuItem();
@@ -18,10 +18,19 @@ namespace DormeMex
         public DockContentSpec()
         {
             Font = Program.GlobalFont;
-            HideOnClose = true;
             hotkeysStrip.Visible = false;
             hotkeysStrip.Items.Add(hotkeysMenu);
             Controls.Add(hotkeysStrip);
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (e.CloseReason == CloseReason.UserClosing)
+            {
+                e.Cancel = true;
+                Hide();
+            }
         }
 
         protected void InitGlobalHotKeys(MainForm _mainForm)

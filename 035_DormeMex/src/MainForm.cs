@@ -9,18 +9,16 @@ using DormeMex.views;
 using DormeMex.windows;
 using PMAdapterInterface.environment;
 using PMAdapterInterface.portfolio;
-using WeifenLuo.WinFormsUI.Docking;
 
 namespace DormeMex
 {
     /// <summary>
-    /// The main window: the open workspace, its environment and commands, the menu, and the dockable
-    /// tool windows (strategy tree, symbol list, data range, portfolio settings, ...). Creating,
+    /// The main window: the open workspace, its environment and commands, the menu, and the tool
+    /// windows as MDI children (strategy tree, symbol list, data range, portfolio settings, ...). Creating,
     /// opening, saving and closing workspaces go through it (IWorkspaceManager).
     /// </summary>
     public class MainForm : Form, IUIEnvironment, IWorkspaceManager, IVerificator
     {
-        private readonly DockPanel dockPanel = new DockPanel { Dock = DockStyle.Fill, DocumentStyle = DocumentStyle.DockingWindow };
         private readonly MenuStrip mainMenu = new MenuStrip();
         private readonly ToolStripMenuItem recentMenu = new ToolStripMenuItem("Recent Portfolios");
         private Workspace workspace;
@@ -39,7 +37,6 @@ namespace DormeMex
             Size = Properties.Settings.Default.MainFormSize;
             IsMdiContainer = true;
             MainMenuStrip = mainMenu;
-            Controls.Add(dockPanel);
             Controls.Add(mainMenu);
             Environment = new PortfolioCommon.Environment(Handle);
             PortfolioManagerSite = new PortfolioEngine.PortfolioManagerSite();
@@ -113,16 +110,16 @@ namespace DormeMex
 
         private void BuildUI()
         {
-            TreeWindow = Add(new TreeWindow(this), DockState.DockLeft);
-            GridWindow = Add(new GridWindow(this), DockState.Document);
-            DataRangeWindow = Add(new DataRangeWindow(this), DockState.DockRight);
-            PortfolioSettingsWindow = Add(new PortfolioSettingsWindow(this), DockState.DockRight);
-            RTPorogressWindow = Add(new RTProgressWindow(), DockState.Hidden);
-            ATOPTWindow = Add(new ATOPT(), DockState.Hidden);
-            RTGraphWindow = Add(new RTGraphForm(), DockState.Hidden);
-            GraphWnd = Add(new GraphWnd(), DockState.Hidden);
-            RTGraphPropertiesWindow = Add(new RTGraphPropertiesWindow(), DockState.Hidden);
-            StrategyDetailsWindow = Add(new StrategyDetails(), DockState.Hidden);
+            TreeWindow = Add(new TreeWindow(this), true);
+            GridWindow = Add(new GridWindow(this), true);
+            DataRangeWindow = Add(new DataRangeWindow(this), true);
+            PortfolioSettingsWindow = Add(new PortfolioSettingsWindow(this), true);
+            RTPorogressWindow = Add(new RTProgressWindow(), false);
+            ATOPTWindow = Add(new ATOPT(), false);
+            RTGraphWindow = Add(new RTGraphForm(), false);
+            GraphWnd = Add(new GraphWnd(), false);
+            RTGraphPropertiesWindow = Add(new RTGraphPropertiesWindow(), false);
+            StrategyDetailsWindow = Add(new StrategyDetails(), false);
 
             treeView = new DormeMex.views.TreeView(TreeWindow.Tree, Environment, PortfolioManager, controller);
             gridView = new GridView(GridWindow.Grid, Environment, PortfolioManager, Commands);
@@ -138,12 +135,15 @@ namespace DormeMex
             ((GoToEndStrategyRowCommand)f.GetCommand(UICommandID.GoToEndStrategyRow)).GridView = gridView;
             ((BeginRenameStrategyCommand)f.GetCommand(UICommandID.BeginRenameStrategy)).Editor = TreeWindow.Editor;
             BuildMenu();
+            LayoutMdi(MdiLayout.TileVertical);
         }
 
-        private T Add<T>(T _window, DockState _state) where T : DockContentSpec
+        private T Add<T>(T _window, bool _visible) where T : DockContentSpec
         {
             windows.Add(_window);
-            _window.Show(dockPanel, _state);
+            _window.MdiParent = this;
+            if (_visible)
+                _window.Show();
             return _window;
         }
 
@@ -175,7 +175,7 @@ namespace DormeMex
                 Item("Paste CSV", UICommandID.PasteAllCSV));
             Menu("&Run", Item("&Backtest", UICommandID.BackTest), Item("&Real-Time Backtest", UICommandID.RTBackTest),
                 Item("&Auto Trade", UICommandID.AutoTrade), Item("&Finish", UICommandID.FinishRT));
-            Menu("&Tools", Item("&Preferences...", UICommandID.Preferences), Item("Restart with Defaults", UICommandID.RestartWithDefault));
+            Menu("&Tools", Item("Restart with Defaults", UICommandID.RestartWithDefault));
             Menu("&Help", Item("&About", UICommandID.HelpAbout));
             UpdateRecentMenu();
         }

@@ -18,7 +18,9 @@ namespace DormeMex
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.AddMessageFilter(new AppMessageFilter());
+            // Key messages go first to the native host's window (user32; there is none off Windows).
+            if (System.Environment.OSVersion.Platform == PlatformID.Win32NT)
+                Application.AddMessageFilter(new AppMessageFilter());
             using (MainForm form = new MainForm(args.Length > 0 ? args[0] : null))
                 Application.Run(form);
             return 0;
