@@ -149,22 +149,24 @@ namespace IxteTo.ActiveObject
 		{
 			if (m_window.IsDisposed)
 				return;
+			// Closing the loop's main form ends it; under Mono, Application.ExitThread on this thread
+			// leaves Application.Run waiting.
 			if (Thread.CurrentThread == m_thread)
-				Application.ExitThread();
+				((Form)m_window).Close();
 			else
 			{
-				m_window.BeginInvoke(new MethodInvoker(Application.ExitThread));
+				m_window.BeginInvoke(new MethodInvoker(((Form)m_window).Close));
 				m_thread.Join();
 			}
 		}
 
 		private void Run()
 		{
-			m_window = new Control();
+			m_window = new Form { ShowInTaskbar = false };
 			m_window.CreateControl();
 			IntPtr handle = m_window.Handle;
 			m_ready.Set();
-			Application.Run();
+			Application.Run(new ApplicationContext((Form)m_window));
 			m_window.Dispose();
 		}
 	}

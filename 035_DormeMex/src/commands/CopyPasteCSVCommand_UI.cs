@@ -348,6 +348,15 @@ namespace DormeMex.commands
     }
 
     /// <summary>
+    /// Shows the WPF message box. Kept in its own method so that the box's assembly is loaded only
+    /// when a message is shown: Mono, which runs the program here, has no WPF.
+    /// </summary>
+    private static CustomMessageBoxResult ShowMessage(string text, string caption, CustomMessageBoxButtons buttons, CustomMessageBoxImage image, CustomMessageBoxResult defaultResult, long ownerHwnd)
+    {
+      return CustomMessageBox.Show(text, caption, buttons, image, defaultResult, ownerHwnd);
+    }
+
+    /// <summary>
     /// Normalizes a column name for comparison: lower-case, invariant culture, spaces removed, so
     /// "Data Source" matches "datasource". Throws on null.
     /// </summary>
@@ -539,7 +548,7 @@ namespace DormeMex.commands
                         string[] keys = instrumentData.Keys.Where(k => !string.IsNullOrWhiteSpace(k) && !k.Equals(currentStrategy.Name)).ToArray();
                         if (keys.Any())
                         {
-                          CustomMessageBoxResult result = CustomMessageBox.Show(String.Format("Contains data related to other strategies: \"{0}\"\r\nDo you want to insert these instruments into a {1}", string.Join(",", keys), currentStrategy.Name), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.YesNoCancel, CustomMessageBoxImage.Warning, CustomMessageBoxResult.Yes, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
+                          CustomMessageBoxResult result = ShowMessage(String.Format("Contains data related to other strategies: \"{0}\"\r\nDo you want to insert these instruments into a {1}", string.Join(",", keys), currentStrategy.Name), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.YesNoCancel, CustomMessageBoxImage.Warning, CustomMessageBoxResult.Yes, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
                           newStrategy = result == CustomMessageBoxResult.Yes;
                           if (result == CustomMessageBoxResult.Cancel)
                           {
@@ -739,7 +748,7 @@ namespace DormeMex.commands
               }
               else if (isTypeSignal && signalData.Count > 0)
               {
-                CustomMessageBox.Show("Not implemented yet", String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Error, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
+                ShowMessage("Not implemented yet", String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Error, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
                 return;
               }
             }
@@ -750,7 +759,7 @@ namespace DormeMex.commands
             // -
             if (log.Length > 0)
             {
-              CustomMessageBox.Show(log.ToString(), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
+              ShowMessage(log.ToString(), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
               return;
             }
           }
@@ -885,7 +894,7 @@ namespace DormeMex.commands
           // clipboard text was already set above when anything was copied.
           if (instruments.Length > 0)
           {
-            CustomMessageBox.Show(String.Format("Added {0} instruments.\r\n{1}", instrumentsClipboardData.Values.Sum(v => v.Count), instruments.ToString()), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Information, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
+            ShowMessage(String.Format("Added {0} instruments.\r\n{1}", instrumentsClipboardData.Values.Sum(v => v.Count), instruments.ToString()), String.Format("{0} {1}", ProductPathInfo.ProductPathInfo.ProductName, DormeMex.Properties.Resources.MainFormPortfolio_Backtester), CustomMessageBoxButtons.OK, CustomMessageBoxImage.Information, CustomMessageBoxResult.OK, ((System.Windows.Forms.Control)UIEnvironment.TreeWindow).Handle.ToInt64());
             return;
           }
           break;

@@ -1,0 +1,182 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using BrineLia;
+using DormeMex;
+using DormeMex.commands;
+using PMAdapterInterface;
+using PMAdapterInterface.commands;
+using PMAdapterInterface.environment;
+using PMAdapterInterface.portfolio;
+using PowerLanguage;
+using Xunit;
+using Instrument = PMAdapterInterface.Instrument;
+using IPortfolioStrategy = PMAdapterInterface.portfolio.IPortfolioStrategy;
+
+namespace Portfolio.Tests
+{
+    public class PortfolioTests
+    {
+        private static Instrument Symbol(string _name, EResolution _res, uint _size)
+        {
+            return new Instrument(_name, "CQG", "CME", ESymbolCategory.Future, new Resolution(_res, _size), "", "", DateTime.MinValue,
+                RequestTimeZone.Default, RequestQuoteField.Default, "", double.NaN, OptionType.NotAnOption, BuildVolumeOn.Hide,
+                double.NaN, double.NaN, double.NaN, double.NaN, false, true, 0, "", "");
+        }
+
+        private static void AddStrategy(MainForm _form)
+        {
+            _form.Commands.GetCommand(UICommandID.AddStrategy).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+        }
+
+        [Fact]
+        public void Workspace_SavedAndOpenedAgain_KeepsItsStrategies()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".pws");
+            try
+            {
+                using (MainForm empty = new MainForm())
+                using (FileStream f = File.Create(path))
+                    new BinaryFormatter().Serialize(f, empty.MakeWSPData());
+
+                using (MainForm form = new MainForm(path))
+                {
+                    AddStrategy(form);
+                    AddStrategy(form);
+                    form.PortfolioManager.Strategies[1].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                    Assert.True(form.SaveWorkspace(BugSlayerClientNET.IDSGeneratorNet.nextCmdID()));
+                }
+
+                using (MainForm reopened = new MainForm(path))
+                {
+                    IPortfolioStrategies s = reopened.PortfolioManager.Strategies;
+                    Assert.Equal(new[] { "Strategy1", "Strategy2" }, Enumerable.Range(0, s.Count).Select(i => s[i].Name));
+                    Assert.Equal("ESZ6", s[1].Grid.Symbols[0, 0].Name);
+                    Assert.Equal(Path.GetFileNameWithoutExtension(path), reopened.Environment.WspName);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void Instruments_CopiedAsTabSeparatedText_PasteIntoANewWorkspace()
+        {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                ISymbolsGrid grid = form.PortfolioManager.Strategies[0].Grid;
+                grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                grid.Symbols[0, 1] = Symbol("NQZ6", EResolution.Hour, 1);
+                form.Environment.EventsGenerators.GetGenerator(EventsID.GridContentChange).Generate(null);
+                form.TreeWindow.Tree.SelectedNode = form.TreeWindow.Tree.Root.Children[0];
+
+                form.Commands.GetCommand(UICommandID.CopyCSVInstruments).Do();
+
+                string[] rows = ClipboardUtils.GetText().Replace("\r", "").Split('\n');
+                Assert.Equal(2, rows.Length);
+                Assert.StartsWith("Strategy Name\tData Source\tInstrument\tExchange", rows[0]);
+                Assert.Contains("\tESZ6\t", rows[1]);
+                Assert.Contains("\tNQZ6\t", rows[1]);
+
+                form.CreateWorkspace(1, WspCreateType.New);
+                Assert.Equal(0, form.PortfolioManager.Strategies.Count);
+                form.Commands.GetCommand(UICommandID.PasteAllCSV).Do();
+
+                IPortfolioStrategy pasted = form.PortfolioManager.Strategies[0];
+                Assert.Equal("Strategy1", pasted.Name);
+                Assert.Equal("ESZ6", pasted.Grid.Symbols[0, 0].Name);
+                Assert.Equal(new Resolution(EResolution.Hour, 1), pasted.Grid.Symbols[0, 1].Resolution);
+            }
+        }
+
+        [Fact]
+        public void Signals_CopiedAsTabSeparatedText_WithTheirInputs()
+        {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                PortfolioEngine.SignalData signal = new PortfolioEngine.SignalData { Name = "MovAvg Cross" };
+                signal.InputNames.AddRange(new[] { "Fast", "Slow" });
+                signal.InputValues.AddRange(new[] { "9", "18" });
+                ((PortfolioEngine.StrategyData)form.PortfolioManager.Strategies[0]).SignalList.Add(signal);
+                form.Environment.EventsGenerators.GetGenerator(EventsID.SignalsCollectionChange).Generate(null);
+                form.TreeWindow.Tree.SelectedNode = form.TreeWindow.Tree.Root.Children[0];
+
+                form.Commands.GetCommand(UICommandID.CopyCSVSignals).Do();
+
+                Assert.Equal("Strategy Name\tSignal\tInput Name\tInput Value\tInput Name\tInput Value\r\nStrategy1\tMovAvg Cross\tFast\t9\tSlow\t18",
+                    ClipboardUtils.GetText());
+            }
+        }
+
+        [Fact]
+        public void Backtest_PassesThroughTheUICommandToThePortfolioManagersCommand()
+        {
+            using (MainForm form = new MainForm())
+            {
+                List<object> seen = new List<object>();
+                form.Environment.ChangesNotifier.Subscribe(ChangesCategory.CalculationExecutionChange, seen.Add);
+
+                form.Commands.GetCommand(UICommandID.BackTest).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+
+                // RunBackTestBegin, the engine's StartTest and StopTest, then RunBackTestEnd.
+                Assert.Equal(new object[] { null, CommandID.BackTest, CommandID.BackTest, null }, seen);
+            }
+        }
+
+        [Fact]
+        public void PortfolioEditingCommands_AreDisabledOutsideTheOriginalMode()
+        {
+            using (MainForm form = new MainForm())
+            {
+                PMAdapterInterface.commands.ICommandsCollection engine = form.PortfolioManager.Commands;
+                Assert.True(engine.GetCommand(CommandID.AddStrategy).Enabled);
+
+                form.Environment.CurrentMode = Mode.RT;
+
+                Assert.False(engine.GetCommand(CommandID.AddStrategy).Enabled);
+                Assert.False(form.Commands.GetCommand(UICommandID.AddStrategy).Enabled);
+                Assert.True(engine.GetCommand(CommandID.BackTest).Enabled);
+            }
+        }
+
+        [Fact]
+        public void SelectionChange_IsAnnouncedOnlyWhenTheSelectionDiffers()
+        {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                AddStrategy(form);
+                int changes = 0;
+                form.Environment.ChangesNotifier.Subscribe(ChangesCategory.CurrentSelectionChange, d => changes++);
+
+                form.Environment.DataMediator.SelectStrategy(1);
+                form.Environment.DataMediator.SelectStrategy(1);
+                form.Environment.DataMediator.SelectStrategy(0);
+
+                Assert.Equal(2, changes);
+                Assert.Equal(0, form.Environment.CurrentStrategies[0]);
+            }
+        }
+
+        [Fact]
+        public void RecentList_KeepsNewestFirstWithoutRepeats()
+        {
+            RecentPortfolioList list = new RecentPortfolioList();
+            string a = Path.Combine(Path.GetTempPath(), "a.pws"), b = Path.Combine(Path.GetTempPath(), "b.pws");
+
+            list.OnWspOpertion(a);
+            list.OnWspOpertion(b);
+            list.OnWspOpertion(a);
+
+            Assert.Equal(new[] { a, b }, list.Items.Take(2));
+            Assert.Equal(1, list.Items.Count(p => p == a));
+            Assert.Equal(list.Items, new RecentPortfolioList().Items);
+        }
+    }
+}
