@@ -21,7 +21,7 @@ namespace BrineLia
         bool HasChild(Func<ITreeBase, bool> predicate);
         void AddChild(ITreeBase child, bool isSetParent = true);
         void AddChildren(IEnumerable<ITreeBase> children, bool isSetParent = true);
-        bool RemoveChild(ITreeBase child);
+        bool RemoveChild(ITreeBase child, bool isResetParent = true, bool isDispose = false);
         void ClearChildren();
     }
 
@@ -87,10 +87,12 @@ namespace BrineLia
                 AddChild(child, isSetParent);
         }
 
-        public virtual bool RemoveChild(ITreeBase child)
+        /// <summary>Takes the child out of this node; its parent is cleared and it is disposed when asked.</summary>
+        public virtual bool RemoveChild(ITreeBase child, bool isResetParent = true, bool isDispose = false)
         {
             var removed = Children.Remove(child);
-            if (removed && child.Parent == this) child.Parent = null;
+            if (removed && isResetParent && child.Parent == this) child.Parent = null;
+            if (removed && isDispose) (child as IDisposable)?.Dispose();
             OnPropertyChanged(nameof(HasChildren));
             return removed;
         }
