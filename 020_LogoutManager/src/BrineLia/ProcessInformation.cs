@@ -9,7 +9,6 @@ using System.Windows.Threading;
 using System.Management;
 using System.Security.Principal;
 
-using BrineLia.BrabevelWPF;
 
 using BrineLia;
 

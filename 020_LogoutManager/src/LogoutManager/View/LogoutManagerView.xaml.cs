@@ -22,7 +22,7 @@ namespace LogoutManager.View
             InitializeComponent();
             // The returned hidder is not kept; the event subscription on this window keeps it
             // alive.
-            BrineLia.BrabevelWPF.ButtonsHidder.CreateHidder(this);
+            BrineLia.SimplesWPF.ButtonsHidder.CreateHidder(this);
         }
 
         protected override void OnClosing(CancelEventArgs e)
