@@ -8,6 +8,7 @@ namespace BrineLia
     /// <summary>
     /// Reads and saves settings in the registry. A path without a base key is taken under the product's
     /// key (ProductPathInfo.ProductRegistry) of HKEY_CURRENT_USER, or of HKEY_LOCAL_MACHINE when asked.
+    /// The seven-argument forms take a base key under the hive and the registry view (null: the process's own).
     /// The Read* methods return true when the value was found; when it is missing, a non-null default is
     /// stored into the value and the value is otherwise left as it was.
     /// </summary>
@@ -82,7 +83,7 @@ namespace BrineLia
         }
 
         public static bool ReadRegistryString(string basePath, string subPath, string name, ref string value,
-            string defaultValue, bool isLocalMachine, bool is64)
+            string defaultValue = null, bool isLocalMachine = false, bool? is64 = null)
         {
             return ReadString(Join(basePath, subPath), name, ref value, defaultValue, isLocalMachine, is64, true);
         }
@@ -110,7 +111,7 @@ namespace BrineLia
         }
 
         public static bool SaveRegistryString(string basePath, string subPath, string name, string value,
-            out string errorMessage, bool isLocalMachine, bool is64)
+            out string errorMessage, bool isLocalMachine, bool? is64)
         {
             return WriteValue(Join(basePath, subPath), name, value ?? string.Empty, RegistryValueKind.String, out errorMessage, isLocalMachine, is64);
         }
@@ -154,7 +155,7 @@ namespace BrineLia
         }
 
         public static bool ReadRegistryDWORD(string basePath, string subPath, string name, ref int value,
-            int? defaultValue, bool isLocalMachine, bool is64)
+            int? defaultValue, bool isLocalMachine, bool? is64)
         {
             return ReadDword(Join(basePath, subPath), name, ref value, defaultValue, isLocalMachine, is64);
         }
@@ -181,7 +182,7 @@ namespace BrineLia
         }
 
         public static bool SaveRegistryDWORD(string basePath, string subPath, string name, int value,
-            out string errorMessage, bool isLocalMachine, bool is64)
+            out string errorMessage, bool isLocalMachine, bool? is64)
         {
             return WriteValue(Join(basePath, subPath), name, value, RegistryValueKind.DWord, out errorMessage, isLocalMachine, is64);
         }
@@ -195,7 +196,7 @@ namespace BrineLia
         }
 
         public static bool ReadRegistryDouble(string basePath, string subPath, string name, ref double value,
-            bool isLocalMachine, double? defaultValue, bool is64)
+            bool isLocalMachine, double? defaultValue, bool? is64)
         {
             return ReadDouble(Join(basePath, subPath), name, ref value, defaultValue, isLocalMachine, is64);
         }
@@ -226,7 +227,7 @@ namespace BrineLia
         }
 
         public static bool SaveRegistryDouble(string basePath, string subPath, string name, double value,
-            out string errorMessage, bool isLocalMachine, bool is64)
+            out string errorMessage, bool isLocalMachine, bool? is64)
         {
             return WriteValue(Join(basePath, subPath), name, value.ToString("R", CultureInfo.InvariantCulture),
                 RegistryValueKind.String, out errorMessage, isLocalMachine, is64);

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using RSUtility.ViewModel;
 using BrineLia.SyraRia;
-using BrineLia.VisualAccess.WPF;
 using WPFControls;
 
 namespace RSUtility.View

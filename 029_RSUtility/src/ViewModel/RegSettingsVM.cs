@@ -164,7 +164,7 @@ namespace RSUtility.ViewModel
                     string.Format("{0}",BugSlayerRegistry),
                     "BugSlayer\\Log Directory",
                     Properties.Resources.MC_10330,
-                    ProductPathInfo.ProductPathInfo.LocalApplicationDataPath),
+                    ProductPathInfo.ProductPathInfo.LocalApplicationDataPath, false),
 
                 new RegItemBool(
                     "BugSlayer: Быстрый логгер",
@@ -181,7 +181,7 @@ namespace RSUtility.ViewModel
                     RegistryValueKind.DWord,
                     string.Format("{0}\\StudyRunner", PowerLanguageRegistry),
                     "NumberOfThreadsOnOptimization",
-                    Properties.Resources.Optimization, 0),
+                    Properties.Resources.Optimization, 0, false),
 
                 new RegItemInt(
                     "Логирование разницы времени компьютера и бара / сек",
@@ -189,7 +189,7 @@ namespace RSUtility.ViewModel
                     RegistryValueKind.DWord,
                     string.Format("{0}\\StudyRunner", PowerLanguageRegistry),
                     "TraceBarDateTimeDelay_in_sec",
-                    Properties.Resources.MC_20588, 0),
+                    Properties.Resources.MC_20588, 0, false),
 
                 new RegItemInt(
                     "Частота сравнения времени компьютера и бара / мсек",
@@ -197,7 +197,7 @@ namespace RSUtility.ViewModel
                     RegistryValueKind.DWord,
                     string.Format("{0}\\StudyRunner", PowerLanguageRegistry),
                     "CheckBarDateTimePeriod_in_ms",
-                    Properties.Resources.MC_20588, 60000),
+                    Properties.Resources.MC_20588, 60000, false),
 
                 new RegItemInt(
                     "AutoTrading: Дополнительный инструментарий для анализа генерирования ордеров",
@@ -205,7 +205,7 @@ namespace RSUtility.ViewModel
                     RegistryValueKind.DWord,
                     string.Format("{0}\\StudyRunner", PowerLanguageRegistry),
                     "DumpStrategySendedOrders",
-                    Properties.Resources.MC_18988, 0),
+                    Properties.Resources.MC_18988, 0, false),
 
             };
         }
