@@ -37,7 +37,7 @@ namespace QuandlDataFeed
             // MinValue for both ends means no time range has been set.
             m_finish = m_start = DateTime.MinValue;
             m_Resolution = 0;
-            m_status = ConnectionStatus.DISCONNECTED;
+            m_status = ConnectionStatus.eCS_OFFLINE;
         }
     }
 }

@@ -21,7 +21,7 @@ namespace QuandlDataFeed.ViewModel {
 			}
 		}
 
-		private SymbolCategory _category= SymbolCategory.Undefined;
+		private SymbolCategory _category= SymbolCategory.eSC_STOCK;
 		public SymbolCategory Category {
 			get {return _category;}
 			set {
@@ -52,7 +52,7 @@ namespace QuandlDataFeed.ViewModel {
 			}
 		}
 
-		private PriceScaleCodes _priceScale = PriceScaleCodes.SCALE_COMMON;
+		private PriceScaleCodes _priceScale = PriceScaleCodes.BASECODE_E;
 		public PriceScaleCodes PriceScale {
 			get {	return _priceScale;}
 			set {

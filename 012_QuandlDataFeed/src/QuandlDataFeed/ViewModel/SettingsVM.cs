@@ -212,7 +212,7 @@ namespace QuandlDataFeed.ViewModel
                 try
                 {
                     // если все хорошо - окно выдает положительный результат
-                    if (service.Settings.ShowProperties(ref settings, ref error) && settings != null)
+                    if (service.Settings.ShowProperties(out settings, out error) && settings != null)
                     {
                         // заполнение настроек
                         ApiKey = settings.ApiKey;
