@@ -1,17 +1,24 @@
 using System;
+using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using BrineLia.SimplesWinForms;
+using WpfScrollBar = System.Windows.Controls.Primitives.ScrollBar;
+using WpfScrollEventArgs = System.Windows.Controls.Primitives.ScrollEventArgs;
+using WpfScrollEventHandler = System.Windows.Controls.Primitives.ScrollEventHandler;
 
 namespace BrineLia.SimplesWPF
 {
     /// <summary>
-    /// A WPF element that shows a CustomDataGridView. The grid's events are the grid's own (their sender is
-    /// the CustomDataGridView, whose Tag is this element); the grid draws cells through CustomDataGrid, or
-    /// through the DataContext when that is an ICustomDataGridView.
+    /// A WPF element that shows a CustomDataGridView with WPF scroll bars beside it (the grid's own are
+    /// off). The grid's events are the grid's own: their sender is the CustomDataGridView, whose Tag is this
+    /// element. The grid draws its cells through CustomDataGrid, or through the DataContext when that is an
+    /// ICustomDataGridView.
     /// </summary>
-    public class CustomGridView : WindowsFormsHost
+    public class CustomGridView : System.Windows.Controls.UserControl, IDisposable
     {
         public static readonly DependencyProperty DataSourceProperty = DependencyProperty.Register(
             "DataSource", typeof(object), typeof(CustomGridView),
@@ -33,27 +40,59 @@ namespace BrineLia.SimplesWPF
             "GridVisible", typeof(bool), typeof(CustomGridView),
             new PropertyMetadata(true, (d, e) => ((CustomGridView)d).CustomDgv.Visible = (bool)e.NewValue));
 
-        public static readonly DependencyProperty IsVerticalScrollingVisibleProperty = DependencyProperty.Register(
-            "IsVerticalScrollingVisible", typeof(bool), typeof(CustomGridView),
-            new PropertyMetadata(false, (d, e) => ((CustomGridView)d).IsVerticalScrollingVisibleChanged?.Invoke(d, e)));
-
+        private readonly WindowsFormsHost _host;
         private int _layoutSuspends;
+        private bool _isSyncing;
 
         public CustomGridView()
         {
-            CustomDgv = new CustomDataGridView { Tag = this, Dock = DockStyle.Fill };
-            Child = CustomDgv;
-            CustomDgv.Scroll += (s, e) =>
+            CustomDgv = new CustomDataGridView { Tag = this, Dock = DockStyle.Fill, ScrollBars = ScrollBars.None };
+            _host = new WindowsFormsHost { Child = CustomDgv };
+            CustomVerticalScroll = new WpfScrollBar { Orientation = System.Windows.Controls.Orientation.Vertical, Visibility = Visibility.Collapsed, SmallChange = 1 };
+            CustomHorizontalScroll = new WpfScrollBar { Orientation = System.Windows.Controls.Orientation.Horizontal, Visibility = Visibility.Collapsed, SmallChange = 20 };
+
+            var root = new Grid();
+            root.ColumnDefinitions.Add(new ColumnDefinition());
+            root.ColumnDefinitions.Add(new ColumnDefinition { Width = GridLength.Auto });
+            root.RowDefinitions.Add(new RowDefinition());
+            root.RowDefinitions.Add(new RowDefinition { Height = GridLength.Auto });
+            Grid.SetColumn(CustomVerticalScroll, 1);
+            Grid.SetRow(CustomHorizontalScroll, 1);
+            root.Children.Add(_host);
+            root.Children.Add(CustomVerticalScroll);
+            root.Children.Add(CustomHorizontalScroll);
+            Content = root;
+
+            CustomHorizontalScroll.Scroll += (s, e) =>
             {
-                if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll)
-                    HorizontalScrolling?.Invoke(this, e);
+                SetHorisontalScrollValue(e);
+                HorizontalScrolling?.Invoke(this, e);
             };
-            CustomDgv.CustomVerticalScroll.VisibleChanged += (s, e) =>
-                IsVerticalScrollingVisible = CustomDgv.CustomVerticalScroll.Visible;
+            CustomHorizontalScroll.ValueChanged += (s, e) => ApplyHorizontal();
+            CustomVerticalScroll.ValueChanged += (s, e) => ApplyVertical();
+            CustomDgv.Scroll += (s, e) => UpdateScrollBars();
+            CustomDgv.Resize += (s, e) => UpdateScrollBars();
+            CustomDgv.RowsAdded += (s, e) => UpdateScrollBars();
+            CustomDgv.RowsRemoved += (s, e) => UpdateScrollBars();
+            CustomDgv.ColumnWidthChanged += (s, e) => UpdateScrollBars();
+            CustomDgv.ColumnStateChanged += (s, e) => UpdateScrollBars();
+            CustomDgv.DataBindingComplete += (s, e) => UpdateScrollBars();
+            CustomDgv.MouseWheel += (s, e) =>
+            {
+                if (CustomVerticalScroll.Visibility == Visibility.Visible)
+                    CustomVerticalScroll.Value = Math.Max(0, Math.Min(CustomVerticalScroll.Maximum,
+                        CustomVerticalScroll.Value - Math.Sign(e.Delta) * SystemInformation.MouseWheelScrollLines));
+            };
             DataContextChanged += (s, e) => UpdateCustomDataGrid();
         }
 
         public CustomDataGridView CustomDgv { get; }
+
+        /// <summary>The vertical bar: its value is the first row shown.</summary>
+        public WpfScrollBar CustomVerticalScroll { get; }
+
+        /// <summary>The horizontal bar: its value is the grid's horizontal offset in pixels.</summary>
+        public WpfScrollBar CustomHorizontalScroll { get; }
 
         public object DataSource
         {
@@ -85,16 +124,15 @@ namespace BrineLia.SimplesWPF
             set { SetValue(GridVisibleProperty, value); }
         }
 
-        public bool IsVerticalScrollingVisible
+        /// <summary>Raised when the vertical bar is shown or hidden.</summary>
+        public event DependencyPropertyChangedEventHandler IsVerticalScrollingVisibleChanged
         {
-            get { return (bool)GetValue(IsVerticalScrollingVisibleProperty); }
-            private set { SetValue(IsVerticalScrollingVisibleProperty, value); }
+            add { CustomVerticalScroll.IsVisibleChanged += value; }
+            remove { CustomVerticalScroll.IsVisibleChanged -= value; }
         }
 
-        public event DependencyPropertyChangedEventHandler IsVerticalScrollingVisibleChanged;
-
-        /// <summary>Raised (with this element as sender) when the grid scrolls horizontally.</summary>
-        public event ScrollEventHandler HorizontalScrolling;
+        /// <summary>Raised (with this element as sender) when the user scrolls the horizontal bar.</summary>
+        public event WpfScrollEventHandler HorizontalScrolling;
 
         public DataGridViewColumnCollection Columns => CustomDgv.Columns;
 
@@ -103,10 +141,6 @@ namespace BrineLia.SimplesWPF
             get { return CustomDgv.RowHeadersVisible; }
             set { CustomDgv.RowHeadersVisible = value; }
         }
-
-        public System.Windows.Forms.ScrollBar CustomHorizontalScroll => CustomDgv.CustomHorizontalScroll;
-
-        public System.Windows.Forms.ScrollBar CustomVerticalScroll => CustomDgv.CustomVerticalScroll;
 
         public bool IsLayoutSuspended => _layoutSuspends > 0;
 
@@ -120,19 +154,72 @@ namespace BrineLia.SimplesWPF
         {
             if (_layoutSuspends > 0) _layoutSuspends--;
             CustomDgv.ResumeLayout();
+            UpdateScrollBars();
         }
 
-        /// <summary>Scrolls the grid to the position another grid's scroll event reports.</summary>
-        public void SetHorisontalScrollValue(ScrollEventArgs e)
+        /// <summary>Scrolls the grid to the position a scroll event reports (this grid's or another's).</summary>
+        public void SetHorisontalScrollValue(WpfScrollEventArgs e)
         {
-            if (e.NewValue >= 0)
-                CustomDgv.HorizontalScrollingOffset = e.NewValue;
+            CustomHorizontalScroll.Value = Math.Max(CustomHorizontalScroll.Minimum, Math.Min(CustomHorizontalScroll.Maximum, e.NewValue));
+            ApplyHorizontal();
+        }
+
+        private void ApplyHorizontal()
+        {
+            if (_isSyncing) return;
+            var offset = (int)Math.Round(CustomHorizontalScroll.Value);
+            if (offset >= 0 && CustomDgv.HorizontalScrollingOffset != offset)
+                CustomDgv.HorizontalScrollingOffset = offset;
+        }
+
+        private void ApplyVertical()
+        {
+            if (_isSyncing || CustomDgv.RowCount == 0) return;
+            var row = Math.Max(0, Math.Min(CustomDgv.RowCount - 1, (int)Math.Round(CustomVerticalScroll.Value)));
+            if (CustomDgv.FirstDisplayedScrollingRowIndex != row)
+                CustomDgv.FirstDisplayedScrollingRowIndex = row;
+        }
+
+        /// <summary>Sets the bars' ranges and positions from the grid, and shows only the bars needed.</summary>
+        private void UpdateScrollBars()
+        {
+            if (IsLayoutSuspended) return;
+            _isSyncing = true;
+            try
+            {
+                var columnsWidth = CustomDgv.Columns.GetColumnsWidth(DataGridViewElementStates.Visible)
+                                   + (CustomDgv.RowHeadersVisible ? CustomDgv.RowHeadersWidth : 0);
+                var width = Math.Max(0, CustomDgv.ClientSize.Width);
+                CustomHorizontalScroll.Maximum = Math.Max(0, columnsWidth - width);
+                CustomHorizontalScroll.ViewportSize = width;
+                CustomHorizontalScroll.LargeChange = Math.Max(1, width);
+                CustomHorizontalScroll.Value = Math.Min(CustomHorizontalScroll.Maximum, CustomDgv.HorizontalScrollingOffset);
+                CustomHorizontalScroll.Visibility = columnsWidth > width ? Visibility.Visible : Visibility.Collapsed;
+
+                var rows = CustomDgv.Rows.GetRowCount(DataGridViewElementStates.Visible);
+                var shown = Math.Max(1, CustomDgv.DisplayedRowCount(false));
+                CustomVerticalScroll.Maximum = Math.Max(0, rows - shown);
+                CustomVerticalScroll.ViewportSize = shown;
+                CustomVerticalScroll.LargeChange = shown;
+                CustomVerticalScroll.Value = Math.Min(CustomVerticalScroll.Maximum, Math.Max(0, CustomDgv.FirstDisplayedScrollingRowIndex));
+                CustomVerticalScroll.Visibility = rows > shown ? Visibility.Visible : Visibility.Collapsed;
+            }
+            finally
+            {
+                _isSyncing = false;
+            }
         }
 
         private void UpdateCustomDataGrid()
         {
             CustomDgv.CustomDataGrid = CustomDataGrid ?? DataContext as ICustomDataGridView;
             CustomDgv.Invalidate();
+        }
+
+        public void Dispose()
+        {
+            _host.Dispose();
+            CustomDgv.Dispose();
         }
 
         public event DataGridViewColumnEventHandler ColumnAdded

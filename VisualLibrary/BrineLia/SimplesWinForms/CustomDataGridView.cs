@@ -53,10 +53,6 @@ namespace BrineLia.SimplesWinForms
             }
         }
 
-        public ScrollBar CustomHorizontalScroll => HorizontalScrollBar;
-
-        public ScrollBar CustomVerticalScroll => VerticalScrollBar;
-
         private Font GetFont(ETypeTextSize size)
         {
             switch (size)
