@@ -183,25 +183,30 @@ namespace HistoryLoaderDialogs
             }
             catch (TaskAddException aException)
             {
-                CustomMessageBox.Show(aException.Message, "Task can't be activated",
-                    CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK);
+                ShowError(aException.Message, "Task can't be activated", CustomMessageBoxImage.Warning);
             }
             catch (COMException comException)
             {
-                CustomMessageBox.Show(comException.Message, "COM Error",
-                    CustomMessageBoxButtons.OK, CustomMessageBoxImage.Error, CustomMessageBoxResult.OK);
+                ShowError(comException.Message, "COM Error", CustomMessageBoxImage.Error);
             }
             catch (IOException ioException)
             {
-                CustomMessageBox.Show(ioException.Message, "Input/Output Exception",
-                    CustomMessageBoxButtons.OK, CustomMessageBoxImage.Error, CustomMessageBoxResult.OK);
+                ShowError(ioException.Message, "Input/Output Exception", CustomMessageBoxImage.Error);
             }
             catch (Exception ex)
             {
-                CustomMessageBox.Show(ex.Message, "Scheduler API Exception",
-                    CustomMessageBoxButtons.OK, CustomMessageBoxImage.Error, CustomMessageBoxResult.OK);
+                ShowError(ex.Message, "Scheduler API Exception", CustomMessageBoxImage.Error);
             }
             return false;
+        }
+
+        /// <summary>
+        /// Kept apart from TryAddToScheduler so that registering a task touches no window class
+        /// unless there is an error to show.
+        /// </summary>
+        private static void ShowError(string message, string caption, CustomMessageBoxImage image)
+        {
+            CustomMessageBox.Show(message, caption, CustomMessageBoxButtons.OK, image, CustomMessageBoxResult.OK);
         }
 
         /// <summary>
