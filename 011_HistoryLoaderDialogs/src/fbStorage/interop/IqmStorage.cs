@@ -7,7 +7,7 @@ namespace fbStorage.interop
   #region COM interface IqmStorage definition
 
   /// <summary>
-  /// A local type-equivalent declaration. Only SelectDataFeed2 is declared, and its DispId must
+  /// The storage object's interface, with the members that are called. SelectDataFeed2's DispId must
   /// match the storage object.
   /// </summary>
   [ComImport]
