@@ -430,6 +430,8 @@ namespace HistoryLoaderDialogs
                 return Properties.Resources.EditTaskModelView_ApplyCommand_Name_Used_;
             if (!Symbols.Any())
                 return Properties.Resources.EditTaskModelView_ApplyCommand_SymbolList_Empty_;
+            if (Symbols.Any(s => s.Fields == 0))
+                return Properties.Resources.EditTaskModelView_ApplyCommand_No_Quotes_;
             if (SymbolsInUse != null && Symbols.Any(s => SymbolsInUse.ToArray().Any(u => u.SymbolName == s.SymbolName &&
                 u.DataFeedName == s.SymbolDataFeed && u.Exchange == s.SymbolExchange && u.Category == s.CategoryEx)))
                 return Properties.Resources.ErrorAddSymbolsAlreadyInUse;
