@@ -1,7 +1,8 @@
 // Stand-in for the broker's .NET API (Com.Lmax.Api), which no registry serves. Only the members
 // that 009 and 054 call. The broker's servers can't be reached from here, so LmaxApi.Login opens an
 // in-process session: it accepts orders and cancels and reports them back through OrderChanged as
-// the broker would, but it has no market, so orders stay working until cancelled.
+// the broker would, but it has no market, so orders stay working until cancelled, and no instrument
+// catalogue, so searches find nothing.
 using System;
 using System.Collections.Generic;
 using Com.Lmax.Api.Order;
@@ -17,6 +18,14 @@ namespace Com.Lmax.Api
     public delegate void OnFailure(FailureResponse failureResponse);
     public delegate void OnInstructionResponse(string instructionId);
     public delegate void OnOrderEvent(Com.Lmax.Api.Order.Order order);
+    public delegate void OnSearchResponse(List<Com.Lmax.Api.Reference.Instrument> instruments, bool hasMoreResults);
+
+    public sealed class SearchRequest
+    {
+        public SearchRequest(string query, long offsetInstrumentId) { Query = query; OffsetInstrumentId = offsetInstrumentId; }
+        public string Query { get; private set; }
+        public long OffsetInstrumentId { get; private set; }
+    }
 
     public sealed class FailureResponse
     {
@@ -62,6 +71,7 @@ namespace Com.Lmax.Api
         void PlaceStopOrder(StopOrderSpecification spec, OnInstructionResponse onSuccess, OnFailure onFailure);
         void CancelOrder(CancelOrderRequest request, OnInstructionResponse onSuccess, OnFailure onFailure);
         void Logout(OnSuccess onSuccess, OnFailure onFailure);
+        void SearchInstruments(SearchRequest request, OnSearchResponse onResponse, OnFailure onFailure);
     }
 
     sealed class Session : ISession
@@ -108,6 +118,13 @@ namespace Com.Lmax.Api
             onSuccess(request.InstructionId);
             if (OrderChanged != null)
                 OrderChanged(new Com.Lmax.Api.Order.Order(order.InstructionId, order.InstrumentId, order.Quantity, order.FilledQuantity, order.Quantity - order.FilledQuantity, order.LimitPrice, order.StopPrice));
+        }
+
+        /// <summary>No broker catalogue here: every search finds nothing.</summary>
+        public void SearchInstruments(SearchRequest request, OnSearchResponse onResponse, OnFailure onFailure)
+        {
+            if (m_logged_out) { onFailure(new FailureResponse(true, "session is logged out")); return; }
+            onResponse(new List<Com.Lmax.Api.Reference.Instrument>(), false);
         }
 
         public void Logout(OnSuccess onSuccess, OnFailure onFailure)
@@ -177,5 +194,20 @@ namespace Com.Lmax.Api.Order
         public decimal CancelledQuantity { get; private set; }
         public decimal? LimitPrice { get; private set; }
         public decimal? StopPrice { get; private set; }
+    }
+}
+
+namespace Com.Lmax.Api.Reference
+{
+    /// <summary>A tradable instrument as the broker lists it.</summary>
+    public sealed class Instrument
+    {
+        public Instrument(long id, string name, string currency, decimal contractSize, decimal tickSize)
+        { Id = id; Name = name; Currency = currency; ContractSize = contractSize; TickSize = tickSize; }
+        public long Id { get; private set; }
+        public string Name { get; private set; }
+        public string Currency { get; private set; }
+        public decimal ContractSize { get; private set; }
+        public decimal TickSize { get; private set; }
     }
 }

@@ -111,6 +111,26 @@ namespace LMAX.Server
 
 			public event OnOrderEvent OrderChanged;
 
+			/// <summary>Reads the broker's instrument list, page by page, into the symbology.</summary>
+			internal void LoadInstruments()
+			{
+				bool more = true;
+				long offset = 0;
+				while (more)
+				{
+					more = false;
+					Session.SearchInstruments(new SearchRequest("", offset), (instruments, has_more) =>
+					{
+						foreach (Com.Lmax.Api.Reference.Instrument i in instruments)
+						{
+							m_symbology.Add(new LMAX.Common.Instrument { MyID = i.Id, Name = i.Name, Description = i.Name, Currency = i.Currency, LotSize = i.ContractSize, TickSize = i.TickSize });
+							offset = i.Id;
+						}
+						more = has_more && instruments.Count > 0;
+					}, Utils.FailureCallback("instrument list"));
+				}
+			}
+
 			private void OnOrderChanged(Com.Lmax.Api.Order.Order _order)
 			{
 				OnOrderEvent h = OrderChanged;
@@ -151,6 +171,7 @@ namespace LMAX.Server
 					new LmaxApi(_params.Url).Login(new LoginRequest(_params.UserName, _params.Password, _params.ProductType),
 						session => { m_core.Session = session; m_user = _params.UserName; },
 						Utils.FailureCallback("login of " + _params.UserName));
+					m_core.LoadInstruments();
 				}
 				catch
 				{
@@ -203,6 +224,8 @@ namespace LMAX.Server
 		private readonly Dictionary<long, RTHandler> m_rt = new Dictionary<long, RTHandler>();
 
 		public Instrument[] Items { get { lock (m_items) return m_items.Values.ToArray(); } }
+
+		internal void Add(Instrument _instrument) { lock (m_items) m_items[_instrument.MyID] = _instrument; }
 
 		public bool TryGetByID(string _id, out Instrument _instrument)
 		{
