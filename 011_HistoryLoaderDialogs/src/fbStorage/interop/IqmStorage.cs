@@ -13,13 +13,15 @@ namespace fbStorage.interop
   [ComImport]
   //Interface ID: {66F2B708-F034-48E2-A79C-ACF78B2E9576}
   [Guid("66F2B708-F034-48E2-A79C-ACF78B2E9576")]
-  [TypeIdentifier]
   public interface IqmStorage
   {
     // visible methods are....
     [DispId(53)]
     [return: MarshalAs(UnmanagedType.Interface)]
     ItsTable SelectDataFeed2([In] [MarshalAs(UnmanagedType.Interface)] ItsRequest Request);
+
+    void ExecuteSQL([In] [MarshalAs(UnmanagedType.BStr)] string SQL, [In] [MarshalAs(UnmanagedType.Struct)] object Params,
+      [In] [MarshalAs(UnmanagedType.Interface)] ItsTable Table);
   }
 
   #endregion
