@@ -5,6 +5,7 @@ using System.Runtime.Remoting;
 using System.Runtime.Serialization.Formatters;
 using System.Windows.Forms;
 using ProductPathInfo;
+using TTATPlugin.TTServiceRef;
 
 namespace TTServiceLib
 {

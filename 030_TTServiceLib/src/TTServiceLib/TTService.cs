@@ -12,7 +12,7 @@ using System.Windows.Forms;
 using IxteTo;
 using IxteTo.Common;
 using IxteTo.DataFeeds;
-using IxteTo.ExceptionReporter;
+using TTATPlugin.TTServiceRef;
 
 namespace TTServiceLib
 {
