@@ -108,9 +108,9 @@ namespace FTOrderMon {
 
           var sp = new ShowParameters {
             ShowType = (spid > 0 && sid > 0)
-                         ? FTOProxy.EnumsType.ETypeShow.eUpdateExisting
-                         : FTOProxy.EnumsType.ETypeShow.eAdd,
-            ViewType = FTOProxy.EnumsType.ETypeView.eDefault,
+                         ? FTOProxy.EnumsType.ETypeShow.Strategy
+                         : FTOProxy.EnumsType.ETypeShow.Main,
+            ViewType = FTOProxy.EnumsType.ETypeView.Window,
             StrategyProcessId = spid,
             StrategyId = sid,
             OwnerProcessId = opid

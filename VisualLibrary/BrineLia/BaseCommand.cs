@@ -10,14 +10,15 @@ namespace BrineLia
         private readonly Predicate<object> _canExecute;
 
         public BaseCommand(Action execute, Func<bool> canExecute = null)
-            : this(_ => execute(), canExecute == null ? (Predicate<object>)null : _ => canExecute())
+            : this(_ => execute(), canExecute)
         {
         }
 
-        public BaseCommand(Action<object> execute, Predicate<object> canExecute = null)
+        /// <summary>The can-execute test takes no parameter: callers pass () => ... or null (044, 052).</summary>
+        public BaseCommand(Action<object> execute, Func<bool> canExecute = null)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute;
+            _canExecute = canExecute == null ? (Predicate<object>)null : _ => canExecute();
         }
 
         public event EventHandler CanExecuteChanged

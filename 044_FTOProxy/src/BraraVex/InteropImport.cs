@@ -190,6 +190,7 @@ namespace StrategyOrdersMonitor.Interop
 		/// Sell is -1 and Buy is 1, so the value can be used as a sign.
 		/// </summary>
 		FTBS_Sell = -1,
+		FTBS_Unknown = 0,
 		FTBS_Buy = 1
 	}
 

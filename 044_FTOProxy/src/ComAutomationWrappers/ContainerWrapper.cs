@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using BrineLia;
-using SimplesNET.FinTeam;
 using BraraVex;
 
 namespace ComAutomationWrappers
@@ -129,7 +128,7 @@ namespace ComAutomationWrappers
             {
                 // Releases the COM reference and clears the field, so calling Dispose again does
                 // nothing.
-                BrineLia.COMUtils.ReleaseComRef<IBraraVexServer>(_container);
+                BrineLia.COMUtils.ReleaseComRef(ref _container);
                 _container = null;
             }
         }

@@ -7,7 +7,7 @@ using BraraVex;
 
 namespace BrineLia
 {
-  class ComAutomationServerHelpers
+  public class ComAutomationServerHelpers
   {
     [DllImport("ole32.dll")]
     private static extern void CreateBindCtx(int reserved, out IBindCtx ppbc);

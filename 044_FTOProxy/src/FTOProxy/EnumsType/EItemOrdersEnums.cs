@@ -44,7 +44,8 @@ namespace FTOProxy.EnumsType
 		Equity,
 		MarketPosition,
 		AverageEntryPrice,
-		OpenProfit
+		OpenProfit,
+		StrategyStatus
 	}
 
 	/// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using BrineLia;
-using SimplesNET.SimplesWinForms;
+using BrineLia.SimplesWinForms;
 using FTOProxy.EnumsType;
 using FTOProxy.Model.Settings;
 

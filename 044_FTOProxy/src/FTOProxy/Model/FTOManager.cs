@@ -2,7 +2,6 @@ using ComAutomationWrappers;
 using FTOProxy.Interface;
 using FTOProxy.Model.MCData;
 using Newtonsoft.Json;
-using PriceFormatUtils;
 using BrineLia;
 using StrategyOrdersMonitor.Interop;
 using System;

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using FTOProxy.ViewModel;
+using FTOProxy.ViewModel.Settings;
 
 namespace FTOProxy.TemplateSelectors
 {

@@ -4,6 +4,7 @@ using Microsoft.Win32;
 using BrineLia;
 using BrineLia.SimplesWPF;
 using FTOProxy.ViewModel;
+using FTOProxy.ViewModel.Settings;
 using FTOProxy.Model;
 
 namespace FTOProxy.View

@@ -17,7 +17,6 @@ using FTOProxy.Model.MCData;
 using FTOProxy.Model.Settings;
 using FTOProxy.ViewModel;
 using BrineLia;
-using SimplesNET.GeneralPreferenceManager;
 using BrineLia.SimplesWPF;
 
 namespace FTOProxy.ViewElements

@@ -1,11 +1,10 @@
 using FTOProxy.EnumsType;
 using FTOProxy.Helper;
 using FTOProxy.Model;
-using FTOProxy.Model.Protos;
 using FTOProxy.Model.Settings;
 using FTOProxy.ViewModel;
 using BrineLia;
-using SimplesNET.SimplesWinForms;
+using BrineLia.SimplesWinForms;
 using BrineLia.SimplesWPF;
 using System;
 using System.Collections.Generic;
@@ -24,7 +23,7 @@ using DataGridViewColumnEventArgs = System.Windows.Forms.DataGridViewColumnEvent
 using FontStyle = System.Windows.FontStyle;
 using UserControl = System.Windows.Controls.UserControl;
 using DataGrid = System.Windows.Controls.DataGrid;
-using ScrollEventArgs = System.Windows.Controls.Primitives.ScrollEventArgs;
+using ScrollEventArgs = System.Windows.Forms.ScrollEventArgs;
 using Util = FTOProxy.Helper.Utils;
 
 namespace FTOProxy.ViewElements
@@ -439,7 +438,7 @@ namespace FTOProxy.ViewElements
         /// refreshed for nothing.
         /// </summary>
         private void CheckVerticalScrollSpace() {
-            bool isAnyVerticalScroll = Grids.Any(g => g.Visibility == Visibility.Visible && g.CustomVerticalScroll.Visibility == Visibility.Visible);
+            bool isAnyVerticalScroll = Grids.Any(g => g.Visibility == Visibility.Visible && g.CustomVerticalScroll.Visible);
             if (isAnyVerticalScroll != IsAnyVerticalScrollView) {
                 IsAnyVerticalScrollView = isAnyVerticalScroll;
             }

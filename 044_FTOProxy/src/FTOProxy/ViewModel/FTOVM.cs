@@ -13,7 +13,7 @@ using System.Windows;
 using System.Windows.Input;
 
 using BrineLia;
-using SimplesNET.SimplesWinForms;
+using BrineLia.SimplesWinForms;
 using FTOProxy.Model;
 using FTOProxy.Interface;
 using Microsoft.Win32;
@@ -30,7 +30,6 @@ using System.Windows.Interop;
 using System.Reflection;
 using BugSlayerClientNET;
 using Newtonsoft.Json;
-using VisualLibrary.PriceRelated;
 
 namespace FTOProxy.ViewModel
 {
@@ -722,11 +721,11 @@ namespace FTOProxy.ViewModel
                                     {
                                         // Columns with no export type get an indexed name so that
                                         // recordset field names stay unique.
-                                        rs.Fields.Append((table.Columns[i].TypeExport != ETypeExport.None) ? table.Columns[i].Name : string.Format("table.Columns[i].Name_{0}", i),
+                                        rs.Fields.Append((table.Columns[i].TypeExport != ETypeExport.Empty) ? table.Columns[i].Name : string.Format("table.Columns[i].Name_{0}", i),
                                             Utils.GetTypeADODB(table.Columns[i].TypeExport), Utils.GetTypeSizeADODB(table.Columns[i].TypeExport));
 
                                         if (settings.IsShowHeaders)
-                                            rsHeaders.Fields.Append(((table.Columns[i].TypeExport != ETypeExport.None) ? table.Columns[i].Name : string.Format("table.Columns[i].Name_{0}", i)), 200, 700);
+                                            rsHeaders.Fields.Append(((table.Columns[i].TypeExport != ETypeExport.Empty) ? table.Columns[i].Name : string.Format("table.Columns[i].Name_{0}", i)), 200, 700);
                                     }
 
                                     // The recordset is opened in memory without a connection. This

@@ -1,5 +1,5 @@
 using BrineLia;
-using SimplesNET.SimplesWinForms;
+using BrineLia.SimplesWinForms;
 using StrategyOrdersMonitor.Interop;
 using System;
 using System.Collections.Generic;
@@ -9,7 +9,6 @@ using FTOProxy.Helper;
 using System.Windows.Media;
 using System.Text;
 using FTOProxy.EnumsType;
-using PriceFormatUtils;
 using System.Windows.Input;
 using System.Diagnostics;
 

@@ -1,7 +1,5 @@
 using FTOProxy.Interface;
-using ResourcesManaged.Util;
 using FTOProxy.Properties;
-using ResourcesManaged.Helpers;
 
 
 namespace FTOProxy.ViewModel.Settings

@@ -5,7 +5,6 @@ using FTOProxy.Interface;
 using FTOProxy.Model;
 using FTOProxy.Model.Settings;
 using FTOProxy.Properties;
-using PriceFormatUtils;
 using BrineLia;
 
 namespace FTOProxy.ViewModel.Settings
