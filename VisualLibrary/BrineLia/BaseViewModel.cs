@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows;
 using System.Windows.Threading;
@@ -37,12 +38,19 @@ namespace BrineLia
             var context = SynchronizationContext.Current;
             if (context == null)
             {
-                context = new DispatcherSynchronizationContext(Application.Current != null
-                    ? Application.Current.Dispatcher
-                    : Dispatcher.CurrentDispatcher);
+                context = CreateDispatcherContext();
                 SynchronizationContext.SetSynchronizationContext(context);
             }
             return context;
+        }
+
+        // Apart, so that a thread which already has a context never loads WPF (Mono has none).
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private static SynchronizationContext CreateDispatcherContext()
+        {
+            return new DispatcherSynchronizationContext(Application.Current != null
+                ? Application.Current.Dispatcher
+                : Dispatcher.CurrentDispatcher);
         }
 
         [NonSerialized]

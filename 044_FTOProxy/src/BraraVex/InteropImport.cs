@@ -9,7 +9,6 @@ namespace BraraVex
 	/// The numeric values are fixed by the COM type library, not by their order here. SECOND is 9
 	/// and sits out of sequence. UNKNOWN = 0 and TICK = 1 come implicitly. Do not renumber.
 	/// </summary>
-	[TypeIdentifier("758140E4-E6D9-3E67-B052-1F536FCD0686", "BraraVex.tagSeriaRequestResolutionAttribute")]
 	public enum tagSeriaRequestResolutionAttribute
 	{
 		TS_SERIA_REQUEST_RESOLUTION_UNKNOWN,
@@ -31,7 +30,7 @@ namespace BraraVex
 	/// Embedded COM interface declarations. The GUIDs and DispIds must match the server's type
 	/// library exactly, or calls go to the wrong member.
 	/// </summary>
-	[ComImport, Guid("BC0925E1-335A-4752-8C63-C8F225B21F93"), TypeIdentifier()]
+	[ComImport, Guid("BC0925E1-335A-4752-8C63-C8F225B21F93")]
 	public interface IWorkspaces
 	{
 		/// <summary>
@@ -48,7 +47,7 @@ namespace BraraVex
 	/// IChart derives from IMCWindow, so a window from IMCWindows.Get can be cast to it when its
 	/// Type matches.
 	/// </summary>
-	[ComImport, Guid("AE5890B7-FEFE-4281-BCB2-66A54F56A8D3"), TypeIdentifier()]
+	[ComImport, Guid("AE5890B7-FEFE-4281-BCB2-66A54F56A8D3")]
 	public interface IChart : IMCWindow
 	{
 		[DispId(12)]
@@ -63,14 +62,14 @@ namespace BraraVex
 		IMCStrategy Strategy { [return: MarshalAs(UnmanagedType.Interface)] get; }
 	}
 
-	[ComImport, TypeIdentifier(), Guid("59D309C0-F2E7-4EBC-9F90-42E7CADCBF3F")]
+	[ComImport, Guid("59D309C0-F2E7-4EBC-9F90-42E7CADCBF3F")]
 	public interface ISeria
 	{
 		[DispId(13)]
 		IParams Attributes { [return: MarshalAs(UnmanagedType.Interface)] get; }
 	}
 
-	[ComImport, TypeIdentifier(), Guid("7BB569E8-62D9-4001-ADEC-AC244AF2754B")]
+	[ComImport, Guid("7BB569E8-62D9-4001-ADEC-AC244AF2754B")]
 	public interface IMCStrategy
 	{
 		[DispId(7)]
@@ -91,14 +90,14 @@ namespace BraraVex
 		bool ShowATStartWarningDialog([In] long hWnd);
 	}
 
-	[ComImport, Guid("C475B888-A041-49FE-8E21-22B6A2A818DD"), TypeIdentifier()]
+	[ComImport, Guid("C475B888-A041-49FE-8E21-22B6A2A818DD")]
 	public interface IMCWindow
 	{
 		[DispId(1)]
 		int Type { get; }
 	}
 
-	[ComImport, Guid("547F276B-B3CB-4C66-B681-C7E76B1F759D"), TypeIdentifier()]
+	[ComImport, Guid("547F276B-B3CB-4C66-B681-C7E76B1F759D")]
 	public interface IMCWindows
 	{
 		[DispId(7)]
@@ -108,7 +107,7 @@ namespace BraraVex
 		IMCWindow Get([In] int idx);
 	}
 
-	[ComImport, Guid("1C3B5749-47C1-4EFB-8E6B-7DDE92784756"), TypeIdentifier()]
+	[ComImport, Guid("1C3B5749-47C1-4EFB-8E6B-7DDE92784756")]
 	public interface IBraraVexServer
 	{
 		[DispId(2)]
@@ -124,7 +123,7 @@ namespace BraraVex
 		object this[[In, MarshalAs(UnmanagedType.BStr)] string guid] { [return: MarshalAs(UnmanagedType.IUnknown)] get; }
 	}
 
-	[ComImport, Guid("A575A6CA-4175-46A6-99E4-08FA40F60EDB"), TypeIdentifier()]
+	[ComImport, Guid("A575A6CA-4175-46A6-99E4-08FA40F60EDB")]
 	public interface IWorkspace
 	{
 		[DispId(1)]
@@ -140,7 +139,6 @@ namespace StrategyOrdersMonitor.Interop
 	/// The numeric values come from the order manager library. JSON "state" numbers are mapped onto
 	/// them directly.
 	/// </summary>
-	[TypeIdentifier("1BCF4BF1-756C-40FD-896E-177063BE5697", "StrategyOrdersMonitor.Interop.FTO_OrderStatus")]
 	public enum FTO_OrderStatus
 	{
 		/// <summary>
@@ -156,7 +154,6 @@ namespace StrategyOrdersMonitor.Interop
 		FTOS_Pending
 	}
 
-	[TypeIdentifier("1BCF4BF1-756C-40FD-896E-177063BE5697", "StrategyOrdersMonitor.Interop.FTO_OrderCategory")]
 	public enum FTO_OrderCategory
 	{
 		/// <summary>
@@ -173,7 +170,6 @@ namespace StrategyOrdersMonitor.Interop
 		FTOC_ChangeMarketPosition
 	}
 
-	[TypeIdentifier("1BCF4BF1-756C-40FD-896E-177063BE5697", "StrategyOrdersMonitor.Interop.FTO_IOGCalculationMode")]
 	public enum FTO_IOGCalculationMode
 	{
 		FTIG_Disabled,
@@ -183,7 +179,6 @@ namespace StrategyOrdersMonitor.Interop
 		FTIG_CMP
 	}
 
-	[TypeIdentifier("1BCF4BF1-756C-40FD-896E-177063BE5697", "StrategyOrdersMonitor.Interop.FTO_BuySell")]
 	public enum FTO_BuySell
 	{
 		/// <summary>
@@ -194,14 +189,12 @@ namespace StrategyOrdersMonitor.Interop
 		FTBS_Buy = 1
 	}
 
-	[TypeIdentifier("1BCF4BF1-756C-40FD-896E-177063BE5697", "StrategyOrdersMonitor.Interop.FTO_EntryExit")]
 	public enum FTO_EntryExit
 	{
 		FTEX_Entry,
 		FTEX_Exit
 	}
 
-	[TypeIdentifier("1BCF4BF1-756C-40FD-896E-177063BE5697", "StrategyOrdersMonitor.Interop.FTO_StrategyCalcMode")]
 	public enum FTO_StrategyCalcMode
 	{
 		/// <summary>
@@ -217,7 +210,7 @@ namespace StrategyOrdersMonitor.Interop
 		FT_SCM_SA_OFF = 6,
 	}
 
-	[ComImport, TypeIdentifier(), Guid("338467DA-3FB9-454E-95F6-AED039C73654")]
+	[ComImport, Guid("338467DA-3FB9-454E-95F6-AED039C73654")]
 	public interface IOrderMonitorDataSource
 	{
 		[DispId(1)]
