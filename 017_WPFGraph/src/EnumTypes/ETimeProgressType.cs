@@ -12,6 +12,7 @@ namespace WPFGraph.EnumTypes
         Generation = 1,
         Placing = 2,
         Active = 3,
-        Final = 4
+        Final = 4,
+        Equally = 5
     }
 }

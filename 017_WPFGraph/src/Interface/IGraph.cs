@@ -75,7 +75,7 @@ namespace WPFGraph.Interface
         /// <param name="isAwait">Ожидающая связь</param>
         /// <param name="isTwoMode">Двусторонняя связь</param>
         /// <returns></returns>
-        bool AddRelation(object el1, object el2, bool isAwait, bool isTwoMode);
+        bool AddRelation(object el1, object el2, bool isAwait = false, bool isTwoMode = false);
         /// <summary>
         /// Добавить связь
         /// </summary>

@@ -58,7 +58,7 @@ namespace WPFGraph.Model
         /// Both ends must already be in the graph at any depth. A pair is stored only once whatever
         /// its direction, so adding B to A after A to B returns false.
         /// </summary>
-        public bool AddRelation(object el1, object el2, bool isAwait, bool isTwoMode)
+        public bool AddRelation(object el1, object el2, bool isAwait = false, bool isTwoMode = false)
         {
             if (el1 == null ||
                 el2 == null ||

@@ -122,7 +122,7 @@ namespace WPFGraph.Model
         /// <param name="orderZ">Параметр - Порядок визуализации компоненты</param>
         /// <param name="isViewTimePoint">Параметр - Признак визуализации оси времени</param>
         /// <returns>Результат - Признак, что добавлено</returns>
-        public bool AddVisualElementTime(DateTime dt, object el, ETimeProgressType timeProgressType, int orderZ = 0, bool isViewTimePoint = true)
+        public bool AddVisualElementTime(DateTime dt, object el, ETimeProgressType timeProgressType = ETimeProgressType.None, int orderZ = 0, bool isViewTimePoint = true)
         {
             // A null element is rejected and reported as not added.
             if (el == null)
@@ -284,7 +284,7 @@ namespace WPFGraph.Model
         /// <param name="orderZ">Параметр - Порядок визуализации компоненты</param>
         /// <param name="isViewTimePoint">Параметр - Признак визуализации оси времени</param>
         /// <returns>Результат - Признак, что добавлено</returns>
-        public bool AddVisualElementTimeChild(object elParent, DateTime dt, object el, ETimeProgressType timeProgressType, int orderZ = 0, bool isViewTimePoint = true)
+        public bool AddVisualElementTimeChild(object elParent, DateTime dt, object el, ETimeProgressType timeProgressType = ETimeProgressType.None, int orderZ = 0, bool isViewTimePoint = true)
         {
             if (elParent == null || el == null || AllUserVisualElements.Contains(el))
             {

@@ -98,14 +98,14 @@ namespace BrineLia
         /// если возвращается true то прокрутка прерывается 
         /// в случае противоположном значении не вызывается
         /// </param>
-        public ShellFileZipProgress(Func<bool> funcIsBreak, Func<string, bool> funcIsFileUnPack = null)
+        public ShellFileZipProgress(Func<bool> getIsBreak, Func<string, bool> getAddModule = null)
         {
             // GetIsBreak calls the break check without a null test, so a missing check is rejected
             // here with a plain Exception.
-            if (funcIsBreak == null)
+            if (getIsBreak == null)
                 throw new Exception("ShellFileZipProgress funcIsBreak can not be null");
-            _funcIsBreak = funcIsBreak;
-            _funcIsFileUnPack = funcIsFileUnPack;
+            _funcIsBreak = getIsBreak;
+            _funcIsFileUnPack = getAddModule;
         }
 
 
@@ -241,8 +241,9 @@ namespace BrineLia
         /// <param name="directories">папки</param>
         /// <param name="iProgress">для отслеживания хода работы </param>
         public static void GetSourcesRecurcive(string zipFile, out string[] files, out string[] directories,
-            string searchPattern = null, bool isSearchPatternPath = true, IShellFileZipProgress iProgress = null)
+            string searchPattern = null, bool isSearchPatternPath = true, IShellFileZipProgress getObj = null, bool isSafety = false)
         {
+            IShellFileZipProgress iProgress = getObj;
 
             List<string> lFiles = new List<string>();
             List<string> lDirectories = new List<string>();
@@ -280,6 +281,16 @@ namespace BrineLia
                 }, iProgress);
 
             };
+            if (isSafety)
+            {
+                // A safe walk traces an unreadable archive and gives what was listed up to there.
+                var inner = act;
+                act = () =>
+                {
+                    try { inner(); }
+                    catch (Exception ex) { Trace.TraceError(ex.Message); }
+                };
+            }
             // The shell objects are used from a single-threaded apartment; from any other thread
             // the work runs on a new STA thread and the caller blocks until it ends.
             if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
@@ -337,9 +348,10 @@ namespace BrineLia
         /// <param name="sourcesName">исходные для распоковки папки и файлы , без них распаковывается полностью</param>
         /// <param name="iProgress">для отслеживания хода работы </param>
         public static void Unpack(string zipFile, string destDirectoryName,
-            IShellFileZipProgress iProgress = null,
+            IShellFileZipProgress getObj = null,
             params string[] sourcesName)
         {
+            IShellFileZipProgress iProgress = getObj;
             Action act = () =>
             {
 

@@ -2,7 +2,6 @@ using HistoryBrowserProxy.Model;
 using HistoryBrowserProxy.Model_COM;
 using System;
 using System.Runtime.InteropServices;
-using ICSharpCode.AvalonEdit.Utils;
 using System.Diagnostics;
 
 namespace HistoryBrowserProxy

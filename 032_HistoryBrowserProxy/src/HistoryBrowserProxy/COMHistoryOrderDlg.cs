@@ -61,7 +61,7 @@ namespace HistoryBrowserProxy
 
         public void Dispose()
         {
-            COMUtils.ReleaseComRef<IWPFControlCallback>(WPFHostCallback);
+            COMUtils.ReleaseComRef(WPFHostCallback);
             WPFHostCallback = null;
         }
     }

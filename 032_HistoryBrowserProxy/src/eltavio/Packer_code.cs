@@ -1,24 +1,5 @@
 using System;
-using ATCenterProxy.interop;
-using ATCenterProxy.interop.OptimizerReport;
-using MC_AddInReports;
-using BraraVex.DataAccessLevel;
-using BraraVex.MathModules;
-using BraraVex.VarsLibrary;
-using TraderRTModule;
-using StudyLicenseEntities;
-using BraraVex;
-using StudyServerCommonEntities;
-using ATCenterProxy;
-using StudiesFailureChecker.Catalog.Entities;
-using StudyServerCommonCommands;
 using CSGeneratorEnums;
-using CSGeneratorEntities;
-using TradingLib.Utility;
-using IDataAccessSrc;
-using ScriptAssembly;
-using TradingLib.Helper.ScriptHelper;
-using EnvSecurity;
 
 namespace eltavio
 {

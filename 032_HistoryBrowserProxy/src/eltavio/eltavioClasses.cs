@@ -37,7 +37,7 @@ namespace eltavio {
     /// by index.
     /// </summary>
     public interface IATPOrders {
-        global::COrder[] orders { get; set; }
+        COrder[] orders { get; set; }
         int[] ids { get; set; }
     }
     #endregion

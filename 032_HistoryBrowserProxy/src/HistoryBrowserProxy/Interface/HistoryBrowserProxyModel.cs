@@ -196,6 +196,8 @@ namespace HistoryBrowserProxy.Interface
         bool IsBadTime { get; }
         long BadTimeLine { get; }
         HistoryBrowserProxy.Model.Logs.LogsSession Session { get; }
+        HistoryBrowserProxy.Model.Logs.ProductType ProcessType { get; }
+        System.DateTime? ProcessCloseTimeTemp { get; }
         /// <summary>
         /// Each pair is (start, size), the same shape that GetMessage takes as separate arguments.
         /// </summary>

@@ -42,7 +42,7 @@ namespace HistoryBrowserProxy.Model
             default: throw new NotImplementedException(string.Format("TextViewType.{0} not implemented", type.ToString()));
         }
     }
-    public static TextViewType ToTextViewType(string name)
+    public static TextViewType ToTextViewType(this string name)
     {
         // The name match is case-insensitive. Because of the nullable cast, SingleOrDefault gives
         // null when no member matches, which is then turned into KeyNotFoundException. It throws
@@ -74,8 +74,8 @@ namespace HistoryBrowserProxy.Model
         switch (type)
         {
             case EPriceOrdersEmulation.Native: return ELimitOrdersEmulation.Native;
-            case EPriceOrdersEmulation.EmulateBidAsk: return ELimitOrdersEmulation.EmulateBidAsk;
-            case EPriceOrdersEmulation.EmulateTrade: return ELimitOrdersEmulation.EmulateTrade;
+            case EPriceOrdersEmulation.EmulateBidAsk: return ELimitOrdersEmulation.LimitByBidAsk;
+            case EPriceOrdersEmulation.EmulateTrade: return ELimitOrdersEmulation.LimitByTrade;
             default: throw new InvalidCastException(string.Format("Not cast EPriceOrdersEmulation.{0} to ELimitOrdersEmulation", type.ToString()));
         }
     }

@@ -79,6 +79,16 @@ namespace HistoryBrowserProxy.Model
 		/// </summary>
 		public abstract string DebugInfo { get; }
 
+		/// <summary>The place of this event in its whole tree, depth first from the root (0).</summary>
+		public int IndexFromFirstParent
+		{
+			get { return new[] { FirstParent }.Concat(FirstParent.FlatThis).ToList().IndexOf(this); }
+		}
+
+		/// <summary>The children, as the timeline views enumerate an event.</summary>
+		public IEnumerator<ITreeBase> GetEnumerator() { return Children.GetEnumerator(); }
+		System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+
 		/// <summary>
 		/// Конструктор
 		/// </summary>

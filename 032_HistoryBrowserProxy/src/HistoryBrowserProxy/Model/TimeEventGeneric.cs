@@ -3,12 +3,10 @@ using HistoryBrowserProxy.Interface;
 using System.Windows.Controls;
 using System.Windows.Media;
 using System.Windows;
-using HistoryBrowserProxy.Appraiser;
 using HistoryBrowserProxy.Model_COM;
 using HistoryBrowserProxy.Properties;
 using HistoryBrowserProxy.Model.Logs;
 using HistoryBrowserProxy.Model;
-using HistoryBrowserProxy.Controls;
 
 namespace HistoryBrowserProxy.Model
 {

@@ -120,7 +120,7 @@ namespace HistoryBrowserProxy.ViewElements
             UpdateChanges(lineStartEnd, lineStartEnd, symbolStartEnd, symbolStartEnd, DesiredXPos, IsLineEndOffset, MessageLight);
         }
 
-        public void UpdateChanges(double lineStartEnd, int symbolStartEnd, double desiredXPos, bool? isLineEndOffset, string messageLight)
+        public void UpdateChanges(double lineStartEnd, int symbolStartEnd, double desiredXPos, bool? isLineEndOffset, string messageLight = null)
         {
             UpdateChanges(lineStartEnd, lineStartEnd, symbolStartEnd, symbolStartEnd, desiredXPos, isLineEndOffset, messageLight);
         }
@@ -129,7 +129,7 @@ namespace HistoryBrowserProxy.ViewElements
         /// All values are set before IsSelection is raised and the handler is called, so listeners
         /// read a consistent state. Each setter raises its own change only when the value differs.
         /// </summary>
-        public void UpdateChanges(double lineStart, double lineEnd, int symbolStart, int symbolEnd, double desiredXPos, bool? isLineEndOffset, string messageLight)
+        public void UpdateChanges(double lineStart, double lineEnd, int symbolStart, int symbolEnd, double desiredXPos, bool? isLineEndOffset, string messageLight = null)
         {
             LineStart = lineStart;
             LineEnd = lineEnd;

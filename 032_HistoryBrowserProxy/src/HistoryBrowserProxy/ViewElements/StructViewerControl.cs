@@ -1,9 +1,6 @@
 using ICSharpCode.AvalonEdit;
 using ICSharpCode.AvalonEdit.Document;
-using ICSharpCode.AvalonEdit.Folding;
 using ICSharpCode.AvalonEdit.Rendering;
-using ICSharpCode.AvalonEdit.Search;
-using ICSharpCode.AvalonEdit.Utils;
 using System;
 using System.Linq;
 using System.Text.RegularExpressions;

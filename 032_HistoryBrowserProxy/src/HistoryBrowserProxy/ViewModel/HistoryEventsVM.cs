@@ -1,7 +1,5 @@
 using HistoryBrowserProxy.Model;
 using HistoryBrowserProxy.Model.Logs;
-using HistoryBrowserProxy.Utility;
-using ResourcesProduct;
 using BrineLia;
 using System.ComponentModel;
 using System.Linq.Expressions;

@@ -140,7 +140,7 @@ namespace HistoryBrowserProxy.ViewModel
 		/// </summary>
 		/// <param name="data">The data</param>
 		/// <param name="parent">The parent of this object</param>
-		public LogsTreeViewHelper(IEnumerable<LogsBase> data, LogsTreeViewHelper parent)
+		public LogsTreeViewHelper(IEnumerable<LogsBase> data, LogsTreeViewHelper parent = null)
 			: this(parent)
 		{
 			if (data != null)

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Input;
-using SimplesNET.Common;
 
 namespace ResourcesManaged.ViewModel
 {

@@ -301,6 +301,8 @@ namespace ResourcesManaged.ViewModel
 
 
         public IntPtr ParentWnd { get; set; }
+        /// <summary>The window that shows the picker; closed once a resolution is chosen.</summary>
+        public Window Window { get; set; }
         #region commands
 
         public ICommand SelectResolutionCommand

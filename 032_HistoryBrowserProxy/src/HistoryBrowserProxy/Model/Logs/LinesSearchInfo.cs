@@ -1,6 +1,5 @@
 using System.Linq;
 using HistoryBrowserProxy.Interface;
-using TaLogProxy.Common;
 
 namespace HistoryBrowserProxy.Model.Logs
 {

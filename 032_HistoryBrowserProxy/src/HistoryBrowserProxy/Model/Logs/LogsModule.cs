@@ -145,6 +145,31 @@ namespace HistoryBrowserProxy.Model.Logs
 
         public string ModuleName { get; private set; }
 
+        /// <summary>The kind of process that wrote the log, told by its module name.</summary>
+        public ProductType ProcessType
+        {
+            get
+            {
+                var name = ModuleName ?? string.Empty;
+                if (name.IndexOf("Server", StringComparison.OrdinalIgnoreCase) >= 0) return ProductType.ProxyServer;
+                if (name.IndexOf("Client", StringComparison.OrdinalIgnoreCase) >= 0) return ProductType.ProxyClient;
+                return ProductType.Unknown;
+            }
+        }
+
+        /// <summary>
+        /// When the process closed: the end of its logs if they hold its closing record (a container
+        /// or trading server destroyed), else null for a process still running at their end.
+        /// </summary>
+        public DateTime? ProcessCloseTimeTemp
+        {
+            get
+            {
+                var closed = AllModules.Any(m => m.MapCodes != null && (m.MapCodes.ContainsKey("M1") || m.MapCodes.ContainsKey("S1")));
+                return closed ? AllModules.Max(m => m.DtEnd) : (DateTime?)null;
+            }
+        }
+
         private DateTime _creationTime = DateTime.MinValue;
         private List<string> _zipModules = new List<string>();
 

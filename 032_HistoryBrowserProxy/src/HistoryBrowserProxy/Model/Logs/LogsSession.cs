@@ -39,7 +39,7 @@ namespace HistoryBrowserProxy.Model.Logs
     {
       get 
       {
-        return  SessionType != ESessionType.Common ? 
+        return  SessionType != ESessionType.Active ? 
                 string.Format("{0} {1}", SessionType.ToString(), SessionDate.ToString("dd-MM-yyyy HH-mm")) : 
                 SessionType.ToString();
       }
@@ -58,7 +58,7 @@ namespace HistoryBrowserProxy.Model.Logs
     public bool IsUnpackedBackup 
     { 
       // The common session is always treated as unpacked, whatever value was set.
-      get { return SessionType == ESessionType.Common ? true : _isUnpackedBackup; }
+      get { return SessionType == ESessionType.Active ? true : _isUnpackedBackup; }
       set { _isUnpackedBackup = value; }
     }
 
@@ -93,6 +93,25 @@ namespace HistoryBrowserProxy.Model.Logs
       set { _countActiveFiles = value; }
     }
     
+    /// <summary>The product that wrote the session's logs, read from its sys_info.txt.</summary>
+    public string OwnerApp
+    {
+      get { bool isDetected; return LogsDir != null ? HBLogEnviroment.DetectProduct(LogsDir.LogsPath, out isDetected) : null; }
+    }
+
+    /// <summary>The version line ("Version=") of the session's newest sys_info.txt; null without one.</summary>
+    public string AppVersion
+    {
+      get
+      {
+        if (LogsDir == null) return null;
+        var info = FileHelper.GetFilesRecurcive(LogsDir.LogsPath, "sys_info.txt")
+                             .OrderByDescending(f => new System.IO.FileInfo(f).CreationTime).FirstOrDefault();
+        var line = info == null ? null : System.IO.File.ReadAllLines(info).FirstOrDefault(l => l.Contains("Version="));
+        return line == null ? null : line.Substring(line.IndexOf("Version=") + "Version=".Length);
+      }
+    }
+
     /// <summary> Окружение. RO. </summary>
     public HBLogEnviroment Enviroment { get; private set; }
 
@@ -134,7 +153,7 @@ namespace HistoryBrowserProxy.Model.Logs
     {
       bool res = false;
       // Only the common session is checked; backup sessions always return false.
-      if (SessionType == ESessionType.Common)
+      if (SessionType == ESessionType.Active)
       {
         // A changed file count counts as a change; only when the count matches are the modules
         // checked one by one.

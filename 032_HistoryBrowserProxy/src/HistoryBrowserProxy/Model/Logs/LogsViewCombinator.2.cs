@@ -1,9 +1,7 @@
-using ICSharpCode.AvalonEdit.Highlighting;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using HistoryBrowserProxy.Interface;
-using TALogProxy.Data.ProfileState;
 using System.Collections;
 using BrineLia;
 using HistoryBrowserProxy.View;

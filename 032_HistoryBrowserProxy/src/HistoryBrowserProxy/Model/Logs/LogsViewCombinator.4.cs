@@ -4,14 +4,12 @@ using System.Linq;
 using System.Windows.Controls;
 using HistoryBrowserProxy.Interface;
 using BrineLia;
-using talog_lib;
 using System.Threading;
 
 using Timer = System.Timers.Timer;
 
 using System.Windows;
 
-using VisualLabels;
 using eltavio;
 
 namespace HistoryBrowserProxy.Model.Logs

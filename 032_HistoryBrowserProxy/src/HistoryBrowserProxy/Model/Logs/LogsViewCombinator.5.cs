@@ -44,7 +44,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                           select new LinesCodeFilterInfo(m, filterTALogCodes)).ToArray<LinesCodeFilterInfo>();
             // One millisecond past the newest record, so the backward scan also covers lines
             // stamped exactly at that time.
-            DateTime time = AllRecords.Max<RecordData>(r => r.RecTime).AddMilliseconds(1.0);
+            DateTime time = AllRecords.Max(r => r.RecTime).AddMilliseconds(1.0);
             double poss = LogsCombinator.GetPositionByDateTime(time, null, filterTA);
             FillLinesCache cache = new FillLinesCache();
             // Each chunk covers readByPosition lines, and a position step equals readByPosition /
@@ -197,7 +197,7 @@ namespace HistoryBrowserProxy.Model.Logs
                 {
                     // The profile search runs from the log start up to the newest collected
                     // record.
-                    DateTime maxDataRecTime = AllRecords.Max<RecordData>(m => m.RecTime);
+                    DateTime maxDataRecTime = AllRecords.Max(m => m.RecTime);
                     List<KeyValuePair<int, int>> dictProcessProfiles = new List<KeyValuePair<int, int>>();
                     // Keeps distinct (process, profile) pairs, so each profile is matched only
                     // within its own process.

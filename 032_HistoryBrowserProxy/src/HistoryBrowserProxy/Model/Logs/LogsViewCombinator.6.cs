@@ -4,13 +4,11 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using eltavio;
-using static BrineLia.LoggerPlus;
 using System.Collections;
 using BrineLia;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using HistoryBrowserProxy.Interface;
-using HistoryBrowserProxy.Controll;
 using ResourcesManaged;
 using HistoryBrowserProxy.Model.HistoryOrder;
 
@@ -18,6 +16,13 @@ namespace HistoryBrowserProxy.Model.Logs
 {
     public partial class LogsViewCombinator
     {
+        /// <summary>The records of the given codes (levels) up to timeEnd.</summary>
+        private static IEnumerable<RecordData> GetRecords(ILogsModuleExt[] modules, DateTime? timeEnd,
+            StructHelper<ILogsModuleExt, long[]>[] filterStops, Func<bool> isBreak, string[] levels)
+        {
+            return GetRecords(modules, null, timeEnd, null, filterStops, isBreak, levels);
+        }
+
         /// <summary>
         /// Builds the set of records that describe platform state at timeSettings, or around one
         /// order; if no time is given it is taken from the order's first ATPOrderStatus record, and

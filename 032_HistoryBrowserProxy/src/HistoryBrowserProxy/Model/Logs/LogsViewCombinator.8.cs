@@ -244,7 +244,7 @@ namespace HistoryBrowserProxy.Model.Logs {
                         // stored processId and its module. It must also carry the cancel's cmdID,
                         // so one order ID can appear once per process and command.
                         var sons = AllRecords.Where(r => r.Data is eltavio.ATPOrder &&
-                            (r.Data as eltavio.ATPOrder).OrderID == (searchParent.Data as eltavio.ATPRealOrderCancel).CancelOrderID &&
+                            (r.Data as eltavio.ATPOrder).OrderID == (searchParent.Data as eltavio.ATPRealOrderCancel).mcID &&
                             (r.Data as eltavio.ATPOrder).mainCommand.processId == searchParent.Module.ProcessId &&
                             (r.Data as eltavio.ATPOrder).mainCommand.Module.ProcessId == searchParent.Module.ProcessId &&
                             (r.Data as eltavio.ATPOrder).mainCommand.cmdID == (searchParent.Data as eltavio.ATPRealOrderCancel).cmdID);

@@ -4,12 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using HistoryBrowserProxy.Interface;
 using HistoryBrowserProxy.Model.HistoryOrder;
-using talog_log_entry_packer;
-using CSMonitoring.Protobuf.Messages.V1;
-using Thunder.Component.Model.Base;
 using eltavio;
-using Thunder.HistoryBrowser.HelperExtentions;
-using Thunder.Component.Model.Enum;
 using CSGeneratorEnums;
 
 namespace HistoryBrowserProxy.Model.Logs

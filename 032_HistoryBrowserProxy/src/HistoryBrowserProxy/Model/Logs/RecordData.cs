@@ -1,14 +1,12 @@
 using HistoryBrowserProxy.Interface;
 using HistoryBrowserProxy.Model.DataContractObjects;
 using HistoryBrowserProxy.Model.HistoryOrder;
-using HistoryBrowserProxy.Model.Logs.BufferPart;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
 using eltavio;
-using talog_trading_proxy_views.Push_cs_talog_seqs_in_lib;
 
 namespace HistoryBrowserProxy.Model.Logs
 {
@@ -755,7 +753,7 @@ namespace HistoryBrowserProxy.Model.Logs
             {
                 string code = newMatch.Groups[1].Value;
                 // time is parsed but never used below.
-                uint time = LogsModule.GetNum(newMatch.Groups[2].Value, System.Globalization.NumberStyles.HexNumber);
+                uint time = (uint)LogsModule.GetNum(newMatch.Groups[2].Value, System.Globalization.NumberStyles.HexNumber);
                 DateTime rt = new DateTime(int.Parse(newMatch.Groups[5].Value), int.Parse(newMatch.Groups[4].Value), int.Parse(newMatch.Groups[3].Value), int.Parse(newMatch.Groups[6].Value), int.Parse(newMatch.Groups[7].Value), int.Parse(newMatch.Groups[8].Value), int.Parse(newMatch.Groups[9].Value));
 
                 if (code != "ZZ")

@@ -61,3 +61,19 @@ namespace HistoryBrowserProxy.Model.Logs
 		}
 	}
 }
+
+namespace HistoryBrowserProxy.Model.Logs
+{
+	/// <summary>
+	/// The four-value form of StructHelper.
+	/// </summary>
+	public class StructHelper<T1, T2, T3, T4> : StructHelper<T1, T2, T3>
+	{
+		public T4 Val4 { get; set; }
+
+		public StructHelper(T1 val1, T2 val2, T3 val3, T4 val4) : base(val1, val2, val3)
+		{
+			Val4 = val4;
+		}
+	}
+}

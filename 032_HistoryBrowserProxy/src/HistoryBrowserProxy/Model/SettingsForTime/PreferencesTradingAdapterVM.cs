@@ -76,7 +76,7 @@ namespace HistoryBrowserProxy.Model.SettingsForTime
             // two settings collapse into one checkbox and cannot be restored apart.
             ViewModel.IsAskUserSwitchOffATOnResourceLack = data.FinishATOnGDI == CSGeneratorEnums.ECloseATOnEnvironmentProblems.eCATEnv_ShowDlg || data.FinishATOnMemory == CSGeneratorEnums.ECloseATOnEnvironmentProblems.eCATEnv_ShowDlg;
 
-            ViewModel.CurrenciesSelected = NorvoTor.EtagTSCURRENCYHelper.ToIndex(data.PreferredCurrency);
+            ViewModel.CurrenciesSelected = NorvoTor.EtagTSCURRENCYHelper.ToIndex((NorvoTor.EtagTSCURRENCY)data.PreferredCurrency);
             // The none-sign list is rebuilt to hold only the recorded sign, which is then
             // selected. The record's FinishATOnHibernate is not copied here.
             ViewModel.CurrenciesNone.Clear();
