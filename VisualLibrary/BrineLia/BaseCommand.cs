@@ -7,18 +7,18 @@ namespace BrineLia
     public class BaseCommand : ICommand
     {
         private readonly Action<object> _execute;
-        private readonly Predicate<object> _canExecute;
+        private readonly Func<bool> _canExecute;
 
         public BaseCommand(Action execute, Func<bool> canExecute = null)
             : this(_ => execute(), canExecute)
         {
         }
 
-        /// <summary>The can-execute test takes no parameter: callers pass () => ... or null (044, 052).</summary>
+        /// <summary>The command parameter is handed to the action.</summary>
         public BaseCommand(Action<object> execute, Func<bool> canExecute = null)
         {
             _execute = execute ?? throw new ArgumentNullException(nameof(execute));
-            _canExecute = canExecute == null ? (Predicate<object>)null : _ => canExecute();
+            _canExecute = canExecute;
         }
 
         public event EventHandler CanExecuteChanged
@@ -29,7 +29,7 @@ namespace BrineLia
 
         public bool CanExecute(object parameter)
         {
-            return _canExecute == null || _canExecute(parameter);
+            return _canExecute == null || _canExecute();
         }
 
         public void Execute(object parameter)
