@@ -60,8 +60,10 @@ namespace PowerLanguage.Common
             {
                 FileInfo fi = new FileInfo(net_module);
                 // Each extra module is loaded by file name alone, so it must match the module name
-                // recorded in the assembly's manifest.
-                res.LoadModule(fi.Name, File.ReadAllBytes(fi.FullName));
+                // recorded in the assembly's manifest. A runtime that has already loaded it from
+                // beside the manifest (Mono, which has no LoadModule) keeps that one.
+                if (res.GetModule(fi.Name) == null)
+                    res.LoadModule(fi.Name, File.ReadAllBytes(fi.FullName));
             }
             return res;
         }

@@ -40,17 +40,17 @@ namespace PowerLanguage.Common
             "System.Drawing.dll",
             "Microsoft.CSharp.dll",
 			"System.Xml.dll",
-            Utils.RootPath + @"IronPython.dll",
-            Utils.RootPath + @"IronPython.Modules.dll",
-            Utils.RootPath + @"Microsoft.Scripting.dll",
-            Utils.RootPath + @"PLTechTypes.dll",
-            Utils.RootPath + @"PLTypes.dll",
-            Utils.RootPath + @"PLUtil.dll",
-            Utils.RootPath + @"ProductPath.dll",
-            Utils.RootPath + @"PLCommon.dll",
-            Utils.RootPath + @"PLPlatform.dll",
-            Utils.RootPath + @"Applications\IntelliSense.dll",
-            Utils.RootPath + @"Applications\CommTask.dll"
+            Path.Combine( Utils.RootPath, @"IronPython.dll" ),
+            Path.Combine( Utils.RootPath, @"IronPython.Modules.dll" ),
+            Path.Combine( Utils.RootPath, @"Microsoft.Scripting.dll" ),
+            Path.Combine( Utils.RootPath, @"PLTechTypes.dll" ),
+            Path.Combine( Utils.RootPath, @"PLTypes.dll" ),
+            Path.Combine( Utils.RootPath, @"PLUtil.dll" ),
+            Path.Combine( Utils.RootPath, @"ProductPath.dll" ),
+            Path.Combine( Utils.RootPath, @"PLCommon.dll" ),
+            Path.Combine( Utils.RootPath, @"PLPlatform.dll" ),
+            Path.Combine( Utils.RootPath, @"Applications\IntelliSense.dll" ),
+            Path.Combine( Utils.RootPath, @"Applications\CommTask.dll" )
 		};
 		public static string[] StandardAssemblies
 		{
@@ -58,8 +58,8 @@ namespace PowerLanguage.Common
 		}
 
 		/// <summary>
-		/// Builds one library per study language, then an empty C# assembly that only references
-		/// those libraries. The first language whose compile fails returns its results at once, so
+		/// Builds one module per study language, then an empty C# assembly that links those
+		/// modules (the verifier loads them as the assembly's modules). The first language whose compile fails returns its results at once, so
 		/// the later languages are not built in that pass.
 		/// </summary>
 		private static CompilerResults DoCompileStudies( StudiesCompileParams _params, List<IStudy> _used_techs, List<string> _link )
@@ -86,7 +86,7 @@ namespace PowerLanguage.Common
 				ExtractReferences( techs, out sa_standard_assemblies );
 				paramsWithRef.ReferencedAssemblies.AddRange( sa_standard_assemblies );
 
-				paramsWithRef.CompilerOptions += " /target:library";
+				paramsWithRef.CompilerOptions += " /target:module";
 				var outputAssembly = paramsWithRef.OutputAssembly + "_" + lang + "." + Utils.LibraryExtension;
 				paramsWithRef.OutputAssembly = outputAssembly;
 
@@ -237,19 +237,22 @@ reader.ReadToEnd(), pythonScript ) );
 			}
 			string[] sa_full_standard_assemblies;
 			ExtractReferences( _used_techs.ToArray(), out sa_full_standard_assemblies );
-			// Every per-language library is passed as a quoted /reference option on the final
-			// compile. The trailing space after the last path is removed afterwards.
-			StringBuilder assemblies_string = new StringBuilder( " /reference:" );
+			// Every per-language module is passed, quoted and separated by ';', in one /addmodule
+			// option on the final compile. The separator after the last path is removed afterwards.
+			StringBuilder assemblies_string = new StringBuilder( " /addmodule:" );
 			foreach ( string assembly in assemblies_list )
 			{
-				assemblies_string.AppendFormat( "\"{0}\" ", assembly );
+				assemblies_string.AppendFormat( "\"{0}\";", assembly );
 			}
 			// CompilerOptions already starts with "/optimize" or is empty, so the leading space in
-			// the builder keeps the options separated.
+			// the builder keeps the options separated. With no module (every study failed) there
+			// is no option to pass.
 			assemblies_string.Remove( assemblies_string.Length - 1, 1 );
-			parameters.CompilerOptions += assemblies_string.ToString();
+			if ( assemblies_list.Count > 0 )
+				parameters.CompilerOptions += assemblies_string.ToString();
 
-			return m_CSharpCompiller.CompileAssemblyFromSource( parameters );
+			// One empty source: Mono's compiler refuses a compile with no source at all.
+			return m_CSharpCompiller.CompileAssemblyFromSource( parameters, string.Empty );
         }
 
 
@@ -364,7 +367,7 @@ reader.ReadToEnd(), pythonScript ) );
 		}
 
 		/// <summary>
-		/// Maps each compiler error to a study by the file name after the last backslash. Errors
+		/// Maps each compiler error to a study by the file name after the last path separator. Errors
 		/// without a file name are matched by missing-reference file, which can add one error per
 		/// study that holds that reference. Anything left unmatched sets _is_undetermined_error.
 		/// </summary>
@@ -376,7 +379,7 @@ reader.ReadToEnd(), pythonScript ) );
 			var errors = new List<CompileStudyError>();
 			foreach ( CompilerError compilerError in _result.Errors )
 			{
-				var fileName = compilerError.FileName.Substring( compilerError.FileName.LastIndexOf( @"\", StringComparison.Ordinal ) + 1 );
+				var fileName = compilerError.FileName.Substring( compilerError.FileName.LastIndexOfAny( new[] { '\\', '/' } ) + 1 );
 				if ( !String.IsNullOrEmpty( fileName ) )
 				{
 					errors.Add( new CompileStudyError( compilerError, ExtractStudyInfo( fileName ) ) );
