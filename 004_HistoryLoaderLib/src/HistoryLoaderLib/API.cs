@@ -64,7 +64,17 @@ namespace HistoryLoaderLib
         /// <summary>
         /// User interrupted the load
         /// </summary>
-        Aborted = -4
+        Aborted = -4,
+        /// <summary>
+        /// Another version's name for Backup: erasing old data begins with a backup.
+        /// </summary>
+        ERASE = Backup,
+        hlsBackup = Backup,
+        /// <summary>
+        /// Another version's name for Connecting: the symbols are added and the load starts.
+        /// </summary>
+        ADDING = Connecting,
+        hlsWaitForStart = Connecting
     }
     /// <summary>
     /// Represents different types of history data that can loaded: Last transaction, Minute Data and Day Data
@@ -158,6 +168,10 @@ namespace TsEnums
         /// </summary>
         ChangeIstrument = ChangeCf | ChangePortfolio,
         ChangeCurrency = 524288,
+        /// <summary>
+        /// Another version's name for the instrument changes that a history download watches.
+        /// </summary>
+        nmHistory = ChangeIstrument,
     }
 
     /// <summary>
@@ -213,6 +227,12 @@ namespace TsEnums
     /// </summary>
     public enum TagTsFieldID : int 
     {
+        ///['Field] Application id of a request: the data-feed request sets field 0 under this name
+        ApplicationID = 0,
+        ///['Field] Names of the history query for Exchange, StartDate and FinishDate
+        DataFeedExchange = Exchange,
+        StartDateTime = StartDate,
+        EndDateTime = FinishDate,
         ///['Field] Description
         Description = 62,
         ///['Field] Holiday CPC object
@@ -875,7 +895,16 @@ namespace TsBaseEnums
         /// <summary>
         /// Erase definition for existing exchanges and symbols in a portfolio
         /// </summary>
-        ReloadEraseAllData = 128
+        ReloadEraseAllData = 128,
+        /// <summary>
+        /// Another version's names: load without erasing, erase only the requested data, erase all.
+        /// </summary>
+        tshrt_HistoryRequest_FireAndForget = Reload,
+        tshrt_HistoryRequest_LoadPeriodic = ReloadEraseData,
+        tshrt_HistoryRequest_LoadManual = ReloadEraseAllData,
+        rqLoadNewData = Reload,
+        rqFullReload = ReloadEraseData,
+        rqBackupReload = ReloadEraseAllData
     }
     /// <summary>
     /// Represents TimeZone Types
@@ -1016,7 +1045,11 @@ namespace TsBaseEnums
         STOCKOPTIONROOT = 17,
         Custom_Futures = 18,
         CMDTY = 19,
-        Cryptocurrencies = 20
+        Cryptocurrencies = 20,
+        /// <summary>
+        /// Another version's name for Nothing.
+        /// </summary>
+        tctInvalid = Nothing
     }
     /// <summary>
     /// Known field values that can be retrieved.
