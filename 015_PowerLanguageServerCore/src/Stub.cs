@@ -6,7 +6,7 @@ using PowerLanguage.Common;
 
 namespace PowerLanguage.ServerCore
 {   
-    public sealed class Stub : MarshalByRefObjectInfiniteLifeTime, IStudyServer, IDisposable
+    public class Stub : MarshalByRefObjectInfiniteLifeTime, IStudyServer, IDisposable
     {
         private ServerCoreImpl _instance;
 

@@ -12,11 +12,6 @@ namespace PowerLanguage.Indicator
 {
     public class __CLASS_NAME__ : IndicatorObject
     {
-        public __CLASS_NAME__(object _ctx) : base(_ctx) { }
-
-        protected override void CalcBar()
-        {
-        }
     }
 }
 ";
@@ -30,11 +25,6 @@ namespace PowerLanguage.Strategy
 {
     public class __CLASS_NAME__ : SignalObject
     {
-        public __CLASS_NAME__(object _ctx) : base(_ctx) { }
-
-        protected override void CalcBar()
-        {
-        }
     }
 }
 ";
@@ -65,13 +55,6 @@ Imports PowerLanguage.Function
 Namespace PowerLanguage.Indicator
     Public Class __CLASS_NAME__
         Inherits IndicatorObject
-
-        Public Sub New(ByVal _ctx As Object)
-            MyBase.New(_ctx)
-        End Sub
-
-        Protected Overrides Sub CalcBar()
-        End Sub
     End Class
 End Namespace
 ";
@@ -84,13 +67,6 @@ Imports PowerLanguage.Function
 Namespace PowerLanguage.Strategy
     Public Class __CLASS_NAME__
         Inherits SignalObject
-
-        Public Sub New(ByVal _ctx As Object)
-            MyBase.New(_ctx)
-        End Sub
-
-        Protected Overrides Sub CalcBar()
-        End Sub
     End Class
 End Namespace
 ";
@@ -118,16 +94,14 @@ End Namespace
 @"from PowerLanguage.Indicator import IndicatorObject
 
 class __CLASS_NAME__(IndicatorObject):
-    def CalcBar(self):
-        pass
+    pass
 ";
 
     internal const string TemplateStrategy_py =
 @"from PowerLanguage.Strategy import SignalObject
 
 class __CLASS_NAME__(SignalObject):
-    def CalcBar(self):
-        pass
+    pass
 ";
 
     internal const string TemplateFunction_py =

@@ -1,0 +1,116 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using PowerLanguage.Common;
+using PowerLanguage.Server;
+using Xunit;
+
+namespace StudyServerTests
+{
+    public class ServerCoreTests
+    {
+        public ServerCoreTests() { StudyEnv.Init(); }
+
+        [Fact]
+        public void CompilesAnIndicatorAndReportsAnErrorWithItsLine()
+        {
+            using (IStudyServer server = new Factory())
+            {
+                IStudy ind = StudyFactory.Get(StudyLanguage.CS).Create(new StudyID("CompiledInd", StudyType.Indicator));
+                ind.Text = StudyEnv.IndicatorSource("CompiledInd", "return 1;");
+                server.Add(ind);
+                try
+                {
+                    AssemblyCompileResults notified = null;
+                    TCompileEvent onCompile = (f, s) => notified = s;
+                    server.ECompile += onCompile;
+                    AssemblyCompileResults res = server.Compile(new StudiesCompileParams(StudiesCompileMode.Release, true));
+                    server.ECompile -= onCompile;
+                    Assert.True(res.Success, res.ToString());
+                    Assert.True(File.Exists(res.AssemblyPath));
+                    Assert.Same(res, notified);
+                    Assert.Equal(res.AssemblyPath, server.CurrentAssemblyPath);
+                    Assert.True(server.Studies().Single(s => s.ID == ind.ID).Compiled);
+
+                    ind.Text = StudyEnv.IndicatorSource("CompiledInd", "return undefinedName;");
+                    server.Change(ind);
+                    res = server.Compile(new StudiesCompileParams(StudiesCompileMode.Debug, true));
+                    Assert.False(res.Success);
+                    CompileStudyError err = res.Errors.Single(e => !e.IsWarning && !e.Coordinate.IsEmpty);
+                    Assert.Equal(ind.ID, err.Study);
+                    Assert.Contains("undefinedName", err.Error);
+                    Assert.Equal(4, err.Coordinate.Line);
+                    Assert.False(server.Studies().Single(s => s.ID == ind.ID).Compiled);
+                }
+                finally
+                {
+                    server.Delete(ind.ID);
+                }
+            }
+        }
+
+        [Fact]
+        public void AddsChangesAndDeletesStudiesWithTheirEvents()
+        {
+            using (IStudyServer server = new Factory())
+            {
+                var events = new List<KeyValuePair<EStudyChangeAttributes, string>>();
+                TStudyChanged onChange = (techs, how) => events.AddRange(techs.Select(t => new KeyValuePair<EStudyChangeAttributes, string>(how, t.Name)));
+                server.EChange += onChange;
+                IStudy fn = StudyFactory.Get(StudyLanguage.CS).CreateF(StudyLanguage.CS, "CoreFn", false, typeof(int));
+                Assert.Contains("FunctionSeries<System.Int32>", fn.Text);
+
+                server.Add(fn);
+                Assert.Throws<StudyAlreadyExistException>(() => server.Add(fn.Clone(fn.ID)));
+                IStudy changed = fn.Clone(fn.ID);
+                changed.Text = "// changed";
+                server.Change(changed);
+                Assert.Equal("// changed", server.Studies().Single(s => s.ID == fn.ID).Text);
+                server.Delete(fn.ID);
+                Assert.DoesNotContain(server.Studies(), s => s.ID == fn.ID);
+                server.EChange -= onChange;
+
+                Assert.Equal(new[]
+                {
+                    new KeyValuePair<EStudyChangeAttributes, string>(EStudyChangeAttributes.Added, "CoreFn"),
+                    new KeyValuePair<EStudyChangeAttributes, string>(EStudyChangeAttributes.Changed, "CoreFn"),
+                    new KeyValuePair<EStudyChangeAttributes, string>(EStudyChangeAttributes.Deleted, "CoreFn"),
+                }, events);
+            }
+        }
+
+        [Fact]
+        public void ADeleteThatAClientDeclinesIsRefusedAndTheStudyStays()
+        {
+            using (IStudyServer server = new Factory())
+            {
+                IStudy fn = StudyFactory.Get(StudyLanguage.CS).CreateF(StudyLanguage.CS, "KeptFn", true, typeof(double));
+                server.Add(fn);
+                TQueryStudiesForChange decline = (ids, how, answer) => answer.Decline(ids);
+                server.EQueryForChange += decline;
+                try
+                {
+                    var ex = Assert.Throws<StudyInvalidOperationException>(() => server.Delete(fn.ID));
+                    Assert.Equal(new[] { fn.ID }, ex.IDs);
+                    Assert.Contains(server.Studies(), s => s.ID == fn.ID);
+                }
+                finally
+                {
+                    server.EQueryForChange -= decline;
+                    server.Delete(fn.ID);
+                }
+            }
+        }
+    }
+
+    internal static class ServerExtensions
+    {
+        public static IStudy[] Studies(this IStudyServer server)
+        {
+            IStudy[] all = null;
+            server.GetAll((techs, how) => all = techs);
+            return all;
+        }
+    }
+}
