@@ -215,7 +215,8 @@ reader.ReadToEnd(), pythonScript ) );
 					else
 					{
 						paramsWithRef.EmbeddedResources.AddRange( techs_names.ToArray() );
-						currResult = m_CSharpCompiller.CompileAssemblyFromFile( paramsWithRef );
+						// One empty source, as Mono's compiler refuses a compile with no source at all.
+						currResult = m_CSharpCompiller.CompileAssemblyFromSource( paramsWithRef, string.Empty );
 					}
 					if ( Directory.Exists( tempDir ) )
 						Directory.Delete( tempDir, true );
@@ -549,7 +550,7 @@ reader.ReadToEnd(), pythonScript ) );
 					else
 					{
 						parameters.EmbeddedResources.AddRange(techs_names);
-						comp_res = m_CSharpCompiller.CompileAssemblyFromFile(parameters);
+						comp_res = m_CSharpCompiller.CompileAssemblyFromSource(parameters, string.Empty);
 					}
 				}
 				else
