@@ -75,6 +75,9 @@ namespace PowerLanguage.ServerCore
             public void dumpAllTechs()
             {
                 String folderPath = Path.GetTempPath() + @"PowerLanguage\";
+                // Without its folder the dump threw, and the cache that was just read was then
+                // replaced by the older backup copy.
+                Directory.CreateDirectory(folderPath);
                 StreamWriter s = new StreamWriter(folderPath + "StudyCombiner.txt");
                 foreach (KeyValuePair<StudyID, IStudy> pair in m_techniques)
                 {

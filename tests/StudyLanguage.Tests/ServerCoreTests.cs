@@ -81,6 +81,24 @@ namespace StudyServerTests
         }
 
         [Fact]
+        public void StudiesAreKeptAcrossServerRestarts()
+        {
+            IStudy first = StudyFactory.Get(StudyLanguage.CS).CreateF(StudyLanguage.CS, "KeptFirst", true, typeof(double));
+            IStudy second = StudyFactory.Get(StudyLanguage.CS).CreateF(StudyLanguage.CS, "KeptSecond", true, typeof(double));
+            using (IStudyServer server = new Factory())
+                server.Add(first);
+            using (IStudyServer server = new Factory())
+                server.Add(second);
+            using (IStudyServer server = new Factory())
+            {
+                IStudy[] all = server.Studies();
+                server.Delete(first.ID, second.ID);
+                Assert.Contains(all, s => s.ID == first.ID);
+                Assert.Contains(all, s => s.ID == second.ID);
+            }
+        }
+
+        [Fact]
         public void ADeleteThatAClientDeclinesIsRefusedAndTheStudyStays()
         {
             using (IStudyServer server = new Factory())
