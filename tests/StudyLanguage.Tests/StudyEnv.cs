@@ -18,13 +18,32 @@ namespace StudyServerTests
     {
         private static bool s_ready;
 
+        public static string Dir { get; private set; }
+
+        /// <summary>Sets the studies folder setting to Dir until disposed, then puts the user's one back.</summary>
+        public static IDisposable UseStudiesFolder()
+        {
+            string key = @"HKEY_CURRENT_USER\" + ProductPathInfo.ProductPathInfo.RegisterPath;
+            object old = Registry.GetValue(key, "UserDataDirectory", null);
+            Registry.SetValue(key, "UserDataDirectory", Dir);
+            return new Restore(() => Registry.SetValue(key, "UserDataDirectory", old ?? string.Empty));
+        }
+
+        private sealed class Restore : IDisposable
+        {
+            private readonly Action m_undo;
+            public Restore(Action undo) { m_undo = undo; }
+            public void Dispose() { m_undo(); }
+        }
+
         public static void Init()
         {
             if (s_ready) return;
             s_ready = true;
-            string dir = Path.Combine(Path.GetTempPath(), "studies-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(dir);
-            Registry.SetValue(@"HKEY_CURRENT_USER\" + ProductPathInfo.ProductPathInfo.RegisterPath, "UserDataDirectory", dir);
+            Dir = Path.Combine(Path.GetTempPath(), "studies-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Dir);
+            using (UseStudiesFolder())
+                Assert.StartsWith(Dir, Utils.CommonAppDataPath); // Utils takes the folder once
             foreach (string asm in CSCompiler.StandardAssemblies)
             {
                 if (!Path.IsPathRooted(asm) || File.Exists(asm)) continue;

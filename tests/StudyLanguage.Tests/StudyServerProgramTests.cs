@@ -17,6 +17,7 @@ namespace StudyServerTests
         {
             string port = "study-server-test-" + Guid.NewGuid().ToString("N");
             string exe = Path.Combine(Utils.RootPath, "PowerLanguage.Studies.Server.exe");
+            using (StudyEnv.UseStudiesFolder())
             using (Process server = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port)
                 { UseShellExecute = false, RedirectStandardOutput = true }))
             {
@@ -24,7 +25,7 @@ namespace StudyServerTests
                 {
                     Assert.Contains(port, server.StandardOutput.ReadLine());
                     // Remoting is configured once per domain, so the client runs in a domain of its own.
-                    AppDomain client = AppDomain.CreateDomain("study-client");
+                    AppDomain client = AppDomain.CreateDomain("study-client", null, new AppDomainSetup { ApplicationBase = Utils.RootPath });
                     try
                     {
                         var probe = (RemoteClient)client.CreateInstanceAndUnwrap(typeof(RemoteClient).Assembly.FullName, typeof(RemoteClient).FullName);
