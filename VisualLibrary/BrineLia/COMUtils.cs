@@ -11,6 +11,13 @@ namespace BrineLia
                 Marshal.FinalReleaseComObject(obj);
         }
 
+        /// <summary>Releases a COM object fully and clears the caller's reference.</summary>
+        public static void ReleaseComRef<T>(ref T obj) where T : class
+        {
+            ReleaseComRef<T>(obj);
+            obj = null;
+        }
+
         public static void ReleaseComRef(object obj)
         {
             ReleaseComRef<object>(obj);

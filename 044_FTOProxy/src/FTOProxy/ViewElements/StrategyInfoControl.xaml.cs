@@ -23,7 +23,7 @@ using DataGridViewColumnEventArgs = System.Windows.Forms.DataGridViewColumnEvent
 using FontStyle = System.Windows.FontStyle;
 using UserControl = System.Windows.Controls.UserControl;
 using DataGrid = System.Windows.Controls.DataGrid;
-using ScrollEventArgs = System.Windows.Forms.ScrollEventArgs;
+using ScrollEventArgs = System.Windows.Controls.Primitives.ScrollEventArgs;
 using Util = FTOProxy.Helper.Utils;
 
 namespace FTOProxy.ViewElements
@@ -438,7 +438,7 @@ namespace FTOProxy.ViewElements
         /// refreshed for nothing.
         /// </summary>
         private void CheckVerticalScrollSpace() {
-            bool isAnyVerticalScroll = Grids.Any(g => g.Visibility == Visibility.Visible && g.CustomVerticalScroll.Visible);
+            bool isAnyVerticalScroll = Grids.Any(g => g.Visibility == Visibility.Visible && g.CustomVerticalScroll.Visibility == Visibility.Visible);
             if (isAnyVerticalScroll != IsAnyVerticalScrollView) {
                 IsAnyVerticalScrollView = isAnyVerticalScroll;
             }
