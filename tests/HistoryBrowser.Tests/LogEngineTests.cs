@@ -1,0 +1,137 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using HistoryBrowserProxy.Interface;
+using HistoryBrowserProxy.Model.Logs;
+using Xunit;
+
+namespace HistoryBrowser.Tests
+{
+    /// <summary>The log engine: a folder of trace logs is indexed and its coded lines read back as messages.</summary>
+    public class LogEngineTests : IDisposable
+    {
+        private readonly string m_dir = Path.Combine(Path.GetTempPath(), "hb-" + Guid.NewGuid().ToString("N"));
+        private const string LogName = "Main_ABCD_1234_Trace";
+
+        private sealed class Progress : IReadProgress
+        {
+            public string FileRead { get; set; }
+            public bool GetIsBreak() { return false; }
+            public string ProductLog { get { return "Test"; } }
+            public bool IsDetectedProduct { get { return false; } }
+        }
+
+        public LogEngineTests()
+        {
+            Directory.CreateDirectory(m_dir);
+        }
+
+        public void Dispose()
+        {
+            try { Directory.Delete(m_dir, true); } catch (Exception) { }
+        }
+
+        private static string Coded(string code, DateTime t, string data)
+        {
+            return string.Format("{0}-0a1b-{1:dd.MM.yyyy}/{1:HH:mm:ss}.{2:000} {3}", code, t, t.Millisecond, data);
+        }
+
+        private static string Old(DateTime t, string text)
+        {
+            return string.Format("[0x424]({0:dd.MM.yyyy HH:mm:ss}.{1:000})  : {2}", t, t.Millisecond, text);
+        }
+
+        private static readonly DateTime T0 = new DateTime(2026, 12, 13, 10, 0, 0, 100);
+
+        private string WriteLog(string folder, string name, params string[] lines)
+        {
+            var path = Path.Combine(folder, name + ".txt");
+            File.WriteAllText(path, string.Join("\r\n", lines) + "\r\n");
+            return path;
+        }
+
+        private LogsModule Index(string path)
+        {
+            var dir = new LogsDirectory(Path.GetDirectoryName(path));
+            return dir.AddModule(path, new Progress());
+        }
+
+        [Fact]
+        public void FolderOfOldAndNewLinesIsIndexedAndCodedLinesComeBackAsMessages()
+        {
+            var path = WriteLog(m_dir, LogName,
+                Old(T0, "Cache - 1D: close set 110 [id:2668]"),
+                Coded("M0", T0.AddSeconds(1), "7;1234;TestProduct"),
+                Old(T0.AddSeconds(2), "plain text line"),
+                Coded("TF", T0.AddSeconds(3), "9;5;Demo;Plugin;2;40"));
+
+            var module = Index(path);
+
+            Assert.Equal(1234, module.ProcessId);
+            Assert.Equal("Main", module.ModuleName);
+            Assert.Equal(T0, module.DtStart);
+            Assert.Equal(T0.AddSeconds(3), module.DtEnd);
+            Assert.Equal(new long[] { 1 }, module.MapCodes["M0"].ToArray());
+
+            var records = LogsViewCombinator.GetRecords(new ILogsModuleExt[] { module }, null, null, null, null, null, "M0", "TF")
+                .OrderBy(r => r.RecTime).ToArray();
+
+            Assert.Equal(2, records.Length);
+            var container = Assert.IsType<eltavio.CMCCreateCmd>(records[0].Data);
+            Assert.Equal(7, container.cmdID);
+            Assert.Equal(1234u, container.processID);
+            Assert.Equal("TestProduct", container.productName);
+            Assert.Equal(T0.AddSeconds(1), records[0].RecTime);
+            var profile = Assert.IsType<eltavio.InitializeProfileEvent>(records[1].Data);
+            Assert.Equal(5, profile.profileID);
+            Assert.Equal("Demo", profile.profileName);
+            Assert.Equal(40u, profile.mappingRecodrsCount);
+        }
+
+        [Fact]
+        public void ZippedArchiveBesideTheLogIsUnpackedAndReadAsPartOfIt()
+        {
+            var path = WriteLog(m_dir, LogName, Coded("M0", T0.AddHours(1), "8;1234;Now"));
+            var old = Path.Combine(m_dir, "old");
+            Directory.CreateDirectory(old);
+            WriteLog(old, LogName, Coded("M0", T0, "3;1234;Before"));
+            ZipFile.CreateFromDirectory(old, Path.Combine(m_dir, LogName + "_1.zip"));
+            Directory.Delete(old, true);
+
+            var module = Index(path);
+
+            Assert.Equal(2, module.AllModules.Length);
+            var records = LogsViewCombinator.GetRecords(module.AllModules, null, null, null, null, null, "M0")
+                .OrderBy(r => r.RecTime).ToArray();
+            Assert.Equal(new[] { "Before", "Now" }, records.Select(r => ((eltavio.CMCCreateCmd)r.Data).productName).ToArray());
+        }
+
+        [Fact]
+        public void LineWithACodeTheTableDoesNotKnowIsIndexedButGivesNoMessage()
+        {
+            var path = WriteLog(m_dir, LogName, Coded("Qq", T0, "1;2;3"), Coded("M0", T0.AddSeconds(1), "7;1234;P"));
+
+            var module = Index(path);
+
+            Assert.True(module.MapCodes.ContainsKey("Qq"));
+            Assert.Null(talog_record_type.TalogCodes.TypeByCode("Qq"));
+            Assert.Empty(LogsViewCombinator.GetRecords(new ILogsModuleExt[] { module }, null, null, null, null, null, "Qq"));
+            Assert.Single(LogsViewCombinator.GetRecords(new ILogsModuleExt[] { module }, null, null, null, null, null, "M0", "Qq"));
+        }
+
+        [Fact]
+        public void TimeFilterKeepsOnlyTheRecordsInsideTheRange()
+        {
+            var path = WriteLog(m_dir, LogName,
+                Coded("M0", T0, "1;1234;A"),
+                Coded("M0", T0.AddMinutes(1), "2;1234;B"),
+                Coded("M0", T0.AddMinutes(2), "3;1234;C"));
+
+            var module = Index(path);
+
+            var records = LogsViewCombinator.GetRecords(new ILogsModuleExt[] { module }, T0.AddSeconds(30), T0.AddSeconds(90), null, null, null, "M0");
+            Assert.Equal(new[] { 2 }, records.Select(r => ((eltavio.CMCCreateCmd)r.Data).cmdID).ToArray());
+        }
+    }
+}
