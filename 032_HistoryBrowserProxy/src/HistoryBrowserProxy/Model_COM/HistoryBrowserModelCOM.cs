@@ -185,7 +185,12 @@ namespace HistoryBrowserProxy.Model_COM
         /// Member values follow declaration order, so new members must go at the end to keep
         /// existing values valid.
         /// </summary>
-        SettingsForDateTime
+        SettingsForDateTime,
+
+        /// <summary>
+        /// The name HistoryBrowser.exe gives the main window when it opens the viewer itself.
+        /// </summary>
+        WIN = Main
     }
 
     /// <summary>
@@ -207,6 +212,11 @@ namespace HistoryBrowserProxy.Model_COM
         /// <summary>
         /// Appended after Dialog, so Window is 0, Dialog is 1 and this member is 2.
         /// </summary>
-        Subscribtion
+        Subscribtion,
+
+        /// <summary>
+        /// The name HistoryBrowser.exe gives the plain window it opens for a logs path.
+        /// </summary>
+        Compare = Window
     }
 }
