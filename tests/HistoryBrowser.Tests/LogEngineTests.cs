@@ -133,5 +133,20 @@ namespace HistoryBrowser.Tests
             var records = LogsViewCombinator.GetRecords(new ILogsModuleExt[] { module }, T0.AddSeconds(30), T0.AddSeconds(90), null, null, null, "M0");
             Assert.Equal(new[] { 2 }, records.Select(r => ((eltavio.CMCCreateCmd)r.Data).cmdID).ToArray());
         }
+
+        [Fact]
+        public void StampThatDoesNotMatchTheLinesBeforeItMarksTheLogDamagedThere()
+        {
+            var path = WriteLog(m_dir, LogName,
+                Coded("M0", T0, "1;1234;A"),
+                Coded("ZZ", T0.AddSeconds(5), "not-the-hash"),
+                Coded("M0", T0.AddSeconds(6), "2;1234;B"));
+
+            var module = Index(path);
+
+            Assert.True(module.IsDamage);
+            Assert.Equal(T0.AddSeconds(5), module.DamageTime);
+            Assert.False(module.MapCodes.ContainsKey("ZZ"));
+        }
     }
 }
