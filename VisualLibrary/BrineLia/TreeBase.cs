@@ -21,7 +21,7 @@ namespace BrineLia
         bool HasChild(Func<ITreeBase, bool> predicate);
         void AddChild(ITreeBase child, bool isSetParent = true);
         void AddChildren(IEnumerable<ITreeBase> children, bool isSetParent = true);
-        bool RemoveChild(ITreeBase child, bool isResetParent = true, bool isDispose = false);
+        bool RemoveChild(ITreeBase child, bool isRecursive = false, bool isDispose = false);
         void ClearChildren();
     }
 
@@ -87,13 +87,24 @@ namespace BrineLia
                 AddChild(child, isSetParent);
         }
 
-        /// <summary>Takes the child out of this node; its parent is cleared and it is disposed when asked.</summary>
-        public virtual bool RemoveChild(ITreeBase child, bool isResetParent = true, bool isDispose = false)
+        /// <summary>
+        /// Takes the child out of this node (with isRecursive, out of whichever node of the branch holds it);
+        /// its parent is cleared, and it is disposed when asked.
+        /// </summary>
+        public virtual bool RemoveChild(ITreeBase child, bool isRecursive = false, bool isDispose = false)
         {
             var removed = Children.Remove(child);
-            if (removed && isResetParent && child.Parent == this) child.Parent = null;
+            if (removed)
+            {
+                if (child.Parent == this) child.Parent = null;
+                OnPropertyChanged(nameof(HasChildren));
+            }
+            else if (isRecursive)
+            {
+                foreach (var sub in Children.ToList())
+                    if (sub.RemoveChild(child, true, false)) { removed = true; break; }
+            }
             if (removed && isDispose) (child as IDisposable)?.Dispose();
-            OnPropertyChanged(nameof(HasChildren));
             return removed;
         }
 
