@@ -32,13 +32,13 @@ public static class DirectoryUtilities
                 Trace.TraceError(ex.Message);
             }
 
-            if (null != subDirectories && ArrayHelpers.hg(subDirectories))
+            if (null != subDirectories && subDirectories.Length > 0)
             {
                 string[] subDirectoryFiles;
                 foreach (string subDirectory in subDirectories)
                 {
                     subDirectoryFiles = GetFilesRecursive(subDirectory, searchPattern);
-                    if (null != subDirectoryFiles && ArrayHelpers.hg(subDirectoryFiles))
+                    if (null != subDirectoryFiles && subDirectoryFiles.Length > 0)
                         returnVal = System.Linq.Enumerable.ToArray(returnVal.Union(subDirectoryFiles));
                 }
             }
@@ -61,14 +61,14 @@ public static class DirectoryUtilities
                 Trace.TraceError(ex.Message);
             }
 
-            if (null != subDirectories && ArrayHelpers.hg(subDirectories))
+            if (null != subDirectories && subDirectories.Length > 0)
             {
                 string[] subDirectoryFiles;
                 foreach (string subDirectory in subDirectories)
                 {
                     returnVal.Add(subDirectory);
                     subDirectoryFiles = GetSubdirectoriesRecursive(subDirectory);
-                    if (null != subDirectoryFiles && ArrayHelpers.hg(subDirectoryFiles))
+                    if (null != subDirectoryFiles && subDirectoryFiles.Length > 0)
                         returnVal.AddRange(subDirectoryFiles);
                 }
             }

@@ -7,7 +7,7 @@ using ActiproSoftware.SyntaxEditor;
 
 using PowerLanguage.Common;
 
-internal sealed partial class EditorParserHost : EditorServiceBase, IDisposable
+internal sealed partial class SemanticParserHost : EditorServiceBase, IDisposable
 {
     public void Dispose()
     {

@@ -11,7 +11,6 @@ using PowerLanguage.Common;
 
 using BugSlayerClientNET;
 
-using ProductPathInfo = ProductPathInfo.ProductPathInfo;
 
 internal static partial class Launcher
 {
@@ -19,13 +18,13 @@ internal static partial class Launcher
     {
         bool granted;
         string environmentString = AppPaths.zc();
-        Launcher.AccessFlags right = Launcher.AccessFlags.None;
+        DirectoryAccess right = DirectoryAccess.NoAccess;
         DirectoryInfo d = new DirectoryInfo(environmentString);
         try
         {
             DirectorySecurity ds = d.GetAccessControl(AccessControlSections.Access);
-            right = Launcher.nd(ds);
-            right = Launcher.nd(ds, right);
+            right = CheckAccess(ds);
+            right = CheckDenied(ds, right);
         }
         catch (DirectoryNotFoundException)
         {
@@ -45,11 +44,11 @@ internal static partial class Launcher
             Trace.Write(exception2.Message);
             return false;
         }
-        if ((right & Launcher.AccessFlags.Full) == Launcher.AccessFlags.Full)
+        if ((right & DirectoryAccess.Full) == DirectoryAccess.Full)
         {
             return true;
         }
-        if ((right & Launcher.AccessFlags.ReadWrite) == Launcher.AccessFlags.ReadWrite)
+        if ((right & DirectoryAccess.ReadWrite) == DirectoryAccess.ReadWrite)
         {
             return true;
         }
@@ -57,14 +56,14 @@ internal static partial class Launcher
         if (AppPaths.ayv())
         {
             s = s + Environment.NewLine + UiText.awj();
-            ProductPathInfo.MessageBox(s, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            ProductPathInfo.ProductPathInfo.MessageBox(s, MessageBoxButtons.OK, MessageBoxIcon.Hand);
             granted = false;
         }
         else
         {
             s = s + Environment.NewLine + UiText.ayb();
             s = s + Environment.NewLine + UiText.ayc();
-            if (DialogResult.Yes == ProductPathInfo.MessageBox(s, MessageBoxButtons.YesNo, MessageBoxIcon.Hand))
+            if (DialogResult.Yes == ProductPathInfo.ProductPathInfo.MessageBox(s, MessageBoxButtons.YesNo, MessageBoxIcon.Hand))
             {
                 return AppPaths.ayw();
             }
@@ -104,31 +103,31 @@ internal static partial class Launcher
                 Launcher.IpcChannels channels;
                 MainForm.ResultItem fileItem = null;
                 Launcher.LaunchState state = new LaunchState();
-                EventWaitHandle running = new EventWaitHandle(false, EventResetMode.ManualReset, nb, out isFirstInstance);
+                EventWaitHandle running = new EventWaitHandle(false, EventResetMode.ManualReset, RunningEventName, out isFirstInstance);
                 using (running)
                 {
                     mainItem = null;
                     channels = new IpcChannels();
-                    channels.zl = state;
-                    channels.zm = new EventWaitHandle(false, EventResetMode.ManualReset, nc);
-                    using (channels.zm)
+                    channels.State = state;
+                    channels.Signal = new EventWaitHandle(false, EventResetMode.ManualReset, PowerLanguage.Editor.ExternalCommands.SignalEventName);
+                    using (channels.Signal)
                     {
                         BSClientNET.ActivateMain();
-                        startupSignal = avv(args);
+                        startupSignal = GetHandle(args);
                         list = new List<MainForm.ResultItem>();
                         if (args.Length > 0)
                         {
                             try
                             {
-                                state.zj = new FileInfo(args[0]);
-                                if (state.zj.Exists)
+                                state.File = new FileInfo(args[0]);
+                                if (state.File.Exists)
                                 {
                                     if (!isFirstInstance)
                                     {
-                                        PowerLanguage.Editor.ExternalCommands.ImportInner(state.zj.FullName);
+                                        PowerLanguage.Editor.ExternalCommands.ImportInner(state.File.FullName);
                                         return;
                                     }
-                                    list.Add(fileItem = new MainForm.ResultItem(state.zk));
+                                    list.Add(fileItem = new MainForm.ResultItem(state.ImportAction));
                                 }
                             }
                             catch (Exception exception)
@@ -152,7 +151,7 @@ internal static partial class Launcher
                                 Application.EnableVisualStyles();
                                 Application.SetCompatibleTextRenderingDefault(false);
                                 mainForm = new MainForm();
-                                PowerLanguage.Editor.ExternalCommands.gv.ati().ati(mainForm);
+                                PowerLanguage.Editor.ExternalCommands.Attach(mainForm);
                             }
                             finally
                             {
@@ -161,8 +160,8 @@ internal static partial class Launcher
                                     startupSignal.Set();
                                 }
                             }
-                            list.Add(mainItem = new MainForm.ResultItem(channels.zn));
-                            mainForm.akm(list);
+                            list.Add(mainItem = new MainForm.ResultItem(channels.ListenAction));
+                            mainForm.RunAfterLoad(list);
                             Application.Run(mainForm);
                         }
                     }
@@ -171,7 +170,7 @@ internal static partial class Launcher
         }
         else
         {
-            MessageBox.Show(string.Format(UiText.awz(), string.Format(ResourceStrings.apt(-331053581), ProductPathInfo.ProductName, UiText.axc()), string.Format(ResourceStrings.apt(-331053581), ProductPathInfo.ProductName, !createdForProduct ? UiText.ayo() : UiText.ayp())), string.Format(ResourceStrings.apt(-331053581), ProductPathInfo.ProductName, UiText.axc()), MessageBoxButtons.OK, MessageBoxIcon.Hand);
+            MessageBox.Show(string.Format(UiText.awz(), string.Format(ResourceStrings.apt(-331053581), ProductPathInfo.ProductPathInfo.ProductName, UiText.axc()), string.Format(ResourceStrings.apt(-331053581), ProductPathInfo.ProductPathInfo.ProductName, !createdForProduct ? UiText.ayo() : UiText.ayp())), string.Format(ResourceStrings.apt(-331053581), ProductPathInfo.ProductPathInfo.ProductName, UiText.axc()), MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
     }
 }

@@ -9,24 +9,24 @@ using PowerLanguage.Editor;
 
 using ProductPathInfo = ProductPathInfo.ProductPathInfo;
 
-internal sealed partial class MainForm : Form, IMainView, IStudyListener, ICommandHost
+internal sealed partial class MainForm
 {
-    private void akm(AssemblyCompileResults results)
+    private void ShowOutput(AssemblyCompileResults results)
     {
         try
         {
             if (results.Success)
             {
-                akn(UiText.awd());
-                ake.Clear();
+                Status(UiText.awd());
+                errorListWindow.Clear();
             }
             else
             {
-                akn(UiText.awb());
-                ake.Activate();
-                ake.ShowErrors(results.Errors);
+                Status(UiText.awb());
+                errorListWindow.Activate();
+                errorListWindow.ShowErrors(results.Errors);
             }
-            akz();
+            ResetIndicators();
         }
         catch (Exception exception)
         {
@@ -34,19 +34,19 @@ internal sealed partial class MainForm : Form, IMainView, IStudyListener, IComma
         }
     }
 
-    private void akm(IStudy[] studies, EStudyChangeAttributes attributes)
+    private void StudyChanged(IStudy[] studies, EStudyChangeAttributes attributes)
     {
         if (EStudyChangeAttributes.Data1 == attributes || EStudyChangeAttributes.Data2 == attributes)
         {
             try
             {
-                StudyWatcher watcher;
+                AbcEditor watcher;
                 foreach (IStudy study in studies)
                 {
-                    watcher = au0.ari.aru.arv(study);
+                    watcher = editors.OpenTechStudy(study);
                     if (watcher != null)
                     {
-                        watcher.iw(study);
+                        watcher.ReloadStudy(study);
                     }
                 }
             }

@@ -247,7 +247,7 @@ internal sealed partial class MainForm : Form, IEditorMainForm, IStatusIndicator
 
 	public EditorSettingsStorage GetEditorSettings(StudyLanguage type)
 	{
-		return editorSettings.Get(type);
+		return editorSettings.GetStorage(type);
 	}
 
 	public IMainFormGuiManager mainFormGuiManager
@@ -350,11 +350,11 @@ internal sealed partial class MainForm : Form, IEditorMainForm, IStatusIndicator
 
 	public IStudy CreateFunctionStudy(string techName, bool forStandardStudy, Type baseType, StudyLanguage codeLanguage)
 	{
-		// Function studies are always created with StudyType.Study, whatever type is checked
+		// Function studies are always created with StudyType.Function, whatever type is checked
 		// elsewhere.
-		NoOp(techName, StudyType.Study);
+		NoOp(techName, StudyType.Function);
 
-		IStudy study = StudyFactory.Get(codeLanguage).CreateF(codeLanguage, new StudyID(techName, StudyType.Study), forStandardStudy, baseType);
+		IStudy study = StudyFactory.Get(codeLanguage).CreateF(codeLanguage, new StudyID(techName, StudyType.Function), forStandardStudy, baseType);
 		server.Add(study);
 		return study;
 	}
@@ -664,7 +664,7 @@ internal sealed partial class MainForm : Form, IEditorMainForm, IStatusIndicator
 				// The saved study list must be loaded before LoadFromXml. The dock deserializer
 				// calls GetContentFromPersistString, which takes study IDs from it in order.
 				_LoadOpenStudies();
-				editorSettings.Load(GetGuiData().editor_settings);
+				editorSettings.LoadAll(GetGuiData().editor_settings);
 
 				MemoryStream layOut = new MemoryStream(GetGuiData().dock_layout);
 
@@ -830,7 +830,7 @@ internal sealed partial class MainForm : Form, IEditorMainForm, IStatusIndicator
 		GetGuiData().dock_layout = stream.GetBuffer();
 		GetGuiData().navigator_nodes = navigatorWindow.SerializeGUI();
 
-		GetGuiData().editor_settings = editorSettings.Serialize();
+		GetGuiData().editor_settings = editorSettings.SerializeAll();
 
 		GetSettingsStore().SetData(GuiSettingsStore.Serialize(GetGuiData()));
 		GetSettingsStore().Save();
@@ -940,7 +940,7 @@ internal sealed partial class MainForm : Form, IEditorMainForm, IStatusIndicator
 
 	private void optionsMenuItem_Click(object sender, EventArgs e)
 	{
-		EditorOptionsDialog dialog = new EditorOptionsDialog(editorSettings.GetAll());
+		EditorOptionsDialog dialog = new EditorOptionsDialog(editorSettings.ToArray());
 		dialog.ShowDialog(this);
 	}
 

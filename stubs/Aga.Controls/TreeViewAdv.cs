@@ -39,6 +39,8 @@ namespace Aga.Controls.Tree
         public ReadOnlyCollection<TreeNodeAdv> Children { get; private set; }
         public bool IsSelected { get { return _tree.selection.Contains(this); } }
 
+        public void Expand() { IsExpanded = true; }
+
         public bool IsExpanded
         {
             get { return view == null || view.IsExpanded; }

@@ -27,9 +27,9 @@ namespace PowerLanguage.Editor.navigator {
 
         static public ModelType TechniqueType2ModelType(StudyType _tt) {
             switch (_tt) {
-                case StudyType.FUNCTION:  return ModelType.Function;
-                case StudyType.INDICATOR: return ModelType.Indicator;
-                case StudyType.STRATEGY:  return ModelType.Strategy;
+                case StudyType.Function:  return ModelType.Function;
+                case StudyType.Indicator: return ModelType.Indicator;
+                case StudyType.Strategy:  return ModelType.Strategy;
                 // Only the three technique types map; any other study type throws.
                 default: throw new ApplicationException();
             }
@@ -37,9 +37,9 @@ namespace PowerLanguage.Editor.navigator {
 
         static public StudyType ModelType2TechniqueType(ModelType _mt) {
             switch (_mt) {
-                case ModelType.Function : return StudyType.FUNCTION;
-                case ModelType.Indicator: return StudyType.INDICATOR;
-                case ModelType.Strategy : return StudyType.STRATEGY;
+                case ModelType.Function : return StudyType.Function;
+                case ModelType.Indicator: return StudyType.Indicator;
+                case ModelType.Strategy : return StudyType.Strategy;
                 default: throw new UnknownStudyTypeException();
             }
         }

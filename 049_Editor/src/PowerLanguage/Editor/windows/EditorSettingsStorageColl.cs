@@ -77,6 +77,13 @@ namespace PowerLanguage.Editor.windows {
             }
         }
 
+        /// <summary>Applies each language's settings to its open editors.</summary>
+        public void Apply() {
+            foreach (EditorSettingsStorage sett in storages.Values) {
+                sett.Apply();
+            }
+        }
+
         public EditorSettingsStorage GetStorage(StudyLanguage _sl) {
             return storages[_sl];
         }

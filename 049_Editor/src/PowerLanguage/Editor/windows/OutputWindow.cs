@@ -116,6 +116,12 @@ namespace PowerLanguage.Editor.windows
 		}
 		#endregion
 		#region Public Methods
+		/// <summary>Shows the messages of a compile's first (clean) pass.</summary>
+		public void RefreshOutput(global::PowerLanguage.Common.AssemblyCompileResults results)
+		{
+			if (results == null) return;
+			textBox1.AppendLines(results.ToString().Split('\n'));
+		}
 		public void TechManager_EOutput(string[] _data)
 		{
 			// A null array means the output was cleared, so the pane is emptied; any other array
