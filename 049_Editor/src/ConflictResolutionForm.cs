@@ -16,7 +16,7 @@ internal sealed class ConflictResolutionForm
     private System.Windows.Forms.Button m_cancelButton;
     private System.Windows.Forms.Button m_noButton;
     private System.Windows.Forms.Button m_ignoreButton;
-    private readonly StudyImporter.ImportConflict m_conflict;
+    private readonly DiffImportPresenter.StudyGroup m_conflict;
 
     /// <summary>
     /// Designer constructor: no conflict, columns or rows are set.
@@ -25,17 +25,17 @@ internal sealed class ConflictResolutionForm
     {
         InitializeComponent ();
     }
-    public ConflictResolutionForm ( StudyImporter.ImportConflict conflict )
+    public ConflictResolutionForm ( DiffImportPresenter.StudyGroup conflict )
     {
         InitializeComponent ();
         m_conflict = conflict;
         CreateColumns ();
         UpdateMessage ();
-        foreach ( StudyImporter.ConflictItem item in conflict.GetItems () )
+        foreach ( DiffImportPresenter.ImportCandidate item in conflict.GetItems () )
         {
             // Columns are name, type and description, matching CreateColumns; the Tag holds the
-            // ConflictItem that GetCheckedItem returns.
-            ListViewItem listItem = new ListViewItem ( new string[] { item.ID.Name , item.ID.Type.ToString () , item.Description } );
+            // candidate that GetCheckedItem returns.
+            ListViewItem listItem = new ListViewItem ( new string[] { item.Study.ID.Name , item.Study.ID.Type.ToString () , item.StudyKey } );
             listItem.Tag = item;
             m_studiesListView.Items.Add ( listItem );
         }
@@ -138,13 +138,13 @@ internal sealed class ConflictResolutionForm
     /// <summary>
     /// Returns the first checked item, or null when nothing is checked.
     /// </summary>
-    public StudyImporter.ConflictItem GetCheckedItem ()
+    public DiffImportPresenter.ImportCandidate GetCheckedItem ()
     {
         foreach ( ListViewItem listItem in m_studiesListView.Items )
         {
             if ( listItem.Checked )
             {
-                return (StudyImporter.ConflictItem) listItem.Tag;
+                return (DiffImportPresenter.ImportCandidate) listItem.Tag;
             }
         }
         return null;

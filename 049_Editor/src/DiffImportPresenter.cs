@@ -7,6 +7,7 @@ using PLImportDiffDialog;
 using PowerLanguage.Common;
 using PowerLanguage.Server;
 using PowerLanguage;
+using IStudy = PowerLanguage.Common.IStudy;
 
 internal sealed partial class DiffImportPresenter : IDiffWindowCallback {
     private readonly List<StudyGroup> groups = new List<StudyGroup>();
@@ -38,7 +39,7 @@ internal sealed partial class DiffImportPresenter : IDiffWindowCallback {
         foreach (var current in candidates) {
             // Candidates that share a study ID go into one group. Groups keep the order in which
             // their ID first appears.
-            var group = this.groups.Find(g => g.Id.CompareTo(current.Study.ID) == 0);
+            var group = this.groups.Find(g => g.Id.Equals(current.Study.ID));
             if (group == null) {
                 group = new StudyGroup(current.Study.ID);
                 this.groups.Add(group);

@@ -32,9 +32,9 @@ internal sealed class StudyLanguageItem
     {
         switch ( Language )
         {
-            case StudyLanguage.CSharp:
+            case StudyLanguage.CS:
                 return Resources.aqa ( 705140536 );
-            case StudyLanguage.VisualBasic:
+            case StudyLanguage.VB:
                 return Resources.aqa ( 705140529 );
             case StudyLanguage.Unknown:
                 return Resources.aqa ( 705149233 );

@@ -9,7 +9,7 @@ using PowerLanguage.Common;
 internal sealed class StudySettingsForm
   : Form
 {
-    private readonly PLEditor m_plEditor;
+    private readonly MainForm m_plEditor;
     private readonly bool m_needToAdd;
     private System.ComponentModel.IContainer components;
     private System.Windows.Forms.Button m_buttonCancel;
@@ -30,7 +30,7 @@ internal sealed class StudySettingsForm
     /// <summary>
     /// Create mode: the OK handler builds a new study, so no study is set until OK succeeds.
     /// </summary>
-    public StudySettingsForm ( PLEditor plEditor )
+    public StudySettingsForm ( MainForm plEditor )
     {
         m_plEditor = plEditor;
         m_needToAdd = true;
@@ -46,7 +46,7 @@ internal sealed class StudySettingsForm
     /// <summary>
     /// Edit mode: the study must be an IFunctionStudy or the cast throws before the form is usable.
     /// </summary>
-    public StudySettingsForm ( IStudy study , PLEditor plEditor )
+    public StudySettingsForm ( IStudy study , MainForm plEditor )
     {
         InitializeComponent ();
 

@@ -109,7 +109,7 @@ internal sealed class StudyListLoader: TechConfigurator {
     }
 
     public object GetBaseNode(TechItem item) {
-      return new DiffImportPresenter.ImportCandidate(item.ImportingStudy, item.FileName, item.ImportResults);
+      return new DiffImportPresenter.ImportCandidate(item.ImportingStudy, item.ImportedStudies, item.ImportResults);
     }
 
     public string InitialStateCaption {

@@ -8,6 +8,7 @@ using ActiproSoftware.SyntaxEditor;
 using PowerLanguage;
 using PowerLanguage.Common;
 using PropObjectsInterop;
+using IStudy = PowerLanguage.Common.IStudy;
 
 
 internal static class UiHelper {

@@ -9,7 +9,7 @@ using PowerLanguage.Server;
 
 internal sealed class AbcEditor : DockableWindow, ActiveStudy, ICommandTarget
 {
-    private readonly IStudy study;
+    private IStudy study;
     private readonly ServerProxy server;
     private readonly SyntaxEditor syntaxEditor = new SyntaxEditor { Dock = DockStyle.Fill };
     private string lastFind = string.Empty;
@@ -53,6 +53,13 @@ internal sealed class AbcEditor : DockableWindow, ActiveStudy, ICommandTarget
             syntaxEditor.Document.Text = changed.Text;
             syntaxEditor.Document.Modified = false;
         }
+        UpdateIndicators();
+    }
+
+    /// <summary>Shows another study (the same one under a new name) in this window.</summary>
+    public void Rebind(IStudy renamed)
+    {
+        study = renamed;
         UpdateIndicators();
     }
 
@@ -118,6 +125,11 @@ internal sealed class AbcEditor : DockableWindow, ActiveStudy, ICommandTarget
             case EditorCommand.PageSetup: syntaxEditor.ShowPageSetupForm(); break;
             case EditorCommand.CloseTechnique: Close(); break;
             case EditorCommand.Properties:
+                if (study is IFunctionStudy)
+                {
+                    using (var settings = new StudySettingsForm(study, mainForm)) settings.ShowDialog(this);
+                    break;
+                }
                 using (var dialog = new Form { Text = study.Name, StartPosition = FormStartPosition.CenterParent })
                 {
                     dialog.Controls.Add(new PropertyGrid { Dock = DockStyle.Fill, SelectedObject = study });

@@ -29,12 +29,34 @@ internal interface IEditorManager : EditorHost, IDisposable
     LanguageContext GetLanguageContext(StudyLanguage language);
     ActiveStudy GetActiveStudy();
     event TOnOutput EOutput;
+    void Add(IStudy study);
+    void Change(IStudy study);
+    void Delete(StudyID id);
+    StudyDocument GetDocument(IStudy study);
+}
+
+/// <summary>A study as a document: its editor window, if one is open, follows changes made in batches.</summary>
+internal sealed class StudyDocument
+{
+    private readonly AbcEditor editor;
+    private int batch;
+
+    public StudyDocument(AbcEditor editor) { this.editor = editor; }
+
+    public void BeginBatchStudyChanges() { batch++; }
+    public void EndBatchStudyChanges() { if (batch > 0) batch--; }
+
+    /// <summary>Points the open editor at the renamed study.</summary>
+    public void ChangeStudyName(IStudy renamed)
+    {
+        if (editor != null) editor.Rebind(renamed);
+    }
 }
 
 /// <summary>The default language of new code views.</summary>
 internal static class EditorLanguage
 {
-    public static StudyLanguage GetDefault() { return StudyLanguage.CS; }
+    public static StudyLanguage GetDefault() { return LanguageSettings.GetDefaultLanguage(); }
 }
 
 /// <summary>State of a language's code services: loaded once the layout is restored.</summary>
@@ -93,6 +115,11 @@ internal sealed class EditorManager : IEditorManager
     }
 
     public ActiveStudy GetActiveStudy() { return active; }
+
+    public void Add(IStudy study) { form.serverManager.Add(study); }
+    public void Change(IStudy study) { form.serverManager.Change(study); }
+    public void Delete(StudyID id) { form.serverManager.Delete(id); }
+    public StudyDocument GetDocument(IStudy study) { return new StudyDocument(OpenTechStudy(study)); }
 
     public LanguageContext GetLanguageContext(StudyLanguage language)
     {

@@ -35,6 +35,22 @@ internal static class TechStatistics
     public static string getMessage() { return Text(nameof(getMessage)); }
     public static string getNameStudyTitle() { return Text(nameof(getNameStudyTitle)); }
     public static Icon MainIcon => SystemIcons.Application;
+    public static string CaptionsName => Text(nameof(CaptionsName));
+    public static string CaptionsType => Text(nameof(CaptionsType));
+    public static string CaptionsResult => Text(nameof(CaptionsResult));
+    public static string CaptionsCompiled => Text(nameof(CaptionsCompiled));
+    public static string CaptionsLastModify => Text(nameof(CaptionsLastModify));
+    public static string CaptionCompiled => Text(nameof(CaptionCompiled));
+    public static string CaptionNotCompiled => Text(nameof(CaptionNotCompiled));
+    public static string CaptionImportRestore => Text(nameof(CaptionImportRestore));
+    public static string CaptionImportRestoreInfoCaption => Text(nameof(CaptionImportRestoreInfoCaption));
+    public static string CaptionImportResults => Text(nameof(CaptionImportResults));
+    public static string CaptionImportInProject => Text(nameof(CaptionImportInProject));
+    public static string GetNameColumnText() { return Text(nameof(GetNameColumnText)); }
+    public static string GetTypeColumnText() { return Text(nameof(GetTypeColumnText)); }
+    public static string GetDescriptionColumnText() { return Text(nameof(GetDescriptionColumnText)); }
+    public static string GetExistingStudyText() { return Text(nameof(GetExistingStudyText)); }
+    public static string GetNewStudyText() { return Text(nameof(GetNewStudyText)); }
 }
 
 /// <summary>Images of menus, tool bar and tree (blank: the part's images do not ship).</summary>
@@ -92,6 +108,7 @@ internal static class ImageSizeAdjuster
     public static int ScaleX(int x) { return (int)Math.Round(x * s_dpi.Width / 96f); }
     public static int ScaleY(int y) { return (int)Math.Round(y * s_dpi.Height / 96f); }
     public static int int2pixels(int width) { return ScaleX(width); }
+    public static void Adjust(ref Size size) { size = new Size(ScaleX(size.Width), ScaleY(size.Height)); }
 }
 
 internal static class GuiContansts
@@ -103,6 +120,7 @@ internal static class GuiContansts
 internal static class Resources
 {
     public static string GetString(int id) { return "s" + id; }
+    public static string aqa(int id) { return "s" + id + " {0} {1}"; }
 }
 
 /// <summary>Hidden-string decoder of the launcher: a neutral placeholder, nothing decoded.</summary>

@@ -204,6 +204,20 @@ internal static class StringReplacer
 {
     public static bool Initialized { get; private set; }
     public static void Initialize() { Initialized = true; }
+
+    /// <summary>Renames a study in its own code.</summary>
+    public static string ReplaceName(string text, string oldName, string newName) { return UiHelper.ReplaceDelimited(text, oldName, newName); }
+}
+
+/// <summary>Thrown when the user drops an action after a question.</summary>
+internal class ExceptionDroppedByUser : ApplicationException { }
+
+/// <summary>The language new studies are written in; the last one chosen in the study dialog.</summary>
+internal static class LanguageSettings
+{
+    private static StudyLanguage s_default = StudyLanguage.CS;
+    public static StudyLanguage GetDefaultLanguage() { return s_default; }
+    public static void SetDefaultLanguage(StudyLanguage language) { s_default = language; }
 }
 
 /// <summary>Read-only text box of the output window.</summary>

@@ -2,8 +2,11 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using PowerLanguage.Common;
+using PowerLanguage.Editor.windows.Exchange;
+using PowerLanguage.Server;
 
 internal sealed class MainFormCommands : IMainFormGuiManager
 {
@@ -31,7 +34,12 @@ internal sealed class MainFormCommands : IMainFormGuiManager
             case EditorCommand.NewStudy:
             case EditorCommand.NewIndicator: New(StudyType.Indicator); break;
             case EditorCommand.NewSignal: New(StudyType.Strategy); break;
-            case EditorCommand.NewFunction: New(StudyType.Function); break;
+            case EditorCommand.NewFunction:
+                using (var settings = new StudySettingsForm(form))
+                {
+                    if (settings.ShowDialog(form) == DialogResult.OK) form.ShowStudyWindow((IStudy)settings.GetFunctionStudy());
+                }
+                break;
             case EditorCommand.OpenTechnique: Open(); break;
             case EditorCommand.Compile: form.CompileStudies(); break;
             case EditorCommand.CompileAll: form.CompileAllStudies(); break;
@@ -71,18 +79,30 @@ internal sealed class MainFormCommands : IMainFormGuiManager
 
     private void Import()
     {
-        using (var dialog = new OpenFileDialog())
+        using (var dialog = new OpenFileDialog { Multiselect = true })
         {
-            if (dialog.ShowDialog(form) == DialogResult.OK) ImportFile(form, dialog.FileName);
+            if (dialog.ShowDialog(form) == DialogResult.OK) ImportFiles(form, dialog.FileNames);
         }
     }
 
-    /// <summary>Imports all studies of a file into the study server.</summary>
-    public static void ImportFile(MainForm form, string path)
+    /// <summary>Imports a file's studies into the study server (the file given at start-up).</summary>
+    public static void ImportFile(MainForm form, string path) { ImportFiles(form, new[] { path }); }
+
+    /// <summary>Lets the user pick studies from files, resolves the conflicts with the server's
+    /// studies, and adds or changes the accepted ones.</summary>
+    public static void ImportFiles(MainForm form, string[] paths)
     {
         try
         {
-            form.serverManager.Exchanger.Importer.ImportAllFromFile(path);
+            var loader = new StudyListLoader();
+            loader.LoadFromPaths(paths, form.serverManager.Exchanger.Importer);
+            using (var dialog = new ExchangeDialog<DiffImportPresenter.ImportCandidate>(loader))
+            {
+                if (dialog.ShowDialog(form) != DialogResult.OK) return;
+                List<DiffImportPresenter.ImportCandidate> accepted =
+                    new DiffImportPresenter(dialog.CompareSource).ResolveImports(form.serverManager, dialog.SelectedTechniques, form);
+                if (accepted != null) Import(form.serverManager, accepted);
+            }
         }
         catch (Exception ex)
         {
@@ -90,14 +110,33 @@ internal sealed class MainFormCommands : IMainFormGuiManager
         }
     }
 
+    /// <summary>Adds the accepted candidates, or changes the server's study of the same ID.</summary>
+    public static void Import(ServerProxy server, IEnumerable<DiffImportPresenter.ImportCandidate> accepted)
+    {
+        foreach (DiffImportPresenter.ImportCandidate candidate in accepted)
+        {
+            if (candidate.ImportedStudies != null) candidate.ImportedStudies.OnStudyImported(candidate.Study);
+            if (server.Exist(candidate.Study.ID)) server.Change(candidate.Study);
+            else server.Add(candidate.Study);
+        }
+    }
+
+    /// <summary>Writes the studies the user picks to a file, protected by the chosen obfuscator if asked.</summary>
     private void Export()
     {
-        using (var dialog = new SaveFileDialog())
+        var group = new ServerStudyGroup();
+        group.LoadServer(form.serverManager);
+        using (var dialog = new ExchangeDialog<IStudy>(group))
+        using (var save = new SaveFileDialog())
         {
-            if (dialog.ShowDialog(form) != DialogResult.OK) return;
+            if (dialog.ShowDialog(form) != DialogResult.OK || save.ShowDialog(form) != DialogResult.OK) return;
             try
             {
-                form.serverManager.Exchanger.Exporter.Write(form.serverManager.Studies.Where(s => !s.BuiltIn).ToArray(), dialog.FileName);
+                List<IStudy> studies = dialog.SelectedTechniques.ToList();
+                string obfuscator;
+                if (dialog.IsNeedProtectionCode(out obfuscator))
+                    studies = form.serverManager.ProtectTechniques(obfuscator, studies, new List<string>());
+                form.serverManager.Exchanger.Exporter.Write(studies.ToArray(), save.FileName);
             }
             catch (Exception ex)
             {

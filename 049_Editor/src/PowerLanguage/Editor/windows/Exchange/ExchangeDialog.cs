@@ -48,9 +48,9 @@ namespace PowerLanguage.Editor.windows.Exchange
             try
             {
                 // установка текста
-                m_configurator.SetListViewOfTechColumns(TechList);
-                Text = m_configurator.GetTitle();
-                TextLabel.Text = m_configurator.GetName();
+                m_configurator.InitColumns(TechList);
+                Text = m_configurator.InitialStateCaption;
+                TextLabel.Text = m_configurator.AdditionalStateCaption;
                 // количество "ключей" в строке с OK
                 UpdateTotalTechsInfo();
                 // инициализация ImageList меток
@@ -101,7 +101,7 @@ namespace PowerLanguage.Editor.windows.Exchange
                 if (m_obf_configurator == null)
                     return;
                 // добавляем обфускаторы
-                var lst = m_obf_configurator.GetObfuscatorsList();
+                var lst = m_obf_configurator.ServerItems;
                 if (lst.Count <= 0)
                     return;
                 foreach (var item in lst)
@@ -167,13 +167,13 @@ namespace PowerLanguage.Editor.windows.Exchange
             // Only categories whose filter is ticked get their label updated; an unticked category
             // keeps its last text.
             if (signalCheckBox.Checked == true)
-                UpdateCheckedInfo(Configurator.GetStrategyList(), signalCheckBox, SignalInfo);
+                UpdateCheckedInfo(Configurator.SystemStudies, signalCheckBox, SignalInfo);
 
             if (IndicatorCheckBox.Checked == true)
-                UpdateCheckedInfo(Configurator.GetInidicatorList(), IndicatorCheckBox, IndicatorInfo);
+                UpdateCheckedInfo(Configurator.Indicators, IndicatorCheckBox, IndicatorInfo);
 
             if (FunctionCheckBox.Checked == true)
-                UpdateCheckedInfo(Configurator.GetFunctionList(), FunctionCheckBox, FunctionLabel);
+                UpdateCheckedInfo(Configurator.Modules, FunctionCheckBox, FunctionLabel);
 
             UpdateTotalCheckedTechsInfo();
             AdjustOKButtonEnabless();
@@ -188,7 +188,7 @@ namespace PowerLanguage.Editor.windows.Exchange
         private static void UpdateCheckedInfo(List<TechItem> TechColl, CheckBox _CheckBox, Control _Label)
         {
             int count = TechColl.Count;
-            int count_ = TechColl.FindAll(item => item.Checked).Count;
+            int count_ = TechColl.FindAll(item => item.Selected).Count;
             _Label.Text = count + " (" + count_ + " выбрано)";
             // An empty category disables its filter checkbox and label, so a category with zero
             // items cannot be toggled.
@@ -240,9 +240,9 @@ namespace PowerLanguage.Editor.windows.Exchange
         private int CheckedTechCount()
         {
             int total = 0;
-            total += Configurator.GetStrategyList().FindAll(item => item.Checked).Count
-                + Configurator.GetInidicatorList().FindAll(item => item.Checked).Count
-                + Configurator.GetFunctionList().FindAll(item => item.Checked).Count;
+            total += Configurator.SystemStudies.FindAll(item => item.Selected).Count
+                + Configurator.Indicators.FindAll(item => item.Selected).Count
+                + Configurator.Modules.FindAll(item => item.Selected).Count;
             return total;
         }
 
@@ -431,7 +431,7 @@ namespace PowerLanguage.Editor.windows.Exchange
         DateTime extractLocalDt(object obj)
         {
             var tech = (TechListItemTag)obj; 
-            return tech.Technique.VersionDescriptor.LastModify; 
+            return tech.Context.ImportingStudy.LastModify; 
             
         }
 
@@ -451,7 +451,7 @@ namespace PowerLanguage.Editor.windows.Exchange
             // The row's check state is written back to its TechItem, because the counts and the
             // final selection are read from the item lists and not from the ListView.
             var item = (TechListItemTag)e.Item.Tag;
-            item.Technique.Checked = e.Item.Checked;
+            item.Context.Selected = e.Item.Checked;
             UpdateCheckedInfo();
         }
 
