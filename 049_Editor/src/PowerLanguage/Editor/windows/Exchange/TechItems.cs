@@ -95,7 +95,7 @@ internal sealed class TechItemComparer : IComparer<ListViewItem>
 {
     private const int LastChangeColumn = 3;
     private readonly IExchangeHost host;
-    private int column;
+    private int column = -1;
     private bool descending;
 
     public TechItemComparer(IExchangeHost host) { this.host = host; }
@@ -110,7 +110,7 @@ internal sealed class TechItemComparer : IComparer<ListViewItem>
     {
         int result = column == LastChangeColumn && x.SubItems.Count > column
             ? host.CompareByLastChangeTime(x.Tag, y.Tag)
-            : string.Compare(x.SubItems[column].Text, y.SubItems[column].Text, StringComparison.CurrentCulture);
+            : string.Compare(x.SubItems[Math.Max(column, 0)].Text, y.SubItems[Math.Max(column, 0)].Text, StringComparison.CurrentCulture);
         return descending ? -result : result;
     }
 }
