@@ -17,6 +17,7 @@ internal sealed class ConflictResolutionForm
     private System.Windows.Forms.Button m_noButton;
     private System.Windows.Forms.Button m_ignoreButton;
     private readonly DiffImportPresenter.StudyGroup m_conflict;
+    private bool m_checking;
 
     /// <summary>
     /// Designer constructor: no conflict, columns or rows are set.
@@ -204,15 +205,27 @@ internal sealed class ConflictResolutionForm
     /// </summary>
     private void StudiesListViewItemChecked ( object sender , ItemCheckedEventArgs e )
     {
-        // Handling is not guarded against re-entry: UncheckAll and the line below raise this event
-        // again for each item they change.
-        if ( HasCheckedItems () )
+        // UncheckAll and the line below raise this event again for each item they change; those
+        // calls are ignored.
+        if ( m_checking )
         {
-            UncheckAll ();
+            return;
         }
-        // This also forces the item back on when the user clears it, so once anything is checked
-        // an item always stays checked.
-        e.Item.Checked = true;
+        m_checking = true;
+        try
+        {
+            if ( HasCheckedItems () )
+            {
+                UncheckAll ();
+            }
+            // This also forces the item back on when the user clears it, so once anything is
+            // checked an item always stays checked.
+            e.Item.Checked = true;
+        }
+        finally
+        {
+            m_checking = false;
+        }
     }
     private bool HasCheckedItems ()
     {

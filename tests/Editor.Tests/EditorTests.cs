@@ -135,5 +135,25 @@ namespace Editor.Tests
                 Assert.Equal(string.Empty, editor.SyntaxEditor.Document.Text);
             }
         }
+    
+
+        [Fact]
+        public void ConflictDialogKeepsOneCheckedCandidate()
+        {
+            var group = new DiffImportPresenter.StudyGroup(new StudyID("Ind1", StudyType.Indicator));
+            var first = new DiffImportPresenter.ImportCandidate(NewStudy("Ind1", StudyType.Indicator), null, "a.pln");
+            var second = new DiffImportPresenter.ImportCandidate(NewStudy("Ind1", StudyType.Indicator), null, "b.pln");
+            group.Add(first);
+            group.Add(second);
+            using (var form = new ConflictResolutionForm(group))
+            {
+                form.Show();
+                ListView list = form.Controls.OfType<ListView>().Single();
+                list.Items[1].Checked = true;
+                list.Items[0].Checked = true;
+                Assert.Same(first, form.GetCheckedItem());
+                Assert.Equal(1, list.Items.Cast<ListViewItem>().Count(i => i.Checked));
+            }
+        }
     }
 }

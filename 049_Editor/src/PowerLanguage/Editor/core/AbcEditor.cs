@@ -72,6 +72,23 @@ internal sealed class AbcEditor : DockableWindow, ActiveStudy, ICommandTarget
         UpdateIndicators();
     }
 
+    /// <summary>Saves the text as a new study of the same type under a name the user gives; this
+    /// window then shows the copy, which is not compiled yet.</summary>
+    private void SaveAs()
+    {
+        using (var dialog = new SaveAsStudyDialog(mainForm, study.ID))
+        {
+            if (dialog.ShowDialog(this) != DialogResult.OK) return;
+            IStudy copy = study.Clone(new StudyID(dialog.StudyName, study.Type));
+            copy.Compiled = false;
+            copy.Text = StringReplacer.ReplaceName(syntaxEditor.Document.Text, study.ID.Name, copy.ID.Name);
+            server.Add(copy);
+            syntaxEditor.Document.Text = copy.Text;
+            syntaxEditor.Document.Modified = false;
+            Rebind(copy);
+        }
+    }
+
     public void UpdateIndicators()
     {
         IStatusIndicators status = mainForm;
@@ -94,6 +111,7 @@ internal sealed class AbcEditor : DockableWindow, ActiveStudy, ICommandTarget
         switch (command)
         {
             case EditorCommand.SaveTechnique: return syntaxEditor.Document.Modified && !study.BuiltIn;
+            case EditorCommand.SaveAsTechnique: return mainForm != null;
             case EditorCommand.Undo: case EditorCommand.Redo: return syntaxEditor.CanUndo;
             case EditorCommand.Cut: case EditorCommand.Paste: case EditorCommand.Delete: return !syntaxEditor.Document.ReadOnly;
             case EditorCommand.Copy: case EditorCommand.SelectAll: case EditorCommand.FindAndReplace:
@@ -109,6 +127,7 @@ internal sealed class AbcEditor : DockableWindow, ActiveStudy, ICommandTarget
         switch (command)
         {
             case EditorCommand.SaveTechnique: Save(); break;
+            case EditorCommand.SaveAsTechnique: SaveAs(); break;
             case EditorCommand.Undo: syntaxEditor.Undo(); break;
             case EditorCommand.Redo: syntaxEditor.Redo(); break;
             case EditorCommand.Cut: syntaxEditor.Cut(); break;

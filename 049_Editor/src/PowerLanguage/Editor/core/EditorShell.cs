@@ -268,6 +268,39 @@ internal sealed class EditorOptionsDialog : Form
     }
 }
 
+/// <summary>Asks the name of the copy for Save As; the main form refuses empty, invalid or taken names.</summary>
+internal sealed class SaveAsStudyDialog : Form
+{
+    private readonly TextBox name = new TextBox { Dock = DockStyle.Top };
+
+    public SaveAsStudyDialog(MainForm form, StudyID source)
+    {
+        Text = source.Name;
+        FormBorderStyle = FormBorderStyle.FixedDialog;
+        StartPosition = FormStartPosition.CenterParent;
+        ClientSize = new Size(ImageSizeAdjuster.ScaleX(300), ImageSizeAdjuster.ScaleY(50));
+        name.Text = source.Name;
+        var ok = new Button { Text = "OK", Dock = DockStyle.Bottom };
+        ok.Click += (s, e) =>
+        {
+            try
+            {
+                form.NoOp(StudyName, source.Type);
+                DialogResult = DialogResult.OK;
+            }
+            catch (ApplicationException)
+            {
+                // The main form has said why the name is refused.
+            }
+        };
+        Controls.Add(name);
+        Controls.Add(ok);
+        AcceptButton = ok;
+    }
+
+    public string StudyName => name.Text.Trim();
+}
+
 internal sealed class AboutDialog : Form
 {
     public AboutDialog()
