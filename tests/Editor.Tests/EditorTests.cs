@@ -155,5 +155,16 @@ namespace Editor.Tests
                 Assert.Equal(1, list.Items.Cast<ListViewItem>().Count(i => i.Checked));
             }
         }
+    
+
+        [Fact]
+        public void OnlyAGuidArgumentNamesTheStartUpEvent()
+        {
+            var getHandle = typeof(Launcher).GetMethod("GetHandle", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
+            Assert.Null(getHandle.Invoke(null, new object[] { new[] { "study.pln" } }));
+            Assert.Null(getHandle.Invoke(null, new object[] { new string[0] }));
+            using (var handle = (System.Threading.EventWaitHandle)getHandle.Invoke(null, new object[] { new[] { Guid.NewGuid().ToString() } }))
+                Assert.NotNull(handle);
+        }
     }
 }
