@@ -186,15 +186,10 @@ internal class DockableWindow : DockContent
 {
     protected readonly MainForm mainForm;
 
-    public DockableWindow() { }
+    /// <summary>Tool windows hide when closed, so the View menu can show them again.</summary>
+    public DockableWindow() { HideOnClose = true; }
 
-    public DockableWindow(MainForm mainForm)
-    {
-        this.mainForm = mainForm;
-        HideOnClose = true;
-    }
-
-    protected override string GetPersistString() { return GetType().ToString(); }
+    public DockableWindow(MainForm mainForm) : this() { this.mainForm = mainForm; }
 }
 
 internal class ResourceHolderBase : DockableWindow { }
