@@ -371,9 +371,9 @@ namespace BrineLia
                         // A file rejected by the progress filter also counts as skipped.
                         if (iProgress == null || iProgress.GetIsFileUnPack(path))
                         {
-                            // Joined with exactly one backslash: "D:\out\" and "\logs\a.txt" give
+                            // Joined with exactly one separator: "D:\out\" and "\logs\a.txt" give
                             // "D:\out\logs\a.txt".
-                            string destFile = string.Format("{0}\\{1}", destDirectoryName.TrimEnd('\\'), path.TrimStart('\\'));
+                            string destFile = Path.Combine(destDirectoryName.TrimEnd('\\'), path.TrimStart('\\'));
                             // A file already present at the destination is never overwritten.
                             if (!File.Exists(destFile))
                             {
