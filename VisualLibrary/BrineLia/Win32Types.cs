@@ -23,6 +23,11 @@ namespace BrineLia
 
         public int Width => Right - Left;
         public int Height => Bottom - Top;
+
+        public static implicit operator System.Drawing.Rectangle(RECT r)
+        {
+            return System.Drawing.Rectangle.FromLTRB(r.Left, r.Top, r.Right, r.Bottom);
+        }
     }
 
     [Serializable]

@@ -8,7 +8,6 @@ using System.Windows;
 using System.Windows.Interop;
 using torlelio.interop;
 using ProductPathInfo;
-using BeldeRia.Interop;
 using WPFControls;
 
 namespace BeldeRia

@@ -1,5 +1,4 @@
 using BugSlayerClientNET;
-using BeldeRia.Interop;
 using BeldeRia.WELVIVIK.View;
 using BeldeRia.WELVIVIK.ViewModel;
 using torlelio.interop;

@@ -60,7 +60,7 @@ namespace torlelio.interop
         /// The enum crosses as its underlying integer value; native code must use the same
         /// numbering.
         /// </summary>
-        pschart.EVolumeProfileOrientation Orientation
+        torlelio.interop.EVolumeProfileOrientation Orientation
         {
             get;
             [param: In()]

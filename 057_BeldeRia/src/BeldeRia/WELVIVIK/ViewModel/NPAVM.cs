@@ -4,8 +4,6 @@ using BeldeRia.WELVIVIK.LicenseManager.ViewModel;
 using BeldeRia.Properties;
 using BrineLia;
 using BrineLia.SimplesWPF;
-using SimplesNET.Validation;
-using SimplesNET.Window;
 using System;
 using System.ComponentModel;
 using System.Windows;
@@ -153,6 +151,12 @@ namespace BeldeRia.WELVIVIK.ViewModel
         /// same instance to both children. This instance takes over that reference and releases it
         /// on the next call or in Dispose.
         /// </summary>
+        /// <summary>The manager the host hands in: its own licences, no update run.</summary>
+        public void SetAUManager(IAUManager auManager)
+        {
+            SetAUManager(auManager, false, false);
+        }
+
         public void SetAUManager(IAUManager auManager, bool isDemo, bool isUpdate)
         {
             if (_auManager != null)

@@ -1,10 +1,8 @@
 using System.Windows.Input;
-using BeldeRia.TPO.Domain;
 using System.Windows.Media;
 using BeldeRia.TPO.Interfaces;
 using BrineLia;
 using System.Windows;
-using mx.common.instruments;
 
 namespace BeldeRia.TPO.ViewModel.SettingsVM
 {

@@ -2,8 +2,6 @@ using BeldeRia.Properties;
 using torlelio.interop;
 using ProductPathInfo;
 using BrineLia;
-using SimplesNET.WPFControls;
-using SimplesNET.WPFConverters;
 using System;
 using System.Linq;
 using System.Windows;

@@ -10,7 +10,6 @@ using BrineLia;
 using BeldeRia.WELVIVIK.Autorization.ViewModel;
 using System.Windows.Interop;
 using System.ComponentModel;
-using BeldeRia.WELVIVIK.Autorization.ViewModel.ViewHelpers;
 
 namespace BeldeRia.WELVIVIK.Autorization.View
 {

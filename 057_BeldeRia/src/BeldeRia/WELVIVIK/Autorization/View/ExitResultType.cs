@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
 
-using ResourcesManaged.ViewModel;
 
 
 namespace BeldeRia.WELVIVIK.Autorization.View

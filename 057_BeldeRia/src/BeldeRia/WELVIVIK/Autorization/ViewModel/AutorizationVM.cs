@@ -769,7 +769,7 @@ namespace BeldeRia.WELVIVIK.Autorization.ViewModel
 								    // Any remaining status is shown as a warning, with an extra
 								    // view below the message when the status has one.
 								    var viewElement = waitStatus.ToView();
-									CustomMessageBox.Show(waitStatus.ToViewMessage(),ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, wnd, customViewPosition: viewElement != null ? CustomMessageBoxCustomViewPosition.BelowMessage : CustomMessageBoxCustomViewPosition.None, customView: viewElement);
+									CustomMessageBox.Show(waitStatus.ToViewMessage(),ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, wnd, customViewPosition: viewElement != null ? CustomMessageBoxCustomViewPosition.BottomInScroll : CustomMessageBoxCustomViewPosition.None, customView: viewElement);
 								}, null);
 							    lock (synkCommands)
 							    {
@@ -914,7 +914,7 @@ namespace BeldeRia.WELVIVIK.Autorization.ViewModel
 				                                ApplyAULogon();
 				                                _auManager.AULogon.Logon((int) torlelio.interop.EAULogonFlag.AULogonFlag_Logon);
 				                            }
-				                            CustomMessageBox.Show("", ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, wnd, customViewPosition: CustomMessageBoxCustomViewPosition.BelowMessage, customView: new NewAccountDisabledControl());
+				                            CustomMessageBox.Show("", ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, wnd, customViewPosition: CustomMessageBoxCustomViewPosition.BottomInScroll, customView: new NewAccountDisabledControl());
 				                        }, null);
 				                        return;
 				                    }
@@ -931,7 +931,7 @@ namespace BeldeRia.WELVIVIK.Autorization.ViewModel
 				            return;
 				        }
 				        var viewElement = waitStatus.ToView();
-				        CustomMessageBox.Show(waitStatus.ToViewMessage(), ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, wnd, customViewPosition: viewElement != null ? CustomMessageBoxCustomViewPosition.BelowMessage : CustomMessageBoxCustomViewPosition.None, customView: viewElement);
+				        CustomMessageBox.Show(waitStatus.ToViewMessage(), ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning, CustomMessageBoxResult.OK, wnd, customViewPosition: viewElement != null ? CustomMessageBoxCustomViewPosition.BottomInScroll : CustomMessageBoxCustomViewPosition.None, customView: viewElement);
 				        return;
 				    }
 

@@ -5,7 +5,6 @@ using System.Windows.Input;
 using BeldeRia.WELVIVIK.LicenseManager.ViewModel;
 using BeldeRia.Properties;
 using Microsoft.Win32;
-using mx.packages;
 using ProductPathInfo;
 using BrineLia;
 using BrineLia.SimplesWPF;

@@ -1,8 +1,5 @@
-using BeldeRia.Controls;
 using BeldeRia.WELVIVIK.Helpers;
-using BeldeRia.WELVIVIK.LicenseManager.Messages;
 using BeldeRia.WELVIVIK.LicenseManager.ViewElements;
-using BeldeRia.WELVIVIK.LicenseManager.Views;
 using BeldeRia.Properties;
 using ProductPathInfo;
 using BrineLia;
@@ -726,8 +723,8 @@ namespace BeldeRia.WELVIVIK.LicenseManager.ViewModel
                                                         FrameworkElement content = Utils.ToView(resultStatus);
 
                                                         CustomMessageBox.Show(Utils.ToViewMessage(resultStatus), ProductPathInfo.ProductPathInfo.ProductName,
-                                                            CustomMessageBoxButtons.OK, CustomMessageBoxImage.Hand, CustomMessageBoxResult.Cancel, wnd, 0,
-                                                            content == null ? CustomMessageBoxCustomViewPosition.Bottom : CustomMessageBoxCustomViewPosition.Content,
+                                                            CustomMessageBoxButtons.OK, CustomMessageBoxImage.Error, CustomMessageBoxResult.Cancel, wnd, 0,
+                                                            content == null ? CustomMessageBoxCustomViewPosition.Bottom : CustomMessageBoxCustomViewPosition.TopInScroll,
                                                             content, customViewWidth: 500, customViewHeight: 400);
                                                         wnd.Close();
                                                     }
@@ -835,10 +832,10 @@ namespace BeldeRia.WELVIVIK.LicenseManager.ViewModel
                         if (wnd != null
                             && license != null && _auManager != null && license.IsRenewal)
                         {
-                            CustomMessageBoxResult resultMes = CustomMessageBox.Show(ProductPathInfo.ProductPathInfo.ProductName,
+                            CustomMessageBoxResult resultMes = CustomMessageBox.Show("", ProductPathInfo.ProductPathInfo.ProductName,
                                 CustomMessageBoxButtons.OK | CustomMessageBoxButtons.Cancel,
-                                CustomMessageBoxImage.Info, CustomMessageBoxResult.OK, wnd,
-                                customViewPosition: CustomMessageBoxCustomViewPosition.Content,
+                                CustomMessageBoxImage.Information, CustomMessageBoxResult.OK, wnd,
+                                customViewPosition: CustomMessageBoxCustomViewPosition.TopInScroll,
                                 customView: new UnsubscribeQuestionControl());
 
                             if (resultMes == CustomMessageBoxResult.OK)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Input;
-using BeldeRia.Popups;
 using BrineLia;
 
 namespace BeldeRia.WELVIVIK.LicenseManager.ViewModel
