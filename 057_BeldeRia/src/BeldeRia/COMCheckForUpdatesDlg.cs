@@ -90,6 +90,12 @@ namespace BeldeRia
 
 		private bool CheckNewVersion(out string newVersion, out string newVersionUrl, out string whatsNewUrl)
 		{
+			return CheckNewVersion(ProductPathInfo.ProductPathInfo.ProductVersion, out newVersion, out newVersionUrl, out whatsNewUrl);
+		}
+
+		/// <summary>The check against a given installed version (the product's own, above).</summary>
+		internal bool CheckNewVersion(string installedVersion, out string newVersion, out string newVersionUrl, out string whatsNewUrl)
+		{
 			bool exits = false;
 			newVersion = "";
 			newVersionUrl = "";
@@ -98,7 +104,7 @@ namespace BeldeRia
 			{
 				SAUVersion ver = _auManager.Version;
 
-				string[] parts = ProductPathInfo.ProductPathInfo.ProductVersion.Split('.');
+				string[] parts = installedVersion.Split('.');
 				// The installed version must be all dot-separated integers, or int.Parse throws.
 				int[] verNums = parts.Select(s => int.Parse(s)).ToArray();
 
