@@ -1,11 +1,10 @@
 using FTOProxy.EnumsType;
 using FTOProxy.Helper;
 using FTOProxy.Model;
-using FTOProxy.Model.Protos;
 using FTOProxy.Model.Settings;
 using FTOProxy.ViewModel;
 using BrineLia;
-using SimplesNET.SimplesWinForms;
+using BrineLia.SimplesWinForms;
 using BrineLia.SimplesWPF;
 using System;
 using System.Collections.Generic;
