@@ -12,7 +12,7 @@ namespace Microsoft.WindowsAPICodePack.Dialogs
         Cancel = 2
     }
 
-    public abstract class CommonFileDialog
+    public abstract partial class CommonFileDialog
     {
         public static bool IsPlatformSupported
         {

@@ -9,8 +9,6 @@ using torlelio.interop;
 using ProductPathInfo;
 using BrineLia;
 using WPFControls;
-using WPFControls.ViewModel;
-using ResourcesManaged.Utilities;
 using BeldeRia.Properties;
 using BugSlayerClientNET;
 
@@ -95,17 +93,17 @@ namespace BeldeRia
 
             //show WPF window
             var result = CustomMessageBox.Show(string.Empty, GeneralResource.Warning,
-                CustomMessageBoxButtons.CancelOk,
-                CustomMessageBoxImage.Warn,
-                CustomMessageBoxResult.Ok,
+                CustomMessageBoxButtons.OKCancel,
+                CustomMessageBoxImage.Warning,
+                CustomMessageBoxResult.OK,
                 null, parent,
-                CustomMessageBoxCustomViewPosition.AfterMessage,
+                CustomMessageBoxCustomViewPosition.BottomInScroll,
                 view, 0D, m_isBreakOnSessionOff ? 415 : 370);
 
             // The view model is disposed as soon as the message box closes, whatever the result.
             viewModel.Dispose();
             // Ok maps to 1 and every other result, including Cancel, maps to 0.
-            return result == CustomMessageBoxResult.Ok ? 1L : 0L;
+            return result == CustomMessageBoxResult.OK ? 1L : 0L;
 
 
         }

@@ -2,13 +2,11 @@ using System;
 using System.Runtime.InteropServices;
 using ProductPathInfo;
 using ResourcesManaged.Controls;
-using ResourcesManaged.Views;
 using WPFHosting;
 using System.Windows.Controls;
 using BeldeRia.AutoTrading.ViewModel;
 using BeldeRia.AutoTrading.ViewElements;
 using WPFControls;
-using WPFControls.ViewModel;
 
 
 namespace BeldeRia

@@ -1,5 +1,4 @@
 using torlelio.interop;
-using BeldeRia.Interop;
 using BeldeRia.FormatObjects.View;
 using System;
 using System.Runtime.InteropServices;

@@ -2,7 +2,6 @@ using System;
 using WPFHosting;
 using System.Windows.Controls;
 using BeldeRia.TFC.ViewModel;
-using BeldeRia.TFC.ViewElements;
 using System.Runtime.InteropServices;
 
 

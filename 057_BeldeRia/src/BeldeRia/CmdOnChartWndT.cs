@@ -12,7 +12,6 @@ namespace BeldeRia
 
     using torlelio.interop;
 
-    using VisualLibrary.Windows.Text;
 
     using BeldeRia.CmdOnChart;
     using ResourcesManaged.Model;
@@ -79,7 +78,7 @@ namespace BeldeRia
             cmdCntrl.DataContext = vm;
 
             // Create the dialog window
-            m_popup = new SimplesWPF.PopupWindow(cmdCntrl, false);
+            m_popup = new BrineLia.SimplesWPF.PopupWindow(cmdCntrl, false);
             // Manual sizing keeps the width and height passed in slots 3 and 4 instead of fitting
             // the popup to its content.
             m_popup.SizeToContent = SizeToContent.Manual;

@@ -15,7 +15,6 @@ namespace BeldeRia
     using torlelio.interop;
 
     using ResourcesManaged.Model;
-    using BeldeRia.OPT;
 
     [ComVisible(true)]
     [Guid("828E743E-B7A8-4356-9D37-7ADB1DA27C91")]
@@ -66,7 +65,7 @@ namespace BeldeRia
             _dummy.DataContext = vm;
 
             // Create the dialog window
-            m_popup = new SimplesWPF.PopupWindow(_dummy, false);
+            m_popup = new BrineLia.SimplesWPF.PopupWindow(_dummy, false);
             m_popup.Activated += (_1, _2) =>
             {
                 m_activated = true;

@@ -2,7 +2,6 @@ using ResourcesManaged.Controls;
 using ResourcesManaged.Model;
 using ResourcesManaged.ViewModel;
 using torlelio.interop;
-using BeldeRia.Interop;
 using BrineLia.SimplesWPF;
 using System;
 using System.Collections.Generic;
@@ -153,7 +152,7 @@ namespace BeldeRia
 		{
 			if (ResultsCallback != null)
 			{
-				COMUtils.ReleaseComRef(ResultsCallback);
+				BrineLia.COMUtils.ReleaseComRef(ResultsCallback);
 				ResultsCallback = null;
 			}
 		}

@@ -1,8 +1,6 @@
 using System;
-using BeldeRia.HistoricalData.gui;
 using torlelio.interop;
 using System.Runtime.InteropServices;
-using HistoricalData.Common;
 using BugSlayerClientNET;
 using System.Windows.Interop;
 

@@ -1,3 +1,4 @@
+extern alias bsclient;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -309,7 +310,7 @@ namespace BeldeRia.StartStopMultiAT
 		    // One parent id groups the whole batch in the log; each chart switch gets its own
 		    // child id tied to it.
 		    int start_cmd_id = IDSGeneratorNet.nextCmdID();
-		    BSClientNET.WriteTALog("CD", new eltavio.CChartStartStopATMultiWindowCmd(start_cmd_id, ForStart));
+		    BSClientNET.WriteTALog("CD", new bsclient::eltavio.CChartStartStopATMultiWindowCmd(start_cmd_id, ForStart));
         
             foreach (var chart in checkedCharts)
             {

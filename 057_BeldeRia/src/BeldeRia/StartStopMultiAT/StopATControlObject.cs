@@ -1,6 +1,5 @@
 using System;
 using System.Runtime.InteropServices;
-using BeldeRia.HistoricalData.gui;
 using torlelio.interop;
 using BugSlayerClientNET;
 using System.Windows.Interop;

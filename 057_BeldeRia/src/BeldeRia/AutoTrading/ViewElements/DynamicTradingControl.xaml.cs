@@ -3,7 +3,6 @@ using BrineLia.SimplesWPF;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using BeldeRia.AutoTrading.ViewModels;
 using VisualLibrary;
 
 namespace BeldeRia.AutoTrading.ViewElements

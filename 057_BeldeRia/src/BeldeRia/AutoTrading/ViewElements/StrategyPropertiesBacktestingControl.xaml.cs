@@ -2,7 +2,6 @@
 
 using System.Windows;
 using System.Windows.Controls;
-using SimplesNET.Wpf;
 
 
 #endregion

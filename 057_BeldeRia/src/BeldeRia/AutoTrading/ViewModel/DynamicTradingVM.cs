@@ -6,7 +6,6 @@ using Microsoft.WindowsAPICodePack.Dialogs;
 using ProductPathInfo;
 using BrineLia;
 
-using SimplesNET.WPFControls;
 using System;
 using System.Globalization;
 using System.IO;

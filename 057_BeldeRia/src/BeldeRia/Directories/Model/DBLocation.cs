@@ -81,7 +81,7 @@ namespace BeldeRia.Directories.Model
         /// </summary>
         /// <param name="_path">Путь до проверяемой директории, если не указан берется из "корневого" внутреннего</param>
         /// <returns>Успешно проверили, или успешно создали директорию</returns>
-        public bool CheckExistCreateDir(string _path)
+        public bool CheckExistCreateDir(string _path = null)
         {
             // A null or empty argument checks the current DirPath instead.
             if (string.IsNullOrEmpty(_path))

@@ -211,7 +211,7 @@ namespace BeldeRia.Directories.Model
                 {
                     CustomMessageBox.Show(String.Format("Unable to set write permissions to directory {0}", problemPath),
                     ProductPathInfo.ProductPathInfo.ProductName,
-                    CustomMessageBoxButtons.None,
+                    CustomMessageBoxButtons.OK,
                     CustomMessageBoxImage.Warning);
                     break;
                 }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using BeldeRia.Helper;
 using BeldeRia.Preferences.ViewModel;
-using BeldeRia.Preferences.Workspaces.Model;
 
 namespace BeldeRia.Preferences.Workspaces.ViewModel
 {
