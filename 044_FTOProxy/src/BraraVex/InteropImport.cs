@@ -121,6 +121,10 @@ namespace BraraVex
 		[DispId(9)]
 		[IndexerName("InternalMCObject")]
 		object this[[In, MarshalAs(UnmanagedType.BStr)] string guid] { [return: MarshalAs(UnmanagedType.IUnknown)] get; }
+		/// <summary>The host's preferences, which the preference dialogs (057) read and write.</summary>
+		IMCPreferences Preferences { [return: MarshalAs(UnmanagedType.Interface)] get; }
+		/// <summary>Whether the host has finished starting (the workspaces page reads it).</summary>
+		bool IsStarted { get; }
 	}
 
 	[ComImport, Guid("A575A6CA-4175-46A6-99E4-08FA40F60EDB")]

@@ -61,4 +61,17 @@ namespace BeldeRia
 		public void GetObjects(uint idx, out object ppUnk) { throw new NotSupportedException(); }
 		public long ShowModalDialog(long _hWnd) { throw new NotSupportedException(); }
 	}
+
+	public partial class COMPreferenceOnlineWpfDlg
+	{
+		public void GetObjects(uint idx, out object ppUnk) { throw new NotSupportedException(); }
+		public void Show(long parent) { throw new NotSupportedException(); }
+		public void Close(int result) { throw new NotSupportedException(); }
+	}
+
+	public partial class COMPreferencesWpfDlg
+	{
+		public void Show(long parent) { throw new NotSupportedException(); }
+		public void Close(int result) { throw new NotSupportedException(); }
+	}
 }

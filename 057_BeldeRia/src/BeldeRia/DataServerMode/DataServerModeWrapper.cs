@@ -6,7 +6,7 @@ using BrineLia;
 
 namespace BeldeRia.DataServerMode
 {
-  public class DataServerModeWrapper : TabItemComAuto
+  public partial class DataServerModeWrapper : TabItemComAuto
   {
     private const string _regShaper = "Shaper";
     private DataServerModeVM _dsModeVM = new DataServerModeVM();

@@ -11,7 +11,7 @@ using BrineLia;
 
 namespace BeldeRia.Preferences.Data.ViewModel
 {
-    public class DataVM : TabItemComAuto
+    public partial class DataVM : TabItemComAuto
     {
         /// <summary>
         /// Allowed range for CurrencyRequestTimeout in seconds, 30 to 120 inclusive, shown through

@@ -16,7 +16,7 @@ namespace BeldeRia.Preferences.Misc.ViewModel
     /// from the preference container; the confirmation flags and the check options are stored in
     /// the registry.
     /// </summary>
-    public class MiscVM : TabItemComAuto
+    public partial class MiscVM : TabItemComAuto
     {
         #region Fields
         /// <summary>

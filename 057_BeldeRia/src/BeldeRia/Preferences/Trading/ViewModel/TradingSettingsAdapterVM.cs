@@ -17,7 +17,7 @@ namespace BeldeRia.Preferences.Trading.ViewModel
 	/// Settings page adapter that fills a TradingSettingsVM from the host's trading preferences and
 	/// from registry keys when the page is created.
 	/// </summary>
-	public class TradingSettingsAdapterVM:TabItemComAuto
+	public partial class TradingSettingsAdapterVM:TabItemComAuto
 	{
 #region  properties
 

@@ -1,0 +1,54 @@
+using System;
+using System.Linq;
+using BraraVex;
+
+namespace BeldeRia.Preferences.Workspaces.ViewModel
+{
+    /// <summary>A workspace of the start list, checked when it opens at start.</summary>
+    public class WspChecker
+    {
+        public string Name { get; set; }
+
+        public bool IsChecked { get; set; }
+    }
+
+    // The rest of the workspaces page: the start list and writing the choices back.
+    public partial class WorkspacesVM
+    {
+        /// <summary>The workspaces of the chosen open mode; empty while no workspace is to open.</summary>
+        public WspChecker[] WspList
+        {
+            get
+            {
+                WspChecker[] list;
+                if (_isNoOpenWsp || !_wspHash.TryGetValue(_wspOpenMode, out list))
+                    return new WspChecker[0];
+                return list;
+            }
+        }
+
+        /// <summary>Writes the page back into the host's workspace preferences (group 1, as read).</summary>
+        public override void SaveSettings(IntPtr hwnd)
+        {
+            if (IsContainerInit == false) return;
+            var wspPreferences = Preferences[1];
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_OPEN_ON_START_SHOW_DLG] = IsShowDlg;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_WIZARD_RUN_ON_STARTUP] = IsRunWizardOnStartup;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_OPEN_ON_START] = !_isNoOpenWsp;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_OPEN_ON_START_MODE] = (int)_wspOpenMode;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_CLOSE_WINDOW_PROMPT] = !IsNotConfirmCloseWnd;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_CLOSE_APP_PROMPT] = !IsNotConfirmCloseApp;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_STORE_OPT_REPORT] = IsStoreOptimizationReports;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_STORE_HISTORICAL_OPT_REPORT] = IsStoreHistoricalOptimizationReports;
+            wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_SAVE_ON_EXIT_SHOW_DLG] = IsAskEveryChangedWsp;
+            if (!IsAskEveryChangedWsp)
+                wspPreferences[tagBraraVexPreferencesAttribute.MC_PREF_WSP_SAVE_ON_EXIT] = IsSaveAllChangesWsp;
+        }
+
+        /// <summary>Nothing is written before SaveSettings, so reverting only restores the loaded open mode.</summary>
+        public override void RevertSettings()
+        {
+            WspOpenMode = _wspOpenModeDefault;
+        }
+    }
+}
