@@ -135,7 +135,8 @@ namespace DormeMex
             ((GoToEndStrategyRowCommand)f.GetCommand(UICommandID.GoToEndStrategyRow)).GridView = gridView;
             ((BeginRenameStrategyCommand)f.GetCommand(UICommandID.BeginRenameStrategy)).Editor = TreeWindow.Editor;
             BuildMenu();
-            LayoutMdi(MdiLayout.TileVertical);
+            if (Visible)
+                LayoutMdi(MdiLayout.TileVertical);
         }
 
         private T Add<T>(T _window, bool _visible) where T : DockContentSpec
@@ -265,6 +266,12 @@ namespace DormeMex
             Application.Restart();
         }
         #endregion
+
+        protected override void OnShown(EventArgs e)
+        {
+            base.OnShown(e);
+            LayoutMdi(MdiLayout.TileVertical);
+        }
 
         protected override void OnFormClosed(FormClosedEventArgs e)
         {

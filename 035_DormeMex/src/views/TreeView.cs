@@ -66,7 +66,7 @@ namespace DormeMex.views
         /// <summary>Builds the nodes from the portfolio: each strategy with its signals and its symbols.</summary>
         public void Rebuild()
         {
-            model.Nodes.Clear();
+            model.Root.Nodes.Clear();
             for (int s = 0; s < portfolioManager.Strategies.Count; s++)
             {
                 IPortfolioStrategy strategy = portfolioManager.Strategies[s];
@@ -88,7 +88,7 @@ namespace DormeMex.views
                 }
                 sn.Nodes.Add(signals);
                 sn.Nodes.Add(symbols);
-                model.Nodes.Add(sn);
+                model.Root.Nodes.Add(sn);
             }
         }
 

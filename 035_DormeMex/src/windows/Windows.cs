@@ -14,7 +14,7 @@ namespace DormeMex.windows
         {
             Text = "Strategies";
             Tree = new TreeViewDragDrop { Dock = DockStyle.Fill };
-            Editor = new PortfolioNodeTextBox(Tree) { PortfolioManager = _mainForm.PortfolioManager, Parent = Tree };
+            Editor = new PortfolioNodeTextBox(Tree) { PortfolioManager = _mainForm.PortfolioManager };
             Tree.NodeControls.Add(Editor);
             Controls.Add(Tree);
             Controls.SetChildIndex(Tree, 0);
