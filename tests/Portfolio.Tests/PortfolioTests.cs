@@ -46,7 +46,10 @@ namespace Portfolio.Tests
                     AddStrategy(form);
                     AddStrategy(form);
                     form.PortfolioManager.Strategies[1].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
-                    Assert.True(form.SaveWorkspace(BugSlayerClientNET.IDSGeneratorNet.nextCmdID()));
+                    ICommand save = form.Commands.GetCommand(UICommandID.SavePortfolio);
+                    Assert.True(save.Enabled);
+                    save.DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+                    Assert.False(save.Enabled);
                 }
 
                 using (MainForm reopened = new MainForm(path))

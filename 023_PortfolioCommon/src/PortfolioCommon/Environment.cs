@@ -10,7 +10,8 @@ namespace PortfolioCommon
     /// The portfolio UI's environment: the current selections, the event generators and the change
     /// notifier they feed, the mode, and the workspace name. A generated event reaches the
     /// subscribers of the category of the same name (ModeChanged goes to CurrentModeChanged,
-    /// WSPLoadEvent to WSPCompleteLoadEvent, WORKSPACE_CHANGED_EVENT to WorkspaceChange).
+    /// WSPLoadEvent to WSPCompleteLoadEvent and WorkspaceLoadingChanged, WORKSPACE_CHANGED_EVENT to
+    /// WorkspaceChange); a change of the portfolio's content also goes to GeneralInitChanged.
     /// </summary>
     public class Environment : IEnvironment, IEventsGeneratorsFactory, IChangesNotifier, IChangesNotifierHighPriority, IDisposable
     {
@@ -69,12 +70,36 @@ namespace PortfolioCommon
             {
                 Generator g;
                 if (!m_generators.TryGetValue(ID, out g))
-                    m_generators[ID] = g = new Generator(this, CategoryOf(ID));
+                    m_generators[ID] = g = new Generator(this, CategoriesOf(ID));
                 return g;
             }
         }
 
-        internal static ChangesCategory? CategoryOf(EventsID ID)
+        internal static ChangesCategory[] CategoriesOf(EventsID ID)
+        {
+            List<ChangesCategory> cats = new List<ChangesCategory>();
+            ChangesCategory? main = CategoryOf(ID);
+            if (main.HasValue)
+                cats.Add(main.Value);
+            switch (ID)
+            {
+                case EventsID.WSPLoadEvent:
+                    cats.Add(ChangesCategory.WorkspaceLoadingChanged);
+                    break;
+                case EventsID.GridContentChange:
+                case EventsID.StrategiesCollectionChange:
+                case EventsID.StrategyChange:
+                case EventsID.StrategyNameChanged:
+                case EventsID.DefaultSymbolInfoChange:
+                case EventsID.SignalsCollectionChange:
+                case EventsID.PortfolioChanged:
+                    cats.Add(ChangesCategory.GeneralInitChanged);
+                    break;
+            }
+            return cats.ToArray();
+        }
+
+        private static ChangesCategory? CategoryOf(EventsID ID)
         {
             switch (ID)
             {
@@ -152,12 +177,12 @@ namespace PortfolioCommon
         private sealed class Generator : IEventGenerator
         {
             private readonly Environment m_owner;
-            private readonly ChangesCategory? m_category;
+            private readonly ChangesCategory[] m_categories;
 
-            public Generator(Environment _owner, ChangesCategory? _category)
+            public Generator(Environment _owner, ChangesCategory[] _categories)
             {
                 m_owner = _owner;
-                m_category = _category;
+                m_categories = _categories;
             }
 
             public event ChangesHandler Changes;
@@ -167,8 +192,8 @@ namespace PortfolioCommon
                 ChangesHandler h = Changes;
                 if (h != null)
                     Call(h, data);
-                if (m_category.HasValue)
-                    m_owner.Notify(m_category.Value, data);
+                foreach (ChangesCategory c in m_categories)
+                    m_owner.Notify(c, data);
             }
 
             public void GenerateAsync(object data)
