@@ -35,6 +35,7 @@ namespace DormeMex
         {
             Font = Program.GlobalFont;
             Size = Properties.Settings.Default.MainFormSize;
+            LoadLayout();
             IsMdiContainer = true;
             MainMenuStrip = mainMenu;
             Controls.Add(mainMenu);
@@ -262,10 +263,34 @@ namespace DormeMex
         /// <summary>Starts the program again with the default layout: the saved window settings are dropped.</summary>
         public void RestartWithDefaultApp()
         {
-            new Persist.PortfolioGUISettings().Reset();
+            layoutSettings.Reset();
             Application.Restart();
         }
         #endregion
+
+        /// <summary>Puts the window where the saved layout (PortfolioGUISettings) had it.</summary>
+        private void LoadLayout()
+        {
+            Persist.PortfolioGUISettingsData gui = layoutSettings.GUISettings;
+            if (gui == null || gui.mainFormRect.IsEmpty)
+                return;
+            StartPosition = FormStartPosition.Manual;
+            Bounds = gui.mainFormRect;
+            WindowState = gui.windowState == FormWindowState.Minimized ? FormWindowState.Normal : gui.windowState;
+        }
+
+        private void SaveLayout()
+        {
+            layoutSettings.GUISettings = new Persist.PortfolioGUISettingsData
+            {
+                mainFormRect = WindowState == FormWindowState.Normal ? Bounds : RestoreBounds,
+                windowState = WindowState,
+                gridControlWidth = GridWindow == null ? 0 : GridWindow.Width,
+            };
+            layoutSettings.Save();
+        }
+
+        private readonly Persist.PortfolioGUISettings layoutSettings = new Persist.PortfolioGUISettings();
 
         protected override void OnShown(EventArgs e)
         {
@@ -276,6 +301,7 @@ namespace DormeMex
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             Properties.Settings.Default.MainFormSize = Size;
+            SaveLayout();
             TearDownUI();
             ResetObject(ref workspace);
             base.OnFormClosed(e);

@@ -168,6 +168,21 @@ namespace Portfolio.Tests
         }
 
         [Fact]
+        public void WindowLayout_IsSavedOnCloseAndRestoredOnStart()
+        {
+            System.Drawing.Rectangle bounds = new System.Drawing.Rectangle(40, 30, 700, 500);
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                form.Bounds = bounds;
+                form.Close();
+            }
+
+            using (MainForm again = new MainForm())
+                Assert.Equal(bounds, again.Bounds);
+        }
+
+        [Fact]
         public void RecentList_KeepsNewestFirstWithoutRepeats()
         {
             RecentPortfolioList list = new RecentPortfolioList();
