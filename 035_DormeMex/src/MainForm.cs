@@ -298,6 +298,17 @@ namespace DormeMex
             LayoutMdi(MdiLayout.TileVertical);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                TearDownUI();
+                ResetObject(ref workspace);
+                Environment.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         protected override void OnFormClosed(FormClosedEventArgs e)
         {
             Properties.Settings.Default.MainFormSize = Size;

@@ -23,6 +23,7 @@ namespace Aga.Controls.Tree
         /// <summary>The nodes selected in this node's tree.</summary>
         public ReadOnlyCollection<TreeNodeAdv> SelectedNodes { get { return _tree.SelectedNodes; } }
         public void Collapse() { IsExpanded = false; }
+        public override string ToString() { Node n = Tag as Node; return n == null ? string.Empty : n.Text; }
         public void ExpandAll() { foreach (TreeNodeAdv n in _tree.GetFlatMap(this)) n.IsExpanded = true; }
 
         /// <summary>This node and its ancestors below the root, nearest first.</summary>

@@ -203,6 +203,24 @@ namespace SourceGrid
             foreach (Cells.Controllers.IController c in m_controllers.ToArray()) c.OnMouseUp(ctx, e);
         }
 
+        /// <summary>A double click edits the cell's text in a box over it; Enter applies, Escape cancels.</summary>
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            Position p = PositionAtPoint(e.Location);
+            if (p.Equals(Position.Empty) || p.Row < FixedRows)
+                return;
+            TextBox box = new TextBox { Text = Convert.ToString(this[p.Row, p.Column]), Bounds = new Rectangle(p.Column * ColumnWidth, p.Row * RowHeight, ColumnWidth, RowHeight) };
+            Controls.Add(box);
+            box.Focus();
+            box.KeyDown += (s, k) =>
+            {
+                if (k.KeyCode == Keys.Enter) { Controls.Remove(box); EditCell(p, box.Text); }
+                else if (k.KeyCode == Keys.Escape) Controls.Remove(box);
+            };
+            box.LostFocus += (s, k) => Controls.Remove(box);
+        }
+
         /// <summary>Sets a cell's value through an edit: controllers hear EditStarted, ValueChanging and EditEnded.</summary>
         public void EditCell(Position p, object _value)
         {

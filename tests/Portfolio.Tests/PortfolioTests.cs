@@ -26,6 +26,28 @@ namespace Portfolio.Tests
                 double.NaN, double.NaN, double.NaN, double.NaN, false, true, 0, "", "");
         }
 
+        /// <summary>Runs a clipboard test on one STA thread, as the program's UI thread is.</summary>
+        private static void OnSta(Action _test)
+        {
+            Exception error = null;
+            System.Threading.Thread t = new System.Threading.Thread(() => { try { _test(); } catch (Exception x) { error = x; } });
+            t.SetApartmentState(System.Threading.ApartmentState.STA);
+            t.Start();
+            t.Join();
+            if (error != null)
+                throw new Exception(error.Message, error);
+        }
+
+        /// <summary>The X server takes the clipboard's new owner a moment after it is set.</summary>
+        private static void SettleClipboard()
+        {
+            for (int i = 0; i < 10; i++)
+            {
+                System.Windows.Forms.Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+        }
+
         private static void AddStrategy(MainForm _form)
         {
             _form.Commands.GetCommand(UICommandID.AddStrategy).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
@@ -69,6 +91,8 @@ namespace Portfolio.Tests
         [Fact]
         public void Instruments_CopiedAsTabSeparatedText_PasteIntoANewWorkspace()
         {
+            OnSta(() =>
+            {
             using (MainForm form = new MainForm())
             {
                 AddStrategy(form);
@@ -79,6 +103,7 @@ namespace Portfolio.Tests
                 form.TreeWindow.Tree.SelectedNode = form.TreeWindow.Tree.Root.Children[0];
 
                 form.Commands.GetCommand(UICommandID.CopyCSVInstruments).Do();
+                SettleClipboard();
 
                 string[] rows = ClipboardUtils.GetText().Replace("\r", "").Split('\n');
                 Assert.Equal(2, rows.Length);
@@ -95,11 +120,14 @@ namespace Portfolio.Tests
                 Assert.Equal("ESZ6", pasted.Grid.Symbols[0, 0].Name);
                 Assert.Equal(new Resolution(EResolution.Hour, 1), pasted.Grid.Symbols[0, 1].Resolution);
             }
+            });
         }
 
         [Fact]
         public void Signals_CopiedAsTabSeparatedText_WithTheirInputs()
         {
+            OnSta(() =>
+            {
             using (MainForm form = new MainForm())
             {
                 AddStrategy(form);
@@ -111,9 +139,30 @@ namespace Portfolio.Tests
                 form.TreeWindow.Tree.SelectedNode = form.TreeWindow.Tree.Root.Children[0];
 
                 form.Commands.GetCommand(UICommandID.CopyCSVSignals).Do();
+                SettleClipboard();
 
                 Assert.Equal("Strategy Name\tSignal\tInput Name\tInput Value\tInput Name\tInput Value\r\nStrategy1\tMovAvg Cross\tFast\t9\tSlow\t18",
                     ClipboardUtils.GetText());
+            }
+            });
+        }
+
+        [Fact]
+        public void GridCellEdit_SetsTheInstrument_ButNotInRealTimeMode()
+        {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                IPortfolioStrategy strategy = form.PortfolioManager.Strategies[0];
+
+                // Row 0: column headers, row 1: the strategy's name, row 2: its first grid row.
+                form.GridWindow.Grid.EditCell(new SourceGrid.Position(2, 0), "ESZ6");
+                Assert.Equal("ESZ6", strategy.Grid.Symbols[0, 0].Name);
+                Assert.Equal("ESZ6", form.TreeWindow.Tree.Root.Children[0].Children[1].Children[0].ToString());
+
+                form.Environment.CurrentMode = Mode.RT;
+                form.GridWindow.Grid.EditCell(new SourceGrid.Position(2, 0), "NQZ6");
+                Assert.Equal("ESZ6", strategy.Grid.Symbols[0, 0].Name);
             }
         }
 

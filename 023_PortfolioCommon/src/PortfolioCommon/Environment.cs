@@ -20,7 +20,7 @@ namespace PortfolioCommon
         private readonly Dictionary<ChangesCategory, List<ChangesHandler>> m_high = new Dictionary<ChangesCategory, List<ChangesHandler>>();
         private Mode m_mode = Mode.Original;
 
-        public Environment(IntPtr _mainHwnd) : this(_mainHwnd, new ActiveObjectOnWindowMessages(true)) { }
+        public Environment(IntPtr _mainHwnd) : this(_mainHwnd, new ActiveObjectOnThread(true)) { }
 
         public Environment(IntPtr _mainHwnd, ActiveObject _asyncHelper)
         {
