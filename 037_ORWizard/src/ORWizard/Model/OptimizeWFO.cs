@@ -5,7 +5,7 @@ using System.ComponentModel;
 using System.Data;
 using OptimizeManager.interop;
 using BrineLia;
-using SimplesNET.SimplesWinForms;
+using BrineLia.SimplesWinForms;
 using System.Linq.Expressions;
 using System.Threading;
 using System.Windows.Threading;

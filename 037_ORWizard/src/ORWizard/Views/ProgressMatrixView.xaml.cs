@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Shell;
-using VisualLibrary.Interface;
 
 namespace ORWizard.Views
 {

@@ -1,10 +1,8 @@
 using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
-using ORWizard.Helpers;
 using ORWizard.Properties;
 using ORWizard.Robustness.Model;
-using ORWizard.UserControl.Controls;
 
 namespace ORWizard.Robustness.ViewElements
 {

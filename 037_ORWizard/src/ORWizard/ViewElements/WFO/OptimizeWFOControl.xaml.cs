@@ -3,11 +3,8 @@ using System.Diagnostics;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using ORWizard.DataService.RThread.Model;
 using ORWizard.Model;
 using ORWizard.Properties;
-using ORWizard.UserControl.Controls;
-using ORWizard.ViewElements.Bindings;
 using BrineLia;
 using BrineLia.SimplesWPF;
 
