@@ -22,6 +22,17 @@ namespace BrineLia
         /// <summary>The object that owns this model (a window, a COM host, a parent model).</summary>
         protected object owner;
 
+        // Kept as object, so that loading a view model needs no WPF (Mono has none).
+        [NonSerialized]
+        private object _window;
+
+        /// <summary>The window that shows this model, set by the view.</summary>
+        public Window Window
+        {
+            get { return _window as Window; }
+            set { _window = value; }
+        }
+
         public BaseViewModel() : this(null)
         {
         }

@@ -45,7 +45,7 @@ namespace ORWizard.ViewModel
         {
             NextCommand = new BaseCommand(() => Step++, () => IsNextStep);
             BackCommand = new BaseCommand(() => Step--, () => Step > 0);
-            RunCommand = new BaseCommand(o => Run(o as Window), o => isEnableRun);
+            RunCommand = new BaseCommand(o => Run(o as Window), () => isEnableRun);
             CancelCommand = new BaseCommand(o => Close(o as Window, false));
         }
 

@@ -55,6 +55,9 @@ namespace OptimizeManager.interop
   {
     eWFIT_BarsBack = 0,
     eWFIT_DaysBack = (eWFIT_BarsBack + 1),
+    // The names the wizard's walk-forward model uses, from another version of this interop.
+    eWFIT_BarsBased = eWFIT_BarsBack,
+    eWFIT_DateBased = eWFIT_DaysBack,
   }
 
   /// <summary>
@@ -65,6 +68,7 @@ namespace OptimizeManager.interop
   {
     eWFOOS_AsIS = 0,
     eWFOOS_AsPercentOfFirstRun = (eWFOOS_AsIS + 1),
+    eWFOOS_AsStatedInBars = eWFOOS_AsIS,
   }
 
   [TypeIdentifier("22DBE5B5-1882-472E-A8F7-535998528970", "OptimizeManager.interop.EWFSegmentType")]
@@ -72,5 +76,6 @@ namespace OptimizeManager.interop
   {
     eWFST_NumOfRuns = 0,
     eWFST_TimeSpan = (eWFST_NumOfRuns + 1),
+    eWFST_IS_and_OOS = eWFST_TimeSpan,
   }
 }
