@@ -17,7 +17,7 @@ using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using Galdenia.Simples.WPF;
+using BrineLia.SimplesWPF;
 using ORV.OResultData;
 using ORV.Controls.Chart2D;
 using OxyPlot;

@@ -9,7 +9,6 @@ using BrineLia;
 using OxyPlot.Wpf;
 using OxyPlot;
 using ORV.Dialogs;
-using SimplesNET.Legacy;
 using ORV.OResultData;
 
 namespace ORV.Controls

@@ -1,5 +1,5 @@
-using BrabevelNET;
-using BrabevelNET.BrabevelWPF;
+using BrineLia;
+using BrineLia.SimplesWPF;
 using System;
 using System.ComponentModel;
 using System.Collections.Generic;

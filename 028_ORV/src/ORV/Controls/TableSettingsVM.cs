@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using ORV.Properties;
 using BrineLia;
-using static ORV.Controls.TableHelper;
+using ORV.Controls.TableHelper;
 
 namespace ORV.Controls
 {

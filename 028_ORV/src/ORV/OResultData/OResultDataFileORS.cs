@@ -3,7 +3,6 @@ using System.Diagnostics;
 using System.Linq;
 using NetStgNetInterop;
 using OptimizationResultsDataProvider.interop;
-using ORV.Labels;
 using ORV.Properties;
 
 namespace ORV.OResultData
@@ -51,13 +50,13 @@ namespace ORV.OResultData
 				var data_type = _data_source.GetDataType();
 				switch (data_type)
 				{
-					case DataTypeComplete.GA_DATA:
+					case OptimizationResultsDataProvider.interop.DataTypeComplete.GA_DATA:
 						_complete_type = ResultCompleteType.GA;
 						break;
-					case DataTypeComplete.FULL_DATA:
+					case OptimizationResultsDataProvider.interop.DataTypeComplete.FULL_DATA:
 						_complete_type = ResultCompleteType.Full;
 						break;
-					case DataTypeComplete.PARTIAL_DATA:
+					case OptimizationResultsDataProvider.interop.DataTypeComplete.PARTIAL_DATA:
 						_complete_type = ResultCompleteType.Partial;
 						break;
 					default:
@@ -184,6 +183,18 @@ namespace ORV.OResultData
 				fill_input_row(i, inputs_count);
 				fill_value_row(i, funcs_count);
 			}
+		}
+
+		private void fill_input_row(uint row, uint inputs_count)
+		{
+			for (uint j = 0; j < inputs_count; j++)
+				_inputs[row, j] = _data_source.GetInput(row, j);
+		}
+
+		private void fill_value_row(uint row, uint funcs_count)
+		{
+			for (uint j = 0; j < funcs_count; j++)
+				_values[row, j] = _data_source.GetValue(row, j);
 		}
 
 		public override string FileName => _fileName;

@@ -231,6 +231,53 @@ namespace ORV.OResultData
             fillValues(rows, funcCount);
         }
 
+        /// <summary>The input columns of every row, and how complete the results are.</summary>
+        void fillInputs(uint rows, uint inputCount, out ResultCompleteType resultCompleteType)
+        {
+            _inputs = new double[rows, inputCount];
+            for (uint r = 0; r < rows; r++)
+            {
+                for (uint j = 0; j < inputCount; j++)
+                {
+                    object v;
+                    _strategy_results.GetInputValue(r, j, out v);
+                    _inputs[r, j] = ToDouble(v);
+                }
+            }
+            switch ((OptimizationResultsDataProvider.interop.DataTypeComplete)_strategy_results.GetDataCompleteType())
+            {
+                case OptimizationResultsDataProvider.interop.DataTypeComplete.FULL_DATA: resultCompleteType = ResultCompleteType.Full; break;
+                case OptimizationResultsDataProvider.interop.DataTypeComplete.PARTIAL_DATA: resultCompleteType = ResultCompleteType.Partial; break;
+                case OptimizationResultsDataProvider.interop.DataTypeComplete.GA_DATA: resultCompleteType = ResultCompleteType.GA; break;
+                default: resultCompleteType = ResultCompleteType.Unknown; break;
+            }
+        }
+
+        /// <summary>The function columns (the first funcCount) of every row.</summary>
+        void fillValues(uint rows, uint funcCount)
+        {
+            _values = new double[rows, funcCount];
+            for (uint r = 0; r < rows; r++)
+            {
+                for (uint j = 0; j < funcCount; j++)
+                {
+                    object v;
+                    _strategy_results.GetItemValue(r, j, out v);
+                    _values[r, j] = ToDouble(v);
+                }
+            }
+        }
+
+        /// <summary>A VARIANT cell: a number, a numeric text, or nothing (NaN).</summary>
+        static double ToDouble(object v)
+        {
+            if (v == null || v is DBNull)
+                return double.NaN;
+            if (v is string s)
+                return s.TryParseDoubleCustom(out double d) ? d : double.NaN;
+            return Convert.ToDouble(v, System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         void LoadCaptions(uint cols, uint fcnt)
         {
             //полученные заголовки

@@ -20,7 +20,7 @@ namespace OptimizeManager.interop
     eCC_Custom = (eCC_Standard + 1),
   };
 
-  [TypeIdentifier("22DBE5B5-1882-472E-A8F7-535998528970", "OptimizeManager.interop.ECriterionFunctorType")]
+  // No TypeIdentifier, so that the report viewer (ORV) can use this one copy.
   public enum ECriterionFunctorType
   {
     eCFT_Less = 0,

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace OptimizeManager.interop
 {
   [ComImport, Guid("2B4E2D73-EF8E-44E4-8A93-E98E7DC94A34")]
-  [TypeIdentifier]
+  // A plain COM declaration (no TypeIdentifier), so that the report viewer (ORV) can use this one copy.
   public interface IOptimazableInputContainer
   {
     /// <summary>

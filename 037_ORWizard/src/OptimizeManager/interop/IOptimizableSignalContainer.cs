@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 namespace OptimizeManager.interop
 {
   [ComImport, Guid("9162BBA8-0B5A-4293-93BD-89AE30BBF143")]
-  [TypeIdentifier]
+  // A plain COM declaration (no TypeIdentifier), so that the report viewer (ORV) can use this one copy.
   public interface IOptimizableSignalContainer
   {
     /// <summary>
