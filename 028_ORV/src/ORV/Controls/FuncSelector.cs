@@ -8,7 +8,7 @@ using ProductPathInfo;
 using BrineLia;
 using OxyPlot.Wpf;
 using OxyPlot;
-using ORV.Dialogs;
+using ORV.Controls.Chart2D_OxyPlot.FunctionSelectorState;
 using ORV.OResultData;
 
 namespace ORV.Controls
