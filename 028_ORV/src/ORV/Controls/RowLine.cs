@@ -206,7 +206,10 @@ namespace ORV.Controls.Chart3D_LightningChart.Enums
     {
         Transparent,
         WireframeNotSelected,
-        HideNotSelected
+        HideNotSelected,
+        // The names the LightningChart view model uses (another version of this enum).
+        Multicolor,
+        Frame
     }
     #endregion
 }
