@@ -117,9 +117,6 @@ namespace HistoryBrowserProxy.Model.Logs
             if (flatMap == null || !flatMap.Any() || (isBreak != null && isBreak()))
                 return new RecordData[] { };
 
-            bool isError = false;
-            string error = "";
-
             var l_modules = flatMap.Select(d => d.Val1).Distinct().ToArray();
 
             return l_modules.AsParallel().SelectMany(m =>
@@ -140,6 +137,10 @@ namespace HistoryBrowserProxy.Model.Logs
                             // only while GetMessagesWithTime returns one message per requested
                             // line index, in the same order. The text after the first space is
                             // kept; with no space, IndexOf gives -1, so the whole line is kept.
+                            // The error flag is the record's own: one shared by the parallel
+                            // parses would let a failed line drop a good one parsed beside it.
+                            bool isError;
+                            string error = "";
                             var rData = RecordData.GetRecordData(talog_record_type.TalogCodes.TypeByCode(flatModMap[i].Val2), m, flatModMap[i].Val3, msg.Val1, msg.Val2.Substring(msg.Val2.IndexOf(' ') + 1), out isError, ref error);
 
                             if (rData != null && filterFunc != null && !filterFunc(rData))
