@@ -115,92 +115,6 @@ namespace OptimizationResultsDataProvider.interop
     #endregion
 }
 
-namespace OptimizeManager
-{
-    namespace interop
-    {     
-    
-        /// <summary>
-        /// Identified against the host's type library, so the order and values of the members must
-        /// match it.
-        /// </summary>
-        [TypeIdentifier("22DBE5B5-1882-472E-A8F7-535998528970", "OptimizeManager.interop.ECriterionFunctorType")]
-        public enum ECriterionFunctorType
-        {
-            /// <summary>
-            /// The criterion kind, Less or Greater, is paired with a criterion name in
-            /// GetCurrentOptCriterion.
-            /// </summary>
-            eCFT_Less,
-            eCFT_Greater
-        }
-
-
-        /// <summary>
-        /// The member order here is the vtable layout of the host interface. Getter and setter
-        /// pairs share a DispId because they are one COM property split into accessor methods.
-        /// </summary>
-        [ComImport, TypeIdentifier, Guid("2b4e2d73-ef8e-44e4-8a93-e98e7dc94a34")]
-        public interface IOptimazableInputContainer
-        {
-            /// <summary>
-            /// Exposed under the name IsSupportOptimization; the int it returns is a COM flag value
-            /// rather than a bool.
-            /// </summary>
-            [IndexerName("IsSupportOptimization")]
-            int this[[In] uint index] { [DispId(1)] get; }
-
-            /// <summary>
-            /// start, stop and step come back as strings and are not parsed here.
-            /// </summary>
-            [DispId(2)]
-            void GetInputValues([In] uint index, [MarshalAs(UnmanagedType.BStr)] out string start, [MarshalAs(UnmanagedType.BStr)] out string stop, [MarshalAs(UnmanagedType.BStr)] out string step);
-
-            [SpecialName, DispId(5)]
-            int get_InputValueType([In] uint ulPos);
-            [SpecialName, DispId(6)]
-            int get_IsInputOptimizable([In] uint index);
-            /// <summary>
-            /// Shares DispId 6 with the getter above, so both address one indexed property.
-            /// </summary>
-            [SpecialName, DispId(6)]
-            void set_IsInputOptimizable([In] uint index, [In] int flag);
-
-            [SpecialName, DispId(7)]
-            void set_LocalCurrentValue([In] uint ulPos, [In, MarshalAs(UnmanagedType.BStr)] string pVal);            
-            /// <summary>
-            /// Shares DispId 7 with the setter above; ulPos uses the same indexing as
-            /// get_InputName.
-            /// </summary>
-            [SpecialName, DispId(7)]
-            [return: MarshalAs(UnmanagedType.BStr)]
-            string get_LocalCurrentValue([In] uint ulPos);                        
-
-            uint InputCount { [DispId(8)] get; }
-
-            [SpecialName, DispId(9)]
-            [return: MarshalAs(UnmanagedType.BStr)]
-            string get_InputName([In] uint ulPos);
-        }
-
-        [Guid("9162BBA8-0B5A-4293-93BD-89AE30BBF143"), TypeIdentifier, ComImport]
-        public interface IOptimizableSignalContainer
-        {
-            /// <summary>
-            /// Valid indices for the indexer and get_SignalInputs run from 0 to SignalCount - 1.
-            /// </summary>
-            int SignalCount { [DispId(1)] get; }
-
-            [IndexerName("SignalName")]
-            string this[[In] uint index] { [DispId(2)][return: MarshalAs(UnmanagedType.BStr)]get; }
-
-            [SpecialName, DispId(3)]
-            [return: MarshalAs(UnmanagedType.Interface)]
-            IOptimazableInputContainer get_SignalInputs([In] uint index);
-            
-        }
-    }
-}
     #region Results Helper
 namespace OptimizeManager.interop
 {
@@ -292,7 +206,10 @@ namespace ORV.Controls.Chart3D_LightningChart.Enums
     {
         Transparent,
         WireframeNotSelected,
-        HideNotSelected
+        HideNotSelected,
+        // The names the LightningChart view model uses (another version of this enum).
+        Multicolor,
+        Frame
     }
     #endregion
 }
