@@ -47,7 +47,7 @@ namespace Arction.Wpf.Charting
         public List<Exception> Exceptions { get; set; }
     }
 
-    public class LightningChartUltimate : UserControl, IDisposable
+    public partial class LightningChartUltimate : UserControl, IDisposable
     {
         public delegate void ChartErrorHandler(ErrorType errorType, string errorDescription, string details,
             LightningChartUltimate chart, object source, DateTime timeStamp);

@@ -20,6 +20,7 @@ using System.Windows.Media.Imaging;
 using BrineLia.SimplesWPF;
 using ORV.OResultData;
 using ORV.Controls.Chart2D;
+using ORV.Controls.Chart3D_LightningChart;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
@@ -28,9 +29,9 @@ using OxyPlotExtensions.Model;
 using ProductPathInfo;
 using BrineLia;
 using OxyPlotExtensions.Controller;
-using LineSeries = OxyPlot.Series.LineSeries;
+using LineSeries = OxyPlotExtensions.Series.ExtLineSeries;
 using Series = OxyPlot.Series.Series;
-using LinearAxis = OxyPlot.Axes.LinearAxis;
+using LinearAxis = OxyPlotExtensions.Axes.ExtLinearAxis;
 
 
 namespace ORV.Controls
@@ -161,7 +162,7 @@ namespace ORV.Controls
 
         public bool IsMCReport => ORData.IsMCReport;
 
-        public bool IsChartsViewDefault => Model.Axes.Any(a => !a.IsViewDefault);
+        public bool IsChartsViewDefault => Model.Axes.Any(a => !a.IsViewDefault());
 
         private bool _isEnableSingleFunc;
         public bool IsEnableSingleFunc
@@ -532,7 +533,7 @@ namespace ORV.Controls
                         var view = new ComboBox
                         {
                             Height = 21,
-                            VerticalAlignment = VerticalAlignment.Center,
+                            VerticalAlignment = System.Windows.VerticalAlignment.Center,
                             Name = "CmbXAxis"
                         };
                         view.SetBinding(ItemsControl.ItemsSourceProperty, new Binding("Inputs") { Source = this });
@@ -741,8 +742,7 @@ namespace ORV.Controls
                                 ToolTip = Properties.Resources.Oxy_toolTip,
                                 MarkerType = MarkerType.None,
                                 MarkerFill = Colors.Black.ToOxyColor(),
-                                Smooth = FuncSelector.IsSmooth,
-                                MaxCountMarkers = 20, // Максимальное число маркеров
+                                InterpolationAlgorithm = FuncSelector.IsSmooth ? InterpolationAlgorithms.CanonicalSpline : null,
                                 CustomTrackerInfo = CustomTrackerInfo,
                                 CanTrackerInterpolatePoints = false
                             };
@@ -765,8 +765,7 @@ namespace ORV.Controls
                                 ToolTip = Properties.Resources.Oxy_toolTip,
                                 MarkerType = MarkerType.None,
                                 MarkerFill = Colors.Black.ToOxyColor(),
-                                Smooth = FuncSelector.IsSmooth,
-                                MaxCountMarkers = 20, // Максимальное число маркеров
+                                InterpolationAlgorithm = FuncSelector.IsSmooth ? InterpolationAlgorithms.CanonicalSpline : null,
                                 CustomTrackerInfo = CustomTrackerInfo,
                                 CanTrackerInterpolatePoints = false
                             };
@@ -1332,7 +1331,7 @@ namespace ORV.Controls
                 var ls = ser as LineSeries;
                 if (ls != null)
                 {
-                    ls.Smooth = FuncSelector.IsSmooth;
+                    ls.InterpolationAlgorithm = FuncSelector.IsSmooth ? InterpolationAlgorithms.CanonicalSpline : null;
                 }
             }
             Model.InvalidatePlot(false);

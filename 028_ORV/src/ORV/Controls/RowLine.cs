@@ -45,7 +45,11 @@ namespace ORV.Controls.Chart2D
         Client,
         ClientX,
         ClientY,
-        None
+        None,
+        // The names the zoom manipulator uses (same values).
+        XY = Client,
+        X = ClientX,
+        Y = ClientY
     }
 }
 

@@ -17,7 +17,9 @@ namespace ORV.OResultData
         Unknown,
         Full,
         Partial,
-        GA
+        GA,
+        // The name the 2D chart uses for an unknown completeness (same value).
+        None = Unknown
     }
     #endregion
     /// <summary>

@@ -15,8 +15,8 @@ namespace ORV.Controls.Chart2D
         {
 
           
-            // Picks the axes under the pointer; the reported axis position is not used.
-            AxisPosition? dummy; base.AssignAxes(e.Position, out dummy);
+            // Picks the axes under the pointer.
+            base.AssignAxes(e.Position);
             base.StartPosition = e.Position;
             
         }

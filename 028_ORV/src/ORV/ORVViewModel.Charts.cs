@@ -1,0 +1,34 @@
+using ORV.Controls;
+using ORV.Controls.Chart3D_LightningChart;
+
+namespace ORV
+{
+    /// <summary>The models of the report's 2D and 3D charts, made when a view first asks for them.</summary>
+    public partial class ORVViewModel
+    {
+        private Chart2DViewModel _chart2D;
+        private Chart3DLightningChartVM _chart3D;
+
+        /// <summary>The 3D chart can be shown: its licence is activated.</summary>
+        public bool Is3DEnabled
+        {
+            get
+            {
+                LicenseLigtningChart.Instance.Activate();
+                return !LicenseLigtningChart.Instance.IsError;
+            }
+        }
+
+        public Chart2DViewModel Chart2DContext => _chart2D ?? (_chart2D = Data == null ? null : new Chart2DViewModel(this));
+
+        public Chart3DLightningChartVM Chart3DLightningChartContext => _chart3D ?? (_chart3D = Data == null ? null : new Chart3DLightningChartVM(this));
+
+        partial void DisposeCharts()
+        {
+            _chart2D?.Dispose();
+            _chart2D = null;
+            _chart3D?.Dispose();
+            _chart3D = null;
+        }
+    }
+}
