@@ -1,16 +1,12 @@
-using NetStgManaged;
 using OxyPlot;
 using OxyPlot.Axes;
 using OxyPlot.Series;
 using OxyPlot.Wpf;
-using ORV.Charts.Models;
 using ORV.Controls;
 using ORV.Controls.Chart3D_LightningChart;
-using ORV.Handlers;
-using ORVLibrary.Utils;
 using ProductPathInfo;
 using BrineLia;
-using BrineLia.BrabevelWPF;
+using BrineLia.SimplesWPF;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -184,6 +184,12 @@ namespace ORV.Controls.TableHelper
         /// Always writes column index and width; visibility and digits only as default view.
         /// Sorting and filters are written only when their flags are set.
         /// </summary>
+        /// <summary>Writes the column layout only (the report window's closing).</summary>
+        public void SaveFromRegistry(string path)
+        {
+            SaveFromRegistry(path, false, false, false);
+        }
+
         public void SaveFromRegistry(string path, bool asDefaultView, bool asDefaultSorting, bool asDefaultFilters)
         {
             SyncIndexColumns();
