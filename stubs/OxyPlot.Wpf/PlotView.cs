@@ -14,7 +14,7 @@ using System.Windows.Media.Imaging;
 
 namespace OxyPlot.Wpf
 {
-    public class PlotView : ContentControl, IPlotView
+    public partial class PlotView : ContentControl, IPlotView
     {
         public static readonly DependencyProperty ModelProperty =
             DependencyProperty.Register("Model", typeof(PlotModel), typeof(PlotView), new PropertyMetadata(null, OnModelChanged));
