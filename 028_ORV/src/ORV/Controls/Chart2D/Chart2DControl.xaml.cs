@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Windows;
+using OxyPlotExtensions.Axes;
 
 namespace ORV.Controls
 {
@@ -8,6 +10,16 @@ namespace ORV.Controls
         public Chart2DControl()
         {
             InitializeComponent();
+            DataContextChanged += OnDataContextChanged;
+        }
+
+        private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
+        {
+            var model = (DataContext as Chart2DViewModel)?.Model;
+            LegendHost.Content = model != null && model.IsCustomLegend ? model.CustomLegendControl?.Invoke(Plot) : null;
+            ErrorHost.Content = model?.CustomErrorControl?.Invoke(Plot);
+            var xAxis = model?.Axes.OfType<ExtLinearAxis>().FirstOrDefault(a => a.TitleControl != null);
+            XTitleHost.Content = xAxis?.TitleControl(Plot);
         }
 
         private void BtnSettings_Click(object sender, RoutedEventArgs e)
