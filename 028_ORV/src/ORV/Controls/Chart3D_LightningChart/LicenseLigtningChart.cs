@@ -32,6 +32,8 @@ namespace ORV.Controls.Chart3D_LightningChart
             m_isActivated = true;
             try
             {
+                if (string.IsNullOrEmpty(DeploymentKey))
+                    throw new InvalidOperationException("No LightningChart deployment key.");
                 LightningChartUltimate.SetDeploymentKey(DeploymentKey);
                 IsError = false;
             }
