@@ -25,11 +25,18 @@ namespace BrineLia.SimplesWPF
             // REMOVE DEFAULT OxyKey
             (this as IController).UnbindKeyDown(OxyKey.C, OxyModifierKeys.Control | OxyModifierKeys.Alt);
         }
+        // OxyPlot 2.2's BindCore is not virtual: every Bind overload is sent to the one below.
+        public override void Bind(OxyMouseDownGesture gesture, IViewCommand<OxyMouseDownEventArgs> command) { BindCore(gesture, command); }
+        public override void Bind(OxyMouseEnterGesture gesture, IViewCommand<OxyMouseEventArgs> command) { BindCore(gesture, command); }
+        public override void Bind(OxyMouseWheelGesture gesture, IViewCommand<OxyMouseWheelEventArgs> command) { BindCore(gesture, command); }
+        public override void Bind(OxyTouchGesture gesture, IViewCommand<OxyTouchEventArgs> command) { BindCore(gesture, command); }
+        public override void Bind(OxyKeyGesture gesture, IViewCommand<OxyKeyEventArgs> command) { BindCore(gesture, command); }
+
         /// <summary>
         /// Binding a null command is ignored; several commands can share one gesture instead of
         /// replacing each other.
         /// </summary>
-        protected override void BindCore(OxyInputGesture gesture, IViewCommand command)
+        protected new void BindCore(OxyInputGesture gesture, IViewCommand command)
         {
             if (command == null)
             {

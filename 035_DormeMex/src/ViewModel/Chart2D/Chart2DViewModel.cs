@@ -20,7 +20,7 @@ using Timer = System.Timers.Timer;
 using DateTimeAxis = OxyPlot.Axes.DateTimeAxis;
 using LinearAxis = OxyPlot.Axes.LinearAxis;
 using LineSeries = OxyPlot.Series.LineSeries;
-using Galdenia.Simples.WPF;
+using BrineLia.SimplesWPF;
 using ElapsedEventArgs = System.Timers.ElapsedEventArgs;
 
 namespace DormeMex.ViewModel.Chart2D
@@ -119,7 +119,7 @@ namespace DormeMex.ViewModel.Chart2D
 
         public bool IsChartsViewDefault
         {
-            get { return Model.Axes.Any(a => !a.IsViewDefault); }
+            get { return Model.Axes.Any(a => !a.IsViewDefault()); }
         }
 
         public bool IsChartsViewLastDay
@@ -308,8 +308,6 @@ namespace DormeMex.ViewModel.Chart2D
                         ToolTip = Resources.Oxy_toolTip,
                         MarkerType = MarkerType.None,
                         MarkerFill = Colors.Black.ToOxyColor(),
-                        Smooth = false,
-                        MaxCountMarkers = 20,
                         CanTrackerInterpolatePoints = false,
                     };
                     line_s.SelectionChanged += LsOnSelectionChanged;
