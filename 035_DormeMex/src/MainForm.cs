@@ -118,7 +118,7 @@ namespace DormeMex
             RTPorogressWindow = Add(new RTProgressWindow(), false);
             ATOPTWindow = Add(new ATOPT(), false);
             RTGraphWindow = Add(new RTGraphForm(), false);
-            GraphWnd = Add(new GraphWnd(), false);
+            GraphWnd = Add(new GraphWnd(this), false);
             RTGraphPropertiesWindow = Add(new RTGraphPropertiesWindow(), false);
             StrategyDetailsWindow = Add(new StrategyDetails(), false);
 

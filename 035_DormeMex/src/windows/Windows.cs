@@ -137,10 +137,67 @@ namespace DormeMex.windows
         public RTGraphForm() { Text = Properties.Resources.RTGraphForm_InitializeComponent_Performance_Graph; }
     }
 
-    /// <summary>The portfolio performance graph.</summary>
+    /// <summary>
+    /// The portfolio performance graph: the WPF chart, filled while RT or AT runs. The chart is made
+    /// when the window is first shown (Mono has no WPF to make it at start).
+    /// </summary>
     public class GraphWnd : DockContentSpec
     {
-        public GraphWnd() { Text = Properties.Resources.RTGraphForm_InitializeComponent_Performance_Graph; }
+        private readonly MainForm mainForm;
+        private Control chart;
+
+        public GraphWnd(MainForm _mainForm)
+        {
+            mainForm = _mainForm;
+            Text = Properties.Resources.RTGraphForm_InitializeComponent_Performance_Graph;
+            mainForm.Environment.ChangesNotifier.Subscribe(ChangesCategory.SwitchRTmodeOn, OnSwitchRTModeOn);
+            mainForm.Environment.ChangesNotifier.Subscribe(ChangesCategory.SwitchRTmodeOff, OnSwitchRTModeOff);
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible && chart == null)
+                CreateChart();
+        }
+
+        private void CreateChart()
+        {
+            var c = new Chart2DWinFormsProxyControl { Dock = DockStyle.Fill };
+            Controls.Add(c);
+            chart = c;
+            if (mainForm.Environment.IsCurrentModeATorRT)
+                StartChart();
+        }
+
+        private void OnSwitchRTModeOn(object data)
+        {
+            if (chart != null)
+                StartChart();
+        }
+
+        private void OnSwitchRTModeOff(object data)
+        {
+            if (chart != null)
+                ((Chart2DWinFormsProxyControl)chart).Context.StopRT();
+        }
+
+        private void StartChart()
+        {
+            var manager = mainForm.PortfolioManager;
+            ((Chart2DWinFormsProxyControl)chart).Context.StartRT(manager, new PortfolioCommon.dialogs.controls.PerformanceLines(),
+                manager.PortfolioProperties.Currency.ValueSign);
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                mainForm.Environment.ChangesNotifier.UnSubscribe(ChangesCategory.SwitchRTmodeOn, OnSwitchRTModeOn);
+                mainForm.Environment.ChangesNotifier.UnSubscribe(ChangesCategory.SwitchRTmodeOff, OnSwitchRTModeOff);
+            }
+            base.Dispose(disposing);
+        }
     }
 
     /// <summary>The line settings of the performance graph.</summary>
