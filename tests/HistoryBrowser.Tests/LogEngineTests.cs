@@ -135,6 +135,18 @@ namespace HistoryBrowser.Tests
         }
 
         [Fact]
+        public void CodesModeLoadsTheLogsOfTheProcessesThatWriteCodesAndNoOthers()
+        {
+            // The settings-at-a-time dialog loads only the modules in TalogCodes.Modules (the check of
+            // HBLogEnviroment.GetIsAddModule); module names come from the file names the processes write.
+            var server = Index(WriteLog(m_dir, "tsServer_5F1A2B3C_2040_Trace", Coded("S0", T0, "1;2040")));
+            var other = Index(WriteLog(m_dir, "QuoteManager_5F1A2B3C_2041_Trace", Old(T0, "text")));
+
+            Assert.Contains(server.ModuleName, talog_record_type.TalogCodes.Modules);
+            Assert.DoesNotContain(other.ModuleName, talog_record_type.TalogCodes.Modules);
+        }
+
+        [Fact]
         public void StampThatDoesNotMatchTheLinesBeforeItMarksTheLogDamagedThere()
         {
             var path = WriteLog(m_dir, LogName,

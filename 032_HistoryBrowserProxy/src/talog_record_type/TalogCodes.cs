@@ -63,10 +63,13 @@ namespace talog_record_type
         };
 
         /// <summary>
-        /// Names of the modules (the part of a log file's name before "_&lt;id&gt;_&lt;n&gt;_Trace")
-        /// whose logs carry codes. Read in the Codes mode of the environment, which loads only these.
+        /// Names of the modules (the part of a log file's name before "_&lt;id&gt;_&lt;n&gt;_Trace", the
+        /// name of the process that wrote it) whose logs carry codes. Read in the Codes mode of the
+        /// environment, which loads only these: the platform's main process (containers, workspaces,
+        /// charts, auto trading, orders), its trading server (S0/S1, profiles, broker commands) and the
+        /// portfolio process (P codes).
         /// </summary>
-        public static readonly List<string> Modules = new List<string>();
+        public static readonly List<string> Modules = new List<string> { "BraraVex", "tsServer", "MCPortfolio" };
 
         /// <summary>All codes of the table.</summary>
         public static IEnumerable<string> Codes
