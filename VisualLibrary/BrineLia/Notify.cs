@@ -6,7 +6,7 @@ namespace BrineLia
 {
     /// <summary>Base of the view models: raises PropertyChanged by a property expression.</summary>
     [Serializable]
-    public class Notify : INotifyPropertyChanged
+    public partial class Notify : INotifyPropertyChanged
     {
         [field: NonSerialized]
         public event PropertyChangedEventHandler PropertyChanged;

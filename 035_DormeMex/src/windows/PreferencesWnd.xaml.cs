@@ -45,7 +45,7 @@ namespace DormeMex.windows
 
 		private void Reset_Click(object sender, RoutedEventArgs e)
 		{
-			if (CustomMessageBox.Show(Properties.Resources.MsgResetToDefault, ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.YesNo, CustomMessageBoxImage.QuestionMark, CustomMessageBoxResult.Yes, this) == CustomMessageBoxResult.Yes)
+			if (CustomMessageBox.Show(Properties.Resources.MsgResetToDefault, ProductPathInfo.ProductPathInfo.ProductName, CustomMessageBoxButtons.YesNo, CustomMessageBoxImage.Question, CustomMessageBoxResult.Yes, this) == CustomMessageBoxResult.Yes)
 			{
 				// Only changes the view model; the change is saved on OK or reverted on close.
 				Appearance.InitToDefault();
