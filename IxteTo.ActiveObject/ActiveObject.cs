@@ -162,12 +162,21 @@ namespace IxteTo.ActiveObject
 
 		private void Run()
 		{
-			m_window = new Form { ShowInTaskbar = false };
+			m_window = new HiddenForm { ShowInTaskbar = false };
 			m_window.CreateControl();
 			IntPtr handle = m_window.Handle;
 			m_ready.Set();
 			Application.Run(new ApplicationContext((Form)m_window));
 			m_window.Dispose();
+		}
+
+		/// <summary>The loop's main form, which Application.Run would otherwise show: it keeps its handle but never shows.</summary>
+		private sealed class HiddenForm : Form
+		{
+			protected override void SetVisibleCore(bool value)
+			{
+				base.SetVisibleCore(false);
+			}
 		}
 	}
 }

@@ -115,7 +115,7 @@ namespace DormeMex
             GridWindow = Add(new GridWindow(this), true);
             DataRangeWindow = Add(new DataRangeWindow(this), true);
             PortfolioSettingsWindow = Add(new PortfolioSettingsWindow(this), true);
-            RTPorogressWindow = Add(new RTProgressWindow(), false);
+            RTPorogressWindow = Add(new RTProgressWindow(this), false);
             ATOPTWindow = Add(new ATOPT(), false);
             RTGraphWindow = Add(new RTGraphForm(), false);
             GraphWnd = Add(new GraphWnd(this), false);
@@ -177,7 +177,7 @@ namespace DormeMex
                 Item("Paste CSV", UICommandID.PasteAllCSV));
             Menu("&Run", Item("&Backtest", UICommandID.BackTest), Item("&Real-Time Backtest", UICommandID.RTBackTest),
                 Item("&Auto Trade", UICommandID.AutoTrade), Item("&Finish", UICommandID.FinishRT));
-            Menu("&Tools", Item("Restart with Defaults", UICommandID.RestartWithDefault));
+            Menu("&Tools", Item("&Preferences...", UICommandID.Preferences), Item("Restart with Defaults", UICommandID.RestartWithDefault));
             Menu("&Help", Item("&About", UICommandID.HelpAbout));
             UpdateRecentMenu();
         }

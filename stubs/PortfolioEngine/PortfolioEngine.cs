@@ -2,7 +2,9 @@
 // It keeps a portfolio in memory: strategies, their symbol grids and signals, the portfolio and
 // symbol settings, and serialises them for the workspace file. Its commands edit that portfolio;
 // the calculation commands (backtest, real time, auto-trade, optimisation) only announce their start
-// and end, as no calculation engine is rebuilt here.
+// and end, as no calculation engine is rebuilt here. In real time and auto-trading it lists the
+// enabled strategies with their tradeable symbols, which can be paused and closed; their performance
+// stays as it is set.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -178,7 +180,28 @@ namespace PortfolioEngine
         public override ISymbolsProperties SymbolsCommonSettings { get { return Data.SymbolsSettings; } }
         public override IPortfolioProperties PortfolioProperties { get { return Data; } }
         public override IDefaultSymbolsInfo DefaultSymbolInfo { get { return this; } }
-        public override IPortfolioAT ATRT { get { return null; } }
+        public override IPortfolioAT ATRT { get { return m_at; } }
+        private PortfolioAT m_at;
+
+        /// <summary>Real time or auto-trading starts: its strategies are the enabled ones with a tradeable symbol.</summary>
+        public void StartRT()
+        {
+            m_at = new PortfolioAT();
+            foreach (StrategyData s in Data.Strategies.Where(s => s.Enabled))
+            {
+                StrategyAT st = new StrategyAT { Name = s.Name };
+                for (int r = 0; r < s.SymbolsGrid.RowCount; r++)
+                {
+                    Instrument i = s.SymbolsGrid.Symbols[r, 0];
+                    if (!i.Empty)
+                        st.Items.Add(new SymbolAT { Instrument = i.Name, PortfolioStrategy = s });
+                }
+                if (st.Items.Count > 0)
+                    m_at.Add(st);
+            }
+        }
+
+        public void StopRT() { m_at = null; }
         public override IResolutionPlugins ResolutionPlugins { get { return this; } }
         public override ISignalsInfo Signals { get { return this; } }
         public override DataServerMode ServerMode { get { return Data.ServerMode; } set { Data.ServerMode = value; } }
@@ -275,15 +298,15 @@ namespace PortfolioEngine
                         };
                         break;
                     case CommandID.RTBackTest:
-                        act = d => _env.CurrentMode = Mode.RT;
+                        act = d => { _pm.StartRT(); _env.CurrentMode = Mode.RT; };
                         break;
                     case CommandID.AutoTrade:
-                        act = d => _env.CurrentMode = Mode.AT;
+                        act = d => { _pm.StartRT(); _env.CurrentMode = Mode.AT; };
                         break;
                     case CommandID.FinishRT:
                     case CommandID.StopRTCalc:
                     case CommandID.StopATImmediately:
-                        act = d => _env.CurrentMode = Mode.Original;
+                        act = d => { _env.CurrentMode = Mode.Original; _pm.StopRT(); };
                         break;
                     default:
                         act = d => { };
@@ -295,5 +318,80 @@ namespace PortfolioEngine
         }
 
         public override IDynamicCommand CreateDynamicCommand(CommandID id, ICurrentContext _context) { return null; }
+    }
+}
+
+namespace PortfolioEngine
+{
+    public class PortfolioAT : List<IPortfolioStrategyAT>, IPortfolioAT
+    {
+        public event TItemsAddedDeleted<IPortfolioStrategyAT> Added { add { } remove { } }
+        public event TItemsChanged<IPortfolioStrategyAT> Changed { add { } remove { } }
+        public event TItemsAddedDeleted<IPortfolioStrategyAT> Removed { add { } remove { } }
+        public IPortfolioBarPerformance BarPerformance { get; } = new BarPerformanceList();
+    }
+
+    /// <summary>The portfolio's bars of performance: none, as nothing is calculated.</summary>
+    public class BarPerformanceList : List<PortfolioBarPerformance>, IPortfolioBarPerformance
+    {
+        public int Update() { return Count; }
+    }
+
+    public class StrategyAT : IPortfolioStrategyAT, IStrategyATCollection
+    {
+        public List<IStrategyAT> Items = new List<IStrategyAT>();
+        public string Name { get; set; }
+        public string Profile { get; set; } = "";
+        public string Account { get; set; } = "";
+        public ATMode ATMode { get { return ATMode.Async; } }
+        public IStrategyATCollection Strategies { get { return this; } }
+        public void Update() { }
+        public void Dispose() { }
+
+        public event TItemsAddedDeleted<IStrategyAT> Added { add { } remove { } }
+        public event TItemsChanged<IStrategyAT> Changed { add { } remove { } }
+        public event TItemsAddedDeleted<IStrategyAT> Removed { add { } remove { } }
+        public IStrategyAT this[int index] { get { return Items[index]; } set { Items[index] = value; } }
+        public int Count { get { return Items.Count; } }
+        public bool IsReadOnly { get { return false; } }
+        public int IndexOf(IStrategyAT item) { return Items.IndexOf(item); }
+        public void Insert(int index, IStrategyAT item) { Items.Insert(index, item); }
+        public void RemoveAt(int index) { Items.RemoveAt(index); }
+        public void Add(IStrategyAT item) { Items.Add(item); }
+        public void Clear() { Items.Clear(); }
+        public bool Contains(IStrategyAT item) { return Items.Contains(item); }
+        public void CopyTo(IStrategyAT[] array, int arrayIndex) { Items.CopyTo(array, arrayIndex); }
+        public bool Remove(IStrategyAT item) { return Items.Remove(item); }
+        public IEnumerator<IStrategyAT> GetEnumerator() { return Items.GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return Items.GetEnumerator(); }
+    }
+
+    /// <summary>A symbol that runs in real time: pausing stops it, closing flattens its position.</summary>
+    public class SymbolAT : IStrategyAT, IStrategyATControl
+    {
+        public StrategyATPerformance BackTestPerformance;
+        public StrategyATPerformance ATPerformance;
+        public string Instrument { get; set; }
+        public IStrategyATControl Control { get { return this; } }
+        StrategyATPerformance IStrategyAT.BackTestPerformance { get { return BackTestPerformance; } }
+        StrategyATPerformance IStrategyAT.ATPerformance { get { return ATPerformance; } }
+        public IPortfolioStrategy PortfolioStrategy { get; set; }
+        public string Profile { get { return ""; } }
+        public string Account { get { return ""; } }
+        public string Status { get { return Pause ? "Paused" : "Running"; } }
+        public ATMode ATMode { get { return ATMode.Async; } }
+        public int ELTraderID { get { return 0; } }
+        public string SerializedInstrumentChartContent { get { return ""; } }
+        public bool Update() { return true; }
+        public object StrategyOrderList { get { return null; } }
+        public bool Pause { get; set; }
+
+        public void ClosePosition()
+        {
+            BackTestPerformance.Position = 0;
+            ATPerformance.Position = 0;
+        }
+
+        public void Dispose() { }
     }
 }

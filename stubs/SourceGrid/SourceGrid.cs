@@ -1,6 +1,7 @@
 // Stand-in for SourceGrid (with the DevAge types it uses; neither is served here): a grid of text
-// cells with a cell selection, cell controllers for mouse and edit events, and a plain drawing of the
-// cells. Only the members that 035 calls are written.
+// cells with a cell selection, cell controllers for mouse and edit events, rows and columns with their
+// own sizes, cells that span columns, and a plain drawing of the cells. Only the members that 035 and
+// 023's progress grid call are written.
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -35,6 +36,7 @@ namespace SourceGrid
         public override bool Equals(object o) { return o is Position && Equals((Position)o); }
         public override int GetHashCode() { return Row * 397 ^ Column; }
         public static readonly Position Empty = new Position(-1, -1);
+        public bool IsEmpty() { return Equals(Empty); }
     }
 
     public struct Range
@@ -55,6 +57,15 @@ namespace SourceGrid
     public class RangeRegion : List<Range>
     {
         public bool Contains(Position p) { return Exists(r => r.Contains(p)); }
+
+        /// <summary>The rows that the ranges cover, each once, in order.</summary>
+        public int[] GetRowsIndex()
+        {
+            SortedSet<int> rows = new SortedSet<int>();
+            foreach (Range r in this)
+                for (int i = r.Start.Row; i <= r.End.Row; i++) rows.Add(i);
+            return new List<int>(rows).ToArray();
+        }
     }
 
     public class SelectionBase
@@ -69,6 +80,7 @@ namespace SourceGrid
 
         public RangeRegion GetSelectionRegion() { return m_region; }
         public bool IsSelectedCell(Position p) { return m_region.Contains(p); }
+        public bool IsEmpty() { return m_region.Count == 0; }
 
         public void ResetSelection(bool _keepFocus)
         {
@@ -87,6 +99,8 @@ namespace SourceGrid
             if (!_select) return;
             if (m_grid.SelectionMode == GridSelectionMode.Row)
                 r = new Range(r.Start.Row, 0, r.End.Row, Math.Max(0, m_grid.ColumnsCount - 1));
+            else if (m_grid.SelectionMode == GridSelectionMode.Column)
+                r = new Range(0, r.Start.Column, Math.Max(0, m_grid.RowsCount - 1), r.End.Column);
             m_region.Add(r);
             Changed();
         }
@@ -119,15 +133,121 @@ namespace SourceGrid
         public object Value { get { return Grid[Position.Row, Position.Column]; } }
     }
 
-    /// <summary>A grid of text cells; each row and column has a size, the first rows can be fixed headers.</summary>
+    /// <summary>A row: its height, whether it is a header row, and what its owner tags it with.</summary>
+    public class RowInfo
+    {
+        internal object[] Cells;
+        public int Height { get; set; }
+        public bool IsHeader { get; internal set; }
+        public object Tag { get; set; }
+    }
+
+    public class ColumnInfo
+    {
+        private readonly Grid m_grid;
+        private int m_width;
+        internal ColumnInfo(Grid _grid, int _width) { m_grid = _grid; m_width = _width; }
+
+        public int Index { get { return m_grid.Columns.IndexOf(this); } }
+
+        public int Width
+        {
+            get { return m_width; }
+            set
+            {
+                if (m_width == value) return;
+                m_width = value;
+                m_grid.Invalidate();
+                m_grid.Columns.OnWidthChanged(this);
+            }
+        }
+    }
+
+    public class ColumnInfoEventArgs : EventArgs
+    {
+        public ColumnInfoEventArgs(ColumnInfo _column) { Column = _column; }
+        public ColumnInfo Column { get; private set; }
+    }
+
+    public delegate void ColumnInfoEventHandler(object sender, ColumnInfoEventArgs e);
+
+    /// <summary>The rows of a grid; the visible ones are those inside the control's height.</summary>
+    public class GridRows : IEnumerable<RowInfo>
+    {
+        private readonly Grid m_grid;
+        internal readonly List<RowInfo> List = new List<RowInfo>();
+        internal GridRows(Grid _grid) { m_grid = _grid; }
+
+        public int Count { get { return List.Count; } }
+        public RowInfo this[int index] { get { return List[index]; } }
+
+        public void Insert(int index) { Insert(index, false); }
+
+        public void Insert(int index, bool header)
+        {
+            List.Insert(index, new RowInfo { Cells = new object[m_grid.ColumnsCount], Height = m_grid.RowHeight, IsHeader = header });
+            m_grid.Invalidate();
+        }
+
+        public int GetTop(int row)
+        {
+            int top = 0;
+            for (int i = 0; i < row; i++) top += List[i].Height;
+            return top;
+        }
+
+        public int? FirstVisibleScrollableRow
+        {
+            get { return m_grid.FixedRows < Count && GetTop(m_grid.FixedRows) < m_grid.ClientSize.Height ? m_grid.FixedRows : (int?)null; }
+        }
+
+        public int? LastVisibleScrollableRow
+        {
+            get
+            {
+                int? first = FirstVisibleScrollableRow;
+                if (!first.HasValue) return null;
+                int last = first.Value;
+                while (last + 1 < Count && GetTop(last + 1) < m_grid.ClientSize.Height) last++;
+                return last;
+            }
+        }
+
+        public IEnumerator<RowInfo> GetEnumerator() { return List.GetEnumerator(); }
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public class GridColumns : List<ColumnInfo>
+    {
+        private readonly Grid m_grid;
+        internal GridColumns(Grid _grid) { m_grid = _grid; }
+
+        public event ColumnInfoEventHandler ColumnWidthChanged;
+
+        public void SetCount(int count) { m_grid.ColumnsCount = count; }
+
+        public int GetLeft(int column)
+        {
+            int left = 0;
+            for (int i = 0; i < column; i++) left += this[i].Width;
+            return left;
+        }
+
+        internal void OnWidthChanged(ColumnInfo c)
+        {
+            if (ColumnWidthChanged != null) ColumnWidthChanged(m_grid, new ColumnInfoEventArgs(c));
+        }
+    }
+
+    /// <summary>A grid of cells; each row and column has its own size, the first rows can be fixed headers.</summary>
     public class Grid : Control
     {
-        private readonly List<object[]> m_rows = new List<object[]>();
-        private int m_columns;
         private readonly List<Cells.Controllers.IController> m_controllers = new List<Cells.Controllers.IController>();
 
         public Grid()
         {
+            Rows = new GridRows(this);
+            Columns = new GridColumns(this);
             Selection = new SelectionBase(this);
             DoubleBuffered = true;
             BackColor = SystemColors.Window;
@@ -138,44 +258,63 @@ namespace SourceGrid
         public CellOptimizeMode OptimizeMode { get; set; }
         public GridSelectionMode SelectionMode { get; set; }
         public string ToolTipText { get; set; }
+        public BorderStyle BorderStyle { get; set; }
         public int FixedRows { get; set; }
+        /// <summary>The height of new rows and width of new columns.</summary>
         public int RowHeight { get; set; }
         public int ColumnWidth { get; set; }
+        public GridRows Rows { get; private set; }
+        public GridColumns Columns { get; private set; }
         public SelectionBase Selection { get; private set; }
         public IList<Cells.Controllers.IController> Controllers { get { return m_controllers; } }
 
         public int RowsCount
         {
-            get { return m_rows.Count; }
+            get { return Rows.Count; }
             set
             {
-                while (m_rows.Count > value) m_rows.RemoveAt(m_rows.Count - 1);
-                while (m_rows.Count < value) m_rows.Add(new object[m_columns]);
+                while (Rows.Count > value) Rows.List.RemoveAt(Rows.Count - 1);
+                while (Rows.Count < value) Rows.Insert(Rows.Count);
                 Invalidate();
             }
         }
 
         public int ColumnsCount
         {
-            get { return m_columns; }
+            get { return Columns.Count; }
             set
             {
-                m_columns = value;
-                for (int i = 0; i < m_rows.Count; i++) { object[] r = m_rows[i]; Array.Resize(ref r, value); m_rows[i] = r; }
+                while (Columns.Count > value) Columns.RemoveAt(Columns.Count - 1);
+                while (Columns.Count < value) Columns.Add(new ColumnInfo(this, ColumnWidth));
+                foreach (RowInfo r in Rows.List) Array.Resize(ref r.Cells, value);
                 Invalidate();
             }
         }
 
+        /// <summary>A cell's value: a text, or a Cells.Cell with its own view and span.</summary>
         public object this[int row, int column]
         {
-            get { return m_rows[row][column]; }
-            set { m_rows[row][column] = value; Invalidate(); }
+            get { return Rows[row].Cells[column]; }
+            set
+            {
+                Rows[row].Cells[column] = value;
+                if (value is Cells.Cell) ((Cells.Cell)value).Grid = this;
+                Invalidate();
+            }
         }
 
         public Position PositionAtPoint(Point p)
         {
-            int r = p.Y / RowHeight, c = p.X / ColumnWidth;
-            return r < RowsCount && c < ColumnsCount ? new Position(r, c) : Position.Empty;
+            for (int r = 0, top = 0; r < RowsCount; top += Rows[r].Height, r++)
+                if (p.Y >= top && p.Y < top + Rows[r].Height)
+                    for (int c = 0, left = 0; c < ColumnsCount; left += Columns[c].Width, c++)
+                        if (p.X >= left && p.X < left + Columns[c].Width) return new Position(r, c);
+            return Position.Empty;
+        }
+
+        private Rectangle CellRectangle(int r, int c)
+        {
+            return new Rectangle(Columns.GetLeft(c), Rows.GetTop(r), Columns[c].Width, Rows[r].Height);
         }
 
         protected override void OnMouseDown(MouseEventArgs e)
@@ -210,7 +349,7 @@ namespace SourceGrid
             Position p = PositionAtPoint(e.Location);
             if (p.Equals(Position.Empty) || p.Row < FixedRows)
                 return;
-            TextBox box = new TextBox { Text = Convert.ToString(this[p.Row, p.Column]), Bounds = new Rectangle(p.Column * ColumnWidth, p.Row * RowHeight, ColumnWidth, RowHeight) };
+            TextBox box = new TextBox { Text = Convert.ToString(this[p.Row, p.Column]), Bounds = CellRectangle(p.Row, p.Column) };
             Controls.Add(box);
             box.Focus();
             box.KeyDown += (s, k) =>
@@ -238,14 +377,61 @@ namespace SourceGrid
             for (int r = 0; r < RowsCount; r++)
                 for (int c = 0; c < ColumnsCount; c++)
                 {
-                    Rectangle rc = new Rectangle(c * ColumnWidth, r * RowHeight, ColumnWidth, RowHeight);
-                    if (r < FixedRows) e.Graphics.FillRectangle(SystemBrushes.Control, rc);
-                    else if (Selection.IsSelectedCell(new Position(r, c))) e.Graphics.FillRectangle(SystemBrushes.Highlight, rc);
-                    e.Graphics.DrawRectangle(SystemPens.ControlDark, rc);
                     object v = this[r, c];
-                    if (v != null) TextRenderer.DrawText(e.Graphics, v.ToString(), Font, rc, ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
+                    Cells.Cell cell = v as Cells.Cell;
+                    Rectangle rc = CellRectangle(r, c);
+                    for (int i = 1; cell != null && i < cell.ColumnSpan && c + 1 < ColumnsCount; i++)
+                        rc.Width += Columns[++c].Width;
+                    if (cell != null && cell.View != null) e.Graphics.FillRectangle(new SolidBrush(cell.View.BackColor), rc);
+                    else if (r < FixedRows) e.Graphics.FillRectangle(SystemBrushes.Control, rc);
+                    if (r >= FixedRows && Selection.IsSelectedCell(new Position(r, c))) e.Graphics.FillRectangle(SystemBrushes.Highlight, rc);
+                    e.Graphics.DrawRectangle(SystemPens.ControlDark, rc);
+                    if (v != null)
+                        TextRenderer.DrawText(e.Graphics, v.ToString(), cell != null && cell.View != null && cell.View.Font != null ? cell.View.Font : Font, rc,
+                            cell != null && cell.View != null ? cell.View.ForeColor : ForeColor, TextFormatFlags.VerticalCenter | TextFormatFlags.EndEllipsis);
                 }
+            if (BorderStyle != BorderStyle.None)
+                ControlPaint.DrawBorder(e.Graphics, ClientRectangle, SystemColors.ControlDark, ButtonBorderStyle.Solid);
         }
+    }
+}
+
+namespace SourceGrid.Cells.Views
+{
+    /// <summary>How a cell is drawn: its colours and font.</summary>
+    public class Cell
+    {
+        public Color BackColor { get; set; } = SystemColors.Window;
+        public Color ForeColor { get; set; } = SystemColors.WindowText;
+        public Font Font { get; set; }
+    }
+}
+
+namespace SourceGrid.Cells
+{
+    /// <summary>A cell with a value, a view and the number of columns it spans.</summary>
+    public class Cell
+    {
+        public Cell() { }
+        public Cell(object _value) { Value = _value; }
+        private object m_value;
+
+        /// <summary>A new value redraws the grid the cell is in.</summary>
+        public object Value
+        {
+            get { return m_value; }
+            set
+            {
+                if (Equals(m_value, value)) return;
+                m_value = value;
+                if (Grid != null) Grid.Invalidate();
+            }
+        }
+
+        public Grid Grid { get; internal set; }
+        public Views.Cell View { get; set; }
+        public int ColumnSpan { get; set; } = 1;
+        public override string ToString() { return Convert.ToString(Value); }
     }
 }
 

@@ -231,6 +231,87 @@ namespace Portfolio.Tests
                 Assert.Equal(bounds, again.Bounds);
         }
 
+        /// <summary>A workspace with one strategy trading two symbols, in real-time backtest.</summary>
+        private static PortfolioCommon.dialogs.GridControls StartRT(MainForm _form)
+        {
+            AddStrategy(_form);
+            _form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+            _form.PortfolioManager.Strategies[0].Grid.Symbols[1, 0] = Symbol("NQZ6", EResolution.Minute, 5);
+            _form.Commands.GetCommand(UICommandID.RTBackTest).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+            return (PortfolioCommon.dialogs.GridControls)_form.RTPorogressWindow.Progress.Controls[0];
+        }
+
+        private static System.Windows.Forms.ToolStripItem MenuItem(PortfolioCommon.dialogs.GridControls _grid, string _text)
+        {
+            _grid.ContextMenuStrip.Show(_grid, System.Drawing.Point.Empty);
+            _grid.ContextMenuStrip.Close();
+            return _grid.ContextMenuStrip.Items.Cast<System.Windows.Forms.ToolStripItem>().First(i => i.Text == _text);
+        }
+
+        [Fact]
+        public void RealTimeBacktest_ListsItsSymbolsInTheProgressGrid_WherePauseAllPausesThem()
+        {
+            using (MainForm form = new MainForm())
+            {
+                PortfolioCommon.dialogs.GridControls grid = StartRT(form);
+
+                // The column headers, the strategy's header, then a row per symbol.
+                Assert.Equal(4, grid.RowsCount);
+                Assert.Equal("Strategy1", grid[1, 0].Value);
+                Assert.Equal(new object[] { "ESZ6", "NQZ6" }, new[] { grid[2, 0].Value, grid[3, 0].Value });
+
+                MenuItem(grid, "Pause All").PerformClick();
+
+                Assert.All(form.PortfolioManager.ATRT[0].Strategies, s => Assert.True(s.Control.Pause));
+                Assert.Equal("Paused", grid[3, 1].ToString());
+                Assert.False(MenuItem(grid, "Pause All").Enabled);
+                Assert.True(MenuItem(grid, "Resume All").Enabled);
+
+                form.Commands.GetCommand(UICommandID.FinishRT).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+                Assert.Null(form.RTPorogressWindow.Progress);
+            }
+        }
+
+        [Fact]
+        public void ProgressGrid_CloseAll_IsOfferedOnlyWhileAPositionIsOpen()
+        {
+            using (MainForm form = new MainForm())
+            {
+                PortfolioCommon.dialogs.GridControls grid = StartRT(form);
+                Assert.False(MenuItem(grid, "Close All Positions").Enabled);
+
+                ((PortfolioEngine.SymbolAT)form.PortfolioManager.ATRT[0].Strategies[1]).BackTestPerformance.Position = 2;
+                // The grid reads new values on its 50 ms timer.
+                for (int i = 0; i < 50 && grid[3, 6].ToString() == ""; i++)
+                {
+                    System.Threading.Thread.Sleep(20);
+                    System.Windows.Forms.Application.DoEvents();
+                }
+                Assert.Equal("Close", grid[3, 6].ToString());
+                Assert.True(MenuItem(grid, "Close All Positions").Enabled);
+
+                MenuItem(grid, "Close All Positions").PerformClick();
+                Assert.Equal(0, form.PortfolioManager.ATRT[0].Strategies[1].BackTestPerformance.Position);
+                Assert.Equal("", grid[3, 6].ToString());
+            }
+        }
+
+        [Fact]
+        public void ProgressGrid_ColumnWidths_AreKeptForTheNextGridOfTheMode()
+        {
+            using (MainForm form = new MainForm())
+            {
+                PortfolioCommon.dialogs.GridControls grid = StartRT(form);
+                form.RTPorogressWindow.Show();
+                grid.Columns[0].Width = 123;
+                form.RTPorogressWindow.Progress.Hide();
+                form.Commands.GetCommand(UICommandID.FinishRT).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+
+                form.Commands.GetCommand(UICommandID.RTBackTest).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+                Assert.Equal(123, ((PortfolioCommon.dialogs.GridControls)form.RTPorogressWindow.Progress.Controls[0]).Columns[0].Width);
+            }
+        }
+
         [Fact]
         public void RecentList_KeepsNewestFirstWithoutRepeats()
         {

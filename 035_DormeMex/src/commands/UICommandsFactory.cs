@@ -29,6 +29,7 @@ namespace DormeMex.commands
             new ExitAppCommand(ctx);
             new RestartWithDefaultCommand(ctx);
             new HelpAboutCommand(ctx);
+            new ViewPreferencesCommand(ctx);
 
             new ViewDataRangeCommand(ctx);
             new ViewStrategyTreeCommand(ctx);

@@ -119,10 +119,54 @@ namespace DormeMex.windows
         }
     }
 
-    /// <summary>Progress of real-time calculations.</summary>
+    /// <summary>
+    /// Progress of real time and auto-trading: 023's progress grid of the running strategies, made when
+    /// the mode starts and let go when it ends.
+    /// </summary>
     public class RTProgressWindow : DockContentSpec
     {
-        public RTProgressWindow() { Text = ResourceStr.RTProgressMenu; }
+        private readonly MainForm mainForm;
+        private PortfolioCommon.dialogs.RTProgressCtrl progress;
+
+        public RTProgressWindow(MainForm _mainForm)
+        {
+            mainForm = _mainForm;
+            Text = ResourceStr.RTProgressMenu;
+            mainForm.Environment.ChangesNotifier.Subscribe(ChangesCategory.SwitchRTmodeOn, OnSwitchRTModeOn);
+            mainForm.Environment.ChangesNotifier.Subscribe(ChangesCategory.SwitchRTmodeOff, OnSwitchRTModeOff);
+            if (mainForm.Environment.IsCurrentModeATorRT)
+                OnSwitchRTModeOn(null);
+        }
+
+        public PortfolioCommon.dialogs.RTProgressCtrl Progress { get { return progress; } }
+
+        private void OnSwitchRTModeOn(object data)
+        {
+            OnSwitchRTModeOff(null);
+            progress = new PortfolioCommon.dialogs.RTProgressCtrl(mainForm.Environment.CurrentMode, mainForm.PortfolioManager) { Dock = DockStyle.Fill };
+            Controls.Add(progress);
+            Controls.SetChildIndex(progress, 0);
+        }
+
+        private void OnSwitchRTModeOff(object data)
+        {
+            if (progress == null)
+                return;
+            Controls.Remove(progress);
+            progress.Dispose();
+            progress = null;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                mainForm.Environment.ChangesNotifier.UnSubscribe(ChangesCategory.SwitchRTmodeOn, OnSwitchRTModeOn);
+                mainForm.Environment.ChangesNotifier.UnSubscribe(ChangesCategory.SwitchRTmodeOff, OnSwitchRTModeOff);
+                OnSwitchRTModeOff(null);
+            }
+            base.Dispose(disposing);
+        }
     }
 
     /// <summary>Auto-trading optimisation.</summary>
