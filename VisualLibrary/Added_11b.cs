@@ -35,7 +35,6 @@ namespace SimplesNET.GridUISettings
 namespace BrineLia.GridUISettings
 {
     using System.Collections.Generic;
-    using System.ComponentModel;
     using SimplesNET.GridUISettings;
 
     /// <summary>
@@ -50,7 +49,6 @@ namespace BrineLia.GridUISettings
         private string fontNameData = "Microsoft Sans Serif";
         private float fontSizeData = 8.25f;
         private bool fontBoldData;
-        private List<GridColumnSettingsRegistry> columns = new List<GridColumnSettingsRegistry>();
 
         public string FontNameHeader { get { return fontNameHeader; } set { fontNameHeader = value; OnPropertyChanged(() => FontNameHeader); } }
         public float FontSizeHeader { get { return fontSizeHeader; } set { fontSizeHeader = value; OnPropertyChanged(() => FontSizeHeader); } }
@@ -60,29 +58,23 @@ namespace BrineLia.GridUISettings
         public bool FontBoldData { get { return fontBoldData; } set { fontBoldData = value; OnPropertyChanged(() => FontBoldData); } }
 
         /// <summary>The columns' colours, each under its column's name.</summary>
-        public List<GridColumnSettingsRegistry> Columns
-        {
-            get { return columns; }
-            set { columns = value; foreach (GridColumnSettingsRegistry c in columns) Watch(c); }
-        }
+        public List<GridColumnSettingsRegistry> Columns { get; set; } = new List<GridColumnSettingsRegistry>();
 
         /// <summary>The colours of the named column, added with the given colours the first time it is asked for.</summary>
         public GridColumnSettingsRegistry Column(string name, int foreground, int background)
         {
-            GridColumnSettingsRegistry c = columns.Find(x => x.Name == name);
+            GridColumnSettingsRegistry c = Columns.Find(x => x.Name == name);
             if (c == null)
             {
                 c = new GridColumnSettingsRegistry { Name = name, Foreground = foreground, Background = background };
-                columns.Add(c);
-                Watch(c);
+                Columns.Add(c);
             }
+            if (watched.Add(c))
+                c.PropertyChanged += (s, e) => OnPropertyChanged(() => Columns);
             return c;
         }
 
-        private void Watch(GridColumnSettingsRegistry c)
-        {
-            c.PropertyChanged += (s, e) => OnPropertyChanged(() => Columns);
-        }
+        private readonly HashSet<GridColumnSettingsRegistry> watched = new HashSet<GridColumnSettingsRegistry>();
     }
 }
 

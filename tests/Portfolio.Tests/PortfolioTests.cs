@@ -313,6 +313,32 @@ namespace Portfolio.Tests
         }
 
         [Fact]
+        public void ProgressGrid_ColumnColourChange_ReachesTheOpenGridAndIsSaved()
+        {
+            using (MainForm form = new MainForm())
+            {
+                PortfolioCommon.dialogs.GridControls grid = StartRT(form);
+                SimplesNET.GridUISettings.GridColumnSettingsRegistry colours = PortfolioCommon.dialogs.RTProgress.Colors(
+                    PortfolioCommon.GlobalSettings.Instance.RTPerfomance_Grid, PortfolioCommon.dialogs.RTProgress.ePerformanceDataType.ePosition);
+                int before = colours.Background;
+                try
+                {
+                    colours.Background = 0x00FF00;
+                    Assert.Equal(System.Drawing.Color.FromArgb(0, 255, 0).ToArgb(), grid[2, 2].View.BackColor.ToArgb());
+
+                    PortfolioCommon.GlobalSettings.Instance.Save();
+                    PortfolioCommon.GlobalSettings saved = PortfolioCommon.RegistryUtils.LoadParam<PortfolioCommon.GlobalSettings>("GlobalSettings", null);
+                    Assert.Equal(0x00FF00, saved.RTPerfomance_Grid.Columns.Single(c => c.Name == "Position").Background);
+                }
+                finally
+                {
+                    colours.Background = before;
+                    PortfolioCommon.GlobalSettings.Instance.Save();
+                }
+            }
+        }
+
+        [Fact]
         public void RecentList_KeepsNewestFirstWithoutRepeats()
         {
             RecentPortfolioList list = new RecentPortfolioList();
