@@ -17,7 +17,6 @@ namespace PortfolioCommon.dialogs
     {
         public static readonly Color DefaultHeaderBackColor = SystemColors.Control;
 
-        private readonly GridSettingsRegistry m_settings;
         private readonly SourceGrid.Cells.Views.Cell m_header_view = new SourceGrid.Cells.Views.Cell { BackColor = DefaultHeaderBackColor };
         private readonly Dictionary<GridColumnSettingsRegistry, SourceGrid.Cells.Views.Cell> m_data_views = new Dictionary<GridColumnSettingsRegistry, SourceGrid.Cells.Views.Cell>();
         private Font m_font_data;
@@ -25,8 +24,7 @@ namespace PortfolioCommon.dialogs
 
         public GridControls(GridSettingsRegistry settings)
         {
-            m_settings = settings;
-            m_settings.PropertyChanged += (s, e) => UpdateColors();
+            settings.PropertyChanged += (s, e) => UpdateColors();
         }
 
         public SourceGrid.Cells.Views.Cell StrategyHeaderView { get; } = new SourceGrid.Cells.Views.Cell { BackColor = DefaultHeaderBackColor };
