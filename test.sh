@@ -7,10 +7,10 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
   apt-get update -qq && DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-complete xvfb xauth >/dev/null
 fi
 export DOTNET_CLI_TELEMETRY_OPTOUT=1 DOTNET_NOLOGO=1
-dotnet build Platform.sln -nologo -v q 2>&1 | grep -E ' error |Warn|Error|Elapsed' | sort -u
+dotnet build Platform.slnx -nologo -v q 2>&1 | grep -E ' error |Warn|Error|Elapsed' | sort -u
 build=${PIPESTATUS[0]}
 log=$(mktemp)
-xvfb-run -a dotnet test Platform.sln --no-build 2>&1 | tee "$log"
+xvfb-run -a dotnet test Platform.slnx --no-build 2>&1 | tee "$log"
 test=${PIPESTATUS[0]}
 passed=$(grep -oE 'Passed: +[0-9]+,' "$log" | awk '{s+=$2} END{print s+0}')
 failed=$(grep -oE 'Failed: +[0-9]+,' "$log" | awk '{s+=$2} END{print s+0}')
