@@ -23,6 +23,7 @@ namespace HistoryLoader.Tests
         }
 
         private readonly Recorder m_trace = new Recorder();
+        private readonly MachineState m_machine = new MachineState();
 
         public LoadHistoryProgramTests()
         {
@@ -36,10 +37,7 @@ namespace HistoryLoader.Tests
         public void Dispose()
         {
             Trace.Listeners.Remove(m_trace);
-            var store = new HlTaskSettingsManager();
-            store.Load();
-            store.RemoveTask("Program ES");
-            store.Save();
+            m_machine.Dispose();
         }
 
         private string Run(string task)

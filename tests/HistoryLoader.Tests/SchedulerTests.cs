@@ -14,8 +14,15 @@ namespace HistoryLoader.Tests
     /// qmLoadHistory.exe with the task's key; 038's TaskService reads the registration back.
     /// </summary>
     [Collection("tasks")]
-    public class SchedulerTests
+    public class SchedulerTests : IDisposable
     {
+        private readonly MachineState m_machine = new MachineState();
+
+        public void Dispose()
+        {
+            m_machine.Dispose();
+        }
+
         [Fact]
         public void AddedTaskIsRegisteredToRunTheLoaderWithItsKeyAndRemovedAgain()
         {
@@ -51,15 +58,7 @@ namespace HistoryLoader.Tests
             task.Active = true;
             store.AddTask(task);
             store.Save();
-            try
-            {
-                Assert.False(new HlTaskManager().CurrentTasks["LostES"].Active);
-            }
-            finally
-            {
-                store.RemoveTask("Lost ES");
-                store.Save();
-            }
+            Assert.False(new HlTaskManager().CurrentTasks["LostES"].Active);
         }
     }
 }

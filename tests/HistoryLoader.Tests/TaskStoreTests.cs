@@ -14,7 +14,7 @@ namespace HistoryLoader.Tests
 {
     /// <summary>
     /// The tasks file and the scheduler stand-in are one per machine and process: the tests that
-    /// use them run one at a time and remove their own tasks.
+    /// use them run one at a time and put back what they change (MachineState).
     /// </summary>
     [CollectionDefinition("tasks")]
     public class TasksCollection
@@ -40,12 +40,11 @@ namespace HistoryLoader.Tests
             return task;
         }
 
+        private readonly MachineState m_machine = new MachineState();
+
         public void Dispose()
         {
-            var store = new HlTaskSettingsManager();
-            store.Load();
-            store.RemoveTask("Store test");
-            store.Save();
+            m_machine.Dispose();
         }
 
         [Fact]

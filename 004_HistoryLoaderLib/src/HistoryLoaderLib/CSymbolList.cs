@@ -168,6 +168,11 @@ namespace HistoryLoaderLib
 		private List<SymbolInfo>		m_Symbols = new List<SymbolInfo>();
 
 		/// <summary>
+		/// The instruments loaded, in their order; the scheduler's add-instrument picker lists them.
+		/// </summary>
+		public IEnumerable<SymbolInfo> Symbols { get { return m_Symbols; } }
+
+		/// <summary>
 		/// Returns false after an exception, reported through Trace.Assert; rows already added stay
 		/// in the list.
 		/// </summary>

@@ -50,7 +50,7 @@ namespace HistoryLoaderDialogs
             {
                 var wnd = new MainWindow(parent)
                 {
-                    DataContext = new HlSchedulerModelView(),
+                    DataContext = new HlSchedulerModelView { SymbolList = LoadSymbolList() },
                 };
 
                 // Needed so keyboard input reaches the WPF window when it is shown from a Windows
@@ -124,10 +124,7 @@ namespace HistoryLoaderDialogs
         /// </summary>
         public void GetPlanSymbols(out object ids, out object dates)
         {
-            var symbols = new CSymbolList();
-            var storage = m_storage as fbStorage.interop.IqmStorage;
-            if (storage != null)
-                symbols.Load(storage);
+            var symbols = LoadSymbolList();
             var idList = new System.Collections.Generic.List<int>();
             var dateList = new System.Collections.Generic.List<DateTime>();
             foreach (var task in new HlTaskManager().CurrentTasks.Values)
@@ -146,6 +143,18 @@ namespace HistoryLoaderDialogs
             }
             ids = idList.ToArray();
             dates = dateList.ToArray();
+        }
+
+        /// <summary>
+        /// The instruments of the storage that SetStorage gave (empty without one).
+        /// </summary>
+        private CSymbolList LoadSymbolList()
+        {
+            var symbols = new CSymbolList();
+            var storage = m_storage as fbStorage.interop.IqmStorage;
+            if (storage != null)
+                symbols.Load(storage);
+            return symbols;
         }
 
         public void IsInProgress(out bool inProgress)

@@ -140,9 +140,14 @@ namespace HistoryLoaderDialogs
             set { _taskName = value; OnPropertyChanged(() => MVTaskName); }
         }
 
+        /// <summary>
+        /// The names (or keys) of the saved tasks. The edited task's own key is left out, so that
+        /// the task can be saved under its own name.
+        /// </summary>
         public void NamesInUse(string[] names)
         {
-            _namesInUse = names ?? new string[0];
+            var ownKey = HlTaskSettingsManager.KeyFromTask(PrevTaskName, false, false);
+            _namesInUse = (names ?? new string[0]).Where(n => HlTaskSettingsManager.KeyFromTask(n, false, false) != ownKey).ToArray();
             OnPropertyChanged(() => TaskNamesExisting);
         }
 
@@ -210,6 +215,52 @@ namespace HistoryLoaderDialogs
                     WasChanged = true;
                 });
             }
+        }
+
+        /// <summary>
+        /// The storage's instruments (004's list, as the loader reads it) that the add-instrument
+        /// button offers; without it the button is off.
+        /// </summary>
+        public CSymbolList SymbolList { get; set; }
+
+        /// <summary>
+        /// The instruments of SymbolList that the task doesn't load yet.
+        /// </summary>
+        public IEnumerable<SymbolInfo> AvailableSymbols
+        {
+            get
+            {
+                return SymbolList == null ? Enumerable.Empty<SymbolInfo>()
+                    : SymbolList.Symbols.Where(s => !Symbols.Contains(ToSymbolItem(s))).ToArray();
+            }
+        }
+
+        private static HlSymbolItem ToSymbolItem(SymbolInfo symbol)
+        {
+            return new HlSymbolItem(symbol.SymbolName, symbol.DataFeedName, symbol.ExchangeName, symbol.Category.ToString());
+        }
+
+        /// <summary>
+        /// Adds the instruments with no data kind yet (the check boxes of the selected rows set
+        /// them), and a row for each data feed that isn't listed.
+        /// </summary>
+        public void AddSymbols(IEnumerable<SymbolInfo> symbols)
+        {
+            foreach (var item in symbols.Select(ToSymbolItem).Where(i => !Symbols.Contains(i)))
+            {
+                Symbols.Add(item);
+                if (!DataFeeds.Any(f => f.DataFeedName == item.SymbolDataFeed))
+                    DataFeeds.Add(new HlDataFeedItem(item.SymbolDataFeed));
+                WasChanged = true;
+            }
+        }
+
+        /// <summary>
+        /// Opens the picker over AvailableSymbols; the parameter is the owner window.
+        /// </summary>
+        public ICommand AddSymbolsCommand
+        {
+            get { return new BaseCommand(wnd => new Windows.SymbolPickerWnd(wnd) { DataContext = this }.ShowDialog(), () => SymbolList != null); }
         }
 
         public HlDataFeedListItems DataFeeds { get; private set; }
@@ -396,13 +447,25 @@ namespace HistoryLoaderDialogs
         /// </summary>
         public bool CheckApply(Window owner)
         {
-            string error = Validate();
+            string error = Apply();
             if (error != null)
             {
                 CustomMessageBox.Show(error, MVTitle, CustomMessageBoxButtons.OK, CustomMessageBoxImage.Warning,
                     CustomMessageBoxResult.OK, owner);
                 return false;
             }
+            return true;
+        }
+
+        /// <summary>
+        /// CheckApply without the window: the reason the edits are rejected, or null once they are
+        /// written into Task.
+        /// </summary>
+        public string Apply()
+        {
+            string error = Validate();
+            if (error != null)
+                return error;
 
             ApplyToTask();
             if (UseAsDefault)
@@ -413,7 +476,7 @@ namespace HistoryLoaderDialogs
                 HLUtils.SaveDataFeedsSettings(settings, true);
             }
             WasChanged = false;
-            return true;
+            return null;
         }
 
         /// <summary>
@@ -424,7 +487,7 @@ namespace HistoryLoaderDialogs
             if (IsRunned)
                 return Properties.Resources.EditTaskModelView_Error_Runned;
             if (string.IsNullOrWhiteSpace(MVTaskName))
-                return Properties.Resources.EditTaskModelView_ApplyCommand_Task_empty_;
+                return Properties.Resources.EditTaskModelView_ApplyCommand_Name_Empty_;
             var key = HlTaskSettingsManager.KeyFromTask(MVTaskName, false, false);
             if (_namesInUse.Any(n => HlTaskSettingsManager.KeyFromTask(n, false, false) == key))
                 return Properties.Resources.EditTaskModelView_ApplyCommand_Name_Used_;

@@ -88,6 +88,11 @@ namespace HistoryLoaderDialogs
             get { return ( SelectedTask >= 0 && _tableTaskSelected.Count <= 1 ); }
         }
 
+        /// <summary>
+        /// The storage's instruments that the edit-task window offers to add.
+        /// </summary>
+        public HistoryLoaderLib.CSymbolList SymbolList { get; set; }
+
         public string[] UsedNames
         {
             get
@@ -407,11 +412,11 @@ namespace HistoryLoaderDialogs
             var selectedTaskItem = TasksDataView.IndexOf(taskItem);
 
             long ownerH = owner != null ? new System.Windows.Interop.WindowInteropHelper(owner).Handle.ToInt64() : 0;
-            var editTaskModel = new HlEditTaskModelView(ownerH, taskItem, GetTask(taskItem.TaskName), true);
+            var editTaskModel = new HlEditTaskModelView(ownerH, taskItem, GetTask(taskItem.TaskName), true) { SymbolList = SymbolList };
 
-            // The job's own current name is left out of the names in use, so keeping the name
+            // The model leaves the job's own key out of the names in use, so keeping the name
             // unchanged when editing is not flagged as a duplicate.
-            editTaskModel.NamesInUse(UsedNames.Where(n => n != editTaskModel.MVTaskName).ToArray());
+            editTaskModel.NamesInUse(UsedNames);
             var editTaskWnd = new Windows.EditTaskWnd(owner);
             editTaskWnd.DataContext = editTaskModel;
             if (editTaskWnd.ShowDialog() == true)
@@ -538,7 +543,7 @@ namespace HistoryLoaderDialogs
                         // removed, but the name given to the dialog below keeps the spaces.
                         while (UsedNames.Contains(string.Format(Properties.Resources.SchedulerModelView__DefTaskName.Replace(" ", ""), i)))
                             i++;
-                        var nt = new HlEditTaskModelView(wnd is Window ? new System.Windows.Interop.WindowInteropHelper(wnd as Window).Handle.ToInt64() : 0);
+                        var nt = new HlEditTaskModelView(wnd is Window ? new System.Windows.Interop.WindowInteropHelper(wnd as Window).Handle.ToInt64() : 0) { SymbolList = SymbolList };
                         nt.MVTaskName = string.Format(Properties.Resources.SchedulerModelView__DefTaskName, i);
                         nt.NamesInUse(UsedNames);
                         var editTaskWnd = new Windows.EditTaskWnd(wnd);

@@ -14,7 +14,7 @@ namespace udfcom.interop
     }
 
     /// <summary>
-    /// The table object that ExecuteSQL fills. The code names no CLSID for it, so this
+    /// The table object that ExecuteSQL fills. No part gives its CLSID, so this
     /// declaration creates a plain object, which is no ItsTable: the cast of its caller fails as it
     /// would on a machine without the server.
     /// </summary>

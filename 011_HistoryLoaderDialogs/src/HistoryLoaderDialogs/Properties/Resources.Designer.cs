@@ -48,6 +48,15 @@ namespace HistoryLoaderDialogs.Properties {
         }
         
         /// <summary>
+        ///   Looks up a localized string similar to EditTaskModelView_ApplyCommand_Name_Empty_.
+        /// </summary>
+        public static string EditTaskModelView_ApplyCommand_Name_Empty_ {
+            get {
+                return ResourceManager.GetString("EditTaskModelView_ApplyCommand_Name_Empty_", resourceCulture);
+            }
+        }
+        
+        /// <summary>
         ///   Ищет локализованную строку, похожую на Имеется история с выбранным именем.
         /// </summary>
         public static string EditTaskModelView_ApplyCommand_Name_Used_ {

@@ -1,8 +1,8 @@
 using System.Runtime.InteropServices;
 
 // The storage server's table, field and request objects, declared from their use (no part holds
-// the server's type library). The code names no interface IDs for them, so these declarations
-// carry none.
+// the server's type library). No part gives their interface IDs, so these declarations carry none
+// and no COM object casts to them.
 namespace fbStorage.interop
 {
     /// <summary>

@@ -1,13 +1,16 @@
 using System.Runtime.InteropServices;
 
-// The storage and data server's interfaces that the history loader calls, declared from their use
-// (no part holds the server's type library). The code names no interface IDs for them, so these
-// declarations carry none; the server object itself is created by its CLSID.
+// The data server's interfaces that the history loader calls, declared from their use (no part holds
+// the server's type library). The ids are those of the GUIDS of 035 (UUID_DEFINE_ItsServerEx,
+// UUID_DEFINE_ItsDataSink, CLSID_DEFINE_CtsServer). No part gives the layout of ItsServerEx, so it is
+// a dispatch interface: its calls bind by name. No part gives an id for IAUClient.
 namespace tsServer.interop
 {
     /// <summary>
     /// The sink through which the server pushes status packets of an advised query.
     /// </summary>
+    [ComImport]
+    [Guid("27226bef-5b64-44f2-9373-26cc87ddc761")]
     [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface ItsDataSink
     {
@@ -18,6 +21,9 @@ namespace tsServer.interop
     /// <summary>
     /// Advises a query text to the server, which answers through the sink under the returned id.
     /// </summary>
+    [ComImport]
+    [Guid("7b2d955a-c893-4bdb-98b5-87fb081ada36")]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface ItsServerEx
     {
         void AdviseEx([In, MarshalAs(UnmanagedType.BStr)] string Query, int Param1, int Param2, int Param3,
@@ -29,12 +35,21 @@ namespace tsServer.interop
     /// <summary>
     /// The server's coclass, used through its default interface.
     /// </summary>
+    [ComImport]
+    [Guid("7b2d955a-c893-4bdb-98b5-87fb081ada36")]
+    [CoClass(typeof(CtsServerClass))]
     public interface CtsServer : ItsServerEx
     {
     }
 
+    [ComImport]
+    [Guid("0e38071e-8307-40c9-a5e7-938dfeaa791c")]
+    public class CtsServerClass
+    {
+    }
+
     /// <summary>
-    /// The server's authorisation client.
+    /// The server's authorisation client. No part gives its id, so no COM object casts to it.
     /// </summary>
     public interface IAUClient
     {
