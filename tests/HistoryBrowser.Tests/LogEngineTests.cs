@@ -1,9 +1,14 @@
+extern alias client046;
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
 using HistoryBrowserProxy.Interface;
 using HistoryBrowserProxy.Model.Logs;
+using HistoryBrowserProxy.Model.HistoryOrder;
+using Writer = client046::BugSlayerClientNET.TextWriterTraceListenerExt;
+using TALog = client046::BugSlayerClientNET.TALogObject;
 using Xunit;
 
 namespace HistoryBrowser.Tests
@@ -159,6 +164,76 @@ namespace HistoryBrowser.Tests
             Assert.True(module.IsDamage);
             Assert.Equal(T0.AddSeconds(5), module.DamageTime);
             Assert.False(module.MapCodes.ContainsKey("ZZ"));
+        }
+
+        /// <summary>A log as 046's logging client writes it (the listener BSClientNET.Activate creates, TA log on).</summary>
+        private string WriteThroughClient(string name, Action<Writer> write)
+        {
+            var path = Path.Combine(m_dir, name + ".txt");
+            using (var listener = new Writer(path, true))
+            {
+                listener.EnableTALog();
+                write(listener);
+            }
+            return path;
+        }
+
+        [Fact]
+        public void LogWrittenByTheLoggingClientIsReadBackLineByLineWithItsCommandLinks()
+        {
+            var path = WriteThroughClient("BraraVex_5F1A2B3C_4321_Trace", w =>
+            {
+                w.TraceEvent(null, "test", TraceEventType.Information, 0, "plain trace line");
+                w.TraceTradingActivity("M0", new TALog(new client046::eltavio.CMCCreateCmd(7, 4321u, "TestProduct")));
+                w.TraceTradingActivity(client046::BugSlayerClientNET.BSClientNET.CommandGenerateCommandCode,
+                    new TALog(new client046::eltavio.CommandGenerateCommand(7, 8)));
+            });
+
+            var module = Index(path);
+
+            Assert.Equal(new long[] { 1 }, module.MapCodes["M0"].ToArray());
+            Assert.Equal(new long[] { 2 }, module.MapCodes["CG"].ToArray());
+            var records = LogsViewCombinator.GetRecords(new ILogsModuleExt[] { module }, null, null, null, null, null, "M0", "CG")
+                .OrderBy(r => r.IndexFromModule).ToArray();
+            Assert.Equal(2, records.Length);
+            Assert.Equal("TestProduct", Assert.IsType<eltavio.CMCCreateCmd>(records[0].Data).productName);
+            var link = Assert.IsType<eltavio.CommandGenerateCommand>(records[1].Data);
+            Assert.Equal(new[] { 7, 8 }, new[] { link.SrcCmdID, link.NewCmdID });
+            // The readers of command chains ask for the codes of the link's interface.
+            Assert.Contains("CG", LogsViewCombinator.GetCodesByInterfase(typeof(eltavio.ICommandGenCommandLink)));
+        }
+
+        [Fact]
+        public void BrokerOrderOfAnOrderStatusIsFoundForItsSession()
+        {
+            var path = WriteThroughClient("BraraVex_5F1A2B3C_4321_Trace", w =>
+                w.TraceTradingActivity("T1", new TALog(new client046::eltavio.ATPOrderStatus(1, 55, 12, "BRK-9", null,
+                    client046::CSGeneratorEnums.MTPA_OrdrsStatus.eMTPA_OS_Filled, "ES", "Acc", "", 1.0, 10.0, 10.0, 3))));
+            var dir = new LogsDirectory(m_dir);
+            var session = new LogsSession(null, ESessionType.Active, dir, T0);
+            dir.AddModule(path, new Progress());
+
+            var orders = LogsViewCombinator.GetAllBrokerOrders(dir.Children.OfType<ILogsModuleExt>().ToArray());
+
+            var order = Assert.Single(orders);
+            Assert.Same(session, order.Session);
+            Assert.Equal(12, order.MCOrderId);
+            Assert.Equal("BRK-9", Assert.Single(order.BrokersId).Item1);
+        }
+
+        [Fact]
+        public void AdjacentRecordsEachCarryTheirOwnTime()
+        {
+            var path = WriteLog(m_dir, LogName,
+                Coded("TF", T0, "9;5;Demo;Plugin;2;40"),
+                Coded("TF", T0.AddSeconds(1), "9;6;Demo2;Plugin;2;40"),
+                Coded("TF", T0.AddSeconds(1.5), "9;7;Demo3;Plugin;2;40"));
+
+            var module = Index(path);
+
+            var records = LogsViewCombinator.GetRecords(new ILogsModuleExt[] { module }, null, null, null, null, null, "TF")
+                .OrderBy(r => r.IndexFromModule).ToArray();
+            Assert.Equal(new[] { T0, T0.AddSeconds(1), T0.AddSeconds(1.5) }, records.Select(r => r.RecTime).ToArray());
         }
     }
 }

@@ -14,7 +14,7 @@ namespace eltavio
 		public static string[] properties = new string[] { "m_controller_id", "packageID", "packageDelay", "orders" };
 	}
 
-	public class ATPOrderStatus : IEvent, IProfileObject, IMCOrderID
+	public class ATPOrderStatus : IEvent, IProfileObject, IMCOrderID, IMCOrderVsRealOrderID
 	{
 		public int eventID { get; set; }
 		public int realID { get; set; }

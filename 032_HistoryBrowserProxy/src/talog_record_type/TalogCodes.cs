@@ -60,6 +60,8 @@ namespace talog_record_type
             { "TO", new Entry(typeof(OnATMOrderStatusEvent)) },
             { "B4", new Entry(typeof(CBrokerPlaceOrderCmd)) },
             { "B6", new Entry(typeof(CBrokerCancelOrderCmd)) },
+            // Command links (046's BSClientNET.WriteTALogCommandGenerateCommand)
+            { "CG", new Entry(typeof(CommandGenerateCommand)) },
         };
 
         /// <summary>

@@ -43,7 +43,8 @@ namespace BugSlayerClientNET
 
         m_isTraceNativeFormat = isTraceNativeFormat;
         // Opened in append mode, so an existing log keeps its content.
-        Writer = new System.IO.StreamWriter( m_fileName, true, System.Text.Encoding.UTF8 );
+        // The log format ends lines with CRLF, whatever the platform's NewLine is.
+        Writer = new System.IO.StreamWriter( m_fileName, true, System.Text.Encoding.UTF8 ) { NewLine = "\r\n" };
 
         // A null allocation leaves m_hash_updater null instead of throwing. ReleaseResources
         // checks for that.
@@ -284,7 +285,7 @@ namespace BugSlayerClientNET
 
           m_fileName = m_fileName + TextWriterTraceListenerExt.m_BackupIndex.ToString() + ".txt";
           // If that numbered file already exists, new lines are appended to it.
-          Writer = new System.IO.StreamWriter( m_fileName, true, System.Text.Encoding.UTF8 );
+          Writer = new System.IO.StreamWriter( m_fileName, true, System.Text.Encoding.UTF8 ) { NewLine = "\r\n" };
         }
       }
       catch ( Exception __exc )

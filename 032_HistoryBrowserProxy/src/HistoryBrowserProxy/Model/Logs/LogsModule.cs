@@ -1752,6 +1752,7 @@ namespace HistoryBrowserProxy.Model.Logs
                             if ((indexes[ii] - minValue) * _mapItemSize == last_seek - _mapItemSize)
                             {
                                 startValue = value + 1;
+                                time = BitConverter.ToInt64(buffer, 8);
                             }
 
 
