@@ -235,5 +235,29 @@ namespace HistoryBrowser.Tests
                 .OrderBy(r => r.IndexFromModule).ToArray();
             Assert.Equal(new[] { T0, T0.AddSeconds(1), T0.AddSeconds(1.5) }, records.Select(r => r.RecTime).ToArray());
         }
+
+        /// <summary>A record's fields: the first ones given, the others empty (their defaults).</summary>
+        private static string FirstFields(string[] properties, params string[] values)
+        {
+            return string.Join(";", values.Concat(Enumerable.Repeat("", properties.Length - values.Length)));
+        }
+
+        [Fact]
+        public void SettingsAtATimeFindTheAutoTradingOfAProcessThatClosedLater()
+        {
+            var path = WriteLog(m_dir, LogName,
+                Coded("S0", T0, "1;1234"),
+                Coded("M0", T0, "2;1234;P"),
+                Coded("A0", T0.AddSeconds(1), FirstFields(eltavio.StartAutoTradingEvent.properties, "3", "77")),
+                Coded("aB", T0.AddSeconds(2), FirstFields(eltavio.StartAutoTradingCmd.properties, "4", "77")),
+                Coded("M1", T0.AddSeconds(10), "5;1234"));
+            var module = Index(path);
+            DateTime? time = T0.AddSeconds(5);
+
+            var records = LogsViewCombinator.GetSettingsForTimeData(new ILogsModuleExt[] { module }, ref time);
+
+            Assert.Equal(T0.AddSeconds(10), module.ProcessCloseTimeTemp);
+            Assert.Equal(77, Assert.Single(records.Select(r => r.Data).OfType<eltavio.StartAutoTradingCmd>()).m_controller_id);
+        }
     }
 }

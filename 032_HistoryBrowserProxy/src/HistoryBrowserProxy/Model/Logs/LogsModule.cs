@@ -158,15 +158,17 @@ namespace HistoryBrowserProxy.Model.Logs
         }
 
         /// <summary>
-        /// When the process closed: the end of its logs if they hold its closing record (a container
-        /// or trading server destroyed), else null for a process still running at their end.
+        /// When the process closed: the time of the last closing record in its logs (a container or
+        /// trading server destroyed), else null for a process still running at their end.
         /// </summary>
         public DateTime? ProcessCloseTimeTemp
         {
             get
             {
-                var closed = AllModules.Any(m => m.MapCodes != null && (m.MapCodes.ContainsKey("M1") || m.MapCodes.ContainsKey("S1")));
-                return closed ? AllModules.Max(m => m.DtEnd) : (DateTime?)null;
+                var times = AllModules.Where(m => m.MapCodes != null)
+                    .SelectMany(m => new[] { "M1", "S1" }.Where(m.MapCodes.ContainsKey)
+                        .SelectMany(c => m.GetMapValues(new[] { m.MapCodes[c].Last() }, MapItemType.Time))).ToArray();
+                return times.Any() ? new DateTime(times.Max()) : (DateTime?)null;
             }
         }
 
