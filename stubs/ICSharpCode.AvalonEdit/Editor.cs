@@ -1,13 +1,16 @@
 // Stand-in for the editor control of AvalonEdit (ICSharpCode.AvalonEdit.TextEditor with its text
 // area, caret, selection and text view), as customised for the history browser (the Custom*
-// hooks); no registry here serves it. A plain control: it keeps the document, the caret and the
-// selection and raises the hooks, but draws no text and lays out no visual lines.
+// hooks); no registry here serves it. A read-only view: the editor's template is a scroll viewer
+// around the text area, which shows the text view (the document's lines, see Rendering.cs), places
+// the caret and the selection with the mouse and the keys, and lets the Custom* hooks take the
+// caret moves, copy, cut and select-all first.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using System.Windows.Input;
 using System.Windows.Markup;
 using System.Windows.Media;
@@ -22,10 +25,38 @@ namespace ICSharpCode.AvalonEdit
 {
     public class TextEditor : Control
     {
+        static TextEditor()
+        {
+            // The default template: the text area in a scroll viewer that it scrolls itself (IScrollInfo).
+            Func<string, Binding> fromEditor = path => new Binding(path) { RelativeSource = RelativeSource.TemplatedParent };
+            var scroll = new FrameworkElementFactory(typeof(ScrollViewer));
+            scroll.SetValue(ScrollViewer.CanContentScrollProperty, true);
+            scroll.SetValue(UIElement.FocusableProperty, false);
+            scroll.SetBinding(ContentControl.ContentProperty, fromEditor("TextArea"));
+            scroll.SetBinding(ScrollViewer.HorizontalScrollBarVisibilityProperty, fromEditor("HorizontalScrollBarVisibility"));
+            scroll.SetBinding(ScrollViewer.VerticalScrollBarVisibilityProperty, fromEditor("VerticalScrollBarVisibility"));
+            var border = new FrameworkElementFactory(typeof(Border));
+            border.SetBinding(Border.BackgroundProperty, fromEditor("Background"));
+            border.SetBinding(Border.BorderBrushProperty, fromEditor("BorderBrush"));
+            border.SetBinding(Border.BorderThicknessProperty, fromEditor("BorderThickness"));
+            border.AppendChild(scroll);
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(TextEditor), new FrameworkPropertyMetadata(typeof(TextEditor)));
+            TemplateProperty.OverrideMetadata(typeof(TextEditor), new FrameworkPropertyMetadata(new ControlTemplate(typeof(TextEditor)) { VisualTree = border }));
+        }
+
+        /// <summary>Keyboard focus goes on to the text area, which takes the keys.</summary>
+        protected override void OnGotKeyboardFocus(KeyboardFocusChangedEventArgs e)
+        {
+            base.OnGotKeyboardFocus(e);
+            if (e.NewFocus == this)
+                e.Handled = TextArea.Focus();
+        }
+
         public TextEditor()
         {
             TextArea = new TextArea();
             Document = new TextDocument();
+            TextArea.TextView.ScrollOffsetChanged += (sender, e) => ScrollChanged?.Invoke(this, null);
         }
 
         public TextArea TextArea { get; private set; }
@@ -39,7 +70,7 @@ namespace ICSharpCode.AvalonEdit
         public string Text
         {
             get { return Document.Text; }
-            set { Document.Text = value; CaretOffset = 0; }
+            set { Document.Text = value; TextArea.ResetSelection(); CaretOffset = 0; }
         }
 
         public int CaretOffset
@@ -54,8 +85,8 @@ namespace ICSharpCode.AvalonEdit
         }
 
         public bool IsReadOnly { get; set; }
-        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; }
-        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; }
+        public ScrollBarVisibility HorizontalScrollBarVisibility { get; set; } = ScrollBarVisibility.Auto;
+        public ScrollBarVisibility VerticalScrollBarVisibility { get; set; } = ScrollBarVisibility.Auto;
         public bool WordWrap { get; set; }
         public bool ShowLineNumbers { get; set; }
 
@@ -66,19 +97,18 @@ namespace ICSharpCode.AvalonEdit
 
         public event ScrollChangedEventHandler ScrollChanged;
 
-        public void ScrollToVerticalOffset(double offset)
+        public void ScrollToVerticalOffset(double offset) { TextArea.TextView.SetVerticalOffset(offset); }
+        public void ScrollToHorizontalOffset(double offset) { TextArea.TextView.SetHorizontalOffset(offset); }
+
+        /// <summary>Scrolls the line (1-based) into view when it is outside it.</summary>
+        public void ScrollToLine(int line)
         {
-            TextArea.TextView.SetVerticalOffset(offset);
-            ScrollChanged?.Invoke(this, null);
+            var view = TextArea.TextView;
+            double top = (line - 1) * view.DefaultLineHeight;
+            if (top < view.VerticalOffset || top + view.DefaultLineHeight > view.VerticalOffset + view.ViewportHeight)
+                view.SetVerticalOffset(top);
         }
 
-        public void ScrollToHorizontalOffset(double offset)
-        {
-            TextArea.TextView.SetHorizontalOffset(offset);
-            ScrollChanged?.Invoke(this, null);
-        }
-
-        public void ScrollToLine(int line) { }
         public void Select(int start, int length) { TextArea.Selection = Selection.Create(TextArea, start, start + length); }
         public void SelectAll() { Select(0, Document.TextLength); }
     }
@@ -99,18 +129,27 @@ namespace ICSharpCode.AvalonEdit.Editing
 
     public class Caret
     {
+        private readonly TextArea _textArea;
         private int _offset;
+
+        internal Caret(TextArea textArea) { _textArea = textArea; }
+
         public int Offset
         {
             get { return _offset; }
-            set { _offset = value; PositionChanged?.Invoke(this, EventArgs.Empty); }
+            set { _offset = Math.Max(0, Math.Min(value, _textArea.Document.TextLength)); PositionChanged?.Invoke(this, EventArgs.Empty); }
         }
-        public int Line { get; set; }
-        public int Column { get; set; }
+
+        /// <summary>The line (1-based) of the caret's offset.</summary>
+        public int Line { get { return _textArea.Document.GetLineByOffset(_offset).LineNumber; } set { Position = new TextViewPosition(value, Column); } }
+
+        /// <summary>The column (1-based) of the caret's offset in its line.</summary>
+        public int Column { get { return _offset - _textArea.Document.GetLineByOffset(_offset).Offset + 1; } set { Position = new TextViewPosition(Line, value); } }
+
         public TextViewPosition Position
         {
-            get { return new TextViewPosition(Line, Column); }
-            set { Line = value.Line; Column = value.Column; }
+            get { return new TextViewPosition(Line, Column, Column - 1) { IsAtEndOfLine = _offset == _textArea.Document.GetLineByOffset(_offset).EndOffset }; }
+            set { Offset = _textArea.OffsetOf(value); }
         }
         public double DesiredXPos { get; set; }
         public event EventHandler PositionChanged;
@@ -118,7 +157,14 @@ namespace ICSharpCode.AvalonEdit.Editing
         /// <summary>Hook of the customised editor: moves the caret while the mouse drags a selection past the view.</summary>
         public event Func<MouseSelectionMode, MouseEventArgs, double, Rect, bool> ExtendMouseMoveCaretToView;
 
-        public void BringCaretToView() { }
+        /// <summary>Scrolls the caret's line into view.</summary>
+        public void BringCaretToView()
+        {
+            var view = _textArea.TextView;
+            double top = (Line - 1) * view.DefaultLineHeight;
+            if (top < view.VerticalOffset) view.SetVerticalOffset(top);
+            else if (top + view.DefaultLineHeight > view.VerticalOffset + view.ViewportHeight) view.SetVerticalOffset(top + view.DefaultLineHeight - view.ViewportHeight);
+        }
 
         internal bool RaiseExtendMouseMove(MouseSelectionMode mode, MouseEventArgs e, double border, Rect rect)
         {
@@ -141,9 +187,7 @@ namespace ICSharpCode.AvalonEdit.Editing
         /// <summary>A selection between two positions given as line and column (1-based) of the text area's document.</summary>
         public static Selection Create(TextArea textArea, TextViewPosition start, TextViewPosition end)
         {
-            var doc = textArea.Document;
-            Func<TextViewPosition, int> offset = p => doc.GetLineByNumber(Math.Max(1, Math.Min(doc.LineCount, p.Line))).Offset + Math.Max(0, p.Column - 1);
-            return Create(textArea, offset(start), offset(end));
+            return Create(textArea, textArea.OffsetOf(start), textArea.OffsetOf(end));
         }
 
         public string GetText(TextDocument document)
@@ -152,14 +196,29 @@ namespace ICSharpCode.AvalonEdit.Editing
         }
     }
 
-    public class TextArea : Control
+    /// <summary>
+    /// The text area: hosts the text view, scrolls it for its scroll viewer, and places the caret and
+    /// the selection (mouse, arrows, Home/End, Page keys, Shift to extend; Ctrl+C, Ctrl+X, Ctrl+A).
+    /// </summary>
+    public class TextArea : Control, IScrollInfo
     {
+        static TextArea()
+        {
+            // No theme template: the text view is its one child.
+            DefaultStyleKeyProperty.OverrideMetadata(typeof(TextArea), new FrameworkPropertyMetadata(typeof(TextArea)));
+        }
+
         private Selection _selection = Selection.Create(null, 0, 0);
+        private int _anchor;
 
         public TextArea()
         {
-            Caret = new Caret();
-            TextView = new TextView();
+            Caret = new Caret(this);
+            TextView = new TextView { TextArea = this, Document = new TextDocument() };
+            AddVisualChild(TextView);
+            Focusable = true;
+            FocusVisualStyle = null;
+            Caret.PositionChanged += (sender, e) => TextView.InvalidateVisual();
         }
 
         public Caret Caret { get; private set; }
@@ -181,6 +240,7 @@ namespace ICSharpCode.AvalonEdit.Editing
                 if (old.StartOffset != _selection.StartOffset) SelectionStartChanged?.Invoke(this, EventArgs.Empty);
                 if (old.EndOffset != _selection.EndOffset) SelectionEndChanged?.Invoke(this, EventArgs.Empty);
                 SelectionChanged?.Invoke(this, EventArgs.Empty);
+                TextView.InvalidateVisual();
             }
         }
 
@@ -196,6 +256,9 @@ namespace ICSharpCode.AvalonEdit.Editing
 
         public void ClearSelection() { Selection = Selection.Create(this, Caret.Offset, Caret.Offset); }
 
+        /// <summary>A new text drops the selection, as replacing a document's whole text does.</summary>
+        internal void ResetSelection() { _selection = Selection.Create(this, 0, 0); _anchor = 0; }
+
         /// <summary>Runs the hook for a caret move; false when no hook took it.</summary>
         public bool MoveCaret(CaretMovementType direction)
         {
@@ -205,5 +268,133 @@ namespace ICSharpCode.AvalonEdit.Editing
         public bool Copy() { return CustomCopy != null && CustomCopy(); }
         public bool Cut() { return CustomCut != null && CustomCut(); }
         public bool SelectAll() { return CustomSelectAll != null && CustomSelectAll(); }
+
+        /// <summary>The offset of a line and column (both 1-based), kept inside the document.</summary>
+        internal int OffsetOf(TextViewPosition position)
+        {
+            var line = Document.GetLineByNumber(Math.Max(1, Math.Min(Document.LineCount, position.Line)));
+            return line.Offset + Math.Min(line.Length, Math.Max(0, position.Column - 1));
+        }
+
+        private void MoveTo(int offset, bool extend)
+        {
+            if (!extend) _anchor = offset;
+            Caret.Offset = offset;
+            Selection = Selection.Create(this, _anchor, Caret.Offset);
+            Caret.BringCaretToView();
+        }
+
+        protected override void OnMouseLeftButtonDown(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonDown(e);
+            Focus();
+            var position = TextView.GetPosition(Mouse.GetPosition(TextView));
+            if (position.HasValue)
+                MoveTo(OffsetOf(position.Value), Keyboard.Modifiers.HasFlag(ModifierKeys.Shift));
+            CaptureMouse();
+            e.Handled = true;
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (!IsMouseCaptured || e.LeftButton != MouseButtonState.Pressed) return;
+            Point point = e.GetPosition(TextView);
+            if ((point.Y < 0 || point.Y > TextView.ViewportHeight)
+                && Caret.RaiseExtendMouseMove(MouseSelectionMode.Normal, e, 0, new Rect(TextView.RenderSize)))
+                return;
+            var position = TextView.GetPosition(point);
+            if (position.HasValue)
+                MoveTo(OffsetOf(position.Value), true);
+        }
+
+        protected override void OnMouseLeftButtonUp(MouseButtonEventArgs e)
+        {
+            base.OnMouseLeftButtonUp(e);
+            ReleaseMouseCapture();
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            base.OnKeyDown(e);
+            bool ctrl = Keyboard.Modifiers.HasFlag(ModifierKeys.Control), shift = Keyboard.Modifiers.HasFlag(ModifierKeys.Shift);
+            if (ctrl && (e.Key == Key.C || e.Key == Key.Insert || e.Key == Key.X))
+            {
+                if (!(e.Key == Key.X ? Cut() : Copy()) && !Selection.IsEmpty)
+                    Clipboard.SetText(Selection.GetText(Document));
+                e.Handled = true;
+                return;
+            }
+            if (ctrl && e.Key == Key.A)
+            {
+                if (!SelectAll()) { MoveTo(0, false); MoveTo(Document.TextLength, true); }
+                e.Handled = true;
+                return;
+            }
+            CaretMovementType move;
+            switch (e.Key)
+            {
+                case Key.Left: move = ctrl ? CaretMovementType.WordLeft : CaretMovementType.CharLeft; break;
+                case Key.Right: move = ctrl ? CaretMovementType.WordRight : CaretMovementType.CharRight; break;
+                case Key.Up: move = CaretMovementType.LineUp; break;
+                case Key.Down: move = CaretMovementType.LineDown; break;
+                case Key.PageUp: move = CaretMovementType.PageUp; break;
+                case Key.PageDown: move = CaretMovementType.PageDown; break;
+                case Key.Home: move = ctrl ? CaretMovementType.DocumentStart : CaretMovementType.LineStart; break;
+                case Key.End: move = ctrl ? CaretMovementType.DocumentEnd : CaretMovementType.LineEnd; break;
+                default: return;
+            }
+            e.Handled = true;
+            if (MoveCaret(move))
+                return;
+            var line = Document.GetLineByOffset(Caret.Offset);
+            int lines = Math.Max(1, (int)(TextView.ViewportHeight / TextView.DefaultLineHeight));
+            switch (move)
+            {
+                case CaretMovementType.CharLeft: case CaretMovementType.WordLeft: MoveTo(Math.Max(0, Caret.Offset - (Caret.Offset > line.Offset ? 1 : line.Offset - (line.LineNumber > 1 ? Document.GetLineByNumber(line.LineNumber - 1).EndOffset : 0))), shift); break;
+                case CaretMovementType.CharRight: case CaretMovementType.WordRight: MoveTo(Caret.Offset < line.EndOffset ? Caret.Offset + 1 : Math.Min(Document.TextLength, line.Offset + line.TotalLength), shift); break;
+                case CaretMovementType.LineUp: MoveTo(OffsetOf(new TextViewPosition(line.LineNumber - 1, Caret.Column)), shift); break;
+                case CaretMovementType.LineDown: MoveTo(OffsetOf(new TextViewPosition(line.LineNumber + 1, Caret.Column)), shift); break;
+                case CaretMovementType.PageUp: MoveTo(OffsetOf(new TextViewPosition(line.LineNumber - lines, Caret.Column)), shift); break;
+                case CaretMovementType.PageDown: MoveTo(OffsetOf(new TextViewPosition(line.LineNumber + lines, Caret.Column)), shift); break;
+                case CaretMovementType.LineStart: MoveTo(line.Offset, shift); break;
+                case CaretMovementType.LineEnd: MoveTo(line.EndOffset, shift); break;
+                case CaretMovementType.DocumentStart: MoveTo(0, shift); break;
+                case CaretMovementType.DocumentEnd: MoveTo(Document.TextLength, shift); break;
+            }
+        }
+
+        // The text view is the one child.
+        protected override int VisualChildrenCount { get { return 1; } }
+        protected override Visual GetVisualChild(int index) { return TextView; }
+        protected override Size MeasureOverride(Size constraint) { TextView.Measure(constraint); return TextView.DesiredSize; }
+        protected override Size ArrangeOverride(Size arrangeBounds) { TextView.Arrange(new Rect(arrangeBounds)); return arrangeBounds; }
+
+        // IScrollInfo, for the editor's scroll viewer: the text view's.
+        IScrollInfo View { get { return TextView; } }
+        public bool CanVerticallyScroll { get { return View.CanVerticallyScroll; } set { View.CanVerticallyScroll = value; } }
+        public bool CanHorizontallyScroll { get { return View.CanHorizontallyScroll; } set { View.CanHorizontallyScroll = value; } }
+        public double ExtentWidth { get { return View.ExtentWidth; } }
+        public double ExtentHeight { get { return View.ExtentHeight; } }
+        public double ViewportWidth { get { return View.ViewportWidth; } }
+        public double ViewportHeight { get { return View.ViewportHeight; } }
+        public double HorizontalOffset { get { return View.HorizontalOffset; } }
+        public double VerticalOffset { get { return View.VerticalOffset; } }
+        public ScrollViewer ScrollOwner { get { return View.ScrollOwner; } set { View.ScrollOwner = value; } }
+        public void LineUp() { View.LineUp(); }
+        public void LineDown() { View.LineDown(); }
+        public void LineLeft() { View.LineLeft(); }
+        public void LineRight() { View.LineRight(); }
+        public void PageUp() { View.PageUp(); }
+        public void PageDown() { View.PageDown(); }
+        public void PageLeft() { View.PageLeft(); }
+        public void PageRight() { View.PageRight(); }
+        public void MouseWheelUp() { View.MouseWheelUp(); }
+        public void MouseWheelDown() { View.MouseWheelDown(); }
+        public void MouseWheelLeft() { View.MouseWheelLeft(); }
+        public void MouseWheelRight() { View.MouseWheelRight(); }
+        public void SetHorizontalOffset(double offset) { View.SetHorizontalOffset(offset); }
+        public void SetVerticalOffset(double offset) { View.SetVerticalOffset(offset); }
+        public Rect MakeVisible(Visual visual, Rect rectangle) { return View.MakeVisible(visual, rectangle); }
     }
 }

@@ -1,17 +1,21 @@
 // Stand-in for the rendering layer of AvalonEdit (ICSharpCode.AvalonEdit.Rendering); no registry
-// here serves it. The view keeps the document, its scroll position and the colorizers and
-// background renderers that callers add; it builds one visual line per document line and does not
-// draw text.
+// here serves it. The view keeps the document and its scroll position and draws the lines in view:
+// the background renderers that callers add, the selection, the text with the runs that the
+// colorizers restyle (foreground, background, weight), and the caret. One visual line per document
+// line; no wrapping.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Documents;
 using System.Windows.Media;
 using System.Windows.Media.TextFormatting;
 using ICSharpCode.AvalonEdit.Document;
+using ICSharpCode.AvalonEdit.Editing;
 
 namespace ICSharpCode.AvalonEdit.Rendering
 {
@@ -148,6 +152,8 @@ namespace ICSharpCode.AvalonEdit.Rendering
         private TextDocument _document;
         private readonly Dictionary<DocumentLine, VisualLine> _visualLines = new Dictionary<DocumentLine, VisualLine>();
         private Vector _offset;
+        private Size _extent, _viewport;
+        private double _textWidth = double.NaN;
 
         public TextView()
         {
@@ -156,19 +162,53 @@ namespace ICSharpCode.AvalonEdit.Rendering
             Options = new TextEditorOptions();
         }
 
+        /// <summary>The text area that shows this view (its caret and selection are drawn here).</summary>
+        internal TextArea TextArea { get; set; }
+
         public TextDocument Document
         {
             get { return _document; }
-            set { _document = value; _visualLines.Clear(); }
+            set
+            {
+                if (_document != null) _document.TextChanged -= Document_TextChanged;
+                _document = value;
+                if (_document != null) _document.TextChanged += Document_TextChanged;
+                Document_TextChanged(this, EventArgs.Empty);
+            }
+        }
+
+        private void Document_TextChanged(object sender, EventArgs e)
+        {
+            _textWidth = double.NaN;
+            _visualLines.Clear();
+            InvalidateMeasure();
+            InvalidateVisual();
         }
 
         public ObservableCollection<IVisualLineTransformer> LineTransformers { get; private set; }
         public ObservableCollection<IBackgroundRenderer> BackgroundRenderers { get; private set; }
         public TextEditorOptions Options { get; private set; }
-        public double DefaultLineHeight { get { return 16; } }
+
+        private Typeface Typeface
+        {
+            get { return new Typeface(TextElement.GetFontFamily(this), TextElement.GetFontStyle(this), TextElement.GetFontWeight(this), TextElement.GetFontStretch(this)); }
+        }
+
+        private double FontSize { get { return TextElement.GetFontSize(this); } }
+
+        public double DefaultLineHeight { get { return Math.Ceiling(FontSize * TextElement.GetFontFamily(this).LineSpacing); } }
+
+        private FormattedText Format(string text)
+        {
+            var foreground = TextElement.GetForeground(this) ?? Brushes.Black;
+            return new FormattedText(text, CultureInfo.CurrentCulture, FlowDirection.LeftToRight, Typeface, FontSize, foreground,
+                VisualTreeHelper.GetDpi(this).PixelsPerDip);
+        }
+
+        private string LineText(DocumentLine line) { return _document.GetText(line.Offset, line.Length); }
 
         public Vector ScrollOffset { get { return _offset; } }
-        public Size ScrollViewport { get { return new Size(ActualWidth, ActualHeight); } }
+        public Size ScrollViewport { get { return _viewport; } }
         public event EventHandler ScrollOffsetChanged;
         public event EventHandler VisualLinesChanged;
 
@@ -189,13 +229,14 @@ namespace ICSharpCode.AvalonEdit.Rendering
             return visual;
         }
 
+        private int FirstLineInView { get { return (int)(_offset.Y / DefaultLineHeight) + 1; } }
+        private int LastLineInView { get { return Math.Min(_document.LineCount, FirstLineInView + (int)Math.Ceiling(Math.Max(_viewport.Height, DefaultLineHeight) / DefaultLineHeight)); } }
+
         /// <summary>Builds the visual lines of the lines in view.</summary>
         public void EnsureVisualLines()
         {
             if (_document == null) return;
-            int first = (int)(_offset.Y / DefaultLineHeight) + 1;
-            int count = (int)Math.Ceiling(Math.Max(ActualHeight, DefaultLineHeight) / DefaultLineHeight);
-            for (int n = first; n <= Math.Min(_document.LineCount, first + count); n++)
+            for (int n = FirstLineInView; n <= LastLineInView; n++)
                 GetOrConstructVisualLine(_document.GetLineByNumber(n));
         }
 
@@ -207,23 +248,114 @@ namespace ICSharpCode.AvalonEdit.Rendering
             VisualLinesChanged?.Invoke(this, EventArgs.Empty);
         }
 
+        /// <summary>The line and column (1-based) under a point of the view; null for an empty document.</summary>
         public TextViewPosition? GetPosition(Point visualPosition)
         {
             if (_document == null || _document.LineCount == 0) return null;
-            int line = (int)((visualPosition.Y + _offset.Y) / DefaultLineHeight) + 1;
-            return new TextViewPosition(Math.Max(1, Math.Min(_document.LineCount, line)), 1, 0);
+            int number = Math.Max(1, Math.Min(_document.LineCount, (int)((visualPosition.Y + _offset.Y) / DefaultLineHeight) + 1));
+            string text = LineText(_document.GetLineByNumber(number));
+            double x = visualPosition.X + _offset.X;
+            // The column whose left edge is nearest to x: the longest prefix that ends before it.
+            int low = 0, high = text.Length;
+            while (low < high)
+            {
+                int mid = (low + high + 1) / 2;
+                var before = Format(text.Substring(0, mid - 1)).WidthIncludingTrailingWhitespace;
+                var upto = Format(text.Substring(0, mid)).WidthIncludingTrailingWhitespace;
+                if ((before + upto) / 2 <= x) low = mid; else high = mid - 1;
+            }
+            return new TextViewPosition(number, low + 1, low);
         }
 
-        internal void SetVerticalOffset(double offset) { _offset.Y = offset; ScrollOffsetChanged?.Invoke(this, EventArgs.Empty); }
-        internal void SetHorizontalOffset(double offset) { _offset.X = offset; ScrollOffsetChanged?.Invoke(this, EventArgs.Empty); }
+        protected override Size MeasureOverride(Size availableSize)
+        {
+            // The widest line, measured again only when the text changes.
+            if (double.IsNaN(_textWidth))
+                _textWidth = _document == null ? 0 : _document.Lines.Select(l => Format(LineText(l)).WidthIncludingTrailingWhitespace).DefaultIfEmpty(0).Max();
+            _extent = new Size(Math.Ceiling(_textWidth) + 2, _document == null ? 0 : _document.LineCount * DefaultLineHeight);
+            _viewport = new Size(double.IsInfinity(availableSize.Width) ? _extent.Width : availableSize.Width,
+                                 double.IsInfinity(availableSize.Height) ? _extent.Height : availableSize.Height);
+            ScrollOwner?.InvalidateScrollInfo();
+            return new Size(Math.Min(_viewport.Width, _extent.Width), Math.Min(_viewport.Height, _extent.Height));
+        }
+
+        protected override Size ArrangeOverride(Size finalSize)
+        {
+            if (finalSize != _viewport)
+            {
+                _viewport = finalSize;
+                ScrollOwner?.InvalidateScrollInfo();
+            }
+            SetOffset(_offset.X, _offset.Y);
+            return finalSize;
+        }
+
+        protected override void OnRender(DrawingContext drawingContext)
+        {
+            // A transparent ground, so that the whole view takes the mouse.
+            drawingContext.DrawRectangle(Brushes.Transparent, null, new Rect(RenderSize));
+            if (_document == null) return;
+            drawingContext.PushClip(new RectangleGeometry(new Rect(RenderSize)));
+            foreach (var renderer in BackgroundRenderers.Where(r => r.Layer == KnownLayer.Background || r.Layer == KnownLayer.Selection))
+                renderer.Draw(this, drawingContext);
+            EnsureVisualLines();
+            var selection = TextArea != null ? TextArea.Selection : null;
+            for (int n = FirstLineInView; n <= LastLineInView; n++)
+            {
+                var line = _document.GetLineByNumber(n);
+                var visual = GetOrConstructVisualLine(line);
+                var origin = new Point(-_offset.X, visual.VisualTop - _offset.Y);
+                var text = Format(LineText(line));
+                if (selection != null && !selection.IsEmpty && selection.StartOffset <= line.EndOffset && selection.EndOffset >= line.Offset)
+                {
+                    int start = Math.Max(selection.StartOffset, line.Offset) - line.Offset, end = Math.Min(selection.EndOffset, line.EndOffset) - line.Offset;
+                    var geometry = text.BuildHighlightGeometry(origin, start, end - start);
+                    if (geometry != null) drawingContext.DrawGeometry(SystemColors.HighlightBrush, null, geometry);
+                    text.SetForegroundBrush(SystemColors.HighlightTextBrush, start, end - start);
+                }
+                foreach (var element in visual.Elements)
+                {
+                    int start = Math.Max(0, element.RelativeTextOffset), length = Math.Min(line.Length, element.RelativeTextOffset + element.DocumentLength) - start;
+                    if (length <= 0) continue;
+                    var run = element.TextRunProperties;
+                    if (run.BackgroundBrush != null)
+                    {
+                        var geometry = text.BuildHighlightGeometry(origin, start, length);
+                        if (geometry != null) drawingContext.DrawGeometry(run.BackgroundBrush, null, geometry);
+                    }
+                    if (run.ForegroundBrush != null) text.SetForegroundBrush(run.ForegroundBrush, start, length);
+                    text.SetFontWeight(run.Typeface.Weight, start, length);
+                }
+                drawingContext.DrawText(text, origin);
+                if (TextArea != null && TextArea.IsKeyboardFocused && TextArea.Caret.Offset >= line.Offset && TextArea.Caret.Offset <= line.EndOffset)
+                {
+                    int column = TextArea.Caret.Offset - line.Offset;
+                    double x = origin.X + Format(LineText(line).Substring(0, column)).WidthIncludingTrailingWhitespace;
+                    drawingContext.DrawRectangle(TextElement.GetForeground(this) ?? Brushes.Black, null, new Rect(x, origin.Y, 1, DefaultLineHeight));
+                }
+            }
+            foreach (var renderer in BackgroundRenderers.Where(r => r.Layer == KnownLayer.Text || r.Layer == KnownLayer.Caret))
+                renderer.Draw(this, drawingContext);
+            drawingContext.Pop();
+        }
+
+        private void SetOffset(double x, double y)
+        {
+            var offset = new Vector(Math.Max(0, Math.Min(x, _extent.Width - _viewport.Width)), Math.Max(0, Math.Min(y, _extent.Height - _viewport.Height)));
+            if (offset == _offset) return;
+            _offset = offset;
+            ScrollOwner?.InvalidateScrollInfo();
+            InvalidateVisual();
+            ScrollOffsetChanged?.Invoke(this, EventArgs.Empty);
+        }
 
         // IScrollInfo
         public bool CanVerticallyScroll { get; set; }
         public bool CanHorizontallyScroll { get; set; }
-        public double ExtentWidth { get { return ActualWidth; } }
-        public double ExtentHeight { get { return _document == null ? 0 : _document.LineCount * DefaultLineHeight; } }
-        public double ViewportWidth { get { return ActualWidth; } }
-        public double ViewportHeight { get { return ActualHeight; } }
+        public double ExtentWidth { get { return _extent.Width; } }
+        public double ExtentHeight { get { return _extent.Height; } }
+        public double ViewportWidth { get { return _viewport.Width; } }
+        public double ViewportHeight { get { return _viewport.Height; } }
         public double HorizontalOffset { get { return _offset.X; } }
         public double VerticalOffset { get { return _offset.Y; } }
         public ScrollViewer ScrollOwner { get; set; }
@@ -235,14 +367,12 @@ namespace ICSharpCode.AvalonEdit.Rendering
         public void PageDown() { SetVerticalOffset(VerticalOffset + ViewportHeight); }
         public void PageLeft() { SetHorizontalOffset(HorizontalOffset - ViewportWidth); }
         public void PageRight() { SetHorizontalOffset(HorizontalOffset + ViewportWidth); }
-        public void MouseWheelUp() { LineUp(); }
-        public void MouseWheelDown() { LineDown(); }
+        public void MouseWheelUp() { SetVerticalOffset(VerticalOffset - SystemParameters.WheelScrollLines * DefaultLineHeight); }
+        public void MouseWheelDown() { SetVerticalOffset(VerticalOffset + SystemParameters.WheelScrollLines * DefaultLineHeight); }
         public void MouseWheelLeft() { LineLeft(); }
         public void MouseWheelRight() { LineRight(); }
-        public void SetVerticalOffset(double offset, bool notify = true) { SetVerticalOffset(offset); }
-        public void SetHorizontalOffset(double offset, bool notify = true) { SetHorizontalOffset(offset); }
-        void IScrollInfo.SetVerticalOffset(double offset) { SetVerticalOffset(offset); }
-        void IScrollInfo.SetHorizontalOffset(double offset) { SetHorizontalOffset(offset); }
+        public void SetVerticalOffset(double offset) { SetOffset(_offset.X, offset); }
+        public void SetHorizontalOffset(double offset) { SetOffset(offset, _offset.Y); }
         public Rect MakeVisible(Visual visual, Rect rectangle) { return rectangle; }
     }
 }
