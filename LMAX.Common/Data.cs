@@ -1,4 +1,7 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml.Serialization;
 
 namespace LMAX.Common
 {
@@ -7,8 +10,18 @@ namespace LMAX.Common
     {
         public string Url;
         public string UserName;
+        /// <summary>Kept out of the stored form, which holds ProtectedPassword instead.</summary>
+        [XmlIgnore]
         public string Password;
         public Com.Lmax.Api.ProductType ProductType;
+
+        /// <summary>The password as the stored form holds it: protected for the current user (DPAPI), base64.</summary>
+        [XmlElement("Password")]
+        public string ProtectedPassword
+        {
+            get { return string.IsNullOrEmpty(Password) ? Password : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(Password), null, DataProtectionScope.CurrentUser)); }
+            set { Password = string.IsNullOrEmpty(value) ? value : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser)); }
+        }
 
         public LoginParams() { }
         public LoginParams(string _url, string _user_name, string _password, Com.Lmax.Api.ProductType _product_type)
@@ -32,20 +45,16 @@ namespace LMAX.Common
         public override string ToString() { return Utils.ToString(this); }
     }
 
-    /// <summary>Connection parameters stored per context (e.g. "Feed") in the user's settings folder.</summary>
+    /// <summary>
+    /// Connection parameters stored per context (e.g. "Feed"): a string value of that name under the
+    /// product's LMAX registry key, in the form LoginParams.ToString gives.
+    /// </summary>
     public static class ParamsStorage
     {
-        public static string FileOf(string _ctx)
-        {
-            return System.IO.Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "LMAX", _ctx + ".xml");
-        }
-
         public static LoginParams Load(string _ctx)
         {
-            string file = FileOf(_ctx);
-            if (!System.IO.File.Exists(file))
-                return new LoginParams();
-            return Utils.FromString<LoginParams>(System.IO.File.ReadAllText(file));
+            string value = Microsoft.Win32.Registry.GetValue(ProductPathInfo.ProductPathInfo.LMAXDatafeedRegistry, _ctx, null) as string;
+            return string.IsNullOrEmpty(value) ? new LoginParams() : Utils.FromString<LoginParams>(value);
         }
     }
 

@@ -121,14 +121,13 @@ namespace LMAX.TradingPlugin
     /// </summary>
     sealed class OrderTable
     {
-        private readonly TradingPlugin m_plugin;
         private readonly Dictionary<int, SActiveOrder> m_orders = new Dictionary<int, SActiveOrder>();
         private readonly Dictionary<string, int> m_broker_2_mc = new Dictionary<string, int>();
         private readonly HashSet<string> m_finalized = new HashSet<string>();
 
+        /// <summary>The plug-in that owns the table; the table keeps nothing of it.</summary>
         public OrderTable(TradingPlugin _plugin)
         {
-            m_plugin = _plugin;
         }
 
         public bool IsFinalizedOrder(string _broker_id) { return _broker_id != null && m_finalized.Contains(_broker_id); }

@@ -33,8 +33,8 @@ namespace LMAX.TradingPlugin
         // интерфейс обратного вызова терминала
         private MTPA_HOST_ITradingPluginEvents m_adviser;
         /// <summary>
-        /// Optional newer host interfaces; null when the host does not implement them, so each use
-        /// checks or assumes support.
+        /// Newer host interfaces. A host that doesn't answer to the first is reached by member
+        /// name (LateBoundHostEvents); the second is null then, and its uses check for it.
         /// </summary>
         private MTPA_HOST_ITradingPluginEvents3 m_adviser3;
         private MTPA_HOST_ITradingPluginEvents5 m_adviser5;
@@ -92,7 +92,7 @@ namespace LMAX.TradingPlugin
             m_channel.Start();
 
             m_adviser = Host;
-            m_adviser3 = Host as MTPA_HOST_ITradingPluginEvents3;
+            m_adviser3 = LateBoundHostEvents.Of(Host);
             m_adviser5 = Host as MTPA_HOST_ITradingPluginEvents5;
 
             Trace.TraceInformation("Initializing instance {0} success", GetHashCode());

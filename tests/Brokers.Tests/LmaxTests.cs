@@ -9,6 +9,9 @@ namespace Brokers.Tests
 {
     public class LmaxTests
     {
+        /// <summary>EUR/USD in the broker stand-in's catalogue, priced well above the limits below.</summary>
+        const long EurUsd = 101;
+
         static ILMAXServer LoggedInServer(string user)
         {
             LoginParams lp = new LoginParams("https://broker.invalid", user, "pwd", Com.Lmax.Api.ProductType.CFD_DEMO);
@@ -29,7 +32,7 @@ namespace Brokers.Tests
             List<Order> updates = new List<Order>();
             server.TradingData.Orders.Changed += items => updates.AddRange(items);
 
-            string id = server.Trading.PlaceOrder(new OrderPlaceParams { InstrumentID = 4001, Category = OrderCategory.Limit, IsBuy = true, Price = 1.1, Conracts = 2 });
+            string id = server.Trading.PlaceOrder(new OrderPlaceParams { InstrumentID = EurUsd, Category = OrderCategory.Limit, IsBuy = true, Price = 0.5, Conracts = 2, TIF = Com.Lmax.Api.TimeInForce.GoodTilCancelled });
             Order placed = Assert.Single(server.TradingData.Orders.Items);
             Assert.Equal(id, placed.BrokerOrderId);
             Assert.True(placed.IsRealStatus);
@@ -56,20 +59,20 @@ namespace Brokers.Tests
             OrderTable table = new OrderTable(new TradingPlugin());
             SActiveOrder.eModeAction action;
 
-            SActiveOrder ao = new SActiveOrder(BuyLimit(3, 1.2), "EUR/USD", "acc", 4001);
+            SActiveOrder ao = new SActiveOrder(BuyLimit(3, 0.5), "EUR/USD", "acc", EurUsd);
             string first = server.Trading.PlaceOrder(ao.OrderPlaceParams);
             int mc = table.OnNewActiveOrder(first, ao);
             Assert.Equal(mc, table.OnAOState(last, out action));
             Assert.Equal(MTPA_OrdrsStatus.MTPA_OS_Submitted, table.ActiveOrder(mc).State);
 
-            SActiveOrder changed = new SActiveOrder(BuyLimit(5, 1.3), "EUR/USD", "acc", 4001) { MC_ID = mc };
+            SActiveOrder changed = new SActiveOrder(BuyLimit(5, 0.6), "EUR/USD", "acc", EurUsd) { MC_ID = mc };
             Assert.Equal(SActiveOrder.eModeAction.eOMCancel, table.ModifyOrder(changed, MTPA_ModifiableOrderFields.MTPA_TP));
             server.Trading.CancelOrder(first);
             table.OnAOState(last, out action);
             Assert.Equal(SActiveOrder.eModeAction.eOMPlace, action);
 
             SActiveOrder pending = table.ActiveOrder(mc);
-            Assert.Equal(1.3, pending.Order3.LimitPrice);
+            Assert.Equal(0.6, pending.Order3.LimitPrice);
             Assert.Equal(3, pending.Order3.Quantity);
             pending.BrokerID = server.Trading.PlaceOrder(pending.OrderPlaceParams);
             table.ReplaceAO(mc, pending);

@@ -36,6 +36,52 @@ namespace Brokers.Tests
         }
 
         [Fact]
+        public void BridaRoPropertiesHandTheHostTheSimulatedChoice()
+        {
+            const string key = @"Software\IxteTo\PrireVio";
+            Registry.CurrentUser.DeleteSubKeyTree(key, false);
+            try
+            {
+                using (RegistryKey k = Registry.CurrentUser.CreateSubKey(key))
+                    k.SetValue("SimulatedVisible", "true");
+                Host host = new Host();
+                System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+                user.Tick += (s, e) =>
+                {
+                    foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                        if (form is bridaro::PrireVio.BridaRoSettings)
+                        {
+                            user.Stop();
+                            Find<System.Windows.Forms.CheckBox>(form).Checked = true;
+                            ((System.Windows.Forms.Button)form.AcceptButton).PerformClick();
+                            return;
+                        }
+                };
+                user.Start();
+                Assert.True(new bridaro::PrireVio.BridaRoPropertiesWindow().ShowProperties(0, host, new MTPA_MCSymbolInfo2()));
+
+                Assert.True(((bridaro::AdditionalParams)host.TraderAdditionalParams).Simulated);
+                using (RegistryKey k = Registry.CurrentUser.OpenSubKey(key))
+                    Assert.Equal("True", k.GetValue("Simulated"));
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(key, false);
+            }
+        }
+
+        static T Find<T>(System.Windows.Forms.Control _parent) where T : System.Windows.Forms.Control
+        {
+            foreach (System.Windows.Forms.Control c in _parent.Controls)
+            {
+                T found = c as T ?? Find<T>(c);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+
+        [Fact]
         public void BridaRoDefaultsComeFromStoredSettingsWithSimulationHidden()
         {
             const string key = @"Software\IxteTo\PrireVio";

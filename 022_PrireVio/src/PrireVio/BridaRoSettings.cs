@@ -18,6 +18,8 @@ namespace PrireVio
         private readonly TextBoxAdjustableHeight m_http_ip = new TextBoxAdjustableHeight();
         private readonly MaskedTextBoxAdjustableHeight m_http_port = new MaskedTextBoxAdjustableHeight { Mask = "00000" };
         private readonly CheckBox m_simulated = new CheckBox { Text = "Simulated" };
+        /// <summary>Whether the dialog shows the choice; the box's Visible turns false once the dialog closes.</summary>
+        private readonly bool m_simulated_visible;
 
         public BridaRoSettings()
         {
@@ -52,7 +54,8 @@ namespace PrireVio
             bool simulated;
             m_simulated.Checked = bool.TryParse(values[4], out simulated) && simulated;
             string[] visible = null;
-            m_simulated.Visible = Utils.ReadSettings(new[] { "SimulatedVisible" }, ref visible) && visible[0].ToLower() == "true";
+            m_simulated_visible = Utils.ReadSettings(new[] { "SimulatedVisible" }, ref visible) && visible[0].ToLower() == "true";
+            m_simulated.Visible = m_simulated_visible;
         }
 
         private static void AddRow(TableLayoutPanel _grid, string _label, Control _box)
@@ -78,7 +81,7 @@ namespace PrireVio
 
         public AdditionalParams GetSimulated()
         {
-            return new AdditionalParams { Simulated = m_simulated.Visible && m_simulated.Checked };
+            return new AdditionalParams { Simulated = m_simulated_visible && m_simulated.Checked };
         }
     }
 }

@@ -8,13 +8,19 @@ using LMAX.Common;
 namespace LMAX.Server
 {
 	/// <summary>
-	/// What the server's parts share of one login: the broker session and its order events.
+	/// What the server's parts share of one login: the broker session, its events and the
+	/// instruments.
 	/// </summary>
 	interface ICore
 	{
 		/// <summary>The logged-in broker session; throws LMAXException when there is none.</summary>
 		ISession Session { get; }
+		ISymbology Symbology { get; }
 		event OnOrderEvent OrderChanged;
+		event OnExecutionEvent ExecutionReported;
+		event OnPositionEvent PositionReported;
+		event OnAccountStateEvent AccountStateReported;
+		event OnQuoteEvent QuoteReceived;
 	}
 
 	static class Utils
@@ -76,13 +82,14 @@ namespace LMAX.Server
 			private readonly ServerCoreImplSingleton m_owner;
 			private readonly Connector m_connector;
 			private readonly Trading m_trading;
-			private readonly Symbology m_symbology = new Symbology();
+			private readonly Symbology m_symbology;
 			private ISession m_session;
 
 			public ServerCoreImpl(ServerCoreImplSingleton _owner)
 			{
 				m_owner = _owner;
 				m_connector = new Connector(this);
+				m_symbology = new Symbology(this);
 				m_trading = new Trading(this);
 			}
 
@@ -103,13 +110,31 @@ namespace LMAX.Server
 				}
 				internal set
 				{
-					if (m_session != null) m_session.OrderChanged -= OnOrderChanged;
+					if (m_session != null)
+					{
+						m_session.OrderChanged -= OnOrderChanged;
+						m_session.ExecutionReported -= OnExecution;
+						m_session.PositionReported -= OnPosition;
+						m_session.AccountStateReported -= OnAccountState;
+						m_session.QuoteReceived -= OnQuote;
+					}
 					m_session = value;
-					if (m_session != null) m_session.OrderChanged += OnOrderChanged;
+					if (m_session != null)
+					{
+						m_session.OrderChanged += OnOrderChanged;
+						m_session.ExecutionReported += OnExecution;
+						m_session.PositionReported += OnPosition;
+						m_session.AccountStateReported += OnAccountState;
+						m_session.QuoteReceived += OnQuote;
+					}
 				}
 			}
 
 			public event OnOrderEvent OrderChanged;
+			public event OnExecutionEvent ExecutionReported;
+			public event OnPositionEvent PositionReported;
+			public event OnAccountStateEvent AccountStateReported;
+			public event OnQuoteEvent QuoteReceived;
 
 			/// <summary>Reads the broker's instrument list, page by page, into the symbology.</summary>
 			internal void LoadInstruments()
@@ -135,6 +160,30 @@ namespace LMAX.Server
 			{
 				OnOrderEvent h = OrderChanged;
 				if (h != null) h(_order);
+			}
+
+			private void OnExecution(Com.Lmax.Api.Order.Execution _execution)
+			{
+				OnExecutionEvent h = ExecutionReported;
+				if (h != null) h(_execution);
+			}
+
+			private void OnPosition(PositionState _position)
+			{
+				OnPositionEvent h = PositionReported;
+				if (h != null) h(_position);
+			}
+
+			private void OnAccountState(AccountState _state)
+			{
+				OnAccountStateEvent h = AccountStateReported;
+				if (h != null) h(_state);
+			}
+
+			private void OnQuote(Quote _quote)
+			{
+				OnQuoteEvent h = QuoteReceived;
+				if (h != null) h(_quote);
 			}
 
 			public void Dispose()
@@ -172,6 +221,7 @@ namespace LMAX.Server
 						session => { m_core.Session = session; m_user = _params.UserName; },
 						Utils.FailureCallback("login of " + _params.UserName));
 					m_core.LoadInstruments();
+					m_core.Session.RequestAccountState(() => { }, Utils.FailureCallback("account state of " + _params.UserName));
 				}
 				catch
 				{
@@ -216,12 +266,21 @@ namespace LMAX.Server
 	}
 
 	/// <summary>
-	/// The instruments known to the server and the real-time subscribers per instrument.
+	/// The instruments known to the server and the real-time subscribers per instrument: the first
+	/// subscriber of an instrument subscribes to its quotes at the broker, the last one leaving
+	/// unsubscribes, and each quote reaches the instrument's subscribers as a bid and an ask tick.
 	/// </summary>
 	sealed class Symbology : LMAX.Common.Utils.MarshalByRefObjectInfiniteLifeTime, ISymbology, IRealTime
 	{
+		private readonly ICore m_ctx;
 		private readonly Dictionary<long, Instrument> m_items = new Dictionary<long, Instrument>();
 		private readonly Dictionary<long, RTHandler> m_rt = new Dictionary<long, RTHandler>();
+
+		public Symbology(ICore _ctx)
+		{
+			m_ctx = _ctx;
+			m_ctx.QuoteReceived += OnQuote;
+		}
 
 		public Instrument[] Items { get { lock (m_items) return m_items.Values.ToArray(); } }
 
@@ -245,25 +304,60 @@ namespace LMAX.Server
 
 		public void SubscribeToRT(RTDataRequest _request, RTHandler _handler)
 		{
+			long id = _request.Instrument.MyID;
+			RTHandler h;
 			lock (m_rt)
 			{
-				RTHandler h;
-				m_rt.TryGetValue(_request.Instrument.MyID, out h);
-				m_rt[_request.Instrument.MyID] = h + _handler;
+				m_rt.TryGetValue(id, out h);
+				m_rt[id] = h + _handler;
+			}
+			if (h != null)
+				return;
+			try
+			{
+				m_ctx.Session.SubscribeQuotes(id, () => { }, Utils.FailureCallback("quotes of " + _request.Instrument.Name));
+			}
+			catch
+			{
+				UnSubscribeFromRT(_request, _handler);
+				throw;
 			}
 		}
 
 		public void UnSubscribeFromRT(RTDataRequest _request, RTHandler _handler)
 		{
+			long id = _request.Instrument.MyID;
 			lock (m_rt)
 			{
 				RTHandler h;
-				if (m_rt.TryGetValue(_request.Instrument.MyID, out h))
+				if (!m_rt.TryGetValue(id, out h))
+					return;
+				h -= _handler;
+				if (h != null)
 				{
-					h -= _handler;
-					if (h == null) m_rt.Remove(_request.Instrument.MyID); else m_rt[_request.Instrument.MyID] = h;
+					m_rt[id] = h;
+					return;
 				}
+				m_rt.Remove(id);
 			}
+			try
+			{
+				m_ctx.Session.UnsubscribeQuotes(id, () => { }, failure => Trace.TraceWarning("unsubscribe {0}: {1}", id, failure.Message));
+			}
+			catch (LMAXException e)
+			{
+				Trace.TraceWarning("unsubscribe {0}: {1}", id, e.Message);
+			}
+		}
+
+		private void OnQuote(Quote _quote)
+		{
+			RTHandler h;
+			lock (m_rt)
+				m_rt.TryGetValue(_quote.InstrumentId, out h);
+			if (h != null)
+				h(new RTTick { InstrumentID = _quote.InstrumentId, Data = new RTData { Field = FieldType.Bid, Price = _quote.Bid, Volume = _quote.BidQuantity } },
+					new RTTick { InstrumentID = _quote.InstrumentId, Data = new RTData { Field = FieldType.Ask, Price = _quote.Ask, Volume = _quote.AskQuantity } });
 		}
 	}
 
@@ -310,30 +404,90 @@ namespace LMAX.Server
 		}
 	}
 
+	/// <summary>The account's positions by account and instrument, from the broker's position events.</summary>
 	sealed class Positions : TradingItems<Position>, IPositions
 	{
-		public Positions(ICore _ctx) : base(_ctx) { }
+		public Positions(ICore _ctx) : base(_ctx) { m_ctx.PositionReported += OnPosition; }
+
+		private void OnPosition(PositionState _state)
+		{
+			Instrument instrument;
+			m_ctx.Symbology.TryGetByID(_state.InstrumentId.ToString(), out instrument);
+			Put(_state.AccountId + "|" + _state.InstrumentId, new Position
+			{
+				Instrument = instrument,
+				AccountID = _state.AccountId,
+				MP = _state.OpenQuantity,
+				AvgPrice = (double)_state.AveragePrice,
+				RealizedPnL = (double)_state.RealisedProfitAndLoss,
+				OpenPL = (double)_state.UnrealisedProfitAndLoss
+			});
+		}
+
+		public override void Dispose()
+		{
+			m_ctx.PositionReported -= OnPosition;
+			base.Dispose();
+		}
 	}
 
+	/// <summary>The accounts that the broker's account-state events name, with their currency.</summary>
 	sealed class Accounts : TradingItems<Account>, IAccounts
 	{
-		public Accounts(ICore _ctx) : base(_ctx) { }
+		public Accounts(ICore _ctx) : base(_ctx) { m_ctx.AccountStateReported += OnAccountState; }
+
+		private void OnAccountState(AccountState _state)
+		{
+			Put(_state.AccountId.ToString(), new Account { ID = _state.AccountId.ToString(), Currency = _state.Currency });
+		}
+
+		public override void Dispose()
+		{
+			m_ctx.AccountStateReported -= OnAccountState;
+			base.Dispose();
+		}
 	}
 
+	/// <summary>
+	/// Each account's money from the broker's account-state events; the margin percentage is the
+	/// share of the equity (balance and open profit) that the margin takes.
+	/// </summary>
 	sealed class AccountBalances : TradingItems<AccountBalance>, IAccountBalance
 	{
-		public AccountBalances(ICore _ctx) : base(_ctx) { }
+		public AccountBalances(ICore _ctx) : base(_ctx) { m_ctx.AccountStateReported += OnAccountState; }
+
+		private void OnAccountState(AccountState _state)
+		{
+			decimal equity = _state.Balance + _state.UnrealisedProfitAndLoss;
+			Put(_state.AccountId.ToString(), new AccountBalance
+			{
+				ID = _state.AccountId.ToString(),
+				Currency = _state.Currency,
+				Balance = _state.Balance,
+				Available2Trade = _state.AvailableFunds,
+				UnrealisedProfitAndLoss = _state.UnrealisedProfitAndLoss,
+				Margin = _state.Margin,
+				MarginPrcnt = equity > 0 ? Math.Round(_state.Margin / equity * 100, 2) : 0
+			});
+		}
+
+		public override void Dispose()
+		{
+			m_ctx.AccountStateReported -= OnAccountState;
+			base.Dispose();
+		}
 	}
 
 	/// <summary>
 	/// The orders placed through this server, by instruction id, updated from the broker's order
-	/// events.
+	/// and execution events.
 	/// </summary>
 	sealed class Orders : TradingItems<LMAX.Common.Order>, IOrders
 	{
 		public Orders(ICore _ctx) : base(_ctx)
 		{
 			m_ctx.OrderChanged += OnOrderChanged;
+			m_ctx.ExecutionReported += OnExecution;
 		}
 
 		/// <summary>Recorded before the request goes out, as not yet confirmed.</summary>
@@ -367,11 +521,24 @@ namespace LMAX.Server
 
 		private void OnOrderChanged(Com.Lmax.Api.Order.Order _event)
 		{
+			Update(_event, 0, 0);
+		}
+
+		/// <summary>A fill moves the order's average fill price by the price and size of the fill.</summary>
+		private void OnExecution(Com.Lmax.Api.Order.Execution _execution)
+		{
+			Update(_execution.Order, _execution.Price, Math.Abs(_execution.Quantity));
+		}
+
+		private void Update(Com.Lmax.Api.Order.Order _event, decimal _fill_price, decimal _fill_qty)
+		{
 			LMAX.Common.Order order;
 			lock (m_items)
 				if (!m_items.TryGetValue(_event.InstructionId, out order))
 					return;
 			decimal qty = Math.Abs(_event.Quantity), filled = Math.Abs(_event.FilledQuantity), cancelled = Math.Abs(_event.CancelledQuantity);
+			if (_fill_qty > 0 && filled > 0)
+				order.AvgFillPrice = (double)(((decimal)order.AvgFillPrice * (filled - _fill_qty) + _fill_price * _fill_qty) / filled);
 			order.Quantity = qty;
 			order.FilledQuantity = filled;
 			order.IsRealStatus = true;
@@ -385,6 +552,7 @@ namespace LMAX.Server
 		public override void Dispose()
 		{
 			m_ctx.OrderChanged -= OnOrderChanged;
+			m_ctx.ExecutionReported -= OnExecution;
 			base.Dispose();
 		}
 	}
