@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ATPluginInterfaceInterop;
 using LMAX.Common;
 using LMAX.TradingPlugin;
@@ -74,7 +75,7 @@ namespace Brokers.Tests
                 int sell = plugin.PlaceOrder(1, "EUR/USD", account, null, Market(MTPA_OrdrActn.eMTPA_OA_Sell, 20000));
                 host.WaitFor("OnOrderState", _a => (int)_a[2] == sell && Is(_a[4], MTPA_OrdrsStatus.MTPA_OS_Filled));
                 host.WaitFor("OnMarketPosition", _a => (string)_a[0] == "EUR/USD" && (int)_a[2] == 0);
-                double gain = (double)host.WaitFor("OnPositionUpdates2", _a => (MTPA_PositionAttribites)_a[2] == MTPA_PositionAttribites.MTPA_GainLoss && (double)_a[3] != 0)[3];
+                double gain = host.Calls("OnPositionUpdates2").Where(_a => (MTPA_PositionAttribites)_a[2] == MTPA_PositionAttribites.MTPA_GainLoss).Sum(_a => (double)_a[3]);
                 host.WaitFor("OnAccountUpdates", _a => (MTPA_AccountAttribites)_a[1] == MTPA_AccountAttribites.MTPA_Balance && Math.Abs((double)_a[2] - (opening + gain)) < 0.005);
             }
             finally

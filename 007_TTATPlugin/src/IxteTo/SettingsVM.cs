@@ -50,8 +50,7 @@ namespace IxteTo
         private bool m_is_at;
         public bool IsAT { get { return m_is_at; } set { m_is_at = value; Changed("IsAT"); } }
 
-        private bool m_is_broker;
-        public bool IsBroker { get { return m_is_broker; } set { m_is_broker = value; Changed("IsBroker"); } }
+        public bool IsBroker { get; set; }
 
         public MailSettingsShowEvent MailSettingsDelegate { get; set; }
     }

@@ -21,9 +21,9 @@ namespace TTATPlugin
 
         public TTPropertiesWindow()
         {
-            // Creates the email settings dialog through COM by CLSID; the constructor throws if
-            // that class is not registered.
-            this.m_mailSender = (ILocalEmailSettingsDlgShow) Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("{A0E73666-E5A7-40A8-8A15-020164FA6040}")));
+            // Creates the email settings dialog through COM by CLSID, reached by member name; the
+            // constructor throws if that class is not registered.
+            this.m_mailSender = new LocalEmailSettingsDlg(Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("{A0E73666-E5A7-40A8-8A15-020164FA6040}"))));
         }
 
         /// <summary>

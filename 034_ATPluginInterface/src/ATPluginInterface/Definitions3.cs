@@ -4,7 +4,10 @@ namespace ATPluginInterfaceInterop
 {
     // The newer interfaces of the trading-plugin contract that 007, 022 and 045 implement or call.
     // Their members are taken from those callers; the host's type library that fixes their IIDs is
-    // not in the code base, so the IIDs are the ones the CLR derives from the names.
+    // not in the code base, so the IIDs are the ones the CLR derives from the names. A host reaches
+    // the plug-ins' members by name through their classes' dual class interface (AutoDual); the
+    // host's own events interfaces below are dispatch interfaces, and 045 calls the first of them
+    // by member name where the host doesn't answer to its IID.
 
     [ComVisible(true)]
     [InterfaceType(ComInterfaceType.InterfaceIsDual)]
@@ -83,7 +86,7 @@ namespace ATPluginInterfaceInterop
     /// Host callbacks for connection, order, account and position state.
     /// </summary>
     [ComVisible(true)]
-    [InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface MTPA_HOST_ITradingPluginEvents3
     {
         [DispId(1)]
@@ -109,7 +112,7 @@ namespace ATPluginInterfaceInterop
     /// Real-time callback that carries the volume of the tick as well.
     /// </summary>
     [ComVisible(true)]
-    [InterfaceType(ComInterfaceType.InterfaceIsDual)]
+    [InterfaceType(ComInterfaceType.InterfaceIsIDispatch)]
     public interface MTPA_HOST_ITradingPluginEvents5
     {
         [DispId(1)]

@@ -67,21 +67,25 @@ namespace Brokers.Tests
         }
     }
 
-    /// <summary>
-    /// The host's event sink as a late-bound host offers it: public members by name, and only the
-    /// first events interface. Every call is recorded with its arguments.
-    /// </summary>
-    public class HostEventsByName : MTPA_HOST_ITradingPluginEvents
+    /// <summary>The calls that a plug-in or service makes back, recorded with their arguments.</summary>
+    public class CallRecorder
     {
         private readonly List<object[]> m_calls = new List<object[]>();
 
-        private void Record(string _name, params object[] _args)
+        protected void Record(string _name, params object[] _args)
         {
             lock (m_calls)
             {
                 m_calls.Add(new object[] { _name }.Concat(_args).ToArray());
                 Monitor.PulseAll(m_calls);
             }
+        }
+
+        /// <summary>The arguments of each call of that name so far.</summary>
+        public object[][] Calls(string _name)
+        {
+            lock (m_calls)
+                return m_calls.Where(_c => (string)_c[0] == _name).Select(_c => _c.Skip(1).ToArray()).ToArray();
         }
 
         /// <summary>The arguments of the first call of that name that matches, waiting for it up to 20 s.</summary>
@@ -101,6 +105,14 @@ namespace Brokers.Tests
             }
         }
 
+    }
+
+    /// <summary>
+    /// The host's event sink as a late-bound host offers it: public members by name, and only the
+    /// first events interface.
+    /// </summary>
+    public class HostEventsByName : CallRecorder, MTPA_HOST_ITradingPluginEvents
+    {
         public void OnRealTime(string BrokerSymbolName, MTPA_RTPriceType TickType, double TickValue) { Record("OnRealTime", BrokerSymbolName, TickType, TickValue, 0L); }
         public void OnRealTime(string BrokerSymbolName, MTPA_RTPriceType TickType, double TickValue, long Volume) { Record("OnRealTime", BrokerSymbolName, TickType, TickValue, Volume); }
         public void OnMessage(MTPA_MessageType MessageType, MTPA_ErrorCodes ErrorCode, string MessageText) { Record("OnMessage", MessageType, ErrorCode, MessageText); }
