@@ -1,6 +1,6 @@
 // Stand-in for the layout suspension of the plot view of the OxyPlot.Wpf build the parts were written
-// against (035 refills its series and axes between SuspendLayout and ResumeLayout). The stand-in draws
-// nothing, so resuming only asks WPF for a new render pass.
+// against (035 refills its series and axes between SuspendLayout and ResumeLayout). While suspended the
+// view keeps showing its last image; resuming draws the model again.
 namespace OxyPlot.Wpf
 {
     public partial class PlotView
@@ -15,7 +15,10 @@ namespace OxyPlot.Wpf
         public void ResumeLayout()
         {
             if (m_layoutSuspended > 0 && --m_layoutSuspended == 0)
-                Dispatcher.BeginInvoke(new System.Action(InvalidateVisual));
+            {
+                m_isPlotDirty = true;
+                Redraw();
+            }
         }
     }
 }
