@@ -19,7 +19,16 @@ namespace ORV
             }
         }
 
-        public Chart2DViewModel Chart2DContext => _chart2D ?? (_chart2D = Data == null ? null : new Chart2DViewModel(this));
+        public Chart2DViewModel Chart2DContext => _chart2D ?? (_chart2D = Data == null ? null : NewChart2D());
+
+        /// <summary>The 2D chart's model, with the chart state of the settings file the command line named (/settings).</summary>
+        private Chart2DViewModel NewChart2D()
+        {
+            var chart = new Chart2DViewModel(this);
+            if (!string.IsNullOrEmpty(SettingsFileName))
+                chart.LoadState(SettingsFileName);
+            return chart;
+        }
 
         public Chart3DLightningChartVM Chart3DLightningChartContext => _chart3D ?? (_chart3D = Data == null ? null : new Chart3DLightningChartVM(this));
 

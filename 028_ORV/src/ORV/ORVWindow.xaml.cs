@@ -422,6 +422,13 @@ namespace ORV
             dc.ApplyRow(index_row, this);
         }
 
+        /// <summary>A table settings button: the dialog opens at the page its Tag names (columns, sorting, filters).</summary>
+        private void TableSettings_Click(object sender, RoutedEventArgs e)
+        {
+            tabResults.SelectedIndex = 0;
+            ShowTableSettingsDialog(Convert.ToInt32(((FrameworkElement)sender).Tag));
+        }
+
         private void ToolBar_Loaded(object sender, RoutedEventArgs e)
         {
             Utils._overflow_check(sender);

@@ -31,5 +31,18 @@ namespace ORV.Controls
         {
             Plot.ResetAllAxes();
         }
+
+        private void BtnSavePng_Click(object sender, RoutedEventArgs e)
+        {
+            var model = DataContext as Chart2DViewModel;
+            var dlg = new Microsoft.Win32.SaveFileDialog { Filter = Properties.Resources.FileFilter_png, DefaultExt = ".png" };
+            if (model != null && dlg.ShowDialog(Window.GetWindow(this)) == true)
+                model.SaveAsPNG(dlg.FileName);
+        }
+
+        private void BtnCopyPng_Click(object sender, RoutedEventArgs e)
+        {
+            (DataContext as Chart2DViewModel)?.Copy2ClipboardAsPNG();
+        }
     }
 }
