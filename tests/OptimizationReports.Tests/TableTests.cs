@@ -44,6 +44,28 @@ namespace OptimizationReports.Tests
         }
 
         [Fact]
+        public void TheModelsFilterChangesTheRowsTheTablesGridShows()
+        {
+            using (var table = NewTable(out string file))
+            using (var form = new Form())
+            using (var grid = new DataGridView { AllowUserToAddRows = false })
+            {
+                File.Delete(file);
+                form.Controls.Add(grid);
+                form.CreateControl();
+                // The report window's grid shows the model's View: TableControl.xaml binds its DataSource
+                // to it, and the binding reads it again when the model announces a change of View.
+                grid.DataSource = table.View;
+                table.PropertyChanged += (s, e) => { if (e.PropertyName == "View") grid.DataSource = table.View; };
+                Assert.Equal(4, grid.Rows.Count);
+
+                table.QueryFilter = t => new DataView(t, "[Total Trades] >= 10", "[Length] DESC", DataViewRowState.CurrentRows);
+
+                Assert.Equal(new[] { 20d, 10d, 5d }, grid.Rows.Cast<DataGridViewRow>().Select(r => (double)r.Cells["Length"].Value).ToArray());
+            }
+        }
+
+        [Fact]
         public void TheCsvHoldsTheShownRowsInTheirOrderAndTheShownColumns()
         {
             using (var table = NewTable(out string file))
@@ -71,6 +93,18 @@ namespace OptimizationReports.Tests
                 {
                     File.Delete(file);
                 }
+            }
+        }
+
+        [Fact]
+        public void TheHollowDataCountIsRightUnderParallelCalls()
+        {
+            for (int round = 0; round < 50; round++)
+            {
+                var hollow = new ORV.Controls.Chart3D_LightningChart.DetectInputHollow(false, false);
+                System.Threading.Tasks.Parallel.For(0, 20000, i => hollow.AddVal(i % 500));
+                Assert.Equal(500, hollow.CountVals);
+                Assert.False(hollow.CheckIsDataContainsHollow());
             }
         }
 

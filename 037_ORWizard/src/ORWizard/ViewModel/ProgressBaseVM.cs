@@ -41,15 +41,21 @@ namespace ORWizard.ViewModel
         /// <summary>The question asked before the run is broken off.</summary>
         protected abstract string BreakMessage { get; }
 
+        /// <summary>
+        /// A run found complete before the window is shown (the first read, made from the view's
+        /// constructor) keeps the timer going, so the window closes itself at the first tick after
+        /// it is shown.
+        /// </summary>
         private void Update()
         {
-            if (OptManager == null || IsFinished)
+            if (OptManager == null)
                 return;
-            if (ReadProgress())
-            {
+            if (!IsFinished && ReadProgress())
                 IsFinished = true;
+            if (IsFinished && (Window == null || Window.IsVisible))
+            {
                 _timer?.Stop();
-                if (Window != null && Window.IsVisible)
+                if (Window != null)
                     Window.DialogResult = true;
             }
         }

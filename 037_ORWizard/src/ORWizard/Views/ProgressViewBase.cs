@@ -9,8 +9,8 @@ using System.Windows.Shell;
 namespace ORWizard.Views
 {
     /// <summary>
-    /// What the classic and walk-forward progress windows share: the taskbar progress, the close that asks the
-    /// view model to stop, and the handlers their XAML names. (ProgressMatrixView holds the same code itself.)
+    /// What the classic, walk-forward and matrix progress windows share: the taskbar progress, the close that
+    /// asks the view model to stop, and the handlers their XAML names.
     /// </summary>
     public class ProgressViewBase : Window
     {

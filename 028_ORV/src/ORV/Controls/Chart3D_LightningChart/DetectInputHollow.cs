@@ -8,7 +8,8 @@ namespace ORV.Controls.Chart3D_LightningChart
     /// Collects the values one column of the 3D grid takes (the Y inputs found with one X input) and
     /// tells whether a value is missing between them: the steps between neighbouring values should
     /// all be the smallest one. The comparison is made on values rounded to 10 significant digits
-    /// when the data is to be normalized for this check and is not normalized already.
+    /// when the data is to be normalized for this check and is not normalized already. Values may be
+    /// added from several threads at once (the 2D chart fills it from Parallel.For).
     /// </summary>
     public class DetectInputHollow
     {
@@ -24,7 +25,9 @@ namespace ORV.Controls.Chart3D_LightningChart
 
         public void AddVal(double value)
         {
-            _values.Add(_round ? Round(value) : value);
+            double v = _round ? Round(value) : value;
+            lock (_values)
+                _values.Add(v);
         }
 
         public bool CheckIsDataContainsHollow()
