@@ -1,7 +1,10 @@
-// Declarations of the native optimizer's COM objects that the report viewer creates itself. Their
-// class ids are in no part, and Mono has no COM activation: each constructor fails as an
-// unregistered class does, and the callers report that error (see docs/readme/issue12.md).
+// Declarations of the native optimizer's COM objects that the report viewer creates itself.
+// CClassicReportContainer is the classic optimizer's results object, created by the class id that
+// 037's GUIDS gives (CClassicOptimizationResults_CLSID). The results manager's class id is in no part:
+// its constructor fails as an unregistered class does, and the caller reports that error. Mono has no
+// COM activation, so there both fail.
 using System;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using OptimizeManager.interop;
 
@@ -39,28 +42,41 @@ namespace OptimizationResultsDataProvider.interop
 
 namespace OptimizeManager.interop
 {
-    /// <summary>The native container of a classic report (.mcreport).</summary>
+    /// <summary>
+    /// The native container of a classic report (.mcreport): the classic optimizer's results object
+    /// (class id CClassicOptimizationResults_CLSID of 037's GUIDS).
+    /// </summary>
+    [ComImport, Guid("703c9bb8-2676-4a1b-ad71-30eef0c053e3"), ClassInterface(ClassInterfaceType.None)]
     public class CClassicReportContainer : IOptimizationResultsHelper, IReportContainer
     {
-        public CClassicReportContainer()
-        {
-            throw new COMException("Class not registered", NetStgNetInterop.ComErrors.REGDB_E_CLASSNOTREG);
-        }
-
-        public void GetRowCount(out uint pCount) { throw new NotSupportedException(); }
-        public void GetColumnCount(out uint pCount) { throw new NotSupportedException(); }
-        public void GetColumnCaption(uint colIndex, out string pName) { throw new NotSupportedException(); }
-        public void GetItemValue(uint rawIndex, uint colIndex, out object pValue) { throw new NotSupportedException(); }
-        public void GetInputsColumnCount(out uint count) { throw new NotSupportedException(); }
-        public void GetInputValue(uint rawIndex, uint inp_col_Index, out object pValue) { throw new NotSupportedException(); }
-        public void ApplyRowInputs(uint uRowNumber) { throw new NotSupportedException(); }
-        public void SaveResults(string file_name) { throw new NotSupportedException(); }
-        public int GetDataCompleteType() { throw new NotSupportedException(); }
-        public uint GetApplyInputsCnt() { throw new NotSupportedException(); }
-        public void GetInputForApply(uint uRowNumber, uint uInputIdx, out string input_name, out string input_value, out bool is_Fixed) { throw new NotSupportedException(); }
-        public void SaveMCReport(string file_name) { throw new NotSupportedException(); }
-        public void LoadMCReport(string file_name) { throw new NotSupportedException(); }
-        public void GetCurrentOptCriterion(out string _criterion_name, out ECriterionFunctorType _ctype) { throw new NotSupportedException(); }
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetRowCount(out uint pCount);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetColumnCount(out uint pCount);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetColumnCaption(uint colIndex, [MarshalAs(UnmanagedType.BStr)] out string pName);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetItemValue(uint rawIndex, uint colIndex, [MarshalAs(UnmanagedType.Struct)] out object pValue);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetInputsColumnCount(out uint count);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetInputValue(uint rawIndex, uint inp_col_Index, [MarshalAs(UnmanagedType.Struct)] out object pValue);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void ApplyRowInputs(uint uRowNumber);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void SaveResults([MarshalAs(UnmanagedType.BStr)] string file_name);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern int GetDataCompleteType();
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern uint GetApplyInputsCnt();
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetInputForApply(uint uRowNumber, uint uInputIdx, [MarshalAs(UnmanagedType.BStr)] out string input_name, [MarshalAs(UnmanagedType.BStr)] out string input_value, out bool is_Fixed);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void SaveMCReport([MarshalAs(UnmanagedType.BStr)] string file_name);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void LoadMCReport([MarshalAs(UnmanagedType.BStr)] string file_name);
+        [MethodImpl(MethodImplOptions.InternalCall, MethodCodeType = MethodCodeType.Runtime)]
+        public virtual extern void GetCurrentOptCriterion([MarshalAs(UnmanagedType.BStr)] out string _criterion_name, out ECriterionFunctorType _ctype);
     }
 }
 
