@@ -215,6 +215,7 @@ namespace ORWizard.Model
             {
                 NeedForecast = IsMO ? IMOOpt.NeedForecast : IWFOOpt.NeedForecast;
                 Anchored = IWFOOpt.Anchored;
+                RobustnessSettings = IOptAlgProps.OptimizationType == EOptimizationType.eOT_Matrix ? IMOOpt.RobustnessSettings : IWFOOpt.RobustnessSettings;
 
                 DateTime startTime, endTime;
                 int countBars;
@@ -420,6 +421,7 @@ namespace ORWizard.Model
                     case EOptimizationType.eOT_WalkForward:
                         if (!IsHasErrorsWFO)
                         {
+                            IWFOOpt.RobustnessSettings = RobustnessSettings;
                             IWFOOpt.Anchored = Anchored;
                             IWFOOpt.SegmentType = ByRuns ? EWFSegmentType.eWFST_NumOfRuns : EWFSegmentType.eWFST_IS_and_OOS;
                             IWFOOpt.IntervalType = ((SelectedCalcTypeIS == 0) || ByRuns) ? EWFIntervalType.eWFIT_BarsBased : EWFIntervalType.eWFIT_DateBased;
@@ -440,6 +442,7 @@ namespace ORWizard.Model
                     case EOptimizationType.eOT_Matrix:
                         if (!IsHasErrorsMORuns && !IsHasErrorsMOOOS)
                         {
+                            IMOOpt.RobustnessSettings = RobustnessSettings;
                             IMOOpt.Anchored = Anchored;
                             IMOOpt.IntervalType = ((SelectedCalcTypeIS == 0) || ByRuns) ? EWFIntervalType.eWFIT_BarsBased : EWFIntervalType.eWFIT_DateBased;
                             IMOOpt.NumOfRunsFrom = (uint)RunsNumber.StartValue;
@@ -1054,6 +1057,9 @@ namespace ORWizard.Model
                 ReCalcWFOParams();
             } 
         }
+        /// <summary>The robustness criteria the optimizer keeps (IWFOptimizer/IMOOptimizer.RobustnessSettings).</summary>
+        public string RobustnessSettings { get; set; }
+
         public bool NeedForecast
         {
             get { return _needForecast; }
@@ -1383,6 +1389,7 @@ namespace ORWizard.Model
                 if (_isMO != value)
                 {
                     _isMO = value;
+                    OnPropertyChanged(() => IsMO);
                     RunsNumber.IsRange = _isMO;
                     OutOfSample.IsRange = _isMO;
                     SendCalcSamples();

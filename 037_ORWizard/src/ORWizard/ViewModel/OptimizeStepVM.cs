@@ -28,13 +28,31 @@ namespace ORWizard.ViewModel
         private bool _isSelectWFO;
         private bool _isSelectMatrix;
         private bool _isGenetic;
+        private bool _dynamicTrading;
+        private string _forecastTime;
 
         public ObservableCollection<Input> Inputs { get; } = new ObservableCollection<Input>();
         public OptimizeWFO WFO { get; } = new OptimizeWFO();
         public OptimizeCriterionVM Criterion { get; } = new OptimizeCriterionVM();
+        public GAPropertiesVM GA { get; } = new GAPropertiesVM();
+        public RobustnessVM Robustness { get; } = new RobustnessVM();
 
-        public bool DynamicTrading { get; set; }
+        public bool DynamicTrading
+        {
+            get { return _dynamicTrading; }
+            set { _dynamicTrading = value; OnPropertyChanged(() => DynamicTrading); }
+        }
+
         public IDynamicTradingActions DynamicTradingActions { get; set; }
+
+        /// <summary>The run's expected length as the host forecasts it for dynamic trading (empty before, or when it gives none).</summary>
+        public string ForecastTime
+        {
+            get { return _forecastTime; }
+            private set { _forecastTime = value; OnPropertyChanged(() => ForecastTime); }
+        }
+
+        public ICommand ForecastCommand { get; }
 
         public ICommand NextCommand { get; }
         public ICommand BackCommand { get; }
@@ -47,6 +65,7 @@ namespace ORWizard.ViewModel
             BackCommand = new BaseCommand(() => Step--, () => Step > 0);
             RunCommand = new BaseCommand(o => Run(o as Window), () => isEnableRun);
             CancelCommand = new BaseCommand(o => Close(o as Window, false));
+            ForecastCommand = new BaseCommand(o => Forecast(o as Window), () => DynamicTradingActions != null);
         }
 
         public int Step
@@ -84,7 +103,7 @@ namespace ORWizard.ViewModel
         public bool IsSelectMatrix
         {
             get { return _isSelectMatrix; }
-            set { _isSelectMatrix = value; OnPropertyChanged(() => IsSelectMatrix); OnPropertyChanged(() => isEnableRun); }
+            set { _isSelectMatrix = value; WFO.IsMO = value; OnPropertyChanged(() => IsSelectMatrix); OnPropertyChanged(() => isEnableRun); }
         }
 
         public bool IsGenetic
@@ -118,7 +137,9 @@ namespace ORWizard.ViewModel
             }
             LoadInputs(iOptManager.SignalContainerOpt as IOptimizableSignalContainer);
             WFO.Init(ref iOptManager);
+            Robustness.Settings = WFO.RobustnessSettings;
             Criterion.Init(iOptManager as IOptCriteries);
+            GA.Init(iOptManager);
         }
 
         /// <summary>
@@ -154,7 +175,11 @@ namespace ORWizard.ViewModel
                    double.TryParse(value, NumberStyles.Float, CultureInfo.InvariantCulture, out result) ? result : 0;
         }
 
-        private void Run(Window window)
+        /// <summary>
+        /// Writes the choices to the host's objects; false when that fails or the host refuses the genetic
+        /// algorithm's parameters (their message is shown in the view).
+        /// </summary>
+        private bool Save()
         {
             try
             {
@@ -168,15 +193,37 @@ namespace ORWizard.ViewModel
                     algProps.OptAlgorithmGroup = IsGenetic ? EAlgorithmGroup.AG_Genetic : EAlgorithmGroup.AG_Brutforce;
                 }
                 if (!IsSelectOptimize)
+                {
+                    WFO.RobustnessSettings = Robustness.Settings;
                     WFO.SaveToContainer();
+                }
                 Criterion.SaveToContainer();
+                return !IsGenetic || GA.FlushAndVerify();
             }
             catch (Exception ex)
             {
                 Trace.TraceError("{0}\r{1}", ex.Message, ex.StackTrace);
-                return;
+                return false;
             }
-            Close(window, true);
+        }
+
+        private void Run(Window window)
+        {
+            if (Save())
+                Close(window, true);
+        }
+
+        /// <summary>
+        /// Dynamic trading: the host forecasts the run with the choices made so far (its window owned by the
+        /// wizard's) and gives back its length in seconds, negative for none.
+        /// </summary>
+        private void Forecast(Window window)
+        {
+            if (DynamicTradingActions == null || !Save())
+                return;
+            IntPtr hwnd = window == null ? IntPtr.Zero : new System.Windows.Interop.WindowInteropHelper(window).Handle;
+            int seconds = DynamicTradingActions.ForecastOptimizationTime((ulong)hwnd.ToInt64());
+            ForecastTime = seconds < 0 ? string.Empty : TimeSpan.FromSeconds(seconds).ToString();
         }
 
         private static void Close(Window window, bool result)
@@ -193,6 +240,8 @@ namespace ORWizard.ViewModel
             Inputs.Clear();
             WFO.Dispose();
             Criterion.Dispose();
+            GA.Dispose();
+            Robustness.Dispose();
             _optManager = null;
             DynamicTradingActions = null;
             base.Dispose();

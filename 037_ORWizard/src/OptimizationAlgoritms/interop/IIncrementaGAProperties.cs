@@ -12,6 +12,15 @@ namespace OptimizationAlgoritms.interop
   [InterfaceType(ComInterfaceType.InterfaceIsIUnknown)]
   public interface IIncrementaGAProperties : IGeneticAlgorithmProperties
   {
+    // The inherited setters come first in the vtable; a COM interface declared in .NET holds only the
+    // members it declares itself, so they are declared again here.
+    new void SetPopulationSize([In] uint _Size, [In, MarshalAs(UnmanagedType.I4)] int _lock_recalc);
+    new void SetCrossOverProbability([In] Double _Val);
+    new void SetMutationProbability([In] Double _Val);
+    new void SetConvergenceType([In]EGeneticAlgorithmConvergenceType _Val);
+    new void SetGenerationCount([In] uint _Val);
+    new void SetMinGenerationCount([In] uint _Val);
+    new void SetConvergenceRate([In] Double _Val);
     uint GetPopulationSize();
     Double GetCrossOverProbability();
     Double GetMutationProbability();
