@@ -45,12 +45,14 @@ namespace PowerLanguage.Common
             Path.Combine( Utils.RootPath, @"Microsoft.Scripting.dll" ),
             Path.Combine( Utils.RootPath, @"PLTechTypes.dll" ),
             Path.Combine( Utils.RootPath, @"PLTypes.dll" ),
+            Path.Combine( Utils.RootPath, @"ManagedStudies.dll" ),
+            Path.Combine( Utils.RootPath, @"PowerLanguage.Function.dll" ),
             Path.Combine( Utils.RootPath, @"PLUtil.dll" ),
             Path.Combine( Utils.RootPath, @"ProductPath.dll" ),
             Path.Combine( Utils.RootPath, @"PLCommon.dll" ),
             Path.Combine( Utils.RootPath, @"PLPlatform.dll" ),
-            Path.Combine( Utils.RootPath, @"Applications\IntelliSense.dll" ),
-            Path.Combine( Utils.RootPath, @"Applications\CommTask.dll" )
+            Path.Combine( Utils.RootPath, @"Applications", @"IntelliSense.dll" ),
+            Path.Combine( Utils.RootPath, @"Applications", @"CommTask.dll" )
 		};
 		public static string[] StandardAssemblies
 		{

@@ -48,14 +48,14 @@ namespace PowerLanguage.Common
         public bool IsMissingRef { get { return "CS0006" == ErrorNumber; } }
 
         /// <summary>
-        /// Returns the text between the first and last single quote, e.g. "Metadata file 'a.dll'
-        /// could not be found" gives "a.dll"; it is empty when no quote exists or the error is a
-        /// different one. With a single quote, pos1 equals pos2 and the result is an empty string.
+        /// Returns the text between the first quote and the last single quote, e.g. "Metadata file
+        /// 'a.dll' could not be found" gives "a.dll" (Mono's compiler opens the quote with '`'); it is
+        /// empty when no quote exists or the error is a different one.
         /// </summary>
         public string MissingRefFile {
             get {
                 if (IsMissingRef) {
-                    int pos1 = Error.IndexOf('\'');
+                    int pos1 = Error.IndexOfAny(new[] { '\'', '`' });
                     if (0 <= pos1) {
                         int pos2 = Error.LastIndexOf('\'');
                         if (0 <= pos2)

@@ -5,7 +5,8 @@ using System.Runtime.InteropServices;
 namespace PowerLanguage.Function
 {
     /// <summary>
-    /// Stores one result per bar in a series and computes CalcBar at most once per bar.
+    /// Stores one result per bar in a series and computes CalcBar at most once per bar, unless a
+    /// read asks again.
     /// </summary>
     public abstract class FunctionSeries<T> : FunctionObject<T>
     {
@@ -18,6 +19,13 @@ namespace PowerLanguage.Function
                 if (!m_calculating)
                 {
                     bool isNeedSaveState = false;
+                    // A second read on an already calculated bar clears the flag to force a new
+                    // calculation, with saved state recovered first.
+                    if (m_calculated)
+                    {
+                        m_calculated = false;
+                        isNeedSaveState = true;
+                    }
                     _calculate(isNeedSaveState);
                 }
                  return m_var[barsAgo];
