@@ -13,14 +13,21 @@ namespace PowerLanguage.ServerCore
     {
         internal sealed class Data
         {
-            private readonly List<string> m_sources = new List<string>();
+            private readonly Dictionary<string, IStudy> m_sources = new Dictionary<string, IStudy>();
             private readonly HashSet<string> m_asm_paths = new HashSet<string>();
 
-            public void AddSource(string _path) { m_sources.Add(_path); }
+            public void AddSource(string _path, IStudy _clone) { m_sources.Add(_path, _clone); }
             public void AddAssembly(string _path) { m_asm_paths.Add(Path.GetDirectoryName(Path.GetFullPath(_path))); }
 
-            public string[] GetSourcePaths() { return m_sources.ToArray(); }
+            public string[] GetSourcePaths() { return m_sources.Keys.ToArray(); }
             public string[] GetAsmPaths() { return m_asm_paths.ToArray(); }
+
+            /// <summary>Gives each clone the text that the protector left in its file.</summary>
+            public void ReadProtectedSources()
+            {
+                foreach (KeyValuePair<string, IStudy> source in m_sources)
+                    source.Value.Text = File.ReadAllText(source.Key);
+            }
         }
 
         /// <summary>
@@ -40,7 +47,7 @@ namespace PowerLanguage.ServerCore
                 IStudy clone = tech.Clone(tech.ID);
                 string file = Path.Combine(dir, tech.FileNameOnly);
                 File.WriteAllText(file, clone.Text ?? string.Empty);
-                _data.AddSource(file);
+                _data.AddSource(file, clone);
                 foreach (string reference in clone.References)
                     _data.AddAssembly(reference);
                 clones.Add(clone);

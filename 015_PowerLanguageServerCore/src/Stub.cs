@@ -153,6 +153,7 @@ namespace PowerLanguage.ServerCore
             // The chosen protector runs once on each cloned source file, one at a time.
             foreach (string file in clone_data.GetSourcePaths())
                 runner.Execute(_obf_name, file);
+            clone_data.ReadProtectedSources();
 
             // Returns the clones, not the studies that were passed in.
             return techs;
