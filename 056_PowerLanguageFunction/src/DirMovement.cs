@@ -3,7 +3,8 @@ namespace PowerLanguage.Function {
 /// <summary>
 /// Directional movement (Wilder): smoothed +DM, -DM and true range over Length bars give DMIPlus,
 /// DMIMinus and their index DMI; ADX smooths DMI, ADXR averages ADX with its value Length - 1 bars
-/// ago, and Volty is the smoothed true range. Call once per bar before reading the outputs.
+/// ago, and Volty is the smoothed true range. The first bar seeds the averages from a Length-bar
+/// window, as RSI does. Call once per bar before reading the outputs.
 /// </summary>
 public sealed class DirMovement : FunctionSeries<double> {
   private VariableSeries<double> m_plusdm;
@@ -42,29 +43,49 @@ public sealed class DirMovement : FunctionSeries<double> {
   }
 
   protected override double CalcBar() {
-    bool first = Bars.CurrentBar == 1;
-    double plusdm = 0, minusdm = 0, tr;
-    if (first) {
-      tr = PriceH[0] - PriceL[0];
+    int bar = Bars.CurrentBar;
+    if (bar == 1) {
+      // Wilder's seed: the averages over the Length bars up to this one, so the prices must reach
+      // back Length bars from here.
+      double plusdm = 0, minusdm = 0, tr = 0;
+      for (int i = 0; i < Length; i++) {
+        plusdm += PlusDM(i);
+        minusdm += MinusDM(i);
+        tr += TrueRange(i);
+      }
+      m_plusdm.Value = plusdm / Length;
+      m_minusdm.Value = minusdm / Length;
+      m_tr.Value = tr / Length;
     } else {
-      double up = PriceH[0] - PriceH[1];
-      double down = PriceL[1] - PriceL[0];
-      if (up > down && up > 0) plusdm = up;
-      if (down > up && down > 0) minusdm = down;
-      tr = PublicFunctions.Max(PriceH[0], PriceC[1]) - PublicFunctions.Min(PriceL[0], PriceC[1]);
+      m_plusdm.Value = m_plusdm[1] + (PlusDM(0) - m_plusdm[1]) / Length;
+      m_minusdm.Value = m_minusdm[1] + (MinusDM(0) - m_minusdm[1]) / Length;
+      m_tr.Value = m_tr[1] + (TrueRange(0) - m_tr[1]) / Length;
     }
-    m_plusdm.Value = first ? plusdm : m_plusdm[1] + (plusdm - m_plusdm[1]) / Length;
-    m_minusdm.Value = first ? minusdm : m_minusdm[1] + (minusdm - m_minusdm[1]) / Length;
-    m_tr.Value = first ? tr : m_tr[1] + (tr - m_tr[1]) / Length;
 
     m_dmiplus.Value = m_tr.Value > 0 ? 100 * m_plusdm.Value / m_tr.Value : 0;
     m_dmiminus.Value = m_tr.Value > 0 ? 100 * m_minusdm.Value / m_tr.Value : 0;
     double sum = m_dmiplus.Value + m_dmiminus.Value;
     m_dmi.Value = sum > 0 ? 100 * System.Math.Abs(m_dmiplus.Value - m_dmiminus.Value) / sum : 0;
 
-    m_adx.Value = first ? m_dmi.Value : m_adx[1] + (m_dmi.Value - m_adx[1]) / Length;
+    // ADX is the mean of the DX values so far until there are Length of them (Wilder's first
+    // ADX), then smoothed as the other averages.
+    m_adx.Value = bar == 1 ? m_dmi.Value : m_adx[1] + (m_dmi.Value - m_adx[1]) / System.Math.Min(bar, Length);
     m_adxr.Value = Bars.CurrentBar >= Length ? (m_adx.Value + m_adx[Length - 1]) / 2 : m_adx.Value;
     return m_adx.Value;
+  }
+
+  private double PlusDM(int barsAgo) {
+    double up = PriceH[barsAgo] - PriceH[barsAgo + 1];
+    return up > PriceL[barsAgo + 1] - PriceL[barsAgo] && up > 0 ? up : 0;
+  }
+
+  private double MinusDM(int barsAgo) {
+    double down = PriceL[barsAgo + 1] - PriceL[barsAgo];
+    return down > PriceH[barsAgo] - PriceH[barsAgo + 1] && down > 0 ? down : 0;
+  }
+
+  private double TrueRange(int barsAgo) {
+    return PublicFunctions.Max(PriceH[barsAgo], PriceC[barsAgo + 1]) - PublicFunctions.Min(PriceL[barsAgo], PriceC[barsAgo + 1]);
   }
 }
 

@@ -17,12 +17,14 @@ namespace StudyFunctions.Tests
         protected override void StartCalc() { OnStart(); }
     }
 
-    /// <summary>A series function that counts its calculations.</summary>
+    /// <summary>A series function that counts its calculations, and the bars in a variable of its own.</summary>
     internal sealed class Counter : FunctionSeries<int>
     {
         public int Calls;
+        private VariableObject<int> m_bars;
         public Counter(CStudyControl master) : base(master) { }
-        protected override int CalcBar() { return ++Calls; }
+        protected override void Create() { m_bars = new VariableObject<int>(this); }
+        protected override int CalcBar() { Calls++; return ++m_bars.Value; }
     }
 
     public class FunctionsTests
@@ -69,19 +71,24 @@ namespace StudyFunctions.Tests
         }
 
         [Fact]
-        public void ADX_reads_the_smoothed_history_of_DirMovement()
+        public void ADX_seeds_from_a_Length_bar_window_and_averages_the_first_Length_DX_as_Wilder()
         {
-            // A steady rise: +DM 1 and -DM 0 on every bar, so DX is 100 from the second bar and
-            // ADX climbs by a fifth of the rest each bar.
-            var rising = Bars(Enumerable.Range(0, 5).Select(i => new double[] { 10 + i, 11 + i, 10 + i, 11 + i }).ToArray());
+            // High, low, close. With length 3 the first bar calculated is the fourth: the seed
+            // window's +DM 1, 1, 0, -DM 0, 0, 1, true range 2, 3, 3 average to 2/3, 1/3, 8/3,
+            // so +DI 25, -DI 12.5 and DX 100/3. Then +DM, -DM, TR: 2, 0, 4 give 10/9, 2/9, 28/9
+            // and DX 200/3; 0, 3, 5 give 20/27, 31/27, 101/27 and DX 1100/51. ADX is the mean of
+            // the DX so far (100/3, 50), then of the first three, 6200/153; the next bar (0, 0, 4)
+            // gives DX 1100/51 again, smoothed into ADX 6200/153 + (1100/51 - 6200/153) / 3 = 15700/459.
+            var bars = Bars(new double[] { 9, 10, 8, 9 }, new double[] { 10, 11, 9, 10 }, new double[] { 11, 12, 9, 11 },
+                new double[] { 9, 11, 8, 9 }, new double[] { 12, 13, 10, 12 }, new double[] { 8, 12, 7, 8 }, new double[] { 11, 12, 9, 11 });
             ADX adx = null;
             var study = new Study();
             study.OnCreate = s => adx = new ADX(s);
-            study.OnStart = () => adx.Length = 5;
+            study.OnStart = () => adx.Length = 3;
 
-            var values = Run(rising, 0, study, () => adx[0]);
+            var values = Run(bars, 3, study, () => adx[0]);
 
-            Assert.Equal(new[] { 0, 20, 36, 48.8, 59.04 }, values.Select(v => Math.Round(v, 6)));
+            Assert.Equal(new[] { 100.0 / 3, 50, 6200.0 / 153, 15700.0 / 459 }.Select(v => Math.Round(v, 9)), values.Select(v => Math.Round(v, 9)));
         }
 
         [Fact]
@@ -147,7 +154,7 @@ namespace StudyFunctions.Tests
         }
 
         [Fact]
-        public void FunctionSeries_calculates_each_bar_once_read_or_not()
+        public void FunctionSeries_calculates_again_on_a_second_read_of_a_bar_from_the_state_the_bar_found()
         {
             Counter counter = null;
             var study = new Study();
@@ -157,7 +164,7 @@ namespace StudyFunctions.Tests
             // Read three times on even bars, not at all on odd ones.
             var values = Run(Closes(1, 2, 3, 4), 0, study, () => ++bar % 2 == 0 ? Enumerable.Range(0, 3).Sum(i => counter[0]) : 0);
 
-            Assert.Equal(4, counter.Calls);
+            Assert.Equal(8, counter.Calls);
             Assert.Equal(new[] { 0, 6, 0, 12 }, values);
             Assert.Equal(3, counter[1]);
         }
