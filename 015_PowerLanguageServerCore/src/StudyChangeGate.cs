@@ -55,9 +55,13 @@ namespace PowerLanguage.ServerCore
             Interlocked.Decrement(ref m_locks);
         }
 
+        /// <summary>
+        /// The watcher reports after the fact: a file that is gone by then (the server deleted the
+        /// study meanwhile) is not taken in, or the study would come back empty.
+        /// </summary>
         private void _on_file(StudyCallback _callback, string _path)
         {
-            if (0 < m_locks)
+            if (0 < m_locks || !File.Exists(_path))
                 return;
             _notify(_callback, _path);
         }

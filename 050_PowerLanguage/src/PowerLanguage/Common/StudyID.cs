@@ -119,7 +119,7 @@ namespace PowerLanguage.Common {
 		#endregion
 		public string FileName(StudyLanguage _lang)
 		{
-			return Utils.TechSrcFilesDataPath + @"\" + FileNameOnly(_lang);
+			return Utils.TechSrcFilesDataPath + Path.DirectorySeparatorChar + FileNameOnly(_lang);
 		}
 		public string FileNameOnly(StudyLanguage _lang)
 		{
