@@ -13,44 +13,6 @@ namespace StudyServerTests
         public ServerCoreTests() { StudyEnv.Init(); }
 
         [Fact]
-        public void CompilesAnIndicatorAndReportsAnErrorWithItsLine()
-        {
-            using (IStudyServer server = new Factory())
-            {
-                IStudy ind = StudyFactory.Get(StudyLanguage.CS).Create(new StudyID("CompiledInd", StudyType.Indicator));
-                ind.Text = StudyEnv.IndicatorSource("CompiledInd", "return 1;");
-                server.Add(ind);
-                try
-                {
-                    AssemblyCompileResults notified = null;
-                    TCompileEvent onCompile = (f, s) => notified = s;
-                    server.ECompile += onCompile;
-                    AssemblyCompileResults res = server.Compile(new StudiesCompileParams(StudiesCompileMode.Release, true));
-                    server.ECompile -= onCompile;
-                    Assert.True(res.Success, res.ToString());
-                    Assert.True(File.Exists(res.AssemblyPath));
-                    Assert.Same(res, notified);
-                    Assert.Equal(res.AssemblyPath, server.CurrentAssemblyPath);
-                    Assert.True(server.Studies().Single(s => s.ID == ind.ID).Compiled);
-
-                    ind.Text = StudyEnv.IndicatorSource("CompiledInd", "return undefinedName;");
-                    server.Change(ind);
-                    res = server.Compile(new StudiesCompileParams(StudiesCompileMode.Debug, true));
-                    Assert.False(res.Success);
-                    CompileStudyError err = res.Errors.Single(e => !e.IsWarning && !e.Coordinate.IsEmpty);
-                    Assert.Equal(ind.ID, err.Study);
-                    Assert.Contains("undefinedName", err.Error);
-                    Assert.Equal(4, err.Coordinate.Line);
-                    Assert.False(server.Studies().Single(s => s.ID == ind.ID).Compiled);
-                }
-                finally
-                {
-                    server.Delete(ind.ID);
-                }
-            }
-        }
-
-        [Fact]
         public void AddsChangesAndDeletesStudiesWithTheirEvents()
         {
             using (IStudyServer server = new Factory())

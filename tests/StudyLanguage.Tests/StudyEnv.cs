@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom.Compiler;
 using System.IO;
 using Microsoft.Win32;
 using PowerLanguage.Common;
@@ -10,9 +9,8 @@ using Xunit;
 namespace StudyServerTests
 {
     /// <summary>
-    /// Points the studies folder (the UserDataDirectory setting) at a fresh temporary folder, and puts
-    /// an empty library wherever the study compiler's standard references name a platform assembly that
-    /// the tests don't have (the study API, IntelliSense, ...).
+    /// Points the studies folder (the UserDataDirectory setting) at a fresh temporary folder, and
+    /// finds the product's bin/ folder, where the study server program runs from as built.
     /// </summary>
     internal static class StudyEnv
     {
@@ -20,13 +18,30 @@ namespace StudyServerTests
 
         public static string Dir { get; private set; }
 
-        /// <summary>Sets the studies folder setting to Dir until disposed, then puts the user's one back.</summary>
-        public static IDisposable UseStudiesFolder()
+        /// <summary>The bin/ folder at the repository's root (the tests build into their own).</summary>
+        public static readonly string BinDir = Path.GetFullPath(Path.Combine(
+            Path.GetDirectoryName(typeof(StudyEnv).Assembly.Location), "..", "..", "..", "bin"));
+
+        /// <summary>Sets the studies folder setting to _dir until disposed, then puts the user's one back.</summary>
+        public static IDisposable UseStudiesFolder(string _dir = null)
         {
-            string key = @"HKEY_CURRENT_USER\" + ProductPathInfo.ProductPathInfo.RegisterPath;
-            object old = Registry.GetValue(key, "UserDataDirectory", null);
-            Registry.SetValue(key, "UserDataDirectory", Dir);
-            return new Restore(() => Registry.SetValue(key, "UserDataDirectory", old ?? string.Empty));
+            object old = Registry.GetValue(@"HKEY_CURRENT_USER\" + ProductPathInfo.ProductPathInfo.RegisterPath, "UserDataDirectory", null);
+            SetStudiesFolder(_dir ?? Dir);
+            return new Restore(() => SetStudiesFolder(old ?? string.Empty));
+        }
+
+        /// <summary>
+        /// Set as Utils reads it, and written through to the file at once (Mono keeps the key under
+        /// the other spelling apart and saves it later), so a server program started next reads it too.
+        /// </summary>
+        private static void SetStudiesFolder(object _value)
+        {
+            Registry.SetValue(@"HKEY_CURRENT_USER\" + ProductPathInfo.ProductPathInfo.RegisterPath, "UserDataDirectory", _value);
+            using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ProductPathInfo.ProductPathInfo.RegisterPath))
+            {
+                key.SetValue("UserDataDirectory", _value);
+                key.Flush();
+            }
         }
 
         private sealed class Restore : IDisposable
@@ -40,25 +55,22 @@ namespace StudyServerTests
         {
             if (s_ready) return;
             s_ready = true;
-            Dir = Path.Combine(Path.GetTempPath(), "studies-" + Guid.NewGuid().ToString("N"));
-            Directory.CreateDirectory(Dir);
+            Dir = NewFolder();
             using (UseStudiesFolder())
                 Assert.StartsWith(Dir, Utils.CommonAppDataPath); // Utils takes the folder once
-            foreach (string asm in CSCompiler.StandardAssemblies)
-            {
-                if (!Path.IsPathRooted(asm) || File.Exists(asm)) continue;
-                Directory.CreateDirectory(Path.GetDirectoryName(asm));
-                var results = new Microsoft.CSharp.CSharpCodeProvider().CompileAssemblyFromSource(
-                    new CompilerParameters { OutputAssembly = asm, CompilerOptions = "/target:library" }, "class Empty {}");
-                Assert.False(results.Errors.HasErrors);
-            }
         }
 
-        /// <summary>A C# indicator; with a base class of the study API's full name, as the verifier asks.</summary>
+        public static string NewFolder()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "studies-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        /// <summary>A C# indicator of the study API, with a method that holds the body.</summary>
         public static string IndicatorSource(string name, string body)
         {
             return "namespace PowerLanguage.Indicator {\n" +
-                   "  public abstract class IndicatorObject { }\n" +
                    "  public class " + name + " : IndicatorObject {\n" +
                    "    public int Calc() { " + body + " }\n" +
                    "  }\n" +
