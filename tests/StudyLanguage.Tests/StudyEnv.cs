@@ -25,21 +25,37 @@ namespace StudyServerTests
         /// <summary>Sets the studies folder setting to _dir until disposed, then puts the user's one back.</summary>
         public static IDisposable UseStudiesFolder(string _dir = null)
         {
-            object old = Registry.GetValue(@"HKEY_CURRENT_USER\" + ProductPathInfo.ProductPathInfo.RegisterPath, "UserDataDirectory", null);
-            SetStudiesFolder(_dir ?? Dir);
+            object old = SetStudiesFolder(_dir ?? Dir);
             return new Restore(() => SetStudiesFolder(old ?? string.Empty));
         }
 
         /// <summary>
-        /// Set as Utils reads it, and written through to the file at once (Mono keeps the key under
-        /// the other spelling apart and saves it later), so a server program started next reads it too.
+        /// Mono keeps a view of the registry per domain and writes all values of a key back from it, so
+        /// the setting is written in a throwaway domain that reads the key fresh and writes it through at
+        /// once: other programs' values of the key stay as they are, and a server program started next
+        /// reads the setting. Returns the value it replaced.
         /// </summary>
-        private static void SetStudiesFolder(object _value)
+        private static object SetStudiesFolder(object _value)
         {
-            Registry.SetValue(@"HKEY_CURRENT_USER\" + ProductPathInfo.ProductPathInfo.RegisterPath, "UserDataDirectory", _value);
+            AppDomain domain = AppDomain.CreateDomain("registry", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(StudyEnv).Assembly.Location) });
+            try
+            {
+                domain.SetData("value", _value);
+                domain.DoCallBack(WriteStudiesFolder);
+                return domain.GetData("old");
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+            }
+        }
+
+        private static void WriteStudiesFolder()
+        {
             using (RegistryKey key = Registry.CurrentUser.CreateSubKey(ProductPathInfo.ProductPathInfo.RegisterPath))
             {
-                key.SetValue("UserDataDirectory", _value);
+                AppDomain.CurrentDomain.SetData("old", key.GetValue("UserDataDirectory"));
+                key.SetValue("UserDataDirectory", AppDomain.CurrentDomain.GetData("value"));
                 key.Flush();
             }
         }
