@@ -60,7 +60,7 @@ namespace HistoryLoader.Tests
         public void TaskMissingFromTheStoreIsRefused()
         {
             string trace = Run("NoSuchTask");
-            Assert.Contains("Message Center [Error]", trace);
+            Assert.Contains("NoSuchTask", trace.Substring(trace.IndexOf("Message Center [Error]")));
             Assert.DoesNotContain("Task found", trace);
         }
 

@@ -50,6 +50,25 @@ namespace HistoryLoader.Tests
         }
 
         [Fact]
+        public void DefaultNameOfANewTaskSkipsTheNamesOfTasksThatExist()
+        {
+            var manager = new HlTaskManager();
+            string format = HistoryLoaderDialogs.Properties.Resources.SchedulerModelView__DefTaskName;
+            string taken = string.Format(format, manager.CurrentTasks.Count + 1);
+            manager.AddTask(TaskStoreTests.NewTask(taken));
+            try
+            {
+                var name = System.Threading.Tasks.Task.Run(() => manager.FreeDefaultTaskName());
+                Assert.True(name.Wait(10000));
+                Assert.Equal(string.Format(format, manager.CurrentTasks.Count + 1), name.Result);
+            }
+            finally
+            {
+                manager.RemoveTask(taken);
+            }
+        }
+
+        [Fact]
         public void TaskSavedActiveButNotRegisteredIsShownInactive()
         {
             var store = new HlTaskSettingsManager();

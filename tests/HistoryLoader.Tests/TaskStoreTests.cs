@@ -67,6 +67,19 @@ namespace HistoryLoader.Tests
         }
 
         [Fact]
+        public void SaveWritesTheReportThatListsEachTaskWithItsInstruments()
+        {
+            var store = new HlTaskSettingsManager();
+            store.Load();
+            store.AddTask(NewTask("Report test"));
+            store.Save();
+
+            string report = File.ReadAllText(HLUtils.GetLogsPath() + "\\ScheduledTasks.txt");
+            Assert.Contains("Report test", report);
+            Assert.Contains("ES Feed CME Futures", report);
+        }
+
+        [Fact]
         public void LoadFromAFileMergesOnlyAsAsked()
         {
             var path = Path.Combine(Path.GetTempPath(), "hl-tasks-" + Guid.NewGuid().ToString("N") + ".bin");

@@ -535,16 +535,8 @@ namespace HistoryLoaderDialogs
                 return new BaseCommand(
                     wnd =>
                     {
-                        // The search for a free default name starts at the current job count. For
-                        // example, with 3 jobs it tries index 3, then 4, and so on, until the
-                        // space-less form of the name is not already used.
-                        ushort i = (ushort)UsedNames.Length;
-                        // The used-name test compares against the resource format with its spaces
-                        // removed, but the name given to the dialog below keeps the spaces.
-                        while (UsedNames.Contains(string.Format(Properties.Resources.SchedulerModelView__DefTaskName.Replace(" ", ""), i)))
-                            i++;
                         var nt = new HlEditTaskModelView(wnd is Window ? new System.Windows.Interop.WindowInteropHelper(wnd as Window).Handle.ToInt64() : 0) { SymbolList = SymbolList };
-                        nt.MVTaskName = string.Format(Properties.Resources.SchedulerModelView__DefTaskName, i);
+                        nt.MVTaskName = m_tasks.FreeDefaultTaskName();
                         nt.NamesInUse(UsedNames);
                         var editTaskWnd = new Windows.EditTaskWnd(wnd);
                         editTaskWnd.DataContext = nt;

@@ -98,6 +98,19 @@ namespace HistoryLoaderDialogs
         {
             return m_settings.GetTask(taskName);
         }
+
+        /// <summary>
+        /// The name a new job is offered. The search starts at the current job count: with 3 jobs
+        /// it tries index 3, then 4, and so on, until the space-less form of the name is not a
+        /// job's key. The name returned keeps the spaces.
+        /// </summary>
+        public string FreeDefaultTaskName()
+        {
+            ushort i = (ushort)CurrentTasks.Count;
+            while (CurrentTasks.ContainsKey(string.Format(Properties.Resources.SchedulerModelView__DefTaskName.Replace(" ", ""), i)))
+                i++;
+            return string.Format(Properties.Resources.SchedulerModelView__DefTaskName, i);
+        }
         #endregion public
 
         private void RemoveFromScheduler(String name)

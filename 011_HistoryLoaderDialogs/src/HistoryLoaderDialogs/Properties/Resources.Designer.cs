@@ -390,7 +390,7 @@ namespace HistoryLoaderDialogs.Properties {
         }
         
         /// <summary>
-        ///   Ищет локализованную строку, похожую на Задание по умолчанию.
+        ///   Ищет локализованную строку, похожую на Задание по умолчанию {0}.
         /// </summary>
         public static string SchedulerModelView__DefTaskName {
             get {

@@ -7,7 +7,7 @@ namespace FlexRenko.Properties
     internal static class Resources
     {
         internal static string Description { get { return "Renko bars with a box size in points, percent or fixed price, trend and reversal offsets, wicks and phantom bars"; } }
-        internal static string Vendor { get { return ""; } }
+        internal static string Vendor { get { return "Vendor"; } }
         internal static string LocalName { get { return "FlexRenko"; } }
         internal static string Close { get { return "Close"; } }
         internal static string OHLC { get { return "OHLC"; } }
