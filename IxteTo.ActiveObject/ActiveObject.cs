@@ -49,7 +49,13 @@ namespace IxteTo.ActiveObject
 
 		public virtual void Start() { }
 
+		/// <summary>
+		/// Ends the work: what is queued still runs. Stop waits for the thread at most this long, so a piece of
+		/// work that waits on the stopping thread (an Invoke to the UI that is exiting) cannot hang the exit.
+		/// </summary>
 		public abstract void Stop();
+
+		protected static readonly TimeSpan StopTimeout = TimeSpan.FromSeconds(5);
 
 		public void Dispose()
 		{
@@ -97,7 +103,7 @@ namespace IxteTo.ActiveObject
 				Monitor.Pulse(m_queue);
 			}
 			if (Thread.CurrentThread != m_thread)
-				m_thread.Join();
+				m_thread.Join(StopTimeout);
 		}
 
 		private void Run()
@@ -156,7 +162,7 @@ namespace IxteTo.ActiveObject
 			else
 			{
 				m_window.BeginInvoke(new MethodInvoker(((Form)m_window).Close));
-				m_thread.Join();
+				m_thread.Join(StopTimeout);
 			}
 		}
 

@@ -131,6 +131,7 @@ namespace DormeMex {
             // Copy is registered plainly, while the other items are registered as conditional
             // commands.
             hotkeysMenuUpdatable.RegisterItem(copyToolStripMenuItem, UICommandID.CopyByHotkey);
+            hotkeysMenuUpdatable.RegisterConditionalCommandItem(deleteToolStripMenuItem, UICommandID.DeleteByHotkey);
             hotkeysMenuUpdatable.RegisterConditionalCommandItem(pasteToolStripMenuItem, UICommandID.PasteByHotkey);
             hotkeysMenuUpdatable.RegisterConditionalCommandItem(selectAllStToolStripMenuItem, UICommandID.GridSelectAllStrategySymbols);
             hotkeysMenuUpdatable.RegisterConditionalCommandItem(goToFirstStrategyRowToolStripMenuItem, UICommandID.GoToFirstStrategyRow);

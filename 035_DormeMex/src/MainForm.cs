@@ -164,29 +164,33 @@ namespace DormeMex
 
         private void BuildMenu()
         {
+            const Mode all = Mode.CurrentMode_All, original = Mode.Original, running = Mode.RT | Mode.AT;
             mainMenuUpdatable = new MenuUpdatable(Environment, Commands, mainMenu, EUIElementType.eUIMenu);
             ToolStripMenuItem file = Menu("&File",
-                Item("&New", UICommandID.NewPortfolio), Item("&Open...", UICommandID.LoadPortfolio),
-                Item("&Save", UICommandID.SavePortfolio), Item("Save &As...", UICommandID.SavePortfolioAs),
-                recentMenu, Item("E&xit", UICommandID.ExitApp));
-            Menu("&View", Item("Strategies", UICommandID.ViewStrategyTree), Item("Symbol List", UICommandID.ViewSymbolList),
-                Item("Data Range", UICommandID.ViewDataRange), Item("Portfolio Settings", UICommandID.ViewPortfolioSettings),
-                Item("RT Progress", UICommandID.ViewRTProgress), Item("Performance Graph", UICommandID.ViewPortfolioGraph));
-            Menu("&Strategy", Item("&Add Strategy", UICommandID.AddStrategy), Item("&Remove Strategy", UICommandID.RemoveStrategy),
-                Item("Check All", UICommandID.CheckAllStrategies), Item("Uncheck All", UICommandID.UncheckAllStrategies),
-                Item("Paste CSV", UICommandID.PasteAllCSV));
-            Menu("&Run", Item("&Backtest", UICommandID.BackTest), Item("&Real-Time Backtest", UICommandID.RTBackTest),
-                Item("&Auto Trade", UICommandID.AutoTrade), Item("&Finish", UICommandID.FinishRT));
-            Menu("&Tools", Item("&Preferences...", UICommandID.Preferences), Item("Restart with Defaults", UICommandID.RestartWithDefault));
-            Menu("&Help", Item("&About", UICommandID.HelpAbout));
+                Item("&New", UICommandID.NewPortfolio, original), Item("&Open...", UICommandID.LoadPortfolio, original),
+                Item("&Save", UICommandID.SavePortfolio, all), Item("Save &As...", UICommandID.SavePortfolioAs, all),
+                recentMenu, Item("E&xit", UICommandID.ExitApp, all));
+            Menu("&View", Item("Strategies", UICommandID.ViewStrategyTree, all), Item("Symbol List", UICommandID.ViewSymbolList, all),
+                Item("Data Range", UICommandID.ViewDataRange, all), Item("Portfolio Settings", UICommandID.ViewPortfolioSettings, all),
+                Item("RT Progress", UICommandID.ViewRTProgress, running), Item("Performance Graph", UICommandID.ViewPortfolioGraph, running));
+            Menu("&Strategy", Item("&Add Strategy", UICommandID.AddStrategy, original), Item("&Remove Strategy", UICommandID.RemoveStrategy, original),
+                Item("Check All", UICommandID.CheckAllStrategies, original), Item("Uncheck All", UICommandID.UncheckAllStrategies, original),
+                Item("Paste CSV", UICommandID.PasteAllCSV, original));
+            Menu("&Run", Item("&Backtest", UICommandID.BackTest, original), Item("&Real-Time Backtest", UICommandID.RTBackTest, original),
+                Item("&Auto Trade", UICommandID.AutoTrade, original), Item("&Finish", UICommandID.FinishRT, running));
+            Menu("&Tools", Item("&Preferences...", UICommandID.Preferences, all), Item("Restart with Defaults", UICommandID.RestartWithDefault, all));
+            Menu("&Help", Item("&About", UICommandID.HelpAbout, all));
             UpdateRecentMenu();
         }
 
-
-        private ToolStripMenuItem Item(string _text, UICommandID _id)
+        /// <summary>
+        /// An item of the modes its command serves; its state is read again each time the menu opens, as some
+        /// commands (the clipboard's, the mode's) announce no change.
+        /// </summary>
+        private ToolStripMenuItem Item(string _text, UICommandID _id, Mode _modes)
         {
             ToolStripMenuItem i = new ToolStripMenuItem(_text);
-            mainMenuUpdatable.RegisterItem(i, _id);
+            mainMenuUpdatable.RegisterItemUpdateOnShow(i, _id, _modes);
             return i;
         }
 

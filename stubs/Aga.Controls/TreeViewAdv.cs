@@ -63,6 +63,7 @@ namespace Aga.Controls.Tree
             Controls.Add(_view);
             _view.AfterSelect += (s, e) => SelectFromView(e.Node, ModifierKeys);
             _view.NodeMouseDoubleClick += (s, e) => NodeMouseDoubleClick?.Invoke(this, new TreeNodeAdvMouseEventArgs(e) { Node = (TreeNodeAdv)e.Node.Tag });
+            _view.MouseDown += (s, e) => SelectForContextMenu(e);
             _view.MouseUp += (s, e) => OnMouseUp(e);
             _view.MouseClick += (s, e) => OnMouseClick(e);
             _view.KeyDown += (s, e) => OnKeyDown(e);
@@ -76,6 +77,9 @@ namespace Aga.Controls.Tree
                 if (e.Label != null && TextBox != null) TextBox.ApplyLabel((TreeNodeAdv)e.Node.Tag, e.Label);
             };
         }
+
+        /// <summary>The tree has the focus while its inner view or the view's label editor has it.</summary>
+        public override bool Focused { get { return ContainsFocus; } }
 
         private NodeTextBox TextBox { get { return NodeControls.OfType<NodeTextBox>().FirstOrDefault(); } }
 
@@ -171,6 +175,15 @@ namespace Aga.Controls.Tree
             if (!selection.Contains(adv) && (selection.Count == 0 || IsSelectionAllowedForNode(adv))) selection.Add(adv);
             if (!multi) SelectionStart = adv;
             OnSelectionChanged();
+        }
+
+        /// <summary>A right click on a node outside the selection selects that node, so its context menu acts on it.</summary>
+        private void SelectForContextMenu(MouseEventArgs e)
+        {
+            TreeNode hit = e.Button == MouseButtons.Right ? _view.GetNodeAt(e.X, e.Y) : null;
+            if (hit == null || selection.Contains((TreeNodeAdv)hit.Tag)) return;
+            if (_view.SelectedNode == hit) SelectFromView(hit, ModifierKeys);
+            else _view.SelectedNode = hit;
         }
 
         private void UpdateDropPosition(DragEventArgs e)

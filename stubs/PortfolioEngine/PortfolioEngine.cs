@@ -1,10 +1,14 @@
 // Stand-in for the native host's portfolio engine (the portfolio manager behind IPortfolioManager).
 // It keeps a portfolio in memory: strategies, their symbol grids and signals, the portfolio and
-// symbol settings, and serialises them for the workspace file. Its commands edit that portfolio;
-// the calculation commands (backtest, real time, auto-trade, optimisation) only announce their start
-// and end, as no calculation engine is rebuilt here. In real time and auto-trading it lists the
-// enabled strategies with their tradeable symbols, which can be paused and closed; their performance
-// stays as it is set.
+// symbol settings, and serialises them for the workspace file. Its commands edit that portfolio at the
+// environment's current selection (insert, format, move and remove instruments and grid rows; add, edit
+// and remove signals; clone, copy and paste strategies; copy and paste grid cells), asking for an
+// instrument or a signal in a plain dialog of its own where the host shows its own. Each edit, also one
+// made through the portfolio's interfaces (a grid cell, a strategy's name or check), is announced with
+// the event the views listen for. The calculation commands (backtest, real time, auto-trade,
+// optimisation) only announce their start and end, as no calculation engine is rebuilt here. In real
+// time and auto-trading it lists the enabled strategies with their tradeable symbols, which can be
+// paused and closed; their performance stays as it is set.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -67,6 +71,8 @@ namespace PortfolioEngine
     {
         public const int Columns = 11;
         private readonly List<Instrument[]> m_rows = new List<Instrument[]>();
+        /// <summary>The strategy whose grid this is, which announces its changes.</summary>
+        [NonSerialized] internal StrategyData Owner;
 
         public SymbolsGrid() { Normalize(); }
 
@@ -79,7 +85,48 @@ namespace PortfolioEngine
         public void DeleteSymbolRow(int row)
         {
             if (row >= 0 && row < m_rows.Count - 1)
+            {
                 m_rows.RemoveAt(row);
+                Changed(row, GridRC.End);
+            }
+        }
+
+        /// <summary>Inserts a row before _row (the last row appends) with _tradeable in its first cell.</summary>
+        internal void InsertRow(int row, Instrument _tradeable)
+        {
+            Instrument[] r = new Instrument[Columns];
+            r[0] = _tradeable;
+            m_rows.Insert(Math.Min(Math.Max(row, 0), m_rows.Count - 1), r);
+            Normalize();
+        }
+
+        /// <summary>Swaps a row with its neighbour; the kept empty last row does not move.</summary>
+        internal bool MoveRow(int row, int _by)
+        {
+            int to = row + _by;
+            if (row < 0 || to < 0 || row >= m_rows.Count - 1 || to >= m_rows.Count - 1)
+                return false;
+            Instrument[] r = m_rows[row];
+            m_rows[row] = m_rows[to];
+            m_rows[to] = r;
+            return true;
+        }
+
+        /// <summary>Sets a cell without announcing it; an edit of several cells announces once.</summary>
+        internal void Put(int row, int column, Instrument value)
+        {
+            m_rows[row][column] = value;
+            Normalize();
+        }
+
+        /// <summary>Announces a change from _row on (GridContentChange).</summary>
+        internal void Changed(int row, int column)
+        {
+            if (Owner != null && Owner.Owner != null)
+            {
+                int id = Owner.Owner.Data.Strategies.IndexOf(Owner);
+                Owner.Owner.Announce(EventsID.GridContentChange, new GridRangeOwned(id, new GridRange(new GridRC(row, column), new GridRC(GridRC.End, GridRC.End))));
+            }
         }
 
         private void Normalize()
@@ -99,8 +146,8 @@ namespace PortfolioEngine
 
         private void Set(int row, int column, Instrument value)
         {
-            m_rows[row][column] = value;
-            Normalize();
+            Put(row, column, value);
+            Changed(row, column);
         }
     }
 
@@ -108,6 +155,19 @@ namespace PortfolioEngine
     public class StrategyData : IPortfolioStrategy, ISignalsCollection, IStrategyProperties
     {
         public StrategyData(string _name) { Name = _name; }
+
+        /// <summary>The portfolio manager the strategy is in, which announces its changes.</summary>
+        [NonSerialized] internal PortfolioManager Owner;
+
+        /// <summary>A rename through the portfolio is announced (StrategyNameChanged), as is a check (StrategyChange).</summary>
+        string IPortfolioStrategy.Name { get { return Name; } set { Name = value; Announce(EventsID.StrategyNameChanged); } }
+        bool IPortfolioStrategy.Enabled { get { return Enabled; } set { Enabled = value; Announce(EventsID.StrategyChange); } }
+
+        internal void Announce(EventsID _id)
+        {
+            if (Owner != null)
+                Owner.Announce(_id, new StrategyChangeInfo(Owner.Data.Strategies.IndexOf(this), ChangeType.Change));
+        }
 
         public string Name { get; set; }
         public int NameLength { get { return 128; } }
@@ -169,7 +229,20 @@ namespace PortfolioEngine
         {
             m_env = _env;
             Data = _data;
+            foreach (StrategyData s in Data.Strategies)
+                Adopt(s);
             m_commands = new EngineCommands(_env, this);
+        }
+
+        private void Adopt(StrategyData _s)
+        {
+            _s.Owner = this;
+            _s.SymbolsGrid.Owner = _s;
+        }
+
+        internal void Announce(EventsID _id, object _data)
+        {
+            m_env.EventsGenerators.GetGenerator(_id).Generate(_data);
         }
 
         public PortfolioData Data { get; private set; }
@@ -225,10 +298,15 @@ namespace PortfolioEngine
         /// <summary>Adds a strategy at the end and announces it (StrategiesCollectionChange).</summary>
         public IPortfolioStrategy AddStrategy(string name)
         {
-            StrategyData s = new StrategyData(name);
-            Data.Strategies.Add(s);
-            m_env.EventsGenerators.GetGenerator(EventsID.StrategiesCollectionChange).Generate(new StrategyChangeInfo(Data.Strategies.Count - 1, ChangeType.Insert));
-            return s;
+            return InsertStrategy(Data.Strategies.Count, new StrategyData(name));
+        }
+
+        private StrategyData InsertStrategy(int _index, StrategyData _s)
+        {
+            Adopt(_s);
+            Data.Strategies.Insert(_index, _s);
+            Announce(EventsID.StrategiesCollectionChange, new StrategyChangeInfo(_index, ChangeType.Insert));
+            return _s;
         }
 
         public void RemoveStrategy(int index)
@@ -236,6 +314,322 @@ namespace PortfolioEngine
             Data.Strategies.RemoveAt(index);
             m_env.EventsGenerators.GetGenerator(EventsID.StrategiesCollectionChange).Generate(new StrategyChangeInfo(index, ChangeType.Delete));
         }
+
+        #region Edits at the current selection
+
+        /// <summary>The selected strategies, each once, in order.</summary>
+        private List<int> SelectedStrategies
+        {
+            get
+            {
+                SortedSet<int> r = new SortedSet<int>();
+                for (int i = 0; i < m_env.CurrentStrategies.Count; i++)
+                    if (m_env.CurrentStrategies[i] >= 0 && m_env.CurrentStrategies[i] < Data.Strategies.Count)
+                        r.Add(m_env.CurrentStrategies[i]);
+                return r.ToList();
+            }
+        }
+
+        /// <summary>The strategy of a list selected in the tree, else the first selected strategy; -1 for none.</summary>
+        private int TargetStrategy(ICurrentSelection<int> _list)
+        {
+            if (_list.Count > 0 && _list[0] >= 0 && _list[0] < Data.Strategies.Count)
+                return _list[0];
+            List<int> s = SelectedStrategies;
+            return s.Count > 0 ? s[0] : -1;
+        }
+
+        /// <summary>The selected grid cells (strategy, row, column), each once, in order; the kept empty last row is left out unless _withLast.</summary>
+        private List<Tuple<int, int, int>> SelectedCells(bool _withLast)
+        {
+            SortedSet<Tuple<int, int, int>> cells = new SortedSet<Tuple<int, int, int>>();
+            for (int i = 0; i < m_env.CurrentSymbols.Count; i++)
+            {
+                GridRangeOwned o = m_env.CurrentSymbols[i];
+                if (o.ID < 0 || o.ID >= Data.Strategies.Count)
+                    continue;
+                SymbolsGrid g = Data.Strategies[o.ID].SymbolsGrid;
+                int lastRow = Math.Min(o.Range.To.Row, g.RowCount - (_withLast ? 1 : 2));
+                int lastColumn = Math.Min(o.Range.To.Column, g.ColumnCount - 1);
+                for (int r = Math.Max(0, o.Range.From.Row); r <= lastRow; r++)
+                    for (int c = Math.Max(0, o.Range.From.Column); c <= lastColumn; c++)
+                        cells.Add(Tuple.Create(o.ID, r, c));
+            }
+            return cells.ToList();
+        }
+
+        private static T Copy<T>(T _value)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(ms, _value);
+                ms.Position = 0;
+                return (T)new BinaryFormatter().Deserialize(ms);
+            }
+        }
+
+        /// <summary>Asks for an instrument, starting from _from; null when cancelled or left without a name (unless _nameless).</summary>
+        private Instrument AskInstrument(string _title, Instrument _from, bool _nameless)
+        {
+            Instrument i = Copy(_from);
+            string[] v = EditDialog.Ask(m_env, _title, new[] { "Symbol", "Data Source", "Exchange", "Resolution" },
+                new[] { i.Name, i.DataFeed, i.Exchange, i.Resolution.Size + " " + i.Resolution.Type });
+            if (v == null || (v[0] == "" && !_nameless))
+                return null;
+            i.Name = v[0];
+            i.DataFeed = v[1];
+            i.Exchange = v[2];
+            string[] res = v[3].Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            uint size;
+            PowerLanguage.EResolution type;
+            if (res.Length == 2 && uint.TryParse(res[0], out size) && size > 0 && Enum.TryParse(res[1], true, out type))
+                i.Resolution = new PowerLanguage.Resolution(type, size);
+            return i;
+        }
+
+        /// <summary>Inserts an instrument asked for before the selected row of the selected symbol list, or at its end.</summary>
+        public void InsertSymbol()
+        {
+            int s = TargetStrategy(m_env.CurrentSymbolList);
+            if (s < 0)
+                return;
+            SymbolsGrid g = Data.Strategies[s].SymbolsGrid;
+            Tuple<int, int, int> at = SelectedCells(false).FirstOrDefault(c => c.Item1 == s);
+            Instrument i = AskInstrument("Insert Instrument", Data.DefaultSymbol, false);
+            if (i == null)
+                return;
+            int row = at == null ? g.RowCount - 1 : at.Item2;
+            g.InsertRow(row, i);
+            g.Changed(row, 0);
+        }
+
+        /// <summary>
+        /// Edits the selected instrument; with _adding an empty cell gets a new one. Several selected instruments get the
+        /// settings asked for and keep their names.
+        /// </summary>
+        public void FormatSymbols(bool _adding)
+        {
+            List<Tuple<int, int, int>> cells = SelectedCells(_adding);
+            cells = _adding ? cells.Take(1).ToList() : cells.Where(c => !Data.Strategies[c.Item1].SymbolsGrid.Symbols[c.Item2, c.Item3].Empty).ToList();
+            if (cells.Count == 0)
+                return;
+            Instrument first = Data.Strategies[cells[0].Item1].SymbolsGrid.Symbols[cells[0].Item2, cells[0].Item3];
+            Instrument asked = AskInstrument("Format Instrument", first.Empty ? Data.DefaultSymbol : first, cells.Count > 1);
+            if (asked == null)
+                return;
+            foreach (Tuple<int, int, int> c in cells)
+            {
+                SymbolsGrid g = Data.Strategies[c.Item1].SymbolsGrid;
+                Instrument i = Copy(asked);
+                if (cells.Count > 1)
+                    i.Name = g.Symbols[c.Item2, c.Item3].Name;
+                g.Put(c.Item2, c.Item3, i);
+            }
+            foreach (var c in cells.GroupBy(c => c.Item1))
+                Data.Strategies[c.Key].SymbolsGrid.Changed(c.Min(x => x.Item2), 0);
+        }
+
+        /// <summary>Empties the selected cells.</summary>
+        public void ClearSymbols()
+        {
+            List<Tuple<int, int, int>> cells = SelectedCells(false);
+            foreach (Tuple<int, int, int> c in cells)
+                Data.Strategies[c.Item1].SymbolsGrid.Put(c.Item2, c.Item3, null);
+            foreach (var c in cells.GroupBy(c => c.Item1))
+                Data.Strategies[c.Key].SymbolsGrid.Changed(c.Min(x => x.Item2), 0);
+        }
+
+        /// <summary>Removes the rows of the selected cells.</summary>
+        public void DeleteRows()
+        {
+            foreach (var c in SelectedCells(false).Select(c => Tuple.Create(c.Item1, c.Item2)).Distinct().OrderByDescending(c => c))
+                Data.Strategies[c.Item1].SymbolsGrid.DeleteSymbolRow(c.Item2);
+        }
+
+        /// <summary>Moves the rows of the selected cells one up (-1) or down (1).</summary>
+        public void MoveRows(int _by)
+        {
+            var rows = SelectedCells(false).Select(c => Tuple.Create(c.Item1, c.Item2)).Distinct().ToList();
+            if (_by > 0)
+                rows.Reverse();
+            foreach (var r in rows)
+                if (Data.Strategies[r.Item1].SymbolsGrid.MoveRow(r.Item2, _by))
+                    Data.Strategies[r.Item1].SymbolsGrid.Changed(Math.Min(r.Item2, r.Item2 + _by), 0);
+        }
+
+        private SignalData AskSignal(string _title, SignalData _from)
+        {
+            string inputs = string.Join("; ", _from.InputNames.Select((n, i) => n + "=" + _from.InputValues[i]));
+            string[] v = EditDialog.Ask(m_env, _title, new[] { "Signal", "Inputs (name=value; ...)" }, new[] { _from.Name, inputs });
+            if (v == null || v[0] == "")
+                return null;
+            SignalData s = new SignalData { Name = v[0], Enabled = _from.Enabled };
+            foreach (string input in v[1].Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                string[] nv = input.Split(new[] { '=' }, 2);
+                s.InputNames.Add(nv[0].Trim());
+                s.InputValues.Add(nv.Length > 1 ? nv[1].Trim() : "");
+            }
+            return s;
+        }
+
+        private void SignalsChanged(int _strategy, ChangeType _type)
+        {
+            Announce(EventsID.SignalsCollectionChange, new StrategyChangeInfo(_strategy, _type));
+        }
+
+        /// <summary>Adds a signal asked for to the selected signal list's strategy.</summary>
+        public void AddSignal()
+        {
+            int s = TargetStrategy(m_env.CurrentSignalList);
+            SignalData signal = s < 0 ? null : AskSignal("Add Signal", new SignalData());
+            if (signal == null)
+                return;
+            Data.Strategies[s].SignalList.Add(signal);
+            SignalsChanged(s, ChangeType.Insert);
+        }
+
+        private List<SignalIdOwned> SelectedSignals
+        {
+            get
+            {
+                List<SignalIdOwned> r = new List<SignalIdOwned>();
+                for (int i = 0; i < m_env.CurrentSignals.Count; i++)
+                {
+                    SignalIdOwned o = m_env.CurrentSignals[i];
+                    if (o.Id.HasValue && o.StrategyID >= 0 && o.StrategyID < Data.Strategies.Count && o.Id.Value < Data.Strategies[o.StrategyID].SignalList.Count)
+                        r.Add(o);
+                }
+                return r;
+            }
+        }
+
+        /// <summary>Edits the first selected signal's name and inputs.</summary>
+        public void FormatSignal()
+        {
+            SignalIdOwned o = SelectedSignals.FirstOrDefault();
+            if (!o.Id.HasValue)
+                return;
+            List<SignalData> list = Data.Strategies[o.StrategyID].SignalList;
+            SignalData signal = AskSignal("Format Signal", list[o.Id.Value]);
+            if (signal == null)
+                return;
+            list[o.Id.Value] = signal;
+            SignalsChanged(o.StrategyID, ChangeType.Change);
+        }
+
+        public void RemoveSignals()
+        {
+            foreach (SignalIdOwned o in SelectedSignals.OrderByDescending(o => o))
+            {
+                Data.Strategies[o.StrategyID].SignalList.RemoveAt(o.Id.Value);
+                SignalsChanged(o.StrategyID, ChangeType.Delete);
+            }
+        }
+
+        /// <summary>_name, or with the first number from 2 on that no strategy's name has yet.</summary>
+        private string UniqueName(string _name)
+        {
+            string name = _name;
+            for (int n = 2; Data.Strategies.Any(s => s.Name == name); n++)
+                name = _name + " " + n;
+            return name;
+        }
+
+        /// <summary>Puts a copy of each selected strategy after it.</summary>
+        public void CloneStrategies()
+        {
+            foreach (int i in Enumerable.Reverse(SelectedStrategies))
+            {
+                StrategyData copy = Copy(Data.Strategies[i]);
+                copy.Name = UniqueName(copy.Name);
+                InsertStrategy(i + 1, copy);
+            }
+        }
+
+        /// <summary>The selected strategies go to the clipboard in the strategies' own format.</summary>
+        public void CopyStrategies()
+        {
+            List<StrategyData> list = SelectedStrategies.Select(i => Data.Strategies[i]).ToList();
+            if (list.Count > 0)
+                PortfolioCommon.Strategies.StrategiesBuffer.SaveRawDataToClipboard(ToBytes(list));
+        }
+
+        /// <summary>The strategies on the clipboard are put after the last selected strategy, or at the end.</summary>
+        public void PasteStrategies()
+        {
+            byte[] raw = PortfolioCommon.Strategies.StrategiesBuffer.RestoreRawDataFromClipBoard() as byte[];
+            if (raw == null)
+                return;
+            List<int> sel = SelectedStrategies;
+            int at = sel.Count > 0 ? sel[sel.Count - 1] + 1 : Data.Strategies.Count;
+            foreach (StrategyData s in FromBytes<List<StrategyData>>(raw))
+            {
+                s.Name = UniqueName(s.Name);
+                InsertStrategy(at++, s);
+            }
+        }
+
+        /// <summary>The clipboard format of copied grid cells: the instruments of each selected row.</summary>
+        public const string SymbolsFormat = "Portfolio Instruments";
+
+        /// <summary>The selected cells go to the clipboard, as instruments and as tab-separated names.</summary>
+        public void CopySymbols()
+        {
+            List<Tuple<int, int, int>> cells = SelectedCells(false);
+            if (cells.Count == 0)
+                return;
+            int first = cells.Min(c => c.Item3), last = cells.Max(c => c.Item3);
+            List<Instrument[]> rows = cells.GroupBy(c => Tuple.Create(c.Item1, c.Item2)).Select(r =>
+                Enumerable.Range(first, last - first + 1).Select(c => r.Any(x => x.Item3 == c) ? Data.Strategies[r.Key.Item1].SymbolsGrid.Symbols[r.Key.Item2, c] : new Instrument()).ToArray()).ToList();
+            System.Windows.Forms.DataObject data = new System.Windows.Forms.DataObject();
+            data.SetData(SymbolsFormat, ToBytes(rows));
+            data.SetText(string.Join("\r\n", rows.Select(r => string.Join("\t", r.Select(i => i.Name)))));
+            System.Windows.Forms.Clipboard.SetDataObject(data, true);
+        }
+
+        public static bool CanPasteSymbols()
+        {
+            try { return System.Windows.Forms.Clipboard.ContainsData(SymbolsFormat); }
+            catch (Exception) { return false; }
+        }
+
+        /// <summary>Copied cells are put from the first selected cell on, row by row, adding rows at the grid's end.</summary>
+        public void PasteSymbols()
+        {
+            Tuple<int, int, int> at = SelectedCells(true).FirstOrDefault();
+            byte[] raw = at == null ? null : System.Windows.Forms.Clipboard.GetData(SymbolsFormat) as byte[];
+            if (raw == null)
+                return;
+            SymbolsGrid g = Data.Strategies[at.Item1].SymbolsGrid;
+            int row = at.Item2;
+            foreach (Instrument[] r in FromBytes<List<Instrument[]>>(raw))
+            {
+                row = Math.Min(row, g.RowCount - 1);
+                for (int c = 0; c < r.Length && at.Item3 + c < g.ColumnCount; c++)
+                    if (!r[c].Empty)
+                        g.Put(row, at.Item3 + c, r[c]);
+                row++;
+            }
+            g.Changed(at.Item2, 0);
+        }
+
+        private static byte[] ToBytes(object _value)
+        {
+            using (MemoryStream ms = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(ms, _value);
+                return ms.ToArray();
+            }
+        }
+
+        private static T FromBytes<T>(byte[] _raw)
+        {
+            using (MemoryStream ms = new MemoryStream(_raw))
+                return (T)new BinaryFormatter().Deserialize(ms);
+        }
+
+        #endregion
 
         public Instrument Defaults { get { return Data.DefaultSymbol; } set { Data.DefaultSymbol = value; } }
         public void ResetSessionType() { }
@@ -254,12 +648,19 @@ namespace PortfolioEngine
     public class EngineCommand : BaseCommand
     {
         private readonly Action<object> m_action;
+        private readonly Func<bool> m_possible;
 
-        public EngineCommand(IEnvironment _env, Action<object> _action, bool _enabled) : base(_env)
+        public EngineCommand(IEnvironment _env, Action<object> _action, bool _enabled) : this(_env, _action, _enabled, null) { }
+
+        /// <param name="_possible">Read each time the state is asked for, as for what the clipboard holds; null for always.</param>
+        public EngineCommand(IEnvironment _env, Action<object> _action, bool _enabled, Func<bool> _possible) : base(_env)
         {
             m_action = _action;
             m_enabled = _enabled;
+            m_possible = _possible;
         }
+
+        public override bool Enabled { get { return base.Enabled && (m_possible == null || m_possible()); } }
 
         public override void Do() { m_action(null); }
         public override void DoCmdID(int cmdID) { m_action(null); }
@@ -276,8 +677,57 @@ namespace PortfolioEngine
                 if (id == CommandID.None) continue;
                 Action<object> act;
                 bool enabled = true;
+                Func<bool> possible = null;
                 switch (id)
                 {
+                    case CommandID.InsertTradeableSymbol:
+                        act = d => _pm.InsertSymbol();
+                        break;
+                    case CommandID.FormatTradeableInstrument:
+                    case CommandID.FormatInstrumentsWithAdding:
+                        act = d => _pm.FormatSymbols(true);
+                        break;
+                    case CommandID.FormatSymbolsWithoutAdding:
+                        act = d => _pm.FormatSymbols(false);
+                        break;
+                    case CommandID.ClearInstrument:
+                        act = d => _pm.ClearSymbols();
+                        break;
+                    case CommandID.DeleteRow:
+                        act = d => _pm.DeleteRows();
+                        break;
+                    case CommandID.MoveTradeableSymbolUp:
+                        act = d => _pm.MoveRows(-1);
+                        break;
+                    case CommandID.MoveTradeableSymbolDown:
+                        act = d => _pm.MoveRows(1);
+                        break;
+                    case CommandID.CopyGridSymbolsToClipboard:
+                        act = d => _pm.CopySymbols();
+                        break;
+                    case CommandID.PasteGridSymbolsFromClipboard:
+                        act = d => _pm.PasteSymbols();
+                        possible = PortfolioManager.CanPasteSymbols;
+                        break;
+                    case CommandID.AddSignals:
+                        act = d => _pm.AddSignal();
+                        break;
+                    case CommandID.FormatSignal:
+                        act = d => _pm.FormatSignal();
+                        break;
+                    case CommandID.RemoveSignal:
+                        act = d => _pm.RemoveSignals();
+                        break;
+                    case CommandID.CloneStrategy:
+                        act = d => _pm.CloneStrategies();
+                        break;
+                    case CommandID.CopyStrategy:
+                        act = d => _pm.CopyStrategies();
+                        break;
+                    case CommandID.PasteStrategy:
+                        act = d => _pm.PasteStrategies();
+                        possible = PortfolioCommon.Strategies.StrategiesBuffer.IsMeInClipboard;
+                        break;
                     case CommandID.AddStrategy:
                         act = d => _pm.AddStrategy(d as string ?? "");
                         break;
@@ -313,7 +763,7 @@ namespace PortfolioEngine
                         enabled = false;
                         break;
                 }
-                Add(id, new EngineCommand(_env, act, enabled));
+                Add(id, new EngineCommand(_env, act, enabled, possible));
             }
         }
 

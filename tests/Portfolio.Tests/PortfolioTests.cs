@@ -338,6 +338,229 @@ namespace Portfolio.Tests
             }
         }
 
+        private static System.Windows.Forms.ToolStripMenuItem MainMenuItem(MainForm _form, string _menu, string _item)
+        {
+            System.Windows.Forms.ToolStripMenuItem menu = _form.MainMenuStrip.Items.OfType<System.Windows.Forms.ToolStripMenuItem>().Single(m => m.Text == _menu);
+            return menu.DropDownItems.OfType<System.Windows.Forms.ToolStripMenuItem>().Single(i => i.Text == _item);
+        }
+
+        [Fact]
+        public void RealTimeMode_EnablesTheMenuItemsOfRunningAndDisablesThoseOfEditing()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                StartRT(form);
+
+                Assert.True(MainMenuItem(form, "&View", "RT Progress").Enabled);
+                Assert.True(MainMenuItem(form, "&Run", "&Finish").Enabled);
+                Assert.True(MainMenuItem(form, "&File", "E&xit").Enabled);
+                Assert.False(MainMenuItem(form, "&Run", "&Backtest").Enabled);
+                Assert.False(MainMenuItem(form, "&File", "&New").Enabled);
+
+                MainMenuItem(form, "&View", "RT Progress").PerformClick();
+                Assert.True(form.RTPorogressWindow.Visible);
+
+                MainMenuItem(form, "&Run", "&Finish").PerformClick();
+                Assert.False(MainMenuItem(form, "&Run", "&Finish").Enabled);
+                Assert.True(MainMenuItem(form, "&Run", "&Backtest").Enabled);
+            }
+        }
+
+        /// <summary>A user's key press in the focused control: the key goes the way WinForms takes a command key.</summary>
+        private static void PressKeys(System.Windows.Forms.Control _focus, System.Windows.Forms.Keys _keys)
+        {
+            _focus.Focus();
+            System.Windows.Forms.Message msg = System.Windows.Forms.Message.Create(_focus.Handle, 0x0100, (IntPtr)(int)(_keys & System.Windows.Forms.Keys.KeyCode), IntPtr.Zero);
+            object[] args = { msg, _keys };
+            typeof(System.Windows.Forms.Control).GetMethod("ProcessCmdKey", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(_focus, args);
+            SettleClipboard();
+        }
+
+        [Fact]
+        public void InstrumentList_GridFillsItsWindow_AndCtrlCCopiesTheSelectedRow()
+        {
+            OnSta(() =>
+            {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                AddStrategy(form);
+                form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                DormeMex.viewmodels.grid.GridPortfolio grid = form.GridWindow.Grid;
+                Assert.Equal(form.GridWindow.ClientSize, grid.Size);
+                Assert.Equal("ESZ6", grid[2, 0]);
+
+                ClipboardUtils.SetTextToClipboard("before");
+                grid.Selection.SelectCell(new SourceGrid.Position(2, 0), true);
+                PressKeys(grid, System.Windows.Forms.Keys.Control | System.Windows.Forms.Keys.C);
+
+                Assert.Equal("ESZ6", ClipboardUtils.GetText().Split('\t')[0]);
+            }
+            });
+        }
+
+        /// <summary>A press of the right mouse button on the tree's node, which selects it as the real control does.</summary>
+        private static Aga.Controls.Tree.TreeNodeAdv RightButtonDown(MainForm _form, Aga.Controls.Tree.TreeNodeAdv _node)
+        {
+            System.Windows.Forms.TreeView view = _form.TreeWindow.Tree.Controls.OfType<System.Windows.Forms.TreeView>().Single();
+            System.Drawing.Rectangle at = view.Nodes[_node.Index].Bounds;
+            typeof(System.Windows.Forms.Control).GetMethod("OnMouseDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(view, new object[] { new System.Windows.Forms.MouseEventArgs(System.Windows.Forms.MouseButtons.Right, 1, at.X + 2, at.Y + 2, 0) });
+            return _node;
+        }
+
+        [Fact]
+        public void ContextMenuPaste_OnTheSecondStrategy_LandsInIt()
+        {
+            OnSta(() =>
+            {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                AddStrategy(form);
+                AddStrategy(form);
+                Aga.Controls.Tree.TreeViewAdv tree = form.TreeWindow.Tree;
+                tree.SelectedNode = tree.Root.Children[0];
+                ClipboardUtils.SetTextToClipboard("Data Source\tInstrument\tExchange\tCategory\tChart Type\tResolution Name\tResolution Size\r\nCQG\tNQZ6\tCME\tFuture\tRegular\tMinute\t5");
+                SettleClipboard();
+
+                // The context menu's item runs its command with the node the menu was opened on.
+                form.Commands.GetCommand(UICommandID.PasteCSV).Do(RightButtonDown(form, tree.Root.Children[1]));
+
+                Assert.Equal("NQZ6", form.PortfolioManager.Strategies[1].Grid.Symbols[0, 0].Name);
+                Assert.True(form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0].Empty);
+                Assert.Equal("NQZ6", form.GridWindow.Grid[4, 0]);
+            }
+            });
+        }
+
+        [Fact]
+        public void StrategyRename_FromTheContextMenu_IsKept()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                AddStrategy(form);
+                AddStrategy(form);
+                Aga.Controls.Tree.TreeViewAdv tree = form.TreeWindow.Tree;
+                form.Commands.GetCommand(UICommandID.BeginRenameStrategy).Do(RightButtonDown(form, tree.Root.Children[1]));
+                System.Windows.Forms.TreeView view = tree.Controls.OfType<System.Windows.Forms.TreeView>().Single();
+                System.Windows.Forms.TextBox editor = view.Controls.OfType<System.Windows.Forms.TextBox>().Single(t => t.Visible);
+
+                editor.Text = "Reversal";
+                view.SelectedNode.EndEdit(false);
+
+                Assert.Equal("Reversal", form.PortfolioManager.Strategies[1].Name);
+                Assert.Equal("Reversal", tree.Root.Children[1].ToString());
+                Assert.Equal("Reversal", form.GridWindow.Grid[3, 0]);
+            }
+        }
+
+        [Fact]
+        public void InsertedInstrument_AppearsInTheGrid_AndEnablesSave()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".wsp");
+            try
+            {
+                using (MainForm empty = new MainForm())
+                {
+                    AddStrategy(empty);
+                    using (FileStream f = File.Create(path))
+                        new BinaryFormatter().Serialize(f, empty.MakeWSPData());
+                }
+                using (MainForm form = new MainForm(path))
+                {
+                    form.Show();
+                    ICommand save = form.Commands.GetCommand(UICommandID.SavePortfolio);
+                    Assert.False(save.Enabled);
+                    Aga.Controls.Tree.TreeViewAdv tree = form.TreeWindow.Tree;
+                    tree.Root.Children[0].Expand();
+                    Aga.Controls.Tree.TreeNodeAdv instruments = tree.Root.Children[0].Children[1];
+                    tree.SelectedNode = instruments;
+
+                    // The engine asks for the instrument; the user types its symbol and presses OK.
+                    System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 50 };
+                    user.Tick += (s, e) =>
+                    {
+                        PortfolioEngine.EditDialog dialog = System.Windows.Forms.Application.OpenForms.OfType<PortfolioEngine.EditDialog>().FirstOrDefault();
+                        if (dialog == null)
+                            return;
+                        user.Stop();
+                        dialog.Controls[0].Controls.OfType<System.Windows.Forms.TextBox>().First().Text = "ESZ6";
+                        ((System.Windows.Forms.Button)dialog.AcceptButton).PerformClick();
+                    };
+                    user.Start();
+                    form.Commands.GetCommand(UICommandID.InsertTradeableSymbol).Do(instruments);
+                    user.Dispose();
+
+                    Assert.Equal("ESZ6", form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0].Name);
+                    Assert.Equal("ESZ6", form.GridWindow.Grid[2, 0]);
+                    Assert.True(save.Enabled);
+                }
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void StrategyCloneAndPaste_PutCopiesAfterTheSelection_UnderFreeNames()
+        {
+            OnSta(() =>
+            {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                AddStrategy(form);
+                form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                Aga.Controls.Tree.TreeViewAdv tree = form.TreeWindow.Tree;
+                tree.SelectedNode = tree.Root.Children[0];
+
+                form.Commands.GetCommand(UICommandID.CloneStrategy).Do(tree.SelectedNode);
+                form.Commands.GetCommand(UICommandID.CopyStrategy).Do(tree.SelectedNode);
+                SettleClipboard();
+                tree.SelectedNode = tree.Root.Children[2];
+                Assert.True(form.Commands.GetCommand(UICommandID.PasteStrategy).Enabled);
+                form.Commands.GetCommand(UICommandID.PasteStrategy).Do(tree.SelectedNode);
+
+                IPortfolioStrategies s = form.PortfolioManager.Strategies;
+                Assert.Equal(new[] { "Strategy1", "Strategy1 2", "Strategy2", "Strategy1 3" }, Enumerable.Range(0, s.Count).Select(i => s[i].Name));
+                Assert.Equal("ESZ6", s[3].Grid.Symbols[0, 0].Name);
+                Assert.Equal(4, tree.Root.Children.Count);
+            }
+            });
+        }
+
+        [Fact]
+        public void GridRowMenu_MovesAndDeletesRows_ButNeverTheKeptEmptyLastRow()
+        {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                ISymbolsGrid symbols = form.PortfolioManager.Strategies[0].Grid;
+                symbols.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                symbols.Symbols[1, 0] = Symbol("NQZ6", EResolution.Minute, 5);
+                DormeMex.viewmodels.grid.GridPortfolio grid = form.GridWindow.Grid;
+                UICommandsFactory commands = (UICommandsFactory)form.Commands;
+
+                grid.Selection.SelectCell(new SourceGrid.Position(3, 0), true);
+                commands.GetCommand(UICommandID.MoveTradeableSymbolUp).DoCmdID(1);
+                Assert.Equal(new object[] { "NQZ6", "ESZ6" }, new[] { grid[2, 0], grid[3, 0] });
+
+                commands.GetCommand(UICommandID.MoveTradeableSymbolDown).DoCmdID(2);
+                Assert.Equal("ESZ6", grid[3, 0]);
+                Assert.Equal(3, symbols.RowCount);
+
+                grid.Selection.ResetSelection(false);
+                grid.Selection.SelectRange(new SourceGrid.Range(2, 0, 4, 0), true);
+                commands.GetCommand(UICommandID.DeleteRow).DoCmdID(3);
+                Assert.Equal(1, symbols.RowCount);
+                Assert.True(symbols.Symbols[0, 0].Empty);
+            }
+        }
+
         [Fact]
         public void RecentList_KeepsNewestFirstWithoutRepeats()
         {

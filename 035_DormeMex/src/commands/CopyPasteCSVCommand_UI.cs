@@ -348,10 +348,30 @@ namespace DormeMex.commands
     }
 
     /// <summary>
-    /// Shows the WPF message box. Kept in its own method so that the box's assembly is loaded only
-    /// when a message is shown: Mono, which runs the program here, has no WPF.
+    /// Shows the WPF message box, or where there is no WPF (Mono, which runs the program here) a
+    /// WinForms box with the same buttons.
     /// </summary>
     private static CustomMessageBoxResult ShowMessage(string text, string caption, CustomMessageBoxButtons buttons, CustomMessageBoxImage image, CustomMessageBoxResult defaultResult, long ownerHwnd)
+    {
+      try
+      {
+        return ShowWpfMessage(text, caption, buttons, image, defaultResult, ownerHwnd);
+      }
+      catch (Exception x) when (x is System.IO.FileNotFoundException || x is TypeLoadException)
+      {
+        MessageBoxButtons winButtons;
+        MessageBoxIcon winIcon;
+        CustomMessageBoxResult result;
+        Enum.TryParse(buttons.ToString(), out winButtons);
+        Enum.TryParse(image.ToString(), out winIcon);
+        DialogResult answer = System.Windows.Forms.MessageBox.Show(System.Windows.Forms.Control.FromHandle(new IntPtr(ownerHwnd)), text, caption, winButtons, winIcon);
+        return Enum.TryParse(answer.ToString(), out result) ? result : defaultResult;
+      }
+    }
+
+    /// <summary>Kept in its own method so that the box's assembly is loaded only when a message is shown.</summary>
+    [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+    private static CustomMessageBoxResult ShowWpfMessage(string text, string caption, CustomMessageBoxButtons buttons, CustomMessageBoxImage image, CustomMessageBoxResult defaultResult, long ownerHwnd)
     {
       return CustomMessageBox.Show(text, caption, buttons, image, defaultResult, ownerHwnd);
     }

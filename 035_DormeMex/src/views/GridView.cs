@@ -109,8 +109,8 @@ namespace DormeMex.views
             Instrument edited = new Instrument(name, old.DataFeed, old.Exchange, old.Category, old.Resolution, old.Description, old.SessionName,
                 old.Expiration, old.TimeZone, old.QuoteField, old.RTSymbol, old.StrikePrice, old.OptionType, old.BVO, old.PriceScale, old.MinMove,
                 old.BigPointValue, old.Margin, old.FilterOutOfRange, old.Subscribe2RT, old.ChartType, old.RTDataFeed, old.RTExchange);
+            // The portfolio announces the change (GridContentChange).
             g.Symbols[at.Value, _pos.Column] = edited;
-            env.EventsGenerators.GetGenerator(EventsID.GridContentChange).Generate(new GridRangeOwned(at.Key, new GridRange(new GridRC(at.Value, _pos.Column), new GridRC(at.Value, _pos.Column))));
         }
 
         private void OnSelectionChanged(object sender, EventArgs e)

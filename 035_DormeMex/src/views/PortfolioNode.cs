@@ -71,11 +71,16 @@ namespace DormeMex.views
 
     public class PortfolioNodeInfoSymbol : PortfolioNode
     {
-        public PortfolioNodeInfoSymbol(Instrument _instrument) : base(ModelType.InfSymbol, _instrument.Name)
+        public PortfolioNodeInfoSymbol(Instrument _instrument, int _row, int _column) : base(ModelType.InfSymbol, _instrument.Name)
         {
             InstrumentData = _instrument;
+            Row = _row;
+            Column = _column;
         }
 
         public Instrument InstrumentData { get; private set; }
+        /// <summary>The symbol's cell in the strategy's grid.</summary>
+        public int Row { get; private set; }
+        public int Column { get; private set; }
     }
 }

@@ -15,7 +15,8 @@ namespace DormeMex.views
     /// <summary>
     /// Shows the portfolio as the strategy tree and keeps it in step: rebuilt when strategies,
     /// signals, symbols or the workspace change; a selection in the tree becomes the environment's
-    /// current strategies; copy, paste and the context menus go to the actor of the node's kind.
+    /// current strategies (and signals or grid cells); copy, paste and the context menus go to the
+    /// actor of the node's kind.
     /// </summary>
     public class TreeView : IDisposable
     {
@@ -41,9 +42,9 @@ namespace DormeMex.views
             ICommandsCollection cmds = _ctr.Commands;
             holder.Set(new StrategyActor(ctx, new StrategyPopupMenu(cmds), new StrategiesPopupMenu(cmds), UICommandID.CopyStrategy, UICommandID.PasteStrategy, UICommandID.DragDropStrategy),
                 PortfolioNode.ModelType.Strategy);
-            holder.Set(new EmptyActor(ctx, new SignalPopupMenu(cmds), UICommandID.CopyCSVSignals, UICommandID.PasteCSV, UICommandID.DragDropSignal),
+            holder.Set(new StrategyPartActor(ctx, new SignalPopupMenu(cmds), UICommandID.CopyCSVSignals, UICommandID.PasteCSV, UICommandID.DragDropSignal),
                 PortfolioNode.ModelType.SignalList, PortfolioNode.ModelType.Signal);
-            holder.Set(new EmptyActor(ctx, new SymbolPopupMenu(cmds), UICommandID.CopyCSVInstruments, UICommandID.PasteCSV, UICommandID.DragDropTradeableSymbol),
+            holder.Set(new StrategyPartActor(ctx, new SymbolPopupMenu(cmds), UICommandID.CopyCSVInstruments, UICommandID.PasteCSV, UICommandID.DragDropTradeableSymbol),
                 PortfolioNode.ModelType.SymbolList, PortfolioNode.ModelType.TrSymbol, PortfolioNode.ModelType.InfSymbol);
             tree._TreeView = this;
             tree.Actors = holder;
@@ -83,7 +84,7 @@ namespace DormeMex.views
                     PortfolioNodeTradeableSymbol tr = new PortfolioNodeTradeableSymbol(grid.Symbols[r, 0], r);
                     for (int c = 1; c < grid.ColumnCount; c++)
                         if (!grid.Symbols[r, c].Empty)
-                            tr.Nodes.Add(new PortfolioNodeInfoSymbol(grid.Symbols[r, c]));
+                            tr.Nodes.Add(new PortfolioNodeInfoSymbol(grid.Symbols[r, c], r, c));
                     symbols.Nodes.Add(tr);
                 }
                 sn.Nodes.Add(signals);
@@ -140,7 +141,76 @@ namespace DormeMex.views.tree
     using System.Collections.Generic;
     using System.Linq;
     using Aga.Controls.Tree;
+    using DormeMex.commands;
+    using DormeMex.menus;
+    using PMAdapterInterface;
     using PMAdapterInterface.environment;
+
+    /// <summary>
+    /// The actor of the nodes below a strategy (its signal list and signals, its symbol list and symbols): a
+    /// selection of them selects their strategies and, in the environment, the signals or the grid rows and
+    /// cells they stand for, which the engine's commands then act on.
+    /// </summary>
+    public class StrategyPartActor : TreeViewActorBase
+    {
+        public StrategyPartActor(ActorContext _ctx, TreePopupMenuBase _popupMenu, UICommandID _copyCommandId, UICommandID _pasteCommandId, UICommandID _dragCommandId)
+            : base(_ctx, _popupMenu, _copyCommandId, _pasteCommandId, _dragCommandId)
+        {
+        }
+
+        /// <summary>The index of the strategy the node belongs to: that of its top node.</summary>
+        private static int StrategyOf(Node _node)
+        {
+            while (_node.Parent != null && _node.Parent.Parent != null)
+                _node = _node.Parent;
+            return _node.Index;
+        }
+
+        public override ICurrentContext GetContextForNode(Node _node)
+        {
+            return new PortfolioCommon.CurrentStrategyContext(StrategyOf(_node));
+        }
+
+        public override ICurrentContext GetSelectionAsCurrentContext()
+        {
+            return GetContextForNode((Node)tree.SelectedNode.Tag);
+        }
+
+        public override void Select()
+        {
+            List<PortfolioNode> nodes = tree.SelectedNodes.Select(n => (PortfolioNode)n.Tag).ToList();
+            int[] strategies = nodes.Select(StrategyOf).Distinct().ToArray();
+            env.DataMediator.SelectStrategyWithSymbols(strategies);
+            env.DataMediator.SelectSignalList(strategies[0]);
+            env.DataMediator.SelectSignals(nodes.OfType<PortfolioNodeSignal>().Select(n => new SignalIdOwned(StrategyOf(n), n.Index)).ToList());
+            List<GridRangeOwned> symbols = new List<GridRangeOwned>();
+            foreach (PortfolioNode n in nodes)
+            {
+                PortfolioNodeTradeableSymbol tr = n as PortfolioNodeTradeableSymbol;
+                PortfolioNodeInfoSymbol inf = n as PortfolioNodeInfoSymbol;
+                if (tr != null)
+                    symbols.Add(new GridRangeOwned(StrategyOf(n), new GridRange(new GridRC(tr.Row, 0), new GridRC(tr.Row, GridRC.End))));
+                else if (inf != null)
+                    symbols.Add(new GridRangeOwned(StrategyOf(n), new GridRange(new GridRC(inf.Row, inf.Column), new GridRC(inf.Row, inf.Column))));
+            }
+            env.DataMediator.SelectSymbols(symbols);
+        }
+
+        public override bool CanBeChildOf(Node _node)
+        {
+            return false;
+        }
+
+        public override void OnEnvironmentSelectionChangeImpl(object newSelection)
+        {
+            tree.SelectedNode = tree.Root.Children[env.CurrentStrategies[0]];
+        }
+
+        public override ICurrentContext GetEnvironmentContext()
+        {
+            return env.CurrentStrategies;
+        }
+    }
 
     /// <summary>
     /// The tree's actors, one for each kind of node. Nodes of one level can be selected together.

@@ -189,6 +189,7 @@ namespace DormeMex.windows
     {
         private readonly MainForm mainForm;
         private Control chart;
+        private bool noWpf;
 
         public GraphWnd(MainForm _mainForm)
         {
@@ -201,8 +202,19 @@ namespace DormeMex.windows
         protected override void OnVisibleChanged(EventArgs e)
         {
             base.OnVisibleChanged(e);
-            if (Visible && chart == null)
-                CreateChart();
+            if (Visible && chart == null && !noWpf)
+            {
+                try
+                {
+                    CreateChart();
+                }
+                catch (Exception x) when (x is System.IO.FileNotFoundException || x is TypeLoadException)
+                {
+                    // No WPF (Mono): the window says so instead of taking the program down.
+                    noWpf = true;
+                    Controls.Add(new Label { Text = "The performance chart needs WPF, which this runtime lacks.", Dock = DockStyle.Fill });
+                }
+            }
         }
 
         private void CreateChart()
@@ -223,7 +235,12 @@ namespace DormeMex.windows
         private void OnSwitchRTModeOff(object data)
         {
             if (chart != null)
-                ((Chart2DWinFormsProxyControl)chart).Context.StopRT();
+                StopChart();
+        }
+
+        private void StopChart()
+        {
+            ((Chart2DWinFormsProxyControl)chart).Context.StopRT();
         }
 
         private void StartChart()

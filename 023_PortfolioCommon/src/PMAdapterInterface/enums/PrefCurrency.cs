@@ -1,7 +1,7 @@
 namespace PMAdapterInterface.enums
 {
     /// <summary>
-    /// The portfolio's report currency: its sign is read from the currency code.
+    /// The portfolio's report currency: its sign is read from the currency code; "None" has no sign.
     /// </summary>
     public static class PrefCurrency
     {
@@ -13,6 +13,7 @@ namespace PMAdapterInterface.enums
                 case "EUR": return "\u20AC";
                 case "GBP": return "\u00A3";
                 case "JPY": return "\u00A5";
+                case "None": return "";
                 default: return _value ?? "";
             }
         }

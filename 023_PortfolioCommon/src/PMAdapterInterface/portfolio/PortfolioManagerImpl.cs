@@ -17,9 +17,11 @@ namespace PMAdapterInterface.portfolio
     public abstract class PortfolioManagerImpl : IPortfolioManager
     {
         /// <summary>
-        /// Work passed to DoAsync runs here; it is disposed together with the manager.
+        /// Work passed to DoAsync runs here; it is disposed together with the manager. Under Mono a plain
+        /// thread serves, as for the environment's helper: Mono's X11 driver has one message queue, which a
+        /// second message loop would share with the program's own.
         /// </summary>
-        readonly ActiveObject m_events = new ActiveObjectOnWindowMessages( true );
+        readonly ActiveObject m_events = Type.GetType( "Mono.Runtime" ) != null ? (ActiveObject)new ActiveObjectOnThread( true ) : new ActiveObjectOnWindowMessages( true );
         protected volatile  bool     disposed = false;
         
         #region IPortfolioManager members
