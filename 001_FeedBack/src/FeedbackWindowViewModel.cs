@@ -130,7 +130,8 @@ namespace FeedBack
                 var p = new FeedbackCollectorParams(FeedbackCollector.FeedbackCollector.FeedbackPath,
                     (ETypeFeedback)SelectedFeedbackType, UserName, UserMail, Description,
                     UploadData, AttachScreenshot, AttachLogFiles, AttachMinidump, AttachWspData,
-                    AttachInstrumentsData, false, AttachIndicators, AttachSignals, false, false, false);
+                    AttachInstrumentsData, false, AttachIndicators, AttachSignals, false, false, false)
+                { bAppState = AttachApplicationState };
                 string error;
                 if (!FeedbackCollector.FeedbackCollector.Collect(p, null, out error))
                     System.Diagnostics.Trace.TraceError("Feedback: " + error);

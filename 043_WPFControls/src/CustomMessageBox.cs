@@ -128,7 +128,7 @@ namespace WPFControls
 
       CustomMessageBoxResult[] results;
       CustomMessageBoxContent[] boxes;
-      Layout(m_params.Buttons, out results, out boxes);
+      CustomMessageBoxLayout.Layout(m_params.Buttons, out results, out boxes);
 
       foreach (var box in boxes)
       {
@@ -152,40 +152,6 @@ namespace WPFControls
         row.Children.Add(button);
       }
       return panel;
-    }
-
-    /// <summary>The buttons and check boxes of each button set.</summary>
-    private static void Layout(CustomMessageBoxButtons buttons, out CustomMessageBoxResult[] results, out CustomMessageBoxContent[] boxes)
-    {
-      const CustomMessageBoxResult OK = CustomMessageBoxResult.OK, Cancel = CustomMessageBoxResult.Cancel,
-        Yes = CustomMessageBoxResult.Yes, No = CustomMessageBoxResult.No, Apply = CustomMessageBoxResult.Apply,
-        Retry = CustomMessageBoxResult.Retry, Abort = CustomMessageBoxResult.Abort, Ignore = CustomMessageBoxResult.Ignore;
-      const CustomMessageBoxContent NotAsk = CustomMessageBoxContent.ChkNotAsk, All = CustomMessageBoxContent.ChkAll,
-        AllType = CustomMessageBoxContent.ChkAllType;
-      boxes = new CustomMessageBoxContent[0];
-      switch (buttons)
-      {
-        case CustomMessageBoxButtons.OKNotAsk: results = new[] { OK }; boxes = new[] { NotAsk }; break;
-        case CustomMessageBoxButtons.Cancel: results = new[] { Cancel }; break;
-        case CustomMessageBoxButtons.Yes: results = new[] { Yes }; break;
-        case CustomMessageBoxButtons.YesType: results = new[] { Yes }; boxes = new[] { AllType }; break;
-        case CustomMessageBoxButtons.YesAll: results = new[] { Yes }; boxes = new[] { All }; break;
-        case CustomMessageBoxButtons.No: results = new[] { No }; break;
-        case CustomMessageBoxButtons.NoType: results = new[] { No }; boxes = new[] { AllType }; break;
-        case CustomMessageBoxButtons.NoAll: results = new[] { No }; boxes = new[] { All }; break;
-        case CustomMessageBoxButtons.OKCancel: results = new[] { OK, Cancel }; break;
-        case CustomMessageBoxButtons.OKCancelNotAsk: results = new[] { OK, Cancel }; boxes = new[] { NotAsk }; break;
-        case CustomMessageBoxButtons.YesNo: results = new[] { Yes, No }; break;
-        case CustomMessageBoxButtons.YesNoCancel: results = new[] { Yes, No, Cancel }; break;
-        case CustomMessageBoxButtons.All: results = new[] { Yes, No }; boxes = new[] { AllType, All }; break;
-        case CustomMessageBoxButtons.AllNoTypes: results = new[] { Yes, No }; boxes = new[] { All }; break;
-        case CustomMessageBoxButtons.YesNoNotAsk: results = new[] { Yes, No }; boxes = new[] { NotAsk }; break;
-        case CustomMessageBoxButtons.RetryAbort: results = new[] { Retry, Abort }; break;
-        case CustomMessageBoxButtons.ApplyCancel: results = new[] { Apply, Cancel }; break;
-        case CustomMessageBoxButtons.ApplyCancelNotAsk: results = new[] { Apply, Cancel }; boxes = new[] { NotAsk }; break;
-        case CustomMessageBoxButtons.RetryAbortIgnore: results = new[] { Retry, Abort, Ignore }; break;
-        default: results = new[] { OK }; break;
-      }
     }
 
     /// <summary>The result of a pressed button, turned by the ticked check boxes into its NotAsk, Type or All form.</summary>
@@ -370,6 +336,47 @@ namespace WPFControls
         MessageBoxText = messageBoxText, Caption = caption, Buttons = buttons, Icon = icon, DefaultResult = defaultResult,
         Owner = owner, OwnerHwnd = ownerHwnd,
       };
+    }
+  }
+
+  /// <summary>
+  /// The buttons (as the results they give) and check boxes that CustomMessageBox shows for a button
+  /// set; apart from the window, so that it loads without WPF.
+  /// </summary>
+  public static class CustomMessageBoxLayout
+  {
+    /// <summary>The buttons and check boxes of each button set.</summary>
+    public static void Layout(CustomMessageBoxButtons buttons, out CustomMessageBoxResult[] results, out CustomMessageBoxContent[] boxes)
+    {
+      const CustomMessageBoxResult OK = CustomMessageBoxResult.OK, Cancel = CustomMessageBoxResult.Cancel,
+        Yes = CustomMessageBoxResult.Yes, No = CustomMessageBoxResult.No, Apply = CustomMessageBoxResult.Apply,
+        Retry = CustomMessageBoxResult.Retry, Abort = CustomMessageBoxResult.Abort, Ignore = CustomMessageBoxResult.Ignore;
+      const CustomMessageBoxContent NotAsk = CustomMessageBoxContent.ChkNotAsk, All = CustomMessageBoxContent.ChkAll,
+        AllType = CustomMessageBoxContent.ChkAllType;
+      boxes = new CustomMessageBoxContent[0];
+      switch (buttons)
+      {
+        case CustomMessageBoxButtons.OKNotAsk: results = new[] { OK }; boxes = new[] { NotAsk }; break;
+        case CustomMessageBoxButtons.Cancel: results = new[] { Cancel }; break;
+        case CustomMessageBoxButtons.Yes: results = new[] { Yes }; break;
+        case CustomMessageBoxButtons.YesType: results = new[] { Yes }; boxes = new[] { AllType }; break;
+        case CustomMessageBoxButtons.YesAll: results = new[] { Yes }; boxes = new[] { All }; break;
+        case CustomMessageBoxButtons.No: results = new[] { No }; break;
+        case CustomMessageBoxButtons.NoType: results = new[] { No }; boxes = new[] { AllType }; break;
+        case CustomMessageBoxButtons.NoAll: results = new[] { No }; boxes = new[] { All }; break;
+        case CustomMessageBoxButtons.OKCancel: results = new[] { OK, Cancel }; break;
+        case CustomMessageBoxButtons.OKCancelNotAsk: results = new[] { OK, Cancel }; boxes = new[] { NotAsk }; break;
+        case CustomMessageBoxButtons.YesNo: results = new[] { Yes, No }; break;
+        case CustomMessageBoxButtons.YesNoCancel: results = new[] { Yes, No, Cancel }; break;
+        case CustomMessageBoxButtons.All: results = new[] { Yes, No }; boxes = new[] { AllType, All }; break;
+        case CustomMessageBoxButtons.AllNoTypes: results = new[] { Yes, No }; boxes = new[] { All }; break;
+        case CustomMessageBoxButtons.YesNoNotAsk: results = new[] { Yes, No }; boxes = new[] { NotAsk }; break;
+        case CustomMessageBoxButtons.RetryAbort: results = new[] { Retry, Abort }; break;
+        case CustomMessageBoxButtons.ApplyCancel: results = new[] { Apply, Cancel }; break;
+        case CustomMessageBoxButtons.ApplyCancelNotAsk: results = new[] { Apply, Cancel }; boxes = new[] { NotAsk }; break;
+        case CustomMessageBoxButtons.RetryAbortIgnore: results = new[] { Retry, Abort, Ignore }; break;
+        default: results = new[] { OK }; break;
+      }
     }
   }
 }

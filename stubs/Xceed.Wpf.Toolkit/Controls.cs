@@ -108,11 +108,3 @@ namespace Xceed.Wpf.Toolkit
 		}
 	}
 }
-
-namespace Xceed.Wpf.Toolkit.Zoombox
-{
-	/// <summary>The namespace is imported by a part that uses none of its members.</summary>
-	public class Zoombox : ContentControl
-	{
-	}
-}

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Specialized;
 using System.IO;
+using System.IO.Compression;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading.Tasks;
@@ -100,6 +102,40 @@ namespace Dialogs.Tests
                 Assert.StartsWith("Please add X", f["mess"]);
                 Assert.Contains("bScreenshot=True", f["mess"]);
                 Assert.Contains(FeedbackCollector.FeedbackCollector.ScreenshotFileName, f["mess"]);
+                Assert.Null(f["attach"]);
+            }
+            finally
+            {
+                listener.Close();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public async Task Feedback_with_the_upload_option_sends_the_collected_files()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "feedback-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(Path.Combine(dir, "Logs"));
+            File.WriteAllText(Path.Combine(dir, FeedbackCollector.FeedbackCollector.ScreenshotFileName), "png");
+            File.WriteAllText(Path.Combine(dir, "Logs", "app.log"), "log line");
+            var p = new FeedbackCollectorParams(dir, ETypeFeedback.Bug, "Ann", "ann@example.org", "It crashed",
+                true, true, false, false, false, false, false, false, false, false, false, false);
+            var (url, form, listener) = Listen();
+            try
+            {
+                string error;
+                Assert.True(FeedbackCollector.FeedbackCollector.Collect(p, null, out error), error);
+                Assert.True(FeedbackCollector.FeedbackCollector.Send(p, url, out error), error);
+
+                var f = await form;
+                Assert.EndsWith(".zip", f["attachName"]);
+                using (var zip = new ZipArchive(new MemoryStream(Convert.FromBase64String(f["attach"]))))
+                {
+                    var files = zip.Entries.ToDictionary(e => e.FullName.Replace('\\', '/'),
+                        e => new StreamReader(e.Open()).ReadToEnd());
+                    Assert.Equal("png", files[FeedbackCollector.FeedbackCollector.ScreenshotFileName]);
+                    Assert.Equal("log line", files["Logs/app.log"]);
+                }
             }
             finally
             {

@@ -79,6 +79,15 @@ namespace BrineLia
         /// </summary>
         public static bool PostPHP(string postUrl, string username, string email, string subj, string message, out string error)
         {
+            return PostPHP(postUrl, username, email, subj, message, null, out error);
+        }
+
+        /// <summary>
+        /// As above; an attachFile goes with the form as the fields attachName (its file name) and
+        /// attach (its bytes in base64).
+        /// </summary>
+        public static bool PostPHP(string postUrl, string username, string email, string subj, string message, string attachFile, out string error)
+        {
             bool result = true;
             error = "";
             try
@@ -91,6 +100,11 @@ namespace BrineLia
                     Uri.EscapeDataString(subj),
                     Uri.EscapeDataString(message)
                     );
+                // WebUtility has no length limit, unlike Uri.EscapeDataString.
+                if (attachFile != null)
+                    postData += string.Format("&attachName={0}&attach={1}",
+                        WebUtility.UrlEncode(Path.GetFileName(attachFile)),
+                        WebUtility.UrlEncode(Convert.ToBase64String(File.ReadAllBytes(attachFile))));
                 var response = PostMethod(postData, postUrl);
                 if(response != null)
                 {

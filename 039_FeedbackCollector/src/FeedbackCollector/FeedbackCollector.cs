@@ -6,6 +6,7 @@ using System.Diagnostics;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
+using System.IO.Compression;
 using System.Linq;
 using System.Text;
 using System.Windows.Forms;
@@ -14,7 +15,7 @@ namespace FeedbackCollector
 {
     /// <summary>
     /// Gathers a feedback report in one folder (screenshot and the chosen product files) and sends
-    /// it through the mailer's form post.
+    /// it through the mailer's form post, with the folder's files when the upload option is set.
     /// </summary>
     public static class FeedbackCollector
     {
@@ -68,8 +69,9 @@ namespace FeedbackCollector
         }
 
         /// <summary>
-        /// Puts what the user chose into p.path: drops the screenshot unless wanted, and copies the
-        /// product's settings and log files when anything is to be collected.
+        /// Puts what the user chose into p.path: drops the screenshot unless wanted, copies the
+        /// product's log files (Logs) and crash dumps (Dumps) from its log folder, and the product's
+        /// settings and state files (Settings_MCFiles) for the application state or any data option.
         /// </summary>
         public static bool Collect(FeedbackCollectorParams p, IProgressProcess progress, out string error)
         {
@@ -78,9 +80,25 @@ namespace FeedbackCollector
             string screenshot = Path.Combine(p.path, ScreenshotFileName);
             if (!p.bScreenshot && File.Exists(screenshot))
                 File.Delete(screenshot);
-            if (!p.AreThereAnythingToCollect())
+            if (p.bLogs)
+                CopyFiles(ProductPathInfo.ProductPathInfo.ProductLogPath, Path.Combine(p.path, "Logs"), "*.log", "*.txt");
+            if (p.bDumps)
+                CopyFiles(ProductPathInfo.ProductPathInfo.ProductLogPath, Path.Combine(p.path, "Dumps"), "*.dmp");
+            if (!p.bAppState && !p.NeedCollectData())
                 return true;
             return new Settings_MCFiles(p.FeedbackTypeName).CollectAndSave(p.path, null, progress, out error);
+        }
+
+        private static void CopyFiles(string folder, string target, params string[] patterns)
+        {
+            if (!Directory.Exists(folder))
+                return;
+            foreach (var file in patterns.SelectMany(pattern => Directory.GetFiles(folder, pattern)))
+            {
+                Directory.CreateDirectory(target);
+                try { File.Copy(file, Path.Combine(target, Path.GetFileName(file)), true); }
+                catch (IOException e) { Trace.TraceError("Feedback: can't copy " + file + ": " + e.Message); }
+            }
         }
 
         /// <summary>
@@ -101,11 +119,26 @@ namespace FeedbackCollector
             return sb.ToString();
         }
 
-        /// <summary>Posts the report to postUrl; false with the error text when that fails.</summary>
+        /// <summary>
+        /// Posts the report to postUrl; with the upload option the gathered files go with it, packed
+        /// in one zip file. False with the error text when that fails.
+        /// </summary>
         public static bool Send(FeedbackCollectorParams p, string postUrl, out string error)
         {
             string subject = string.Format("{0}: {1}", p.FeedbackTypeName, p.UserName);
-            return Mailer.PostPHP(postUrl, p.UserName, p.UserMail, subject, ComposeMessage(p), out error);
+            string message = ComposeMessage(p);
+            if (!p.bUpload || !Directory.Exists(p.path) || !Directory.EnumerateFileSystemEntries(p.path).Any())
+                return Mailer.PostPHP(postUrl, p.UserName, p.UserMail, subject, message, out error);
+            string zip = Path.Combine(Path.GetTempPath(), "Feedback-" + Guid.NewGuid().ToString("N") + ".zip");
+            try
+            {
+                ZipFile.CreateFromDirectory(p.path, zip);
+                return Mailer.PostPHP(postUrl, p.UserName, p.UserMail, subject, message, zip, out error);
+            }
+            finally
+            {
+                File.Delete(zip);
+            }
         }
     }
 }

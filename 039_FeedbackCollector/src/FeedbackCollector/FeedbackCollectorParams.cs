@@ -15,6 +15,9 @@ namespace FeedbackCollector
             bDumps, bWsp, bInstruments, bInstrumentsWithTickData, bIndicators,
             bSignals, bCustomResolutions;
 
+        /// <summary>The product's own settings and state files (the form's application state option).</summary>
+        public bool bAppState;
+
         public string FeedbackTypeName
         {
             get

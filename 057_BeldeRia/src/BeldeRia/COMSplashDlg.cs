@@ -10,7 +10,6 @@ using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Interop;
 using System.Linq;
-using Xceed.Wpf.Toolkit.Zoombox;
 using BrineLia;
 using WPFHosting;
 

@@ -14,6 +14,18 @@ namespace ResourcesManaged.Controls
         public FormatDrawingsControl()
         {
             InitializeComponent();
+            FormatListSelection.Join(this, taskList);
+        }
+
+        /// <summary>
+        /// A row's status box switches that drawing, with the selected drawings of the same status;
+        /// the command takes this control (for the window handle) and the row's drawing.
+        /// </summary>
+        private void Status_Click(object sender, RoutedEventArgs e)
+        {
+            var box = sender as CheckBox;
+            if (VMContext != null && box != null)
+                VMContext.StatusCommand.Execute(new object[] { this, box.DataContext });
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace ResourcesManaged.Controls
         public FormatInstrumentsControl()
         {
             InitializeComponent();
+            FormatListSelection.Join(this, taskList);
         }
 
         public FormatInstrumentsVM VMContext

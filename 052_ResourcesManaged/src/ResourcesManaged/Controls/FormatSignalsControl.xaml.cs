@@ -22,6 +22,7 @@ namespace ResourcesManaged.Controls
         public FormatSignalsControl()
         {
             InitializeComponent();
+            FormatListSelection.Join(this, lstView);
         }
 
         private void List_MouseDoubleClick(object sender, MouseButtonEventArgs e)

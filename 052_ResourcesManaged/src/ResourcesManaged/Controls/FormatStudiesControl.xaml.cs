@@ -17,6 +17,7 @@ namespace ResourcesManaged.Controls
         public FormatStudiesControl()
         {
             InitializeComponent();
+            FormatListSelection.Join(this, taskList);
         }
 
         private void List_MouseDoubleClick(object sender, System.Windows.Input.MouseButtonEventArgs e)

@@ -8,7 +8,7 @@ namespace ResourcesManaged.Controls
     public partial class StrategyPropertiesControl : UserControl
     {
         /// <summary>
-        /// Its layout holds just one check box.
+        /// The strategy properties page over a StrategyPropertiesVM (its DataContext).
         /// </summary>
         public StrategyPropertiesControl()
         {

@@ -10,7 +10,7 @@ namespace ResourcesManaged.Controls
     public partial class TradingSettingsControl : UserControl
     {
         /// <summary>
-        /// An empty settings panel whose layout has no content.
+        /// The trading settings page over a TradingSettingsVM (its DataContext).
         /// </summary>
         public TradingSettingsControl()
         {

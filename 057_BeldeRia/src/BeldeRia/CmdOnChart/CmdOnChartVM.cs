@@ -48,8 +48,6 @@ namespace BeldeRia.CmdOnChart {
 
     #region [ Props ]
     public string SymbolList { get; set; }
-    /// <summary>The popup that shows this model; the close command closes it.</summary>
-    public Window Window { get; set; }
     string _command = "";
     public string CommandString {
       get { return _command; }

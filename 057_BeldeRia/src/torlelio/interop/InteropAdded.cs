@@ -1,6 +1,7 @@
 // Types of the host's type library (torlelio) that the code uses and no part declares: written from
-// their use. The enums' members are the ones the code names; their numbers follow the declaration
-// order, since no part gives the native values.
+// their use. The enums' members are the ones the code names. Where the code compares a value with a
+// number, the member has that number; the other numbers are not known from any part and follow the
+// declaration order.
 using System.Runtime.InteropServices;
 
 namespace torlelio.interop
@@ -8,7 +9,8 @@ namespace torlelio.interop
 	/// <summary>The result of IAULogon.Wait / IAULicenses.WaitUpdate.</summary>
 	public enum EAUWaitStatus
 	{
-		AUWaitStatus_Success,
+		/// <summary>1: COMAutorizationDlg accepts a sign-in only when Wait() returns 1.</summary>
+		AUWaitStatus_Success = 1,
 		AUWaitStatus_Pending,
 		AUWaitStatus_InvalidUserOrPassword,
 		AUWaitStatus_ConnectionError,

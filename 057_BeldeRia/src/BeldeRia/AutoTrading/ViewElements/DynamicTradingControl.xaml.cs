@@ -13,8 +13,7 @@ namespace BeldeRia.AutoTrading.ViewElements
     public partial class DynamicTradingControl : UserControl
     {
         /// <summary>
-        /// The panel only shows a report folder label and a path field with a browse control; no
-        /// behaviour is attached in code.
+        /// The self-adaptive trading page over a DynamicTradingVM; no behaviour is attached in code.
         /// </summary>
         public DynamicTradingControl()
         {

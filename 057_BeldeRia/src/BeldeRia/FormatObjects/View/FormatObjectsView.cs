@@ -110,6 +110,17 @@ namespace BeldeRia.FormatObjects.View
 
         
 
+		/// <summary>
+		/// The page commands that take their arguments as an array (format, remove, status,
+		/// script): the button's command (its Tag) gets this window, the owner of what they open.
+		/// </summary>
+		private void ArrayCommand_Click(object sender, RoutedEventArgs e)
+		{
+			var command = (sender as FrameworkElement)?.Tag as System.Windows.Input.ICommand;
+			if (command != null)
+				command.Execute(new object[] { this });
+		}
+
 		private void Window_KeyDown(object sender, System.Windows.Input.KeyEventArgs e)
 		{
 			if (e.Key == System.Windows.Input.Key.Escape) {

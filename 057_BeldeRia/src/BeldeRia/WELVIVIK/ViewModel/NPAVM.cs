@@ -146,17 +146,17 @@ namespace BeldeRia.WELVIVIK.ViewModel
 
         private IAUManager _auManager;
 
-        /// <summary>
-        /// Releases the previously held COM reference before taking the new one, then hands the
-        /// same instance to both children. This instance takes over that reference and releases it
-        /// on the next call or in Dispose.
-        /// </summary>
         /// <summary>The manager the host hands in: its own licences, no update run.</summary>
         public void SetAUManager(IAUManager auManager)
         {
             SetAUManager(auManager, false, false);
         }
 
+        /// <summary>
+        /// Releases the previously held COM reference before taking the new one, then hands the
+        /// same instance to both children. This instance takes over that reference and releases it
+        /// on the next call or in Dispose.
+        /// </summary>
         public void SetAUManager(IAUManager auManager, bool isDemo, bool isUpdate)
         {
             if (_auManager != null)

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using BraraVex;
 using BrineLia;
 
@@ -50,8 +51,10 @@ namespace BeldeRia.Preferences.Trading.ViewModel
             hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CurrentCurrency] = _viewModel.CurrenciesSelected;
             hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_DelayDblClick] = _viewModel.IsDelayDblClick;
             hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_AskUserFinishAT_on_SystemResourceLack] = _viewModel.IsAskUserSwitchOffATOnResourceLack ? 1 : 0;
-            // The recent signs are stored one a line, the chosen one apart.
-            hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CurrSignForNoneRecent] = string.Join("\n", _viewModel.CurrenciesNone);
+            // The recent signs are stored one a line, the chosen one apart. Init puts each line it
+            // reads in front of the ones before, so the list is written last first to read back in
+            // the order shown.
+            hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CurrSignForNoneRecent] = string.Join("\n", _viewModel.CurrenciesNone.Reverse());
             hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CurrSignForNone] = _viewModel.CurrenciesNoneSelected;
 
             RegHelpers.SaveRegistryDWORD(RegMain, "CheckGeneral", _viewModel.IsCheckGeneral ? 1 : 0);

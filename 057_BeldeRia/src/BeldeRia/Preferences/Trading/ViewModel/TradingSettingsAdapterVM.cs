@@ -108,17 +108,17 @@ namespace BeldeRia.Preferences.Trading.ViewModel
 			// The three cancel flags are mutually exclusive views of one stored mode; a mode value
 			// outside the three listed leaves all of them false. The same holds for the
 			// close-position and exit-strategy groups below.
-			tagCancelOrdersATMode cancelMode = hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CancelATOrdersMode];
+			tagCancelOrdersATMode cancelMode = (tagCancelOrdersATMode)hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CancelATOrdersMode];
 			_viewModel.IsCancelActiveOrders = cancelMode == tagCancelOrdersATMode.TS_AT_CancelMode_Cancel;
 			_viewModel.IsNotCancelActiveOrders = cancelMode == tagCancelOrdersATMode.TS_AT_CancelMode_NotCancel;
 			_viewModel.IsCancelActiveOrdersConfirmation = cancelMode == tagCancelOrdersATMode.TS_AT_CancelMode_ShowDlg;
 
-			tagClosePositionATMode closePositionMode = hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CloseATPositionMode];
+			tagClosePositionATMode closePositionMode = (tagClosePositionATMode)hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_CloseATPositionMode];
 			_viewModel.IsCloseOpenPosition = closePositionMode == tagClosePositionATMode.TS_AT_ClosePositionMode_Close;
 			_viewModel.IsNotCloseOpenPosition = closePositionMode == tagClosePositionATMode.TS_AT_ClosePositionMode_NotClose;
 			_viewModel.IsCloseOpenPositionConfirmation = closePositionMode == tagClosePositionATMode.TS_AT_ClosePositionMode_ShowDlg;
 
-			tagBraraVexTradeExitStrategiesMode exitMode = hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_ExitStrategiesMode];
+			tagBraraVexTradeExitStrategiesMode exitMode = (tagBraraVexTradeExitStrategiesMode)hprm[tagBraraVexPreferencesAttribute.MC_PREF_TRADE_ExitStrategiesMode];
 			_viewModel.IsExitStrategiesModeFirst = exitMode == tagBraraVexTradeExitStrategiesMode.MC_PREF_TRADE_ExitStrategiesMode_FirstPositionThenOrders;
 			_viewModel.IsExitStrategiesModeAllPositions = exitMode == tagBraraVexTradeExitStrategiesMode.MC_PREF_TRADE_ExitStrategiesMode_AllPosition;
 			_viewModel.IsExitStrategiesModeAllOrders = exitMode == tagBraraVexTradeExitStrategiesMode.MC_PREF_TRADE_ExitStrategiesMode_AllOrders;

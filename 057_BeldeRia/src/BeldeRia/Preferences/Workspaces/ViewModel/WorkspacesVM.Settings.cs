@@ -27,6 +27,25 @@ namespace BeldeRia.Preferences.Workspaces.ViewModel
             }
         }
 
+        /// <summary>
+        /// The start list of each open mode from the host's workspaces: all of them for the last
+        /// session's workspaces, the last one for its active workspace. The host names no prebuilt
+        /// workspaces, so that mode lists none.
+        /// </summary>
+        private void FillWspList()
+        {
+            var workspaces = Container.Container.Workspaces;
+            int count = workspaces == null ? 0 : workspaces.Count;
+            var names = new string[count];
+            for (int i = 0; i < count; i++)
+                names[i] = workspaces.Get(i).Name;
+            _wspHash[tagBraraVexWSPOpenMode.MC_PREF_WSP_OPEN_MODE_ALL] =
+                names.Select(n => new WspChecker { Name = n, IsChecked = true }).ToArray();
+            _wspHash[tagBraraVexWSPOpenMode.MC_PREF_WSP_OPEN_MODE_LAST] =
+                names.Skip(count - 1).Select(n => new WspChecker { Name = n, IsChecked = true }).ToArray();
+            OnPropertyChanged(() => WspList);
+        }
+
         /// <summary>Writes the page back into the host's workspace preferences (group 1, as read).</summary>
         public override void SaveSettings(IntPtr hwnd)
         {

@@ -167,7 +167,7 @@ namespace BeldeRia.Preferences.Workspaces.ViewModel
         }
 
         /// <summary>
-        /// Keyed by open mode; no entries are added in this part of the class.
+        /// Keyed by open mode; Init fills it from the host's workspaces (FillWspList).
         /// </summary>
         private readonly Dictionary<BraraVex.tagBraraVexWSPOpenMode, WspChecker[]> _wspHash =
             new Dictionary<BraraVex.tagBraraVexWSPOpenMode, WspChecker[]>();
@@ -340,6 +340,7 @@ namespace BeldeRia.Preferences.Workspaces.ViewModel
                     IsDontSaveAllChangesWsp = true;
                 }
             }
+            FillWspList();
         }
     }
 }

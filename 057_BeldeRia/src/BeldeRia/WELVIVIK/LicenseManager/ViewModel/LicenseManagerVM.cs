@@ -808,6 +808,9 @@ namespace BeldeRia.WELVIVIK.LicenseManager.ViewModel
             }
         }
 
+        /// <summary>The buttons of the unsubscribe question: the request is sent on OK.</summary>
+        internal const CustomMessageBoxButtons UnsubscribeQuestionButtons = CustomMessageBoxButtons.OKCancel;
+
         /// <summary>
         /// Expects a parameter array holding the window and the license. SingleOrDefault throws if
         /// either type appears more than once. The command acts only on renewing licenses and only
@@ -833,7 +836,7 @@ namespace BeldeRia.WELVIVIK.LicenseManager.ViewModel
                             && license != null && _auManager != null && license.IsRenewal)
                         {
                             CustomMessageBoxResult resultMes = CustomMessageBox.Show("", ProductPathInfo.ProductPathInfo.ProductName,
-                                CustomMessageBoxButtons.OK | CustomMessageBoxButtons.Cancel,
+                                UnsubscribeQuestionButtons,
                                 CustomMessageBoxImage.Information, CustomMessageBoxResult.OK, wnd,
                                 customViewPosition: CustomMessageBoxCustomViewPosition.TopInScroll,
                                 customView: new UnsubscribeQuestionControl());
