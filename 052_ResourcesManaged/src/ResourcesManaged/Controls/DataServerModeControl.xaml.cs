@@ -6,7 +6,7 @@ namespace ResourcesManaged.Controls
     public partial class DataServerModeControl : UserControl
     {
         /// <summary>
-        /// Carries no logic beyond loading its markup.
+        /// The data server mode over a DataServerModeVM (its DataContext); no logic beyond its markup.
         /// </summary>
         public DataServerModeControl()
         {
