@@ -32,7 +32,7 @@ namespace BeldeRia
 	/// </summary>
 	[ComVisible(true)]
 	[Guid(GUIDS.CTPOAdvancedDlgImpl_CLSID)]
-	[ClassInterface(ClassInterfaceType.None)]
+	[ClassInterface(ClassInterfaceType.AutoDual)]
 	[ProgId("BeldeRia.TPO.COMTPOAdvancedDlg")]
 	public class COMTPOAdvancedDlg : ITPOAdvancedOptionsDialog, ICOMUpdate
 	{
