@@ -36,7 +36,8 @@ internal sealed partial class MainForm
 
     private void StudyChanged(IStudy[] studies, EStudyChangeAttributes attributes)
     {
-        if (EStudyChangeAttributes.Data1 == attributes || EStudyChangeAttributes.Data2 == attributes)
+        // The server reports a changed study (its text or properties) as Changed.
+        if (EStudyChangeAttributes.Changed == attributes)
         {
             try
             {

@@ -1208,6 +1208,7 @@ internal sealed partial class MainForm : Form, IEditorMainForm, IStatusIndicator
 		compiledLabel = new ToolStripStatusLabel();
 		toolTip = new ToolTip(components);
 		dockPanel = new DockPanel();
+		dockPanel.Theme = new VS2005Theme();
 		mainMenu.SuspendLayout();
 		mainToolStrip.SuspendLayout();
 		statusStrip.SuspendLayout();

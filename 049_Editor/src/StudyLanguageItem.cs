@@ -55,15 +55,15 @@ internal sealed class StudyLanguageItem
     }
 
     /// <summary>
-    /// Lists every language except Unknown and selects the saved default, or the first item if the
-    /// default is not listed.
+    /// Lists the languages the study factory can create studies in and selects the saved default, or
+    /// the first item if the default is not listed.
     /// </summary>
     public static void FillLanguages ( ComboBox comboBox , StudyType studyType )
     {
         List<StudyLanguageItem> items = new List<StudyLanguageItem> ();
         foreach ( StudyLanguage language in Enum.GetValues ( typeof ( StudyLanguage ) ) )
         {
-            if ( language != StudyLanguage.Unknown )
+            if ( CanCreate ( language ) )
             {
                 items.Add ( new StudyLanguageItem ( language ) );
             }
@@ -134,6 +134,19 @@ internal sealed class StudyLanguageItem
     public static bool operator != ( StudyLanguageItem left , StudyLanguageItem right )
     {
         return !Equals ( left , right );
+    }
+
+    private static bool CanCreate ( StudyLanguage language )
+    {
+        try
+        {
+            StudyFactory.Get ( language );
+            return true;
+        }
+        catch ( KeyNotFoundException )
+        {
+            return false;
+        }
     }
 
     private static bool IsDefaultLanguage ( StudyLanguageItem item )

@@ -20,15 +20,19 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Dom
             if (!ExternalReferences.Contains(assemblyName)) ExternalReferences.Add(assemblyName);
         }
 
-        /// <summary>Removes cache files that no reference uses any more.</summary>
+        /// <summary>Removes the cache files (named after their assembly) of assemblies no longer referenced.</summary>
         public void PruneCache()
         {
             if (CachePath == null || !Directory.Exists(CachePath)) return;
+            var used = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            foreach (string reference in ExternalReferences)
+                used.Add(reference.EndsWith(".dll", StringComparison.OrdinalIgnoreCase) ? Path.GetFileNameWithoutExtension(reference) : reference);
             foreach (string file in Directory.GetFiles(CachePath))
-                if (!ExternalReferences.Contains(Path.GetFileNameWithoutExtension(file))) File.Delete(file);
+                if (!used.Contains(Path.GetFileNameWithoutExtension(file))) File.Delete(file);
         }
 
-        public void Dispose() { ExternalReferences.Clear(); }
+        /// <summary>Nothing is held open; the references stay known, so the cache can still be pruned.</summary>
+        public void Dispose() { }
     }
 }
 

@@ -2,6 +2,7 @@
 // edits the text, with caret offset, undo, clipboard, printing and the parser service switch.
 // No syntax colouring, outlining or semantic parsing is done.
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
@@ -60,14 +61,29 @@ namespace ActiproSoftware.SyntaxEditor
         }
     }
 
+    /// <summary>The caret's offset in the document's text, whose lines end in "\n"; the text box's end in "\r\n".</summary>
     public class Caret
     {
         private readonly SyntaxEditor _editor;
         internal Caret(SyntaxEditor editor) { _editor = editor; }
         public int Offset
         {
-            get { return _editor.Box.SelectionStart; }
-            set { _editor.Box.SelectionStart = value; _editor.Box.SelectionLength = 0; _editor.Box.ScrollToCaret(); }
+            get
+            {
+                string box = _editor.Box.Text;
+                int at = Math.Min(_editor.Box.SelectionStart, box.Length), returns = 0;
+                for (int i = 0; i < at; i++) if (box[i] == '\r' && i + 1 < box.Length && box[i + 1] == '\n') returns++;
+                return at - returns;
+            }
+            set
+            {
+                string text = _editor.Document.Text;
+                int at = Math.Max(0, Math.Min(value, text.Length)), lines = 0;
+                for (int i = 0; i < at; i++) if (text[i] == '\n') lines++;
+                _editor.Box.SelectionStart = at + lines;
+                _editor.Box.SelectionLength = 0;
+                _editor.Box.ScrollToCaret();
+            }
         }
     }
 
@@ -80,6 +96,9 @@ namespace ActiproSoftware.SyntaxEditor
         };
         private Document _document;
         private bool _syncing;
+        // The edits made in the box, as the texts before (undo) and after (redo) them.
+        private readonly Stack<string> _undo = new Stack<string>(), _redo = new Stack<string>();
+        private string _shown = string.Empty;
 
         public SyntaxEditor()
         {
@@ -89,12 +108,21 @@ namespace ActiproSoftware.SyntaxEditor
             Box.TextChanged += (s, e) =>
             {
                 if (_syncing) return;
+                _undo.Push(_shown);
+                _redo.Clear();
                 _syncing = true;
-                try { _document.Text = Box.Text.Replace("\r\n", "\n"); } finally { _syncing = false; }
+                try { _document.Text = _shown = Box.Text.Replace("\r\n", "\n"); } finally { _syncing = false; }
             };
         }
 
         public Caret Caret { get; private set; }
+
+        /// <summary>Lays the text box out again when shown: Mono skips the layout of a control resized while hidden.</summary>
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            if (Visible) PerformLayout();
+        }
 
         public Document Document
         {
@@ -112,13 +140,35 @@ namespace ActiproSoftware.SyntaxEditor
         {
             Box.ReadOnly = _document.ReadOnly;
             if (_syncing) return;
+            // Text set by the program starts a new history, as a text box's does.
+            _undo.Clear();
+            _redo.Clear();
+            _shown = _document.Text;
             _syncing = true;
             try { Box.Text = _document.Text.Replace("\n", "\r\n"); } finally { _syncing = false; }
         }
 
-        public bool CanUndo { get { return Box.CanUndo; } }
-        public void Undo() { Box.Undo(); }
-        public void Redo() { Box.Undo(); }
+        public bool CanUndo { get { return _undo.Count > 0; } }
+        public bool CanRedo { get { return _redo.Count > 0; } }
+        public void Undo() { if (CanUndo) Restore(_undo.Pop(), _redo); }
+        public void Redo() { if (CanRedo) Restore(_redo.Pop(), _undo); }
+
+        /// <summary>Shows an earlier or later text, keeps the current one for the way back, and puts the
+        /// caret where the two differ.</summary>
+        private void Restore(string text, Stack<string> wayBack)
+        {
+            wayBack.Push(_shown);
+            int at = 0;
+            while (at < text.Length && at < _shown.Length && text[at] == _shown[at]) at++;
+            _syncing = true;
+            try
+            {
+                Box.Text = text.Replace("\n", "\r\n");
+                _document.Text = _shown = text;
+            }
+            finally { _syncing = false; }
+            Caret.Offset = at;
+        }
         public void Cut() { Box.Cut(); }
         public void Copy() { Box.Copy(); }
         public void Paste() { Box.Paste(); }

@@ -3,12 +3,17 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
+using ActiproSoftware.SyntaxEditor;
 using PowerLanguage.Common;
 using PowerLanguage.Editor.navigator;
 using PowerLanguage.Editor.persist;
 using PowerLanguage.Editor.windows;
+using PowerLanguage.Editor.windows.Exchange;
+using WeifenLuo.WinFormsUI.Docking;
 using Xunit;
 
 namespace Editor.Tests
@@ -156,6 +161,146 @@ namespace Editor.Tests
             }
         }
     
+
+        [Fact]
+        public void StudyEditorsShowAsTabsOfTheMainFormsDockPanel()
+        {
+            using (var form = new Form { Size = new Size(800, 600) })
+            {
+                // As MainForm.InitializeComponent makes its panel, and DefaultWindowsLayot and ShowStudyWindow show windows in it.
+                var dockPanel = new DockPanel();
+                dockPanel.Theme = new VS2005Theme();
+                dockPanel.Dock = DockStyle.Fill;
+                form.Controls.Add(dockPanel);
+                form.Show();
+                new DockContent { Text = "Output" }.Show(dockPanel, DockState.DockBottom);
+                var editors = new[] { NewStudy("Ind1", StudyType.Indicator), NewStudy("Sig1", StudyType.Strategy) }
+                    .Select(study => new AbcEditor(null, study, null) { AllowEndUserDocking = false }).ToList();
+                foreach (AbcEditor editor in editors) editor.Show(dockPanel, DockState.Document);
+                Application.DoEvents();
+
+                AbcEditor shown = editors[1];
+                Assert.Same(editors[0].Pane, shown.Pane);
+                Assert.Same(shown, shown.Pane.ActiveContent);
+                Control tabs = shown.Pane.TabStripControl;
+                Assert.True(tabs.Height > 0);
+                using (var image = new Bitmap(tabs.Width, tabs.Height))
+                {
+                    tabs.DrawToBitmap(image, new Rectangle(Point.Empty, tabs.Size));
+                    Color background = image.GetPixel(tabs.Width - 1 - tabs.Height, tabs.Height / 2);
+                    int ink = Enumerable.Range(0, 80).Count(x => image.GetPixel(x, tabs.Height / 2) != background);
+                    Assert.True(ink > 0, "the tab texts are drawn");
+                }
+                // The editor's text box fills the editor below the tabs.
+                Assert.Equal(shown.ClientSize, shown.SyntaxEditor.Controls[0].Size);
+                Assert.Equal(tabs.Bottom, shown.Top);
+            }
+        }
+
+        [Fact]
+        public void TheCaretGoesToTheErrorsLineAndUndoneEditsAreRedone()
+        {
+            using (var editor = new AbcEditor(null, NewStudy("Ind1", StudyType.Indicator), null))
+            {
+                SyntaxEditor code = editor.SyntaxEditor;
+                code.Document.Text = "line 1\nline 2\nline 3 has the error";
+                var box = (TextBox)code.Controls[0];
+
+                // As MainForm.ShowCompileError puts the caret on line 3, column 8 of the server's error.
+                code.Caret.Offset = code.Document.PositionToOffset(new DocumentPosition(3 - 1, 8 - 1));
+                Assert.Equal("line 1\r\nline 2\r\nline 3 ", box.Text.Substring(0, box.SelectionStart));
+                Assert.Equal(code.Document.Text.IndexOf("has"), code.Caret.Offset);
+
+                box.SelectedText = "X";
+                Assert.Equal("line 1\nline 2\nline 3 Xhas the error", code.Document.Text);
+                Assert.False(editor.CanExecute(EditorCommand.Redo));
+                editor.Execute(EditorCommand.Undo);
+                Assert.Equal("line 1\nline 2\nline 3 has the error", code.Document.Text);
+                Assert.True(editor.CanExecute(EditorCommand.Redo));
+                editor.Execute(EditorCommand.Redo);
+                Assert.Equal("line 1\nline 2\nline 3 Xhas the error", code.Document.Text);
+                Assert.False(editor.CanExecute(EditorCommand.Redo));
+            }
+        }
+
+        [Fact]
+        public void EachOfferedLanguageCreatesStudies()
+        {
+            StudyLanguage before = LanguageSettings.GetDefaultLanguage();
+            try
+            {
+                using (var languages = new ComboBox())
+                {
+                    StudyLanguageItem.FillLanguages(languages, StudyType.Function);
+                    Assert.NotEmpty(languages.Items);
+                    foreach (object item in languages.Items)
+                    {
+                        languages.SelectedItem = item;
+                        StudyLanguage language = StudyLanguageItem.GetSelectedLanguage(languages);
+                        // As MainForm.CreateFunctionStudy and CreateStudy make them.
+                        IStudy function = StudyFactory.Get(language).CreateF(language, new StudyID("Fn" + language, StudyType.Function), true, typeof(double));
+                        IStudy indicator = StudyFactory.Get(EditorLanguage.GetDefault()).Create(new StudyID("Ind" + language, StudyType.Indicator));
+                        Assert.Equal(language, function.Language);
+                        Assert.Equal(language, indicator.Language);
+                    }
+                }
+            }
+            finally
+            {
+                LanguageSettings.SetDefaultLanguage(before);
+            }
+        }
+
+        [Fact]
+        public void OnlyTheImportDialogOffersToCompareTheSources()
+        {
+            var group = new ServerStudyGroup();
+            group.Load(new[] { NewStudy("Ind1", StudyType.Indicator) }, false);
+            using (var import = new ExchangeDialog<DiffImportPresenter.ImportCandidate>(new StudyListLoader()))
+            using (var export = new ExchangeDialog<IStudy>(group))
+            {
+                import.Show();
+                export.Show();
+                var compare = (CheckBox)import.Controls.Find("checkCompareSource", true).Single();
+                Assert.True(compare.Visible);
+                compare.Checked = true;
+                Assert.True(import.CompareSource);
+                Assert.False(export.Controls.Find("checkCompareSource", true).Single().Visible);
+            }
+        }
+
+        [Fact]
+        public void AStudyChangedOnTheServerReloadsInItsOpenEditor()
+        {
+            // The main form as its constructor joins its editors, without the study server it can't reach here.
+            var form = (MainForm)FormatterServices.GetUninitializedObject(typeof(MainForm));
+            GC.SuppressFinalize(form);
+            var editors = new EditorManager(form);
+            SetField(form, "editors", editors);
+            SetField(form, "editorSettings", new EditorSettingsStorageColl(editors));
+            var handler = (TStudyChanged)Delegate.CreateDelegate(typeof(TStudyChanged), form, "StudyChanged");
+
+            IStudy study = NewStudy("Ind1", StudyType.Indicator);
+            using (var editor = new AbcEditor(null, study, null))
+            {
+                editors.OpenTechStudy(editor);
+                IStudy changed = study.Clone(study.ID);
+                changed.Text = "// changed by another client";
+                // What the server core sends for a change (ChangeStudies), and 003's proxy passes on.
+                handler(new[] { changed }, EStudyChangeAttributes.ESCA_RECREATE_GRAPH_OBJECTS);
+                Assert.Equal(changed.Text, editor.SyntaxEditor.Document.Text);
+
+                // Unsaved edits are kept.
+                editor.SyntaxEditor.Document.Text = "// my edit";
+                handler(new[] { study }, EStudyChangeAttributes.ESCA_RECREATE_GRAPH_OBJECTS);
+                Assert.Equal("// my edit", editor.SyntaxEditor.Document.Text);
+            }
+        }
+
+        private static void SetField(object target, string name, object value)
+        {
+            target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
 
         [Fact]
         public void OnlyAGuidArgumentNamesTheStartUpEvent()

@@ -112,7 +112,8 @@ internal sealed class AbcEditor : DockableWindow, ActiveStudy, ICommandTarget
         {
             case EditorCommand.SaveTechnique: return syntaxEditor.Document.Modified && !study.BuiltIn;
             case EditorCommand.SaveAsTechnique: return mainForm != null;
-            case EditorCommand.Undo: case EditorCommand.Redo: return syntaxEditor.CanUndo;
+            case EditorCommand.Undo: return syntaxEditor.CanUndo;
+            case EditorCommand.Redo: return syntaxEditor.CanRedo;
             case EditorCommand.Cut: case EditorCommand.Paste: case EditorCommand.Delete: return !syntaxEditor.Document.ReadOnly;
             case EditorCommand.Copy: case EditorCommand.SelectAll: case EditorCommand.FindAndReplace:
             case EditorCommand.Print: case EditorCommand.PrintPreview: case EditorCommand.PageSetup:

@@ -85,7 +85,7 @@ namespace PowerLanguage.Editor.windows.Exchange
         {
             get
             {
-                return !string.IsNullOrEmpty(Text) && Text.Contains("Импорт");
+                return m_configurator is StudyListLoader;
             }
         }
         
