@@ -1,8 +1,9 @@
 // Stand-in for the dock panel's theme package (DockPanelSuite.ThemeVS2005). DockPanelSuite 3 shows no
 // window while its panel has no theme; this one draws plainly in system colours: the tab strips of
 // panes (tab texts, the active tab, a close button on document strips), the pane captions (text,
-// auto-hide and close buttons), the auto-hide strips, the splitters of the dock windows, and while a
-// window is dragged the docking guides and an outline of where it will go.
+// auto-hide and close buttons), the auto-hide strips and the window a hidden tool window slides out in,
+// the splitters, and while a window is dragged (DockPanelSuite allows that on Windows only) the docking
+// guides and an outline of where it will go.
 using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Drawing2D;
