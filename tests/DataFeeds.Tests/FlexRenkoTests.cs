@@ -105,5 +105,14 @@ namespace DataFeeds.Tests
             Assert.False(plugin.ValidatePanel());
             Assert.Equal(EBoxSizeType.Points, (EBoxSizeType)(int)p.Values[(int)EParamType.BoxSizeType]);
         }
+
+        [Fact]
+        public void SettingsPanelListsEachBoxTypeOnce()
+        {
+            var plugin = new Plugin();
+            plugin.CreatePanel(IntPtr.Zero, out IntPtr hwnd, new Params(), new Options());
+            var combo = (System.Windows.Forms.ComboBox)System.Windows.Forms.Control.FromHandle(hwnd).Controls.Find("BoxSizeTypeCombo", true)[0];
+            Assert.Equal(new[] { "Points", "Percent", "Fixed Price" }, System.Linq.Enumerable.Cast<string>(combo.Items));
+        }
     }
 }

@@ -16,14 +16,13 @@ namespace Renko
     }
 
     /// <summary>How the box size is given. Unknown is what settings stored without a type hold;
-    /// Value is the name the brick code gives a fixed price (the box size taken as it is).</summary>
+    /// FixedPrice takes the box size as a price.</summary>
     public enum EBoxSizeType
     {
         Unknown,
         Points,
         Percent,
-        FixedPrice,
-        Value = FixedPrice
+        FixedPrice
     }
 
     /// <summary>Which prices of a source bar feed the bricks.</summary>

@@ -569,7 +569,7 @@ namespace Renko
                     // Points mode: box size times minimum movement times the point value. Example:
                     // 10 × 1 × 0.0001 gives 0.001.
                     return GetPoints(m_BoxSize) * m_PointValue;
-                case EBoxSizeType.Value:
+                case EBoxSizeType.FixedPrice:
                     return m_BoxSize;
             }
 
