@@ -934,13 +934,9 @@ namespace QuandlServer
                 GSettings.ApiKey = settings.ApiKey;
                 GSettings.IsPremiumCalls = settings.IsPremiumCalls;
 
-                // The configured exchange list is replaced, not merged. A null or empty list
-                // leaves it empty.
-                GSettings.Exchanges.Clear();
-                if (settings.Exchanges != null && settings.Exchanges.Any())
-                {
-                    GSettings.Exchanges.AddRange(settings.Exchanges);
-                }
+                // The configured exchange list is replaced whole, not merged, and saved; the
+                // symbol workers keep reading the list they took. A null list leaves it empty.
+                GSettings.Exchanges = settings.Exchanges;
 
                 GSettings.ExchangeCacheDays = settings.ExchangeCacheDays;
                 GSettings.SymbolsCacheDays = settings.SymbolsCacheDays;
@@ -981,14 +977,12 @@ namespace QuandlServer
             private ConcurrentDictionary<int, int> JobWBData = new ConcurrentDictionary<int, int>();
 
             /// <summary>
-            /// Each request is bracketed by SetCall and CancelCall. Until IsCallRequest grants a
-            /// turn under syncObj, the loop polls every 200 ms. Every exit path calls CancelCall.
+            /// Until IsCallRequest grants a turn under syncObj, the loop polls every 200 ms. Every
+            /// exit path calls CancelCall.
             /// </summary>
             private string GetData(string url, IRequestsMonitoring rMon, out bool hasError, out string error)
             {
                 bool generError = false;
-
-                SHelper.SetCall();
 
                 while (!generError)
                 {
@@ -1076,8 +1070,6 @@ namespace QuandlServer
             {
                 bool generError = false;
 
-                SHelper.SetCall();
-
                 while (!generError)
                 {
                     if (rMon != null && rMon.GetIsRequestCancel())
@@ -1085,7 +1077,7 @@ namespace QuandlServer
 
                     lock (syncObj)
                     {
-                        generError = SHelper.IsCallRequest(rMon, true);
+                        generError = SHelper.IsCallRequest(rMon);
                     }
 
                     if (!generError)

@@ -86,23 +86,25 @@ namespace QuandlServer.Model
 
         public string ApiKey { get { return m_stored.ApiKey; } set { m_stored.ApiKey = value; Save(); } }
         public bool IsPremiumCalls { get { return m_stored.IsPremiumCalls; } set { m_stored.IsPremiumCalls = value; Save(); } }
-        public List<ExchangeSettings> Exchanges { get { return m_stored.Exchanges; } }
+
+        /// <summary>
+        /// The exchanges' settings. A new list replaces the old one whole and is saved; a list once
+        /// handed out is never changed, so the symbol workers read it while the settings change.
+        /// </summary>
+        public IReadOnlyList<ExchangeSettings> Exchanges
+        {
+            get { return m_stored.Exchanges; }
+            set { m_stored.Exchanges = new List<ExchangeSettings>(value ?? new ExchangeSettings[0]); Save(); }
+        }
+
         public int ExchangeCacheDays { get { return m_stored.ExchangeCacheDays; } set { m_stored.ExchangeCacheDays = value; Save(); } }
         public int SymbolsCacheDays { get { return m_stored.SymbolsCacheDays; } set { m_stored.SymbolsCacheDays = value; Save(); } }
-
-        public bool IsConnected { get; private set; }
-        public string LastError { get; private set; }
-
-        /// <summary>A call waits for its turn.</summary>
-        public void SetCall()
-        {
-        }
 
         /// <summary>
         /// Gives the calling thread its turn when the key allows one more call now; false makes the
         /// caller wait and ask again.
         /// </summary>
-        public bool IsCallRequest(IRequestsMonitoring rMon, bool isFile = false)
+        public bool IsCallRequest(IRequestsMonitoring rMon)
         {
             lock (m_sync)
             {
@@ -131,12 +133,14 @@ namespace QuandlServer.Model
                 url = string.Format("{0}{1}api_key={2}", url, url.Contains("?") ? "&" : "?", Uri.EscapeDataString(ApiKey));
         }
 
+        private bool m_reached;
+
+        /// <summary>Traces when the web API is reached again or fails.</summary>
         public void SetStatusConnect(bool isConnected, string error)
         {
-            if (IsConnected != isConnected)
+            if (m_reached != isConnected)
                 Trace.TraceInformation("Quandl web API {0} {1}", isConnected ? "reached" : "failed:", error);
-            IsConnected = isConnected;
-            LastError = error;
+            m_reached = isConnected;
         }
     }
 }

@@ -14,7 +14,7 @@ namespace QuandlServer.Model
         /// database code its exchange, and category and price scale come from that exchange's
         /// settings (the defaults for an exchange without settings). Only daily bars are served.
         /// </summary>
-        public static SymbolInfoHelper ToSymbolInfoHelper(Symbol_json symbol, List<ExchangeSettings> exchanges)
+        public static SymbolInfoHelper ToSymbolInfoHelper(Symbol_json symbol, IEnumerable<ExchangeSettings> exchanges)
         {
             ExchangeSettings settings = (exchanges == null ? null : exchanges.FirstOrDefault(s => string.Equals(s.Exchange, symbol.DatabaseCode, StringComparison.InvariantCultureIgnoreCase)))
                 ?? ExchangeSettings.Default;
