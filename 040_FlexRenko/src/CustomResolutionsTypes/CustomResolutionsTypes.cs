@@ -1,6 +1,7 @@
 // The host's custom-resolution contracts (the CustomResolutionsTypes interop library of the charting
 // host, which no part holds), declared from their use in FlexRenko: the host loads the plug-in,
 // hands it its parameters, the price scale and the bar being built, and asks for its styles.
+// No part's GUIDS gives the ids of these interfaces, so they carry no [Guid]/[ComImport].
 using System;
 
 namespace CustomResolutionsTypes
