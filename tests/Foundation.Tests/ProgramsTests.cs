@@ -88,8 +88,10 @@ namespace Foundation.Tests
             string app = Path.Combine(root, "app.exe");
             File.WriteAllText(app, "");
 
+            object oldRoot;
             using (var key = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\.NETFramework"))
             {
+                oldRoot = key.GetValue("InstallRoot");
                 key.SetValue("InstallRoot", root);
             }
             Assembly launcher;
@@ -104,6 +106,13 @@ namespace Foundation.Tests
             finally
             {
                 Console.SetOut(oldOut);
+                using (var key = Registry.LocalMachine.CreateSubKey(@"Software\Microsoft\.NETFramework"))
+                {
+                    if (oldRoot == null)
+                        key.DeleteValue("InstallRoot", false);
+                    else
+                        key.SetValue("InstallRoot", oldRoot);
+                }
             }
 
             string[] calls = File.ReadAllLines(Path.Combine(ngenDir, "ngen.log"));

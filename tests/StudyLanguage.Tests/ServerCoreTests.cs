@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
 using PowerLanguage.Common;
 using PowerLanguage.Server;
 using Xunit;
@@ -39,6 +40,36 @@ namespace StudyServerTests
                     new KeyValuePair<EStudyChangeAttributes, string>(EStudyChangeAttributes.Changed, "CoreFn"),
                     new KeyValuePair<EStudyChangeAttributes, string>(EStudyChangeAttributes.Deleted, "CoreFn"),
                 }, events);
+            }
+        }
+
+        [Fact]
+        public void AnOutsideEditIsTakenInButAFileOlderThanTheServersLastEditIsNot()
+        {
+            using (IStudyServer server = new Factory())
+            {
+                IStudy fn = StudyFactory.Get(StudyLanguage.CS).CreateF(StudyLanguage.CS, "GateFn", false, typeof(int));
+                server.Add(fn);
+                IStudy changed = fn.Clone(fn.ID);
+                changed.Text = "// changed";
+                server.Change(changed);
+                Func<string> text = () => server.Studies().Single(s => s.ID == fn.ID).Text;
+                try
+                {
+                    File.WriteAllText(fn.FileName, "// older");
+                    File.SetLastWriteTimeUtc(fn.FileName, DateTime.UtcNow.AddMinutes(-1));
+                    Thread.Sleep(3000);
+                    Assert.Equal("// changed", text());
+
+                    File.WriteAllText(fn.FileName, "// outside");
+                    for (int i = 0; i < 100 && text() != "// outside"; i++)
+                        Thread.Sleep(100);
+                    Assert.Equal("// outside", text());
+                }
+                finally
+                {
+                    server.Delete(fn.ID);
+                }
             }
         }
 
