@@ -81,7 +81,7 @@ namespace HistoryLoader.Tests
         public void NewTaskGetsInstrumentsThroughTheAddPathAndIsSavedAndRegistered()
         {
             var manager = new HlTaskManager();
-            var model = new HlEditTaskModelView(0) { SymbolList = StorageSymbols(), MVTaskName = "Daily ES NQ" };
+            var model = new HlEditTaskModelView(0) { SymbolList = new Lazy<CSymbolList>(StorageSymbols), MVTaskName = "Daily ES NQ" };
             model.NamesInUse(manager.CurrentTasks.Keys.ToArray());
             Assert.Equal(Resources.EditTaskModelView_ApplyCommand_SymbolList_Empty_, model.Validate());
 

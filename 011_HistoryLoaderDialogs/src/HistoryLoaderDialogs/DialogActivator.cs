@@ -50,7 +50,7 @@ namespace HistoryLoaderDialogs
             {
                 var wnd = new MainWindow(parent)
                 {
-                    DataContext = new HlSchedulerModelView { SymbolList = LoadSymbolList() },
+                    DataContext = new HlSchedulerModelView { SymbolList = new Lazy<CSymbolList>(LoadSymbolList) },
                 };
 
                 // Needed so keyboard input reaches the WPF window when it is shown from a Windows

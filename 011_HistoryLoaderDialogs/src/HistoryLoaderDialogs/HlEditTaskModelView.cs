@@ -219,9 +219,9 @@ namespace HistoryLoaderDialogs
 
         /// <summary>
         /// The storage's instruments (004's list, as the loader reads it) that the add-instrument
-        /// button offers; without it the button is off.
+        /// button offers, read when the picker first lists them; without it the button is off.
         /// </summary>
-        public CSymbolList SymbolList { get; set; }
+        public Lazy<CSymbolList> SymbolList { get; set; }
 
         /// <summary>
         /// The instruments of SymbolList that the task doesn't load yet.
@@ -231,7 +231,7 @@ namespace HistoryLoaderDialogs
             get
             {
                 return SymbolList == null ? Enumerable.Empty<SymbolInfo>()
-                    : SymbolList.Symbols.Where(s => !Symbols.Contains(ToSymbolItem(s))).ToArray();
+                    : SymbolList.Value.Symbols.Where(s => !Symbols.Contains(ToSymbolItem(s))).ToArray();
             }
         }
 

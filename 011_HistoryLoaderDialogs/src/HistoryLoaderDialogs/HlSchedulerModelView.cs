@@ -89,9 +89,10 @@ namespace HistoryLoaderDialogs
         }
 
         /// <summary>
-        /// The storage's instruments that the edit-task window offers to add.
+        /// The storage's instruments that the edit-task window offers to add, read when the picker
+        /// first lists them.
         /// </summary>
-        public HistoryLoaderLib.CSymbolList SymbolList { get; set; }
+        public Lazy<HistoryLoaderLib.CSymbolList> SymbolList { get; set; }
 
         public string[] UsedNames
         {
