@@ -378,7 +378,7 @@ namespace HistoryBrowserProxy.Model.Logs
 
                 // Auto-trading is searched only in modules whose process had not closed by the
                 // time asked about.
-                ILogsModuleExt[] l_arrLogsModuleActiveTrading = modules.Where(p => p.ProcessCloseTimeTemp == null || p.ProcessCloseTimeTemp > time).ToArray();
+                ILogsModuleExt[] l_arrLogsModuleActiveTrading = modules.Where(p => { var closed = p.ProcessCloseTimeTemp; return closed == null || closed > time; }).ToArray();
 
                 l_searchData = GetRecords(l_arrLogsModuleActiveTrading, timeEnd: time, filterStops: GetFilterStops(l_recordData), isBreak: isBreak, levels: new[] { "A0", "A7", "aB" }).OrderBy(o => o.RecTime).ToArray();
 
@@ -419,7 +419,7 @@ namespace HistoryBrowserProxy.Model.Logs
                     {
                         List<KeyValuePair<int, int>> l_ProcessCommands = new List<KeyValuePair<int, int>>();
 
-                        ILogsModuleExt[] arrLogsModuleCommut = modules.Where(p => (p.ProcessCloseTimeTemp == null || p.ProcessCloseTimeTemp > time) && p.ProcessType == ProductType.ProxyClient).ToArray();
+                        ILogsModuleExt[] arrLogsModuleCommut = l_arrLogsModuleActiveTrading.Where(p => p.ProcessType == ProductType.ProxyClient).ToArray();
 
                         // The 03 records from proxy clients are fetched, but the next assignment
                         // replaces them, so they never reach the result.
