@@ -2,8 +2,9 @@ using System.Runtime.InteropServices;
 
 // The data server's interfaces that the history loader calls, declared from their use (no part holds
 // the server's type library). The ids are those of the GUIDS of 035 (UUID_DEFINE_ItsServerEx,
-// UUID_DEFINE_ItsDataSink, CLSID_DEFINE_CtsServer). No part gives the layout of ItsServerEx, so it is
-// a dispatch interface: its calls bind by name. No part gives an id for IAUClient.
+// UUID_DEFINE_ItsDataSink); the loader creates the server by CLSID_DEFINE_CtsServer. No part gives
+// the layout of ItsServerEx, so it is a dispatch interface: its calls bind by name. No part gives an
+// id for IAUClient.
 namespace tsServer.interop
 {
     /// <summary>
@@ -33,18 +34,12 @@ namespace tsServer.interop
     }
 
     /// <summary>
-    /// The server's coclass, used through its default interface.
+    /// The server object as AuthClient holds it (nothing creates it through this type): its default
+    /// interface, ItsServerEx.
     /// </summary>
     [ComImport]
     [Guid("7b2d955a-c893-4bdb-98b5-87fb081ada36")]
-    [CoClass(typeof(CtsServerClass))]
     public interface CtsServer : ItsServerEx
-    {
-    }
-
-    [ComImport]
-    [Guid("0e38071e-8307-40c9-a5e7-938dfeaa791c")]
-    public class CtsServerClass
     {
     }
 
