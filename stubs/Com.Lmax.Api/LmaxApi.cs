@@ -136,14 +136,8 @@ namespace Com.Lmax.Api
 
     sealed class Session : ISession
     {
-        private sealed class Working
-        {
-            public Com.Lmax.Api.Order.Order Order;
-            public TimeInForce TimeInForce;
-        }
-
         private readonly Exchange.Account m_account;
-        private readonly Dictionary<string, Working> m_working = new Dictionary<string, Working>();
+        private readonly Dictionary<string, Com.Lmax.Api.Order.Order> m_working = new Dictionary<string, Com.Lmax.Api.Order.Order>();
         private readonly HashSet<long> m_quotes = new HashSet<long>();
         private bool m_logged_out;
 
@@ -185,10 +179,10 @@ namespace Com.Lmax.Api
                     events.Add(() => onFailure(new FailureResponse(false, error)));
                     return;
                 }
-                Working order = new Working { Order = new Com.Lmax.Api.Order.Order(id, instrument, qty, 0, 0, limit, stop), TimeInForce = tif };
+                Com.Lmax.Api.Order.Order order = new Com.Lmax.Api.Order.Order(id, instrument, qty, 0, 0, limit, stop);
                 m_working[id] = order;
                 events.Add(() => onSuccess(id));
-                Report(order.Order, events);
+                Report(order, events);
                 if (!Match(order, events) && limit.HasValue && (tif == TimeInForce.ImmediateOrCancel || tif == TimeInForce.FillOrKill))
                     Cancel(order, events);
             });
@@ -198,8 +192,8 @@ namespace Com.Lmax.Api
         {
             Exchange.Run(events =>
             {
-                Working order;
-                if (m_logged_out || !m_working.TryGetValue(request.OriginalInstructionId, out order) || order.Order.InstrumentId != request.InstrumentId)
+                Com.Lmax.Api.Order.Order order;
+                if (m_logged_out || !m_working.TryGetValue(request.OriginalInstructionId, out order) || order.InstrumentId != request.InstrumentId)
                 {
                     events.Add(() => onFailure(new FailureResponse(false, "unknown order " + request.OriginalInstructionId)));
                     return;
@@ -278,15 +272,14 @@ namespace Com.Lmax.Api
         {
             if (m_quotes.Contains(quote.InstrumentId))
                 events.Add(() => Raise(QuoteReceived, quote));
-            foreach (Working order in new List<Working>(m_working.Values))
-                if (order.Order.InstrumentId == quote.InstrumentId)
+            foreach (Com.Lmax.Api.Order.Order order in new List<Com.Lmax.Api.Order.Order>(m_working.Values))
+                if (order.InstrumentId == quote.InstrumentId)
                     Match(order, events);
         }
 
         /// <summary>Fills the order at the market when it is a market order or the price crosses it.</summary>
-        private bool Match(Working order, List<Action> events)
+        private bool Match(Com.Lmax.Api.Order.Order o, List<Action> events)
         {
-            Com.Lmax.Api.Order.Order o = order.Order;
             Quote quote = Exchange.QuoteOf(o.InstrumentId);
             bool buy = o.Quantity > 0;
             decimal price = buy ? quote.Ask : quote.Bid;
@@ -306,9 +299,8 @@ namespace Com.Lmax.Api
             return true;
         }
 
-        private void Cancel(Working order, List<Action> events)
+        private void Cancel(Com.Lmax.Api.Order.Order o, List<Action> events)
         {
-            Com.Lmax.Api.Order.Order o = order.Order;
             m_working.Remove(o.InstructionId);
             Report(new Com.Lmax.Api.Order.Order(o.InstructionId, o.InstrumentId, o.Quantity, o.FilledQuantity, o.Quantity - o.FilledQuantity, o.LimitPrice, o.StopPrice), events);
         }
