@@ -33,17 +33,12 @@ namespace PortfolioEngine
 
         public IPortfolioManager Create(IEnvironment _environment, byte[] _saved)
         {
-            using (MemoryStream ms = new MemoryStream(_saved))
-                return new PortfolioManager(_environment, (PortfolioData)new BinaryFormatter().Deserialize(ms));
+            return new PortfolioManager(_environment, PortfolioManager.FromBytes<PortfolioData>(_saved));
         }
 
         public byte[] Save(IPortfolioManager _manager)
         {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                new BinaryFormatter().Serialize(ms, ((PortfolioManager)_manager).Data);
-                return ms.ToArray();
-            }
+            return PortfolioManager.ToBytes(((PortfolioManager)_manager).Data);
         }
     }
 
@@ -358,15 +353,7 @@ namespace PortfolioEngine
             return cells.ToList();
         }
 
-        private static T Copy<T>(T _value)
-        {
-            using (MemoryStream ms = new MemoryStream())
-            {
-                new BinaryFormatter().Serialize(ms, _value);
-                ms.Position = 0;
-                return (T)new BinaryFormatter().Deserialize(ms);
-            }
-        }
+        private static T Copy<T>(T _value) { return FromBytes<T>(ToBytes(_value)); }
 
         /// <summary>Asks for an instrument, starting from _from; null when cancelled or left without a name (unless _nameless).</summary>
         private Instrument AskInstrument(string _title, Instrument _from, bool _nameless)
@@ -614,7 +601,7 @@ namespace PortfolioEngine
             g.Changed(at.Item2, 0);
         }
 
-        private static byte[] ToBytes(object _value)
+        internal static byte[] ToBytes(object _value)
         {
             using (MemoryStream ms = new MemoryStream())
             {
@@ -623,7 +610,7 @@ namespace PortfolioEngine
             }
         }
 
-        private static T FromBytes<T>(byte[] _raw)
+        internal static T FromBytes<T>(byte[] _raw)
         {
             using (MemoryStream ms = new MemoryStream(_raw))
                 return (T)new BinaryFormatter().Deserialize(ms);
