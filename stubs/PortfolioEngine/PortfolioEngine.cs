@@ -307,7 +307,7 @@ namespace PortfolioEngine
         public void RemoveStrategy(int index)
         {
             Data.Strategies.RemoveAt(index);
-            m_env.EventsGenerators.GetGenerator(EventsID.StrategiesCollectionChange).Generate(new StrategyChangeInfo(index, ChangeType.Delete));
+            Announce(EventsID.StrategiesCollectionChange, new StrategyChangeInfo(index, ChangeType.Delete));
         }
 
         #region Edits at the current selection
