@@ -298,7 +298,6 @@ namespace ICSharpCode.AvalonEdit.Rendering
             drawingContext.PushClip(new RectangleGeometry(new Rect(RenderSize)));
             foreach (var renderer in BackgroundRenderers.Where(r => r.Layer == KnownLayer.Background || r.Layer == KnownLayer.Selection))
                 renderer.Draw(this, drawingContext);
-            EnsureVisualLines();
             var selection = TextArea != null ? TextArea.Selection : null;
             for (int n = FirstLineInView; n <= LastLineInView; n++)
             {
