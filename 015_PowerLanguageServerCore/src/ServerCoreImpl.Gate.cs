@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using PowerLanguage.Common;
 
 namespace PowerLanguage.ServerCore
@@ -10,25 +9,14 @@ namespace PowerLanguage.ServerCore
         /// <summary>A study file appeared in the sources folder: add the study, or update it if known.</summary>
         private void AddStudies(StudyID _id, StudyLanguage _language, string _path)
         {
-            if (!_older_than_study(_id, _path))
-                AssemblyChanged(_id, _language, _path);
+            AssemblyChanged(_id, _language, _path);
         }
 
         /// <summary>A study file changed in the sources folder: take its text into the known study.</summary>
         private void _flush_files(StudyID _id, StudyLanguage _language, string _path)
         {
-            if (m_storage.IsExist(_id) && !_older_than_study(_id, _path))
+            if (m_storage.IsExist(_id))
                 UpdateStorageW(_id, _language, _path);
-        }
-
-        /// <summary>
-        /// A file written before the study's last edit in the server holds an older text: the watcher
-        /// reports late, also for the server's own earlier write, and taking that in would undo the edit.
-        /// This mirrors FlushChanges, which writes the study only over a file older than its edit.
-        /// </summary>
-        private bool _older_than_study(StudyID _id, string _path)
-        {
-            return m_storage.IsExist(_id) && File.GetLastWriteTimeUtc(_path) < m_storage[_id].LastModify;
         }
 
         private sealed partial class StudyChangeAnswer

@@ -958,6 +958,11 @@ namespace PowerLanguage.ServerCore
             {
                 IStudy result = m_storage[_id];
                 if (result.Language != _language) return;
+                // A file written before the study's last edit in the server holds an older text: the
+                // watcher reports late, also for the server's own earlier write, and taking that in
+                // would undo the edit. This mirrors FlushChanges, which writes the study only over a
+                // file older than its edit.
+                if (File.GetLastWriteTimeUtc(_path) < result.LastModify) return;
 
                 string file_content = Utils.ReadFile(_path);
                 if (result.Text != file_content)
