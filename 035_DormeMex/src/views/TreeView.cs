@@ -149,9 +149,10 @@ namespace DormeMex.views.tree
     /// <summary>
     /// The actor of the nodes below a strategy (its signal list and signals, its symbol list and symbols): a
     /// selection of them selects their strategies and, in the environment, the signals or the grid rows and
-    /// cells they stand for, which the engine's commands then act on.
+    /// cells they stand for, which the engine's commands then act on. Like EmptyActor, it is no drop target
+    /// and follows the environment's current strategy.
     /// </summary>
-    public class StrategyPartActor : TreeViewActorBase
+    public class StrategyPartActor : EmptyActor
     {
         public StrategyPartActor(ActorContext _ctx, TreePopupMenuBase _popupMenu, UICommandID _copyCommandId, UICommandID _pasteCommandId, UICommandID _dragCommandId)
             : base(_ctx, _popupMenu, _copyCommandId, _pasteCommandId, _dragCommandId)
@@ -194,21 +195,6 @@ namespace DormeMex.views.tree
                     symbols.Add(new GridRangeOwned(StrategyOf(n), new GridRange(new GridRC(inf.Row, inf.Column), new GridRC(inf.Row, inf.Column))));
             }
             env.DataMediator.SelectSymbols(symbols);
-        }
-
-        public override bool CanBeChildOf(Node _node)
-        {
-            return false;
-        }
-
-        public override void OnEnvironmentSelectionChangeImpl(object newSelection)
-        {
-            tree.SelectedNode = tree.Root.Children[env.CurrentStrategies[0]];
-        }
-
-        public override ICurrentContext GetEnvironmentContext()
-        {
-            return env.CurrentStrategies;
         }
     }
 
