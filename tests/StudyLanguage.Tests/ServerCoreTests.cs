@@ -56,8 +56,12 @@ namespace StudyServerTests
                 Func<string> text = () => server.Studies().Single(s => s.ID == fn.ID).Text;
                 try
                 {
-                    File.WriteAllText(fn.FileName, "// older");
-                    File.SetLastWriteTimeUtc(fn.FileName, DateTime.UtcNow.AddMinutes(-1));
+                    // The older file is made beside the watched folder and moved in with its time.
+                    string older = Path.Combine(Path.GetDirectoryName(Path.GetDirectoryName(fn.FileName)), "older.tmp");
+                    File.WriteAllText(older, "// older");
+                    File.SetLastWriteTimeUtc(older, DateTime.UtcNow.AddMinutes(-1));
+                    File.Delete(fn.FileName);
+                    File.Move(older, fn.FileName);
                     Thread.Sleep(3000);
                     Assert.Equal("// changed", text());
 
