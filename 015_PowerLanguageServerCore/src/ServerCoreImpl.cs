@@ -919,6 +919,10 @@ namespace PowerLanguage.ServerCore
                 UpdateStorageW(_id , _language, _path);
                 return;
             }
+            // The server deletes a study's file before the study: a file gone now belonged to a study deleted
+            // since the watcher's event, which must not come back empty.
+            if (!File.Exists(_path))
+                return;
             try
             {
                 IStudy result = _id.IsFunction
