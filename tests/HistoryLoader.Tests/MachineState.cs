@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using HistoryLoaderLib;
@@ -9,8 +11,10 @@ namespace HistoryLoader.Tests
 {
     /// <summary>
     /// What the history loader changes on the machine: the tasks file, the entries of its logs
-    /// folder (under Mono the backslashes of that path are part of names in its parent folder) and
-    /// the registry values it writes. Made before a test changes them; Dispose puts them back.
+    /// folder (under Mono the backslashes of that path are part of names in its parent folder), the
+    /// trace file that 046 opens for this process when 033's Main runs here, and the registry values
+    /// it writes. Made before a test changes them, with the tasks file set aside so that the test
+    /// starts from an empty store; Dispose puts them back.
     /// </summary>
     internal sealed class MachineState : IDisposable
     {
@@ -20,25 +24,32 @@ namespace HistoryLoader.Tests
             new[] { "", "Mode" }, new[] { HLUtils.RegMain, "HistoryLoader_Flag" }, new[] { HLUtils.RegMain, "HistoryLoader_LogsDir" }
         };
 
-        private readonly byte[] m_tasks;
-        private readonly string[] m_logs;
+        private static readonly Process Self = Process.GetCurrentProcess();
+
+        private readonly Dictionary<string, byte[]> m_files;
+        private readonly string[] m_entries;
         private readonly object[] m_values;
         private readonly bool m_loaderKey;
 
         public MachineState()
         {
             var path = HlTaskSettingsManager.SerializationPath;
-            m_tasks = File.Exists(path) ? File.ReadAllBytes(path) : null;
-            m_logs = LogsEntries();
+            m_entries = Entries();
+            m_files = m_entries.Where(e => e.StartsWith(LogsPath) && File.Exists(e)).Concat(new[] { path })
+                .ToDictionary(f => f, f => File.Exists(f) ? File.ReadAllBytes(f) : null);
+            File.Delete(path);
             m_values = Values.Select(v => Registry.GetValue(Registry.CurrentUser.Name + "\\" + KeyName(v[0]), v[1], null)).ToArray();
             using (var key = Registry.CurrentUser.OpenSubKey(KeyName(HLUtils.RegMain)))
                 m_loaderKey = key != null;
         }
 
-        private static string[] LogsEntries()
+        private static string[] Entries()
         {
             var folder = Path.GetDirectoryName(LogsPath + "\\x");
-            return Directory.Exists(folder) ? Directory.GetFileSystemEntries(folder).Where(e => e.StartsWith(LogsPath)).ToArray() : new string[0];
+            var traces = ProductPathInfo.ProductPathInfo.ProductLogPath;
+            return (Directory.Exists(folder) ? Directory.GetFileSystemEntries(folder).Where(e => e.StartsWith(LogsPath)) : new string[0])
+                .Concat(Directory.Exists(traces) ? Directory.GetFiles(traces, Self.ProcessName + "_*_" + Self.Id + "_Trace.txt") : new string[0])
+                .ToArray();
         }
 
         private static string KeyName(string subKey)
@@ -48,13 +59,15 @@ namespace HistoryLoader.Tests
 
         public void Dispose()
         {
-            var path = HlTaskSettingsManager.SerializationPath;
-            if (m_tasks != null)
-                File.WriteAllBytes(path, m_tasks);
-            else
-                File.Delete(path);
+            foreach (var file in m_files)
+            {
+                if (file.Value != null)
+                    File.WriteAllBytes(file.Key, file.Value);
+                else
+                    File.Delete(file.Key);
+            }
 
-            foreach (var entry in LogsEntries().Except(m_logs))
+            foreach (var entry in Entries().Except(m_entries))
             {
                 if (Directory.Exists(entry))
                     Directory.Delete(entry, true);
