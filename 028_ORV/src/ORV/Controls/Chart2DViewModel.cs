@@ -941,7 +941,6 @@ namespace ORV.Controls
                         if (Model.Axes[i + 1].IsAxisVisible != isVisible)
                         {
                             Model.Axes[i + 1].IsAxisVisible = isVisible;
-                            Model.Axes[i + 1].Position = isVisible ? AxisPosition.Left : AxisPosition.None;
                         }
                         if (Model.Series.Count > i)
                         {
@@ -962,7 +961,7 @@ namespace ORV.Controls
             {
                 Key = FuncSelector.Count.ToString(),
                 Title = "",
-                Position = SelectedYAxisFunc == FuncSelector.Count ? AxisPosition.Left : AxisPosition.None,
+                Position = AxisPosition.Left,
                 Minimum = 0,
                 Maximum = 100,
                 MaximumPadding = 100,
@@ -1155,7 +1154,7 @@ namespace ORV.Controls
             {
                 Key = fidx.ToString(),
                 Title = _model.Series[fidx].Title,
-                Position = SelectedYAxisFunc == fidx ? AxisPosition.Left : AxisPosition.None,
+                Position = AxisPosition.Left,
                 Minimum = min - (interval * 0.025),
                 Maximum = max + (interval * 0.025),
                 MaximumPadding = interval,

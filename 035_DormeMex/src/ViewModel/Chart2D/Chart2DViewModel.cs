@@ -253,7 +253,6 @@ namespace DormeMex.ViewModel.Chart2D
                 if (Model.Axes[i + 1].IsAxisVisible != set_visible)
                 {
                     Model.Axes[i + 1].IsAxisVisible = set_visible;
-                    Model.Axes[i + 1].Position = set_visible ? AxisPosition.Left : AxisPosition.None;
                 }
                 if (Model.Series.Count > i)
                 {
@@ -502,7 +501,7 @@ namespace DormeMex.ViewModel.Chart2D
                 {
                     Key = i.ToString(),
                     Title = _model.Series[i].Title,
-                    Position = (SelectedYAxisFunc == i) ? AxisPosition.Left : AxisPosition.None,
+                    Position = AxisPosition.Left,
                     TickStyle = TickStyle.Inside,
                     IsAxisVisible = (SelectedYAxisFunc == i),
                     LabelFormatter = d => string.Format(@"{0}",d),
