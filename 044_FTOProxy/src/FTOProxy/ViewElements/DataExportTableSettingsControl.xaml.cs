@@ -54,6 +54,15 @@ namespace FTOProxy.ViewElements
 		public DataExportTableSettingsControl()
 		{
 			InitializeComponent();
+			// The table's add and remove commands act on the selections of the two lists.
+			DataContextChanged += (s, e) =>
+			{
+				if (VMContext != null)
+				{
+					VMContext.AvailableSelected = lViewAvailable.SelectedItems;
+					VMContext.ColumnsSelected = lViewColumns.SelectedItems;
+				}
+			};
 		}
 
 		#region Private methods
