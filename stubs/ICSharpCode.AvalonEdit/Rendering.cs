@@ -2,7 +2,8 @@
 // here serves it. The view keeps the document and its scroll position and draws the lines in view:
 // the background renderers that callers add, the selection, the text with the runs that the
 // colorizers restyle (foreground, background, weight), and the caret. One visual line per document
-// line; no wrapping.
+// line, holding one text line that the WPF text formatter sets in the view's font; no wrapping and
+// no virtual space. Columns under a point, and a column's x, come from that text line.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -86,8 +87,12 @@ namespace ICSharpCode.AvalonEdit.Rendering
 
     public class VisualLine
     {
-        internal VisualLine(DocumentLine line)
+        private readonly TextView _textView;
+        private TextLine _textLine;
+
+        internal VisualLine(TextView textView, DocumentLine line)
         {
+            _textView = textView;
             FirstDocumentLine = line;
             Elements = new List<VisualLineElement>();
         }
@@ -98,13 +103,25 @@ namespace ICSharpCode.AvalonEdit.Rendering
         public double VisualTop { get; internal set; }
         public double Height { get; internal set; }
 
-        public TextLine GetTextLine(int visualColumn, bool isAtEndOfLine = false) { return null; }
+        /// <summary>The text line holding a column: the line's only one, as nothing wraps.</summary>
+        public TextLine GetTextLine(int visualColumn, bool isAtEndOfLine = false)
+        {
+            return _textLine ?? (_textLine = _textView.FormatLine(FirstDocumentLine));
+        }
 
-        public double GetTextLineVisualXPosition(TextLine textLine, int visualColumn) { return 0; }
+        /// <summary>The x of a column's left edge, from the line's start.</summary>
+        public double GetTextLineVisualXPosition(TextLine textLine, int visualColumn)
+        {
+            if (textLine == null) throw new ArgumentNullException("textLine");
+            return textLine.GetDistanceFromCharacterHit(new CharacterHit(Math.Max(0, Math.Min(visualColumn, FirstDocumentLine.Length)), 0));
+        }
 
+        /// <summary>The column whose edge is nearest to x (from the line's start, scroll included); 1-based Column.</summary>
         public TextViewPosition GetTextViewPosition(Point visualPosition, bool allowVirtualSpace)
         {
-            return new TextViewPosition(FirstDocumentLine.LineNumber, 1, 0);
+            var hit = GetTextLine(0).GetCharacterHitFromDistance(visualPosition.X);
+            int column = Math.Max(0, Math.Min(hit.FirstCharacterIndex + hit.TrailingLength, FirstDocumentLine.Length));
+            return new TextViewPosition(FirstDocumentLine.LineNumber, column + 1, column);
         }
     }
 
@@ -154,6 +171,7 @@ namespace ICSharpCode.AvalonEdit.Rendering
         private Vector _offset;
         private Size _extent, _viewport;
         private double _textWidth = double.NaN;
+        private TextFormatter _formatter;
 
         public TextView()
         {
@@ -222,7 +240,7 @@ namespace ICSharpCode.AvalonEdit.Rendering
             VisualLine visual;
             if (!_visualLines.TryGetValue(line, out visual))
             {
-                visual = new VisualLine(line) { VisualTop = (line.LineNumber - 1) * DefaultLineHeight, Height = DefaultLineHeight };
+                visual = new VisualLine(this, line) { VisualTop = (line.LineNumber - 1) * DefaultLineHeight, Height = DefaultLineHeight };
                 foreach (var t in LineTransformers) t.Transform(visual);
                 _visualLines[line] = visual;
             }
@@ -253,18 +271,74 @@ namespace ICSharpCode.AvalonEdit.Rendering
         {
             if (_document == null || _document.LineCount == 0) return null;
             int number = Math.Max(1, Math.Min(_document.LineCount, (int)((visualPosition.Y + _offset.Y) / DefaultLineHeight) + 1));
-            string text = LineText(_document.GetLineByNumber(number));
-            double x = visualPosition.X + _offset.X;
-            // The column whose left edge is nearest to x: the longest prefix that ends before it.
-            int low = 0, high = text.Length;
-            while (low < high)
+            return GetOrConstructVisualLine(_document.GetLineByNumber(number)).GetTextViewPosition(visualPosition + _offset, Options.EnableVirtualSpace);
+        }
+
+        /// <summary>A line's text set by the WPF text formatter in the view's font, as it is drawn.</summary>
+        internal TextLine FormatLine(DocumentLine line)
+        {
+            double pixelsPerDip = VisualTreeHelper.GetDpi(this).PixelsPerDip;
+            var run = new LineRunProperties(Typeface, FontSize) { PixelsPerDip = pixelsPerDip };
+            var source = new LineSource(LineText(line), run) { PixelsPerDip = pixelsPerDip };
+            // The formatter takes no infinite width; lines don't wrap.
+            return (_formatter ?? (_formatter = TextFormatter.Create())).FormatLine(source, 0, 32000, new LineParagraphProperties(run), null);
+        }
+
+        private sealed class LineSource : TextSource
+        {
+            private readonly string _text;
+            private readonly TextRunProperties _run;
+
+            public LineSource(string text, TextRunProperties run) { _text = text; _run = run; }
+
+            public override TextRun GetTextRun(int textSourceCharacterIndex)
             {
-                int mid = (low + high + 1) / 2;
-                var before = Format(text.Substring(0, mid - 1)).WidthIncludingTrailingWhitespace;
-                var upto = Format(text.Substring(0, mid)).WidthIncludingTrailingWhitespace;
-                if ((before + upto) / 2 <= x) low = mid; else high = mid - 1;
+                if (textSourceCharacterIndex < _text.Length)
+                    return new TextCharacters(_text, textSourceCharacterIndex, _text.Length - textSourceCharacterIndex, _run);
+                return new TextEndOfParagraph(1);
             }
-            return new TextViewPosition(number, low + 1, low);
+
+            public override TextSpan<CultureSpecificCharacterBufferRange> GetPrecedingText(int textSourceCharacterIndexLimit)
+            {
+                int length = Math.Min(textSourceCharacterIndexLimit, _text.Length);
+                return new TextSpan<CultureSpecificCharacterBufferRange>(length,
+                    new CultureSpecificCharacterBufferRange(CultureInfo.CurrentCulture, new CharacterBufferRange(_text, 0, length)));
+            }
+
+            public override int GetTextEffectCharacterIndexFromTextSourceCharacterIndex(int textSourceCharacterIndex) { return textSourceCharacterIndex; }
+        }
+
+        private sealed class LineRunProperties : TextRunProperties
+        {
+            private readonly Typeface _typeface;
+            private readonly double _size;
+
+            public LineRunProperties(Typeface typeface, double size) { _typeface = typeface; _size = size; }
+
+            public override Typeface Typeface { get { return _typeface; } }
+            public override double FontRenderingEmSize { get { return _size; } }
+            public override double FontHintingEmSize { get { return _size; } }
+            public override TextDecorationCollection TextDecorations { get { return null; } }
+            public override Brush ForegroundBrush { get { return Brushes.Black; } }
+            public override Brush BackgroundBrush { get { return null; } }
+            public override CultureInfo CultureInfo { get { return CultureInfo.CurrentCulture; } }
+            public override TextEffectCollection TextEffects { get { return null; } }
+        }
+
+        private sealed class LineParagraphProperties : TextParagraphProperties
+        {
+            private readonly TextRunProperties _run;
+
+            public LineParagraphProperties(TextRunProperties run) { _run = run; }
+
+            public override FlowDirection FlowDirection { get { return FlowDirection.LeftToRight; } }
+            public override TextAlignment TextAlignment { get { return TextAlignment.Left; } }
+            public override double LineHeight { get { return double.NaN; } }
+            public override bool FirstLineInParagraph { get { return true; } }
+            public override TextRunProperties DefaultTextRunProperties { get { return _run; } }
+            public override TextWrapping TextWrapping { get { return TextWrapping.NoWrap; } }
+            public override TextMarkerProperties TextMarkerProperties { get { return null; } }
+            public override double Indent { get { return 0; } }
         }
 
         protected override Size MeasureOverride(Size availableSize)
