@@ -403,7 +403,7 @@ namespace ICSharpCode.AvalonEdit.Rendering
                 if (TextArea != null && TextArea.IsKeyboardFocused && TextArea.Caret.Offset >= line.Offset && TextArea.Caret.Offset <= line.EndOffset)
                 {
                     int column = TextArea.Caret.Offset - line.Offset;
-                    double x = origin.X + Format(LineText(line).Substring(0, column)).WidthIncludingTrailingWhitespace;
+                    double x = origin.X + visual.GetTextLineVisualXPosition(visual.GetTextLine(column), column);
                     drawingContext.DrawRectangle(TextElement.GetForeground(this) ?? Brushes.Black, null, new Rect(x, origin.Y, 1, DefaultLineHeight));
                 }
             }
