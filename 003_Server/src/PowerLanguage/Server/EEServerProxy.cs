@@ -89,7 +89,7 @@ namespace PowerLanguage.Server
 			{
 				lock (this)
 				{
-					if (new FileInfo(m_current_assembly).Exists)
+					if (!String.IsNullOrEmpty(m_current_assembly) && new FileInfo(m_current_assembly).Exists)
 						return m_current_assembly;
 				}
 
