@@ -294,6 +294,7 @@ public class ServerProxy : IDisposable
 
       public void Dispose()
       {
+        tm_RequestServerTechs?.Dispose();
         _reset_server_object();
       }
 
