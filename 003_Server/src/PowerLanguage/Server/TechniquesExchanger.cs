@@ -86,7 +86,7 @@ namespace PowerLanguage.Server
 
             public void Write(IStudy[] techs, string dst_file)
             {
-                using (FileStream _writer = new FileInfo(dst_file).OpenWrite())
+                using (FileStream _writer = new FileStream(dst_file, FileMode.Create, FileAccess.Write))
                 {
                     Write(techs, _writer);
                 }
