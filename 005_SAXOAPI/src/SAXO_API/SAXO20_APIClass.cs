@@ -88,7 +88,7 @@ namespace SAXO_API
                 strInternalName = "\"AssetType\": \"" + strAssetType + "\",\"Uic\": " + strUic;
                 if ("FxForwards" == strAssetType)
                 {
-                    strInternalName += "\",\"ForwardDate\": " + strForwardDate;
+                    strInternalName += ",\"ForwardDate\": \"" + strForwardDate + "\"";
                 }
                 ret = 1;
             }
