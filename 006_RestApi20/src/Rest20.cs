@@ -126,10 +126,12 @@ namespace RestApi20
                     // For daily candles (horizon 1440) the end time is moved one day on, so that
                     // with Mode=UpTo the candle for the finish day itself is included.
                     string endTimeStr = GetDateStr(finish.AddDays((granularity == "1440" ? 1 : 0)));
-                    // Candle count is minutes in the range for 1-minute horizon, else whole days
-                    // plus one, whatever the horizon; for example 2 days at horizon 60 asks for 3
-                    // candles, and one hour at horizon 1 asks for 60.
-                    int granularityCandles = (int)(granularity == "1" ? (finish - start).TotalMinutes : (finish - start).TotalDays + 1);
+                    // Candle count is minutes in the range for 1-minute horizon, minutes divided by
+                    // the horizon plus one for other intraday horizons, else whole days plus one;
+                    // for example 2 days at horizon 60 asks for 49 candles, and one hour at
+                    // horizon 1 asks for 60.
+                    int horizonMinutes;
+                    int granularityCandles = (int)(granularity == "1" ? (finish - start).TotalMinutes : (int.TryParse(granularity, out horizonMinutes) && horizonMinutes > 1 && horizonMinutes < 1440 ? (finish - start).TotalMinutes / horizonMinutes + 1 : (finish - start).TotalDays + 1));
                     // The count is clamped to 1..1200: finish before start gives 1, and a year of
                     // minutes gives 1200.
                     if (granularityCandles < 1) granularityCandles = 1;
