@@ -156,6 +156,10 @@ public sealed class LMAXServerProxy : IDisposable
         }
 
         m_proxy = null;
+
+        if ( !ReferenceEquals( null, m_activator ) )
+            m_activator.Dispose();
+
         GC.SuppressFinalize( this );
     }
 
