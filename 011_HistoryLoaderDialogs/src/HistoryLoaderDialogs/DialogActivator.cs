@@ -41,7 +41,7 @@ namespace HistoryLoaderDialogs
             m_storage = storage;
             // The raw COM storage reference is kept as well, so it can be passed again to a new
             // downloader and freed in FinalRelease.
-            Loader.SetStorage(ref storage, true);
+            Loader?.SetStorage(ref storage, true);
         }
 
         public void PlanToLoad(long parent)
@@ -88,6 +88,8 @@ namespace HistoryLoaderDialogs
 
         public void StopLoad(object selectedSymbols)
         {
+            if (Loader == null)
+                return;
             Loader.StopLoad(selectedSymbols);
         }
 
@@ -95,9 +97,10 @@ namespace HistoryLoaderDialogs
         {
             if (Loader == null)
                 return;
-            // Disposes the downloader but keeps the field, so later calls use the same disposed
+            // Disposes the downloader and clears the field, so the next load builds a new
             // instance.
             Loader.Dispose();
+            Loader = null;
         }
 
         private bool Released;
@@ -115,7 +118,8 @@ namespace HistoryLoaderDialogs
             if (m_listener != null)
                 COMUtils.ReleaseComRef(m_listener);
             m_listener = null;
-            Loader.Dispose();
+            if (Loader != null)
+                Loader.Dispose();
         }
 
 
@@ -159,7 +163,7 @@ namespace HistoryLoaderDialogs
 
         public void IsInProgress(out bool inProgress)
         {
-            inProgress = Loader.IsInProgress();
+            inProgress = Loader != null && Loader.IsInProgress();
         }
         
         public void GetDataPath(out object path)
