@@ -50,12 +50,13 @@ namespace HistoryLoaderDialogs
         IEnumerable<SymbolToLoad> symbols = null;
         lock (_synkObj)
         {
-          // SelectMany is lazy, so the list is read after the lock is released. Callers that need
-          // a snapshot copy it, as isSymbolInUse does with ToArray.
-          symbols = m_LoadTaskList.SelectMany((t) => t.SymbolsToLoad);
+          // Each enumeration copies the symbols while the lock is held, so a reader that keeps
+          // this sequence (the edit window's SymbolsInUse) sees the loads running at that time.
+          symbols = m_LoadTaskList.SelectMany((t) => t.SymbolsToLoad).ToList();
         }
 
-        return symbols;
+        foreach (SymbolToLoad symbol in symbols)
+          yield return symbol;
       }
     }
 
@@ -287,7 +288,21 @@ namespace HistoryLoaderDialogs
         loader.OnAbort += OnAbort;
         loader.OnComplete += OnComplete;
         // ReloadData runs off the UI thread, including the backup and the loader start.
-        new Task(() => { ReloadData(loader, m_Task); }).Start();
+        new Task(() =>
+        {
+          try
+          {
+            ReloadData(loader, m_Task);
+          }
+          catch (Exception exc)
+          {
+            Trace.TraceError(exc.Message);
+            lock (_synkObj)
+            {
+              m_LoadTaskList.Remove(loader);
+            }
+          }
+        }).Start();
       }
     }
 
@@ -418,12 +433,16 @@ namespace HistoryLoaderDialogs
       // The shared temp files are deleted only while the named mutex is held. Afterwards the mutex
       // is closed, so this instance cannot take it again.
       mtx.WaitOne();
+      try
       {
         string symbolspath = String.Format(@"{0}\{1}", SerializationDir, "SymbolsInUse.bin");
         File.Delete(symbolspath);
 
         string alltemppath = String.Format(@"{0}\{1}", SerializationDir, "tmp.bin");
         File.Delete(alltemppath);
+      }
+      finally
+      {
         mtx.ReleaseMutex();
         mtx.Close();
       }
