@@ -339,6 +339,7 @@ namespace PowerLanguage.ServerCore
                     {
                         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
                         lock(m_content)
+                        lock(m_content.Storage)
                         {
                             m_content.LastAssemblyPath = m_pool.CurrentAssembly;
                             bf.Serialize(s, m_content);
