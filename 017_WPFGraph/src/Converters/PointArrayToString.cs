@@ -24,8 +24,8 @@ namespace WPFGraph.Converters
                 sb.AppendLine(item.ToString());
             }
 
-            // This returns the StringBuilder itself rather than a string.
-            return sb;
+            // This returns the built text as a string.
+            return sb.ToString();
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
