@@ -88,8 +88,8 @@ namespace WPFGraph.Converters
                             {
                                 var subShapeStart = rects.SingleOrDefault(el => el.Val1 == subVERC.Source);
                                 var subShapeEnd = rects.SingleOrDefault(el => el.Val1 == subVERC.Target);
-                                // If a relation's source or target has no rect, subShapeStart or
-                                // subShapeEnd is null and this line throws.
+                                // A relation whose source or target has no rect is skipped.
+                                if (subShapeStart == null || subShapeEnd == null) continue;
                                 Rect subGroupRect = GetGroupRect(subShapeStart.Val2, subShapeEnd.Val2);
                                 if (groupRect.IntersectsWith(subGroupRect))
                                 {
