@@ -174,10 +174,12 @@ namespace WPFGraph.Model
                 return true;
             }
 
-            // This compares by reference, while the Add methods compare with Equals.
-            var visual = FlatVisualElements.SingleOrDefault(r => r.VisualElement == el);
+            // This compares with Equals, like the Add methods.
+            var visual = FlatVisualElements.SingleOrDefault(r => r.VisualElement.Equals(el));
             if (visual == null)
                 return true;
+            var removed = TreeBase.GetFlatList(new[] { visual }).Cast<IVisualEntity>().Select(r => r.VisualElement).ToList();
+            _elementsRelations.RemoveAll(r => removed.Contains(r.Source) || removed.Contains(r.Target));
             if (visual.Parent == null)
                 return _visualElements.Remove(visual);
             return visual.Parent.RemoveChild(visual, true, true);
