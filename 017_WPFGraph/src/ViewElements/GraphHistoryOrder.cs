@@ -543,7 +543,7 @@ namespace WPFGraph.ViewElements
                   Math.Max(
                       Math.Max(
                         strIngGroups.Max(s => s.Height),
-                        notifyColumns.Max(s => s.Height)),
+                        notifyColumns.Select(s => s.Height).DefaultIfEmpty(0).Max()),
                       uglyGraphPartSize.Height / (notifyColumns.Count - 1 > 0 ? notifyColumns.Count - 1 : 1)
                       ) );
 
@@ -551,7 +551,7 @@ namespace WPFGraph.ViewElements
 
             // The multi-chart covers all rows but one. The last row is the one that carries the
             // external-service text.
-            uglyGraphPart.Height = maxH * (notifyColumns.Count - 1);
+            uglyGraphPart.Height = maxH * Math.Max(notifyColumns.Count - 1, 0);
 
             uglyGraphPart.Width = Math.Ceiling(uglyGraphPartSize.Width);
 
@@ -560,10 +560,10 @@ namespace WPFGraph.ViewElements
 
             uglyGraphPartSize = new Size(uglyGraphPart.Width, uglyGraphPart.Height);
 
-            double maxW = Math.Ceiling(notifyColumns.Max(s => s.Width));
+            double maxW = Math.Ceiling(notifyColumns.Select(s => s.Width).DefaultIfEmpty(0).Max());
 
             _canvasGraph.Width = strIngGroups.Sum(s => s.Width + g.Padding.Right);
-            _canvasGraph.Height = maxH * elemsTRE.Count();
+            _canvasGraph.Height = maxH * Math.Max(elemsTRE.Count(), 1);
 
             double widthHeader = uglyGraphPartSize.Width + maxW;
             _canvasHeader.Width = widthHeader;
