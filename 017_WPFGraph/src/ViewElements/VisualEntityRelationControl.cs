@@ -69,16 +69,23 @@ namespace WPFGraph.ViewElements
         /// </summary>
         public static readonly DependencyProperty IsAwaitProperty = DependencyProperty.Register("IsAwait", typeof(bool), typeof(VisualEntityRelationControl), new UIPropertyMetadata(false, IsAwaitPropertyChanged));
         /// <summary>
-        /// Any change of IsAwait, even back to false, sets a 2-on 2-off dash; the dash is never
-        /// cleared here.
+        /// IsAwait set to true sets a 2-on 2-off dash; set back to false, the dash is
+        /// cleared.
         /// </summary>
         private static void IsAwaitPropertyChanged(DependencyObject obj, DependencyPropertyChangedEventArgs e)
         {
             var dep = obj as VisualEntityRelationControl;
             if (dep != null)
             {
-                var dc = new System.Windows.Media.DoubleCollection(new double[] { 2, 2 });
-                dep.StrokeDashArray = dc;
+                if ((bool)e.NewValue)
+                {
+                    var dc = new System.Windows.Media.DoubleCollection(new double[] { 2, 2 });
+                    dep.StrokeDashArray = dc;
+                }
+                else
+                {
+                    dep.ClearValue(StrokeDashArrayProperty);
+                }
             }
         }
         /// <summary>
