@@ -197,7 +197,7 @@ namespace WPFGraph.ViewElements
         private static void IsJobAnimationPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var el = d as VisualTimeRangeEntityControl;
-            if (el != null && (bool)e.NewValue && !(bool)e.NewValue)
+            if (el != null && (bool)e.OldValue && !(bool)e.NewValue)
             {
                 el.CheckSizes();
             }
