@@ -35,7 +35,7 @@ namespace PortfolioCommon
         /// <summary>
         /// Keeps the selection inside the data after strategies shrink. An owner index past the end
         /// moves to the last strategy; signals past that strategy's count, or with no Id, are
-        /// dropped. With no strategies left, size - 1 is -1.
+        /// dropped. With no strategies left, the selection is emptied.
         /// </summary>
         public void Update()
         {
@@ -44,7 +44,7 @@ namespace PortfolioCommon
             foreach (SignalIdOwned item in this.selection)
             {
                 SignalIdOwned i = item.StrategyID >= size ? new SignalIdOwned(size - 1, item.Id) : item;
-                if (UpdateRange(ref i))
+                if (size > 0 && UpdateRange(ref i))
                 {
                     r.Add(i);
                 }
