@@ -84,6 +84,7 @@ namespace PortfolioCommon
 
 
             m_interval_type = _other.IntervalType;
+            m_reload_interval_type = _other.ReloadIntervalType;
         }
 
 
