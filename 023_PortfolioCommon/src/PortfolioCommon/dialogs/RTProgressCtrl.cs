@@ -50,6 +50,12 @@ namespace PortfolioCommon.dialogs
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				m_redraw_timer.Stop();
+				m_redraw_timer.Dispose();
+				GridSettings.PropertyChanged -= OnGridSettingsChanged;
+			}
 			if (disposing && components != null)
 			{
 				components.Dispose();
@@ -66,7 +72,7 @@ namespace PortfolioCommon.dialogs
 			GridControl.Location = new Point(0, 0);
 			GridControl.Name = "GridControl";
 			GridControl.OptimizeMode = CellOptimizeMode.ForRows;
-			GridControl.SelectionMode = GridSelectionMode.Column;
+			GridControl.SelectionMode = GridSelectionMode.Row;
 			GridControl.Size = new Size(569, 405);
 			GridControl.TabIndex = 0;
 			GridControl.TabStop = true;
@@ -111,7 +117,7 @@ namespace PortfolioCommon.dialogs
 
 			// Any change to the mode's grid settings reapplies fonts, row heights and column
 			// widths.
-			GridSettings.PropertyChanged += (s, a) => UpdateGridUI();
+			GridSettings.PropertyChanged += OnGridSettingsChanged;
 			m_portfolio_manager = pm;
 			// m_portfolio_at must be set before InitControlPage, which builds the strategy rows
 			// from it. A null pm throws here.
@@ -143,6 +149,11 @@ namespace PortfolioCommon.dialogs
 				}
 			};
 		}
+		private void OnGridSettingsChanged(object sender, EventArgs args)
+		{
+			UpdateGridUI();
+		}
+
 		/// <summary>
 		/// Refreshes only the rows currently scrolled into view. The finally block resumes layout
 		/// even on the early returns when no row is visible.
