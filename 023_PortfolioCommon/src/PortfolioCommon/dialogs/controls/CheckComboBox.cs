@@ -56,7 +56,7 @@ namespace PortfolioCommon.dialogs.controls
         {
             DrawMode = DrawMode.OwnerDrawFixed;
             DrawItem += new DrawItemEventHandler(OnDrawItem);
-            SelectedIndexChanged += new EventHandler(OnSelectedIndexChanged);
+            SelectionChangeCommitted += new EventHandler(OnSelectedIndexChanged);
         }
 
         /// <summary>
@@ -66,7 +66,7 @@ namespace PortfolioCommon.dialogs.controls
         private void OnSelectedIndexChanged(object sender, EventArgs e)
         {
             CheckComboBoxItem item = SelectedItem as CheckComboBoxItem;
-            if (item == null)
+            if (item == null || !DroppedDown)
                 return;
             item.CheckState = !item.CheckState;
 
