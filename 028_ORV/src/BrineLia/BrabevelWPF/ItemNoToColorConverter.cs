@@ -21,9 +21,9 @@ namespace BrineLia.BrabevelWPF
 
         public static Color GetTransitionalColor(int nValue)
         {
-            // ko is the item number over the number of items; for items 0..9, item 5 gives 5 / 10
-            // = 0.5.
-            double ko = (double)nValue / (double)(LastItemNo - FirstItemNo + 1);
+            // ko is the item's offset from FirstItemNo over the number of items; for items 0..9,
+            // item 5 gives 5 / 10 = 0.5.
+            double ko = (double)(nValue - FirstItemNo) / (double)(LastItemNo - FirstItemNo + 1);
             Color trColor = Colors.Red;
 
             int deltaA = Math.Abs(ItemNoToColorConverter.ColorFrom.A - ItemNoToColorConverter.ColorTo.A);
@@ -55,7 +55,7 @@ namespace BrineLia.BrabevelWPF
 
         public static Color GetTransitionalColor2(int nValue)
         {
-            double ko = (double)nValue / (double)(LastItemNo - FirstItemNo + 1);
+            double ko = (double)(nValue - FirstItemNo) / (double)(LastItemNo - FirstItemNo + 1);
             Color trColor = Colors.Red;
 
             int deltaA = Math.Abs(ItemNoToColorConverter.ColorFrom.A - ItemNoToColorConverter.ColorTo.A);
