@@ -664,12 +664,12 @@ namespace ORV.Controls
         {
             OnPropertyChanged(() => SingleFuncMaxCountView);
             OnPropertyChanged(() => SingleFuncMaxCountViewSlider);
-            if (_singleFuncDiapasonIndexStart > SingleFuncMaxCountView)
+            if (_singleFuncDiapasonIndexStart >= SingleFuncMaxCountView)
             {
-                _singleFuncDiapasonIndexStart = SingleFuncMaxCountView;
+                _singleFuncDiapasonIndexStart = Math.Max(0, SingleFuncMaxCountView - 1);
                 OnPropertyChanged(() => SingleFuncDiapasonIndexStart);
             }
-            if (_singleFuncDiapasonIndexStop == 0 || _singleFuncDiapasonIndexStop > SingleFuncMaxCountView)
+            if (_singleFuncDiapasonIndexStop == 0 || _singleFuncDiapasonIndexStop >= SingleFuncMaxCountView)
             {
                 _singleFuncDiapasonIndexStop = SingleFuncMaxCountView - 1;
                 OnPropertyChanged(() => SingleFuncDiapasonIndexStop);
