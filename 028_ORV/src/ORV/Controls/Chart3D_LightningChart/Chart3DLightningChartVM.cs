@@ -60,7 +60,7 @@ namespace ORV.Controls.Chart3D_LightningChart
             {
                 // Returns an empty string when there are no functions or the index is out of
                 // range.
-                if (Functions == null || this.Functions.Length <= SelectedFunc)
+                if (Functions == null || SelectedFunc < 0 || this.Functions.Length <= SelectedFunc)
                 {
                     return "";
                 }
