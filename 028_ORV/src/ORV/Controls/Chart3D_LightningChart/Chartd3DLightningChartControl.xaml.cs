@@ -243,6 +243,7 @@ namespace ORV.Controls.Chart3D_LightningChart
             // The chart is written to a memory stream that the BitmapImage decodes during EndInit.
             myImage.StreamSource = new System.IO.MemoryStream();
             chartControl.SaveToStream(myImage.StreamSource);
+            myImage.StreamSource.Position = 0;
             myImage.EndInit();
             return myImage;
         }
