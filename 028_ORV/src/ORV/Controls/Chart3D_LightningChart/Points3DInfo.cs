@@ -76,7 +76,7 @@ namespace ORV.Controls.Chart3D_LightningChart
                 else new Thread(() =>
                 {
                     Thread.Sleep(100);
-                    _syncContext.Send((__) => { CheckSeriesActivated(); }, null);
+                    _syncContext.Send((__) => { if (this.VMContext != null) CheckSeriesActivated(); }, null);
                 }).Start();
             }
         }
