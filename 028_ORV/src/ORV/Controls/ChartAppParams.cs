@@ -40,9 +40,10 @@ namespace ORV.Controls
             if (info == null)
                 throw new ArgumentNullException( "info" );
 
-            // This tests the current static Version, not the version that was stored, so data
-            // saved as version 1 is still read as SurfaceParams.
-            if (Version > 1)
+            // This tests the version that was stored, so data saved as version 1 is read as
+            // SurfaceState.
+            int storedVersion = info.GetInt32( "Version" );
+            if (storedVersion > 1)
             {
                 this.Surface = (SurfaceParams)info.GetValue( "Surface", typeof( SurfaceParams ) );
             }
@@ -284,8 +285,8 @@ namespace ORV.Controls
 
         #region Compare Functions
         /// <summary>
-        /// The water, grid, Z axis and view-type settings are compared only in the final else
-        /// branch, which is reached only when both Surfaces are null.
+        /// The water, grid, Z axis and view-type settings are compared after the surfaces,
+        /// whether or not the Surfaces are null.
         /// </summary>
         public bool Compare(object obj)
         {
@@ -338,7 +339,6 @@ namespace ORV.Controls
             {
                 return false;
             }
-            else
             {
                 if (ShowWaterLevel != other.ShowWaterLevel)
                 {
