@@ -270,7 +270,7 @@ namespace ORV.Controls
             for (int i = AxisCount; i < ORData.InputNames.Length; i++)
             {
                 var input = _inputs[i];
-                input.SelectedComboIndex = (int)Math.Floor( input.Values.Count/2.0 );
+                input.SelectedComboIndex = AxisCount + (int)Math.Floor( input.Values.Count/2.0 );
 
                 input.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler( inf_PropertyChanged );
             }
