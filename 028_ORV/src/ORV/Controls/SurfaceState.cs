@@ -46,8 +46,8 @@ namespace ORV.Controls
     public class SurfaceState: Notify,ISerializable
     {
         /// <summary>
-        /// Static, so the constructor checks the current version, not the one stored with the data.
-        /// Data written before IsVisible existed will fail to read while this is above 1.
+        /// Written with the data; the constructor checks the stored value, not this one.
+        /// Data written before IsVisible existed is read without it.
         /// </summary>
         public static int          Version = 2;
         protected string            _name;
@@ -128,7 +128,11 @@ namespace ORV.Controls
             Color3 = ((ColorSerializable)(info.GetValue("Color3", typeof(ColorSerializable)))).color;
             FigureColor = ((ColorSerializable)(info.GetValue("FigureColor", typeof(ColorSerializable)))).color;
             FigureSize = info.GetInt32("FigureSize");
-            if(Version > 1)
+            int storedVersion = 1;
+            foreach (SerializationEntry entry in info)
+                if (entry.Name == "Version")
+                    storedVersion = Convert.ToInt32(entry.Value);
+            if(storedVersion > 1)
                 IsVisible = info.GetBoolean("IsVisible");
         }
         #endregion
