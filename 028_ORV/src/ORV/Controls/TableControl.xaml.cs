@@ -51,9 +51,9 @@ namespace ORV.Controls
                     if (column.HeaderText == TableViewDataContext.sRowID)
                     { continue; }
 
-                    // SingleOrDefault throws if more than one default sort header name is a
-                    // substring of the same header.
-                    SortHeader sortHeaderDefault = tableInfo.SortHeadersDefault.SingleOrDefault(item => column.HeaderText.ToString().Contains(item.Name));
+                    // SingleOrDefault throws if more than one default sort header has the
+                    // same name as the header.
+                    SortHeader sortHeaderDefault = tableInfo.SortHeadersDefault.SingleOrDefault(item => column.HeaderText.ToString().Equals(item.Name));
                     if (sortHeaderDefault != null)
                     {
                         sortHeaderDefault.CanRemove = true;
@@ -122,10 +122,9 @@ namespace ORV.Controls
                     //определяем видимость колонки
                     Boolean isVisible = column.Visible;
 
-                    // Matching is by substring, so a selector named "A" also matches a column
-                    // "AB". A missing selector is created visible, so new columns appear by
-                    // default.
-                    ItemSelector item_selector = tableInfo.ShowColumns.Where(item => sColumnName.Contains(item.Name)).FirstOrDefault();
+                    // Matching is by exact name. A missing selector is created visible, so
+                    // new columns appear by default.
+                    ItemSelector item_selector = tableInfo.ShowColumns.Where(item => sColumnName.Equals(item.Name)).FirstOrDefault();
 
                     if(item_selector == null)
                     {
@@ -197,8 +196,8 @@ namespace ORV.Controls
                                 item_selector.Width = 0;
                             }
                             
-                            // item_selector is looked up by exact name here, while the visibility
-                            // pass above matched by substring. A column reaches this line only if
+                            // item_selector is looked up by exact name here, as in the visibility
+                            // pass above. A column reaches this line only if
                             // a selector with its exact name exists.
                             column.DisplayIndex = item_selector.RealIndex;
                         }                        
@@ -353,10 +352,10 @@ namespace ORV.Controls
 
             for (Int32 i = 0; i < grid.CustomDgv.Columns.Count; i++)
             {
-                if (column_view.SortDescriptions.Any(sortCol => sortCol.PropertyName.Contains(grid.CustomDgv.Columns[i].HeaderText)))
+                if (column_view.SortDescriptions.Any(sortCol => sortCol.PropertyName.Equals(grid.CustomDgv.Columns[i].HeaderText)))
                 {
-                    // Single throws if more than one sort description contains this header text.
-                    grid.CustomDgv.Columns[i].HeaderCell.SortGlyphDirection = column_view.SortDescriptions.Single(sc => sc.PropertyName.Contains(grid.CustomDgv.Columns[i].HeaderText)).Direction == ListSortDirection.Ascending ?
+                    // Single throws if more than one sort description has this header text.
+                    grid.CustomDgv.Columns[i].HeaderCell.SortGlyphDirection = column_view.SortDescriptions.Single(sc => sc.PropertyName.Equals(grid.CustomDgv.Columns[i].HeaderText)).Direction == ListSortDirection.Ascending ?
                         SortOrder.Ascending : SortOrder.Descending;
                 }
             }
@@ -433,7 +432,7 @@ namespace ORV.Controls
                 { return; }
 
                 TableInfo tableInfo = VMContext.TableInfoObj;
-                ItemSelector itemSelector = tableInfo.ShowColumns.Where(item => sHeader.Contains(item.Name)).FirstOrDefault();
+                ItemSelector itemSelector = tableInfo.ShowColumns.Where(item => sHeader.Equals(item.Name)).FirstOrDefault();
                 if (itemSelector == null)
                 {
                     itemSelector = new ItemSelector
@@ -536,7 +535,7 @@ namespace ORV.Controls
                     Boolean greateSortDesc = true;
                     for (Int32 j = 0; j < column_view.SortDescriptions.Count; j++)
                     {
-                        if (column_view.SortDescriptions[j].PropertyName.Contains(dGV.Columns[e.ColumnIndex].HeaderText))
+                        if (column_view.SortDescriptions[j].PropertyName.Equals(dGV.Columns[e.ColumnIndex].HeaderText))
                         {
                             // Clicking a column that is already sorted flips it. Ascending becomes
                             // Descending at the same position. Descending is removed with no
@@ -576,9 +575,9 @@ namespace ORV.Controls
             // old glyph.
             for (Int32 i = 0; i < dGV.Columns.Count; i++)
             {
-                if (column_view.SortDescriptions.Any(sortCol => sortCol.PropertyName.Contains(dGV.Columns[i].HeaderText)))
+                if (column_view.SortDescriptions.Any(sortCol => sortCol.PropertyName.Equals(dGV.Columns[i].HeaderText)))
                 {
-                    dGV.Columns[i].HeaderCell.SortGlyphDirection = column_view.SortDescriptions.Single(sc => sc.PropertyName.Contains(dGV.Columns[i].HeaderText)).Direction == ListSortDirection.Ascending ?
+                    dGV.Columns[i].HeaderCell.SortGlyphDirection = column_view.SortDescriptions.Single(sc => sc.PropertyName.Equals(dGV.Columns[i].HeaderText)).Direction == ListSortDirection.Ascending ?
                         SortOrder.Ascending : SortOrder.Descending;
                 }
             }
