@@ -127,7 +127,14 @@ namespace ORV
             };
             if (dlg.ShowDialog() != true)
                 return;
-            SaveAs(dlg.FileName, table?.grid?.CustomDgv);
+            try
+            {
+                SaveAs(dlg.FileName, table?.grid?.CustomDgv);
+            }
+            catch (Exception ex)
+            {
+                ShowError(ex.Message);
+            }
         }
 
         /// <summary>Saves by the file's extension; a CSV holds what the grid shows (all rows when there is no grid).</summary>

@@ -111,15 +111,14 @@ namespace ORV.Controls
         }
 
         /// <summary>
-        /// A missing file leaves mHeaders and mData null, and BuildDataTable then fails on the
-        /// header loop.
+        /// A missing file leaves mHeaders and mData null, so no table is built and View stays null.
         /// </summary>
         public static TableViewDataContext FromFile(string sFileName, ORVViewModel orvVM)
         {
             TableViewDataContext tableView = new TableViewDataContext(orvVM);
             #region Инициализация данных
             tableView.LoadDataFromTxtFile(sFileName);
-            tableView.BuildDataTable();
+            if (tableView.mHeaders != null) { tableView.BuildDataTable(); }
             #endregion
             return tableView;
         }
@@ -271,8 +270,9 @@ namespace ORV.Controls
             }
             catch (Exception ex)
             {
-                // Write errors are only traced; the caller gets no signal that the save failed.
+                // Write errors are traced and passed on to the caller.
                 System.Diagnostics.Trace.TraceError(ex.Message);
+                throw;
             }
             #endregion
         }
