@@ -303,7 +303,7 @@ namespace ORV.OResultData
                         }
                         else
                         {
-                            inp = (decimal)_inputs[0, j];
+                            inp = double.IsNaN(_inputs[0, j]) ? 0 : (decimal)_inputs[0, j];
                             inpFirst = inp;
                         }
 
@@ -311,7 +311,7 @@ namespace ORV.OResultData
                         {
                             // Repeated values in a column are skipped, and only changes in value
                             // form steps. The comparison uses the raw value, not the rounded one.
-                            if (inp.Value.CompareTo((decimal)_inputs[i, j]) != 0)
+                            if (inp.Value.CompareTo(double.IsNaN(_inputs[i, j]) ? 0 : (decimal)_inputs[i, j]) != 0)
                             {
                                 inpPrev = inp;
                                 if (IsNormalizeDataToDetectHollow && !IsNormalizeData)
@@ -324,7 +324,7 @@ namespace ORV.OResultData
                                 }
                                 else
                                 {
-                                    inp = (decimal)_inputs[i, j];
+                                    inp = double.IsNaN(_inputs[i, j]) ? 0 : (decimal)_inputs[i, j];
                                 }
 
                                 // The first step of each column becomes the reference step.
