@@ -230,10 +230,10 @@ namespace RSUtility.ViewModel
         {
             string directory = ProductPathInfo.ProductPathInfo.ProductPath;
             string[] files = Directory.GetFiles(directory);
-            // At most one file in the product folder may have a name containing the marker and an
-            // extension containing "exe"; SingleOrDefault throws on two. Directory.GetFiles throws
+            // The first file in the product folder whose name contains the marker and whose
+            // extension contains "exe" is taken. Directory.GetFiles throws
             // if the folder is absent.
-            string exefile = files.SingleOrDefault((f) => Path.GetFileName(f).ToLowerInvariant().Contains("braravex") &&
+            string exefile = files.FirstOrDefault((f) => Path.GetFileName(f).ToLowerInvariant().Contains("braravex") &&
                                                           Path.GetExtension(f).ToLowerInvariant().Contains("exe"));
             nameProduct = null;
 
