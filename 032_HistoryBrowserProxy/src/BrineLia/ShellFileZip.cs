@@ -297,12 +297,15 @@ namespace BrineLia
                 act();
             else
             {
-                Thread thr = new Thread(() => { act(); });
+                Exception error = null;
+                Thread thr = new Thread(() => { try { act(); } catch (Exception ex) { error = ex; } });
                 thr.SetApartmentState(ApartmentState.STA);
                 // A background thread does not keep the process alive on exit.
                 thr.IsBackground = true;
                 thr.Start();
                 thr.Join();
+                if (error != null)
+                    throw error;
             }
             // The lists are read only after the walk, and Join keeps the worker and the caller
             // from touching them at once.
@@ -365,7 +368,7 @@ namespace BrineLia
                 {
                     // A null or empty list of source names unpacks the whole archive.
                     bool issearchSkip = sourcesName != null && sourcesName.Length > 0 &&
-                        !sourcesName.Any(s => path.IndexOf(s) <= 1);
+                        !sourcesName.Any(s => { int index = path.IndexOf(s); return index >= 0 && index <= 1; });
                     if (!issearchSkip && !item.IsFolder)
                     {
                         // A file rejected by the progress filter also counts as skipped.
