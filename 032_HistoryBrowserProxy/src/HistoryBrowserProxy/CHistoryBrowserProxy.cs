@@ -40,20 +40,21 @@ namespace HistoryBrowserProxy
 
             using (HBClient hbClient = new HBClient())
             {
+                bool isJob = true;
+                // Registered before hbClient.Show, so a close reported during or right after it
+                // is still seen.
+                _safeCallBack.OnClosed += (handle) =>
+                {
+                    isJob = false;
+                };
+
                 hbClient.Show(parameters, _safeCallBack, true, true);
 
                 if (parameters.ViewType == TypeView.Dialog)
                 {
-                    bool isJob = true;
-                    // Registered after hbClient.Show, so a close reported before this line is
-                    // missed and the loop waits for WM_QUIT or an error.
-                    _safeCallBack.OnClosed += (handle) =>
-                    {
-                        isJob = false;
-                    };
                     System.Windows.Interop.MSG msg;
 
-                    while (GetMessage(out msg, IntPtr.Zero, 0, 0) != -1)
+                    while (isJob && GetMessage(out msg, IntPtr.Zero, 0, 0) != -1)
                     {
                         // WM_QUIT makes GetMessage return 0, which the loop condition lets
                         // through, so it is caught here instead.
