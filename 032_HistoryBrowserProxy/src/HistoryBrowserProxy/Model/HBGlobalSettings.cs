@@ -124,8 +124,8 @@ namespace HistoryBrowserProxy.Model
             {
                 if (!string.IsNullOrEmpty(tempPath) && !Directory.Exists(tempPath))
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(tempPath));
-                    FileHelper.GrantAccess(Path.GetDirectoryName(tempPath));
+                    Directory.CreateDirectory(tempPath);
+                    FileHelper.GrantAccess(tempPath);
                 }
 
                 if (TempPath != tempPath)
