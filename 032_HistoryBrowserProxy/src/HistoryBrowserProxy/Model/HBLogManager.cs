@@ -157,11 +157,16 @@ namespace HistoryBrowserProxy.Model
       string errorMessage = "";
       if (!string.IsNullOrWhiteSpace(logPath))
       {
-        // On failure the window is never created and the count raised above is not lowered again.
+        // On failure the window is never created, so the count raised above is lowered again.
         if (!SubscribeEnviroment(logPath, TypeEnviromentData.Sessions, out enviroment, out errorMessage))
         {
           MessageBox.Show(errorMessage, "Error", 
                               MessageBoxButton.OK, MessageBoxImage.Error, MessageBoxResult.OK);
+          if (parameters.ViewType != TypeView.Subscribtion)
+          {
+            lock (_syncEnviroment)
+              _countOpenedWindows--;
+          }
           return;
         }
       }
@@ -328,18 +333,24 @@ namespace HistoryBrowserProxy.Model
       do
       {
         // The check is repeated on the UI thread before shutting down, so a window opened in
-        // between keeps the application alive. The loop ends after the first failed check, even if
-        // the posted check then finds work.
+        // between keeps the application alive. The loop ends after the first failed check; if the
+        // posted check then finds work, following is started again.
         if (isReturn = !CheckJobFollow())
         {
           _syncContext.Post((__) =>
               {
-                if ((isReturn = !CheckJobFollow()))
+                if (!CheckJobFollow())
                 {
                   lock (_syncEnviroment)
                     _isJobFollow = false;
 
                   Application.Current.Shutdown();
+                }
+                else
+                {
+                  lock (_syncEnviroment)
+                    _isJobFollow = false;
+                  new Thread(() => JobFollow()).Start();
                 }
               }, null);
         }
