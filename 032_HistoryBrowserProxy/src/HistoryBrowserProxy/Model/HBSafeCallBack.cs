@@ -34,7 +34,8 @@ namespace HistoryBrowserProxy.Model
                 // has seen the ping.
                 _syncContext.Send((object state) =>
                     {
-                        HBCallBack.Ping();
+                        IHBCallBack callBack = HBCallBack;
+                        if (callBack != null) callBack.Ping();
                     }
                     , null
                 );
@@ -49,7 +50,8 @@ namespace HistoryBrowserProxy.Model
             {
                 _syncContext.Send((object state) =>
                     {
-                        HBCallBack.Showed(handle);
+                        IHBCallBack callBack = HBCallBack;
+                        if (callBack != null) callBack.Showed(handle);
                     }
                     , null
                 );
@@ -64,7 +66,8 @@ namespace HistoryBrowserProxy.Model
             {
                 _syncContext.Send((object state) =>
                     {
-                        HBCallBack.Closed(handle);
+                        IHBCallBack callBack = HBCallBack;
+                        if (callBack != null) callBack.Closed(handle);
                     }
                     , null
                 );
@@ -82,7 +85,8 @@ namespace HistoryBrowserProxy.Model
                 // Send is synchronous, so bRetVal is set before it is tested below.
                 _syncContext.Send((object state) =>
                     {
-                        bRetVal = HBCallBack.IsBreak();
+                        IHBCallBack callBack = HBCallBack;
+                        if (callBack != null) bRetVal = callBack.IsBreak();
                     }
                     , null
                 );
