@@ -47,7 +47,7 @@ namespace HistoryBrowserProxy.Model
         // The name match is case-insensitive. Because of the nullable cast, SingleOrDefault gives
         // null when no member matches, which is then turned into KeyNotFoundException. It throws
         // if two members differ only in case.
-        TextViewType? result = Enum.GetValues(typeof(TextViewType)).Cast<TextViewType>().SingleOrDefault(t => string.Equals(t.ToString(), name, StringComparison.InvariantCultureIgnoreCase));
+        TextViewType? result = Enum.GetValues(typeof(TextViewType)).Cast<TextViewType?>().SingleOrDefault(t => string.Equals(t.ToString(), name, StringComparison.InvariantCultureIgnoreCase));
         if (result != null) return result.Value;
         throw new KeyNotFoundException(string.Format("{0} not found", name));
     }
