@@ -193,8 +193,8 @@ namespace HistoryBrowserProxy.Model.HistoryOrder
             var hashCode = 352033288;
             if (Session != null)
                 hashCode = hashCode * -1521134295 + MCOrderId.GetHashCode();
-            hashCode = hashCode * -1521134295 + (BrokersId != null ? BrokersId.GetHashCode() : 0);
-            hashCode = hashCode * -1521134295 + ActualBrokerID.GetHashCode();
+            hashCode = hashCode * -1521134295 + (Session != null && Session.Name != null ? StringComparer.InvariantCultureIgnoreCase.GetHashCode(Session.Name) : 0);
+            hashCode = hashCode * -1521134295 + StringComparer.InvariantCultureIgnoreCase.GetHashCode(ActualBrokerID);
             return hashCode;
         }
     }
