@@ -44,8 +44,8 @@ namespace HistoryBrowserProxy.Model.Logs
                 }
                 else
                 {
-                    // Distinct keeps the input order, so the union is not re-sorted here.
-                    return new LinesSearchInfo(m, modMerge.SelectMany(f => f.IdxLines).Distinct().ToArray());
+                    // Distinct keeps the input order, so the union is re-sorted here.
+                    return new LinesSearchInfo(m, modMerge.SelectMany(f => f.IdxLines).Distinct().OrderBy(idx => idx).ToArray());
                 }
 
             }).Where(l => l != null && l.IdxLines.Any()).ToArray();
