@@ -181,9 +181,11 @@ namespace HistoryBrowserProxy.Model.Logs
                 pos = Math.Round((double)posCur / 100, 2);
                 // Clamps the start so that a full page of count lines still fits before the end;
                 // with 500 lines and count 50, any position past 4.50 starts at line 450. When
-                // there are fewer lines than count no clamp applies.
+                // there are fewer lines than count the start is only kept within the total.
                 if (SumLines - count >= 0 && posCur > SumLines - count)
                     posCur = SumLines - count;
+                else if (posCur > SumLines)
+                    posCur = SumLines;
                 //берем  (порядок не важен для целевых файлов)
                 var orderedModules = modules.OrderBy(m => m.DtStart).ToArray();
                 long dtCur = 0;
@@ -320,6 +322,8 @@ namespace HistoryBrowserProxy.Model.Logs
                 pos = (double)posCur / 100;
                 if (SumLines - count >= 0 && posCur > SumLines - count)
                     posCur = SumLines - count;
+                else if (posCur > SumLines)
+                    posCur = SumLines;
                 //берем  (порядок не важен для целевых файлов)
                 var orderedFilters = mapSearch.OrderBy(m => m.FirstTicks).ToArray();
                 long dtCur = 0;
@@ -380,7 +384,7 @@ namespace HistoryBrowserProxy.Model.Logs
                             int i_idx = 0;
                             #region  ДИХОТОМИЯ
                             //проверка максимального = быстрая
-                            if (j <= v.Val1.IdxLines.ElementAt(imax))
+                            if (imax > -1 && j <= v.Val1.IdxLines.ElementAt(imax))
                             {
                                 // continue search while [imin,imax] interval is greater than 2 elements
                                 while (imax >= imin)
@@ -535,9 +539,9 @@ namespace HistoryBrowserProxy.Model.Logs
                     var modIdxsPos = mod2.Key.Module.GetMapLinesIndexesInfo(mod2.Value.Select(m => m.Val2.Val2).ToArray());
 
                     var modLines = mod2.Key.Module.GetMessages(modIdxsPos);
-                    // A module is treated as failed only when both the index lookup and the
-                    // message read return a different number of items than requested.
-                    if (modIdxsPos.Length != mod2.Value.Count && modLines.Length != mod2.Value.Count)
+                    // A module is treated as failed when either the index lookup or the
+                    // message read returns a different number of items than requested.
+                    if (modIdxsPos.Length != mod2.Value.Count || modLines.Length != mod2.Value.Count)
                     {
                         mod = mod2.Key.Module;
                         stopIdx = mod2.Value[0].Val2.Val2;
@@ -650,7 +654,7 @@ namespace HistoryBrowserProxy.Model.Logs
                     var modIdxsPos = mod2.Module.GetMapLinesIndexesInfo(modIdxs.Select(m => m.Val2).ToArray());
                     
                     var modLines = mod2.Module.GetMessages(modIdxsPos);
-                    if (modIdxsPos.Length != modIdxs.Length && modLines.Length != modIdxs.Length)
+                    if (modIdxsPos.Length != modIdxs.Length || modLines.Length != modIdxs.Length)
                     {
                         mod = mod2.Module;
                         stopIdx = modIdxs[0].Val2;
