@@ -447,13 +447,12 @@ namespace HistoryBrowserProxy.Model.Logs
 
                            for (uint i = 0; i < countRead; i++)
                            {
-                               // On a mismatch the match restarts at this byte's successor,
-                               // without retrying this byte as a pattern start. For example, "aab"
-                               // is not found in "aaab".
+                               // On a mismatch the match falls back to the longest pattern prefix
+                               // that still ends at this byte.
                                if (buffer[i] == searchBytesOne[idxSearch] || buffer[i] == searchBytesTwo[idxSearch])
                                    idxSearch++;
                                else
-                                   idxSearch = 0;
+                                   idxSearch = NextSearchIndex(searchBytesOne, searchBytesTwo, idxSearch, buffer[i]);
 
                                if (idxSearch == searchBytesOne.Length)
                                {
@@ -501,7 +500,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                if (buffer[i] == searchBytes[idxSearch])
                                    idxSearch++;
                                else
-                                   idxSearch = 0;
+                                   idxSearch = NextSearchIndex(searchBytes, searchBytes, idxSearch, buffer[i]);
 
                                if (idxSearch == searchBytes.Length)
                                {
@@ -517,6 +516,26 @@ namespace HistoryBrowserProxy.Model.Logs
           );
 
             return result;
+        }
+
+        /// <summary>
+        /// After a mismatch at idxSearch, gives the length of the longest pattern prefix that ends
+        /// at byte b, so that byte is retried as part of a new match. The bytes matched so far are
+        /// taken from the pattern itself.
+        /// </summary>
+        private static int NextSearchIndex(byte[] patOne, byte[] patTwo, int idxSearch, byte b)
+        {
+            for (var start = 1; start < idxSearch; start++)
+            {
+                var k = idxSearch - start;
+                var isPrefix = true;
+                for (var j = 0; j < k && isPrefix; j++)
+                    isPrefix = (patOne[start + j] == patOne[j] && patTwo[start + j] == patTwo[j]) ||
+                               (patOne[start + j] == patTwo[j] && patTwo[start + j] == patOne[j]);
+                if (isPrefix && (b == patOne[k] || b == patTwo[k]))
+                    return k + 1;
+            }
+            return (b == patOne[0] || b == patTwo[0]) ? 1 : 0;
         }
 
         /// <summary>
@@ -756,7 +775,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                                if (buffer[i] == searchBytes[idxSearch])
                                                    idxSearch++;
                                                else
-                                                   idxSearch = 0;
+                                                   idxSearch = NextSearchIndex(searchBytes, searchBytes, idxSearch, buffer[i]);
 
                                                if (idxSearch == searchBytes.Length)
                                                {
@@ -826,7 +845,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                                if (buffer[i] == searchBytes[idxSearch] || buffer[i] == searchBytes2[idxSearch])
                                                    idxSearch++;
                                                else
-                                                   idxSearch = 0;
+                                                   idxSearch = NextSearchIndex(searchBytes, searchBytes2, idxSearch, buffer[i]);
 
                                                if (idxSearch == searchBytes.Length)
                                                {
@@ -1026,6 +1045,7 @@ namespace HistoryBrowserProxy.Model.Logs
                         {
                             valueFound = valueBefore;
                             valueBefore = this.RecordEndPos;
+                            isLineExists = false;
 
                             for (; idxMapVal < mapValues.Length; idxMapVal++)
                             {
@@ -1125,7 +1145,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                                   if (buffer3[i] == searchBytes[idxSearch])
                                                       idxSearch++;
                                                   else
-                                                      idxSearch = 0;
+                                                      idxSearch = NextSearchIndex(searchBytes, searchBytes, idxSearch, buffer3[i]);
 
                                                   if (idxSearch == searchBytes.Length)
                                                   {
@@ -1162,7 +1182,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                               if (buffer3[i] == searchBytes[idxSearch])
                                                   idxSearch++;
                                               else
-                                                  idxSearch = 0;
+                                                  idxSearch = NextSearchIndex(searchBytes, searchBytes, idxSearch, buffer3[i]);
 
                                               if (idxSearch == searchBytes.Length)
                                               {
@@ -1240,7 +1260,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                                   if (buffer3[i] == searchBytes[idxSearch] || buffer3[i] == searchBytes2[idxSearch])
                                                       idxSearch++;
                                                   else
-                                                      idxSearch = 0;
+                                                      idxSearch = NextSearchIndex(searchBytes, searchBytes2, idxSearch, buffer3[i]);
 
                                                   if (idxSearch == searchBytes.Length)
                                                   {
@@ -1275,7 +1295,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                               if (buffer3[i] == searchBytes[idxSearch] || buffer3[i] == searchBytes2[idxSearch])
                                                   idxSearch++;
                                               else
-                                                  idxSearch = 0;
+                                                  idxSearch = NextSearchIndex(searchBytes, searchBytes2, idxSearch, buffer3[i]);
 
                                               if (idxSearch == searchBytes.Length)
                                               {
@@ -1451,10 +1471,10 @@ namespace HistoryBrowserProxy.Model.Logs
                         {
                             
                             buff_offset = (indexes.ElementAt<long>((int)buffCount) - minValue) * _mapItemSize;
-                            // The stream starts at entry 0 of the view, so the first index needs a
-                            // seek only in later passes. last_seek tracks where the stream stands
-                            // after each read.
-                            if (buffCount > 0 && last_seek != buff_offset) 
+                            // The stream starts at entry 0 of the view, so a seek is needed whenever
+                            // the wanted entry is not where the stream stands. last_seek tracks where
+                            // the stream stands after each read.
+                            if (last_seek != buff_offset) 
                             {
                                 mms.Seek(buff_offset, System.IO.SeekOrigin.Begin);
                                 last_seek = buff_offset;
@@ -1619,7 +1639,7 @@ namespace HistoryBrowserProxy.Model.Logs
 
 
                             //Сместимся на следующую позицию массива
-                            if (last_seek <= length) //В противном случае выходим за пределы массива
+                            if (last_seek < length) //В противном случае выходим за пределы массива
                             {
                                 mms.Read(buffer, 0, buffer.Length);
                                 Array.Copy(buffer, 0, buffer2, 0, buffer2.Length);
@@ -1729,7 +1749,7 @@ namespace HistoryBrowserProxy.Model.Logs
 
 
                             //Сместимся на следующую позицию массива
-                            if (last_seek <= length) //В противном случае выходим за пределы массива
+                            if (last_seek < length) //В противном случае выходим за пределы массива
                             {
                                 mms.Read(buffer, 0, buffer.Length);
                                 Array.Copy(buffer, 0, buffer2, 0, buffer2.Length);
@@ -2126,7 +2146,7 @@ namespace HistoryBrowserProxy.Model.Logs
 
                                   if ((newLineBytesLength + buffer.Length) > newLineBytes.Length)
                                   {
-                                      newLineBytes = newLineBytes.Union(new byte[buffer.Length]).ToArray();
+                                      newLineBytes = newLineBytes.Concat(new byte[buffer.Length]).ToArray();
                                   }
 
                                   if (isLast)
