@@ -43,7 +43,7 @@ namespace HistoryBrowserProxy.Model.Logs
                 #endregion
 
                     #region Разделы (Обработка WSP)
-                    var containerList_WSP = GetRecords(item_ContainerOpen.Module.AllModules, null, null, null, null, isBreak, "W1", "W2", "W3", "W4", "W5").OrderBy(o => o.RecTime).ToArray();
+                    var containerList_WSP = GetRecords(item_ContainerOpen.Module.AllModules, conteinerDT.DTStart, conteinerDT.DTStop, null, null, isBreak, "W1", "W2", "W3", "W4", "W5").OrderBy(o => o.RecTime).ToArray();
 
 
                     // One node per distinct wspID. A workspace that logged several W1 records
@@ -60,10 +60,14 @@ namespace HistoryBrowserProxy.Model.Logs
                         // The name comes from the latest record that carries a title for this
                         // wspID.
                         RecordData recordNameWSP = containerList_WSP.LastOrDefault(r => r.Data is ITitle && (r.Data as IWSPEvent).wspID == item_id_WSP);
+                        if (recordTemp == null || recordNameWSP == null)
+                        {
+                            continue;
+                        }
                         wspDT = new EventDiapason(String.Format("WSP {0}", (recordNameWSP.Data as ITitle).name), recordTemp.RecTime, null, recordTemp);
                         // Either W3 or W4 closes the workspace, whichever is latest. Without both,
                         // DTStop stays null and later chain lookups use it as their upper bound.
-                        recordTemp = containerList_WSP.LastOrDefault(r => (r.Code == "W4" || r.Code == "W3") && (r.Data as IWSPEvent).wspID == item_id_WSP);
+                        recordTemp = containerList_WSP.LastOrDefault(r => (r.Code == "W4" || r.Code == "W3") && (r.Data as IWSPEvent).wspID == item_id_WSP && r.RecTime >= wspDT.DTStart);
                         if (recordTemp != null)
                         {
                             wspDT.DTStop = recordTemp.RecTime;
