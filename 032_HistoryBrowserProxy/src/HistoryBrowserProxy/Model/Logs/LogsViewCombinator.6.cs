@@ -217,8 +217,9 @@ namespace HistoryBrowserProxy.Model.Logs
 
             if (mcOrderID != 0)
             {
-                // orderData cannot be null here: a nonzero mcOrderID always either arrived with
-                // orderData or led to it being filled above.
+                // orderData may still be null when no session matched the order, so it is treated
+                // as empty then.
+                orderData = orderData ?? Enumerable.Empty<RecordData>();
                 RecordData connectedEvent = orderData.Where(r => r.Data is eltavio.ProfileConnectedWithParamsEvent).LastOrDefault();
 
                 if (connectedEvent != null)
@@ -242,10 +243,10 @@ namespace HistoryBrowserProxy.Model.Logs
 
                 if (l_startATCommand.Any())
                 {
-                    // SingleOrDefault throws if the order data holds more than one
-                    // StartAutoTradingCmd, or more than one switch-on command.
-                    RecordData recordData1 = l_startATCommand.SingleOrDefault(r => r.Data is eltavio.StartAutoTradingCmd);
-                    RecordData recordData2 = l_startATCommand.SingleOrDefault(r => r.Data is eltavio.StrategyATSwitchOnCmd2 || r.Data is eltavio.StrategyATSwitchOnCmd);
+                    // When the order data holds more than one StartAutoTradingCmd, or more than
+                    // one switch-on command, the latest of each is used.
+                    RecordData recordData1 = l_startATCommand.LastOrDefault(r => r.Data is eltavio.StartAutoTradingCmd);
+                    RecordData recordData2 = l_startATCommand.LastOrDefault(r => r.Data is eltavio.StrategyATSwitchOnCmd2 || r.Data is eltavio.StrategyATSwitchOnCmd);
 
                     if (recordData1 != null && recordData2 != null)
                     {
