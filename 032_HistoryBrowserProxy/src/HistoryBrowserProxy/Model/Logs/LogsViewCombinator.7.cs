@@ -62,10 +62,10 @@ namespace HistoryBrowserProxy.Model.Logs
 
                 res.AddRange(res2);
 
-                // The earliest of the profiles' latest records bounds the mapping searches below,
-                // so mapping and auto-fit records older than every profile's current state are
-                // never read.
-                var min = actualData.Min(r => r.RecTime);
+                // The earliest of the profiles' latest initialization records bounds the mapping
+                // searches below, so mapping and auto-fit records older than every profile's
+                // current initialization are never read.
+                var min = res2.Min(r => r.RecTime);
 
                 res.AddRange(
                     GetRecords(
