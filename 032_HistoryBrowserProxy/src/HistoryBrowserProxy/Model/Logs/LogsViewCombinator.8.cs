@@ -215,15 +215,15 @@ namespace HistoryBrowserProxy.Model.Logs {
                 {
                     foreach (var searchParent in searchParents)
                     {
-                        // SingleOrDefault throws if more than one record matches the same source
-                        // process and command. The ProcessId is cast to ulong to compare with
+                        // Every record that matches the same source process and command is
+                        // attached. The ProcessId is cast to ulong to compare with
                         // SrcProcessID.
-                        var son = AllRecords.SingleOrDefault(r => r.Data is eltavio.CmdFromProcessGenerateCommand &&
+                        var sons = AllRecords.Where(r => r.Data is eltavio.CmdFromProcessGenerateCommand &&
                         (r.Data as eltavio.CmdFromProcessGenerateCommand).SrcProcessID == ((ulong)searchParent.Module.ProcessId) &&
-                        (r.Data as eltavio.CmdFromProcessGenerateCommand).SrcCmdID == (searchParent.Data as eltavio.PlaceSimpleCmd).cmdID);
-                        // When nothing matches, the result is null and the command stays as it is.
-                        if (son != null)
-                            searchParent.AddChild(son);
+                        (r.Data as eltavio.CmdFromProcessGenerateCommand).SrcCmdID == (searchParent.Data as eltavio.PlaceSimpleCmd).cmdID).ToList();
+                        // When nothing matches, the list is empty and the command stays as it is.
+                        if (sons.Any())
+                            searchParent.AddChildren(sons);
                     }
                 }
 
