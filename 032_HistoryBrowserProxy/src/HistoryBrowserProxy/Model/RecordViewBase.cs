@@ -225,9 +225,9 @@ namespace HistoryBrowserProxy.Model
 					//выбираем ближний по времени
 					if(resRecords.Any())
 					{
-						// The later OrderBy on Key decides: the shallowest hit wins, and time
+						// The later OrderBy on TimeEvent decides: the earliest hit wins, and depth
 						// breaks ties only through the stable sort.
-						var minRec = resRecords.OrderBy(o => o.Value.TimeEvent).OrderBy(o => o.Key).First();
+						var minRec = resRecords.OrderBy(o => o.Key).OrderBy(o => o.Value.TimeEvent).First();
 						// Adds the depth of the chosen branch, so a match two levels down gives 1
 						// + 2 = 3.
 						countStep += minRec.Key;
