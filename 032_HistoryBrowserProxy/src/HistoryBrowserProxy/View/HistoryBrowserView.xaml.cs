@@ -22,6 +22,7 @@ namespace HistoryBrowserProxy.View
     public partial class HistoryBrowserView : Window
     {
         bool _isFirstRender;
+        bool _isClosed;
         protected SynchronizationContext syncContext { get; set; }
 
 
@@ -49,10 +50,13 @@ namespace HistoryBrowserProxy.View
                             while (isAwait)
                             {
                                 Thread.Sleep(200); 
-                                lock (synckRender) isAwait = !_isFirstRender; 
+                                lock (synckRender) isAwait = !_isFirstRender && !_isClosed; 
                             }
-                            OnShowError(error);
+                            bool rendered;
+                            lock (synckRender) rendered = _isFirstRender;
+                            if (rendered) OnShowError(error);
                         });
+                        th.IsBackground = true;
                         th.Start();
                     }
                     else
@@ -103,6 +107,12 @@ namespace HistoryBrowserProxy.View
             // The model is disposed with the window handle before the base close runs.
             if (model != null) model.Dispose(new System.Windows.Interop.WindowInteropHelper(this).Handle.ToInt64());
             base.OnClosing(e);
+        }
+
+        protected override void OnClosed(System.EventArgs e)
+        {
+            lock (synckRender) _isClosed = true;
+            base.OnClosed(e);
         }
 
         private void Window_KeyDown(object sender, KeyEventArgs e)
