@@ -305,6 +305,7 @@ namespace HistoryBrowserProxy.ViewElements
             this.tEditor.TextArea.CustomCut += this.OnCopy;
             this.tEditor.TextArea.CustomSelectAll += this.OnSelectAll;
             this.tEditor.TextArea.TextView.Loaded += this.tEditorTextView_Loaded;
+            this.tEditor.TextArea.TextView.Unloaded += this.tEditorTextView_Unloaded;
             this.tEditor.PreviewMouseDown += this.Editor_PreviewMouseDown;
 
             this.vScroll.PreviewMouseWheel += this.Editor_PreviewMouseWheel;
@@ -608,7 +609,11 @@ namespace HistoryBrowserProxy.ViewElements
             double dPos = textArea.Caret.DesiredXPos;
             // Positions are the line index divided by 100 and rounded to 2 decimals, so one line
             // is 0.01 of LinePos. Example: a window of 40 lines gives CountViewLinesByPos 0.40.
-            // This method needs LogsLines to be non-empty.
+            // With no lines loaded the move is left to the editor.
+            if (this.LogsLines == null || !this.LogsLines.Any())
+            {
+                return false;
+            }
             double minpos = this.LogsLines.First().LinePosScroll;
             double maxpos = this.LogsLines.Last().LinePosScroll;
             double tmpline = Math.Round(this.LinePos, 2);
@@ -848,11 +853,24 @@ namespace HistoryBrowserProxy.ViewElements
 
         private void tEditorTextView_Loaded(object sender, RoutedEventArgs e)
         {
-            // Runs once: the scroll owner exists only after load, and the handler tracks when the
+            // Runs once per load: the scroll owner exists only after load, and the handler tracks when the
             // horizontal scrollbar appears or disappears, which tEditor_SizeChanged uses.
             this.tEditor.TextArea.TextView.Loaded -= this.tEditorTextView_Loaded;
             DependencyPropertyDescriptor descr = DependencyPropertyDescriptor.FromProperty(ScrollViewer.ComputedHorizontalScrollBarVisibilityProperty, typeof(ScrollViewer));
-            descr.AddValueChanged(((IScrollInfo)this.tEditor.TextArea.TextView).ScrollOwner, this.tEditorHorizontalScrollBarIsChanged);
+            this._tEditorScrollOwner = ((IScrollInfo)this.tEditor.TextArea.TextView).ScrollOwner;
+            descr.AddValueChanged(this._tEditorScrollOwner, this.tEditorHorizontalScrollBarIsChanged);
+        }
+
+        private ScrollViewer _tEditorScrollOwner;
+        private void tEditorTextView_Unloaded(object sender, RoutedEventArgs e)
+        {
+            if (this._tEditorScrollOwner != null)
+            {
+                DependencyPropertyDescriptor descr = DependencyPropertyDescriptor.FromProperty(ScrollViewer.ComputedHorizontalScrollBarVisibilityProperty, typeof(ScrollViewer));
+                descr.RemoveValueChanged(this._tEditorScrollOwner, this.tEditorHorizontalScrollBarIsChanged);
+                this._tEditorScrollOwner = null;
+                this.tEditor.TextArea.TextView.Loaded += this.tEditorTextView_Loaded;
+            }
         }
 
         private Visibility _tEditorHScrollVisibility = Visibility.Collapsed;
@@ -979,6 +997,10 @@ namespace HistoryBrowserProxy.ViewElements
                 {
                     var prevItem = this.SettingsViewColumns[idxView - 1];
                     idxViewAllDest = this.SettingsView.IndexOf(prevItem) + 1;
+                    if (idxViewAll < idxViewAllDest)
+                    {
+                        idxViewAllDest--;
+                    }
                 }
                 else if (idxView < SettingsViewColumns.Count - 1)
                 {
