@@ -73,7 +73,7 @@ namespace HistoryBrowserProxy.ViewModel
                 // History is rebuilt only when the selected order actually changes, so setting the
                 // same index again does not start another background job. An index out of range
                 // gives a null order, and moving to null from a real order starts nothing, because
-                // GetOrderHistory returns early.
+                // GetOrderHistory clears the events and loading state and returns early.
                 if (!SessionOrder.Equals(_lastSelectedOrder, tmpOrder, true))
                 {
                     _lastSelectedOrder = tmpOrder;
@@ -204,6 +204,9 @@ namespace HistoryBrowserProxy.ViewModel
 
             if (order == null)
             {
+                ListEvents = new ITimeEvent[0];
+                OnPropertyChanged(() => ListEvents);
+                IsLoading = false;
                 return;
             }
 
@@ -290,7 +293,7 @@ namespace HistoryBrowserProxy.ViewModel
                     OnPropertyChanged(() => ListEvents);
                     _orderData = data;
                     // IsLoading is cleared only by a run that was not cancelled; the run started
-                    // for the newer selection clears it.
+                    // for the newer selection, or the switch to no order, clears it.
                     IsLoading = false;
                 }
             }).Start();
