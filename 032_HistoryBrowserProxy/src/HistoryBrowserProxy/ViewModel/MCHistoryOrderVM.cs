@@ -46,7 +46,7 @@ namespace HistoryBrowserProxy.ViewModel
             this._orderTime = orderTime;
             this._mcOrderID = mcOrderID;
 
-            new Thread(() => JobOrder()).Start();
+            new Thread(() => { try { JobOrder(); } catch (Exception ex) { Trace.TraceError(ex.ToString()); } }).Start();
         }
         public string BrokerOrderID
         {
