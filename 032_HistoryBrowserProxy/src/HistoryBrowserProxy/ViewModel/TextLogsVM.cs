@@ -551,7 +551,7 @@ namespace HistoryBrowserProxy.ViewModel
                         }
                     }
 
-                    _selectedModules = _modules.Where(m => m.IsSelected != null && m.IsSelected.Value).ToArray();
+                    _selectedModules = (_modules ?? new LogsTreeViewHelper[0]).Where(m => m.IsSelected != null && m.IsSelected.Value).ToArray();
                 }
 
                 LinesCodeFilterInfo[] fVals = null;
@@ -1201,9 +1201,10 @@ namespace HistoryBrowserProxy.ViewModel
                         {
                             break;
                         }
-                        // Moves ahead by one window less a line, so neighbouring windows overlap
-                        // by one line. Example: 50 visible lines give a step of 0.49.
-                        pos += (CountViewLines - 1)/100d;
+                        // Moves ahead by one window less a line, but at least one line, so
+                        // neighbouring windows overlap by one line. Example: 50 visible lines give
+                        // a step of 0.49.
+                        pos += Math.Max(CountViewLines - 1, 1)/100d;
                     }
                 }
                 if (res != null)
