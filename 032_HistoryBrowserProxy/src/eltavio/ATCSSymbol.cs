@@ -60,24 +60,24 @@ namespace eltavio {
             // A null on either side, or differing masks, always gives false.
             if (symbol1 != null && symbol2 != null
                                 && symbol1.meaninglessFieldsMask.Equals(symbol2.meaninglessFieldsMask)) {
-                var meaninglessFieldsAreEquals = Is_Field_Meaning(symbol1.meaninglessFieldsMask, 0xFFFFFFFFL);
+                var meaninglessFieldsAreEquals = !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 0xFFFFFFFFL);
                 // Name and dataFeed are always compared, ignoring case. Every other field can be
                 // excused by its own mask bit: 1 root, 4 exchange, 8 description, 16 category, 32
                 // expiration, 64 PutOrCall, 128 strike, 512 currency. Bits 2 and 256 are never
                 // consulted.
                 return
                     string.Equals(symbol1.name, symbol2.name, StringComparison.InvariantCultureIgnoreCase) && string.Equals(symbol1.dataFeed, symbol2.dataFeed, StringComparison.InvariantCultureIgnoreCase)
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 1L) || string.Equals(symbol1.root, symbol2.root
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 1L) || string.Equals(symbol1.root, symbol2.root
                         , StringComparison.InvariantCultureIgnoreCase))
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 8L) || string.Equals(symbol1.description, symbol2.description
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 8L) || string.Equals(symbol1.description, symbol2.description
                         , StringComparison.InvariantCultureIgnoreCase))
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 4L) || string.Equals(symbol1.exchange, symbol2.exchange
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 4L) || string.Equals(symbol1.exchange, symbol2.exchange
                         , StringComparison.InvariantCultureIgnoreCase))
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 16L) || symbol1.symbolCategory.Equals(symbol2.symbolCategory))
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 32L) || symbol1.expirationDate.Equals(symbol2.expirationDate))
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 64L) || symbol1.PutOrCall.Equals(symbol2.PutOrCall))
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 128L) || symbol1.strikePrice.Equals(symbol2.strikePrice))
-                    && (meaninglessFieldsAreEquals || Is_Field_Meaning(symbol1.meaninglessFieldsMask, 512L) || symbol1.currencyCode.Equals(symbol2.currencyCode))
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 16L) || symbol1.symbolCategory.Equals(symbol2.symbolCategory))
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 32L) || symbol1.expirationDate.Equals(symbol2.expirationDate))
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 64L) || symbol1.PutOrCall.Equals(symbol2.PutOrCall))
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 128L) || symbol1.strikePrice.Equals(symbol2.strikePrice))
+                    && (meaninglessFieldsAreEquals || !Is_Field_Meaning(symbol1.meaninglessFieldsMask, 512L) || symbol1.currencyCode.Equals(symbol2.currencyCode))
                     ;
             }
             return false;
