@@ -44,17 +44,20 @@ namespace qmLoadHistory
 				int[] array = Data as int[];
 				int num = array[0];
 				int num2 = array[1];
-				if (!ActualSymbolInfo.ContainsKey(num))
+				lock (_synq_QM)
 				{
-					ActualSymbolInfo.Add(num, num2);
+					if (!ActualSymbolInfo.ContainsKey(num))
+					{
+						ActualSymbolInfo.Add(num, num2);
+					}
+					else if (ActualSymbolInfo[num] != -4)
+					{
+						ActualSymbolInfo[num] = num2;
+					}
+					// This runs on the loader's callback thread and can block in InfomQM until the
+					// viewer signals that it can accept data.
+					InfomQM(num, ActualSymbolInfo[num]);
 				}
-				else if (ActualSymbolInfo[num] != -4)
-				{
-					ActualSymbolInfo[num] = num2;
-				}
-				// This runs on the loader's callback thread and can block in InfomQM until the
-				// viewer signals that it can accept data.
-				InfomQM(num, ActualSymbolInfo[num]);
 			}
 		}
 
@@ -643,9 +646,9 @@ namespace qmLoadHistory
 						{
 							using (MemoryMappedViewAccessor memoryMappedViewAccessor = memoryMappedFile.CreateViewAccessor(0L, dataSize))
 							{
-								// Keys are copied first, but DataChanged2 can still change the
-								// dictionary while this loop runs, because that callback does not
-								// take _synq_QM before touching it.
+								// Keys are copied first. DataChanged2 takes _synq_QM before
+								// touching the dictionary, so it cannot change while this loop
+								// runs.
 								int[] array = ActualSymbolInfo.Keys.ToArray();
 								foreach (int num in array)
 								{
@@ -739,7 +742,7 @@ namespace qmLoadHistory
 			int[] symbolsIdLoad = Loader.SymbolsIdLoad;
 			try
 			{
-				using (FileStream stream = File.Open(Path.Combine(SerializationDir, "tmp.bin"), FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.ReadWrite))
+				using (FileStream stream = File.Open(Path.Combine(SerializationDir, "tmp.bin"), FileMode.Create, FileAccess.ReadWrite, FileShare.ReadWrite))
 				{
 					using (StreamWriter streamWriter = new StreamWriter(stream))
 					{
