@@ -420,11 +420,11 @@ namespace DormeMex.ViewModel.Chart2D
                                 };
                             }).Where(r=>r.isAny).ToArray();
 
-                double MinY = minmaxs.Min(s => s.min);
-                double MaxY = minmaxs.Max(s => s.max);
+                double MinY = minmaxs.Select(s => s.min).DefaultIfEmpty().Min();
+                double MaxY = minmaxs.Select(s => s.max).DefaultIfEmpty().Max();
                 // The widest single-series range is used for every axis, so the same zoom limits
                 // apply whichever axis is active.
-                double DataInterval = minmaxs.Max(s => GetInterval(s.min, s.max));
+                double DataInterval = minmaxs.Select(s => GetInterval(s.min, s.max)).DefaultIfEmpty().Max();
 
                 Model.Axes[0].Minimum = _container.MinTime;
                 Model.Axes[0].Maximum = _container.MaxTime;
@@ -433,7 +433,7 @@ namespace DormeMex.ViewModel.Chart2D
                 Model.Axes[0].AbsoluteMaximum = (Math.Abs(_container.MaxTime - _container.MinTime) <= double.Epsilon) ? _container.MinTime + 1 : _container.MaxTime;
                 Model.Axes[0].AbsoluteMinimum = (Math.Abs(_container.MaxTime - _container.MinTime) <= double.Epsilon) ? _container.MinTime - 1 : _container.MinTime;
 
-                for (var i = 1; i < Model.Axes.Count; i++)
+                for (var i = 1; minmaxs.Length > 0 && i < Model.Axes.Count; i++)
                 {
                     // Each Y axis is padded by 2.5% of the widest visible series range. Example:
                     // data from 0 to 200 gives an interval of 200, an axis of -5..205, a zoom-out
