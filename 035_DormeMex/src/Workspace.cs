@@ -1,6 +1,7 @@
 using System.IO;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Reflection;
 using BugSlayerClientNET;
 using DormeMex.Common;
 using PMAdapterInterface.portfolio;
@@ -108,6 +109,7 @@ namespace DormeMex
         {
             BSClientNET.WriteTALog("P5", new OpenPortfolioPWS(cmdID, path));
             IFormatter deserializer = new BinaryFormatter();
+            deserializer.Binder = new WorkspaceDataBinder();
             bool isWorkspaveFormat = false;
             WorkspaceData data = null;
             try
@@ -172,5 +174,20 @@ namespace DormeMex
         public byte[] TreeNodesStates { get { return treeNodesStates; } }
         public string ATOPTState { get; private set; }
         public string StrategyDetailsState { get; private set; }
+
+        private sealed class WorkspaceDataBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var assembly = typeof(WorkspaceData).Assembly;
+                if (new AssemblyName(assemblyName).Name == assembly.GetName().Name)
+                {
+                    var type = assembly.GetType(typeName, false);
+                    if (type != null)
+                        return type;
+                }
+                throw new SerializationException("Unexpected type in workspace file: " + typeName);
+            }
+        }
     }
 }
