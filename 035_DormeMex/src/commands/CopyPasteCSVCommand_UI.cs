@@ -460,10 +460,10 @@ namespace DormeMex.commands
                   else
                   {
                     string strategyName = "";
-                    if (colStrategyIndex > -1)
+                    if (colStrategyIndex > -1 && colStrategyIndex < col_info.Length)
                     {
-                      // Rows shorter than the header throw here when the strategy column sits past
-                      // the end of the row.
+                      // Rows shorter than the header leave the strategy name empty when the strategy
+                      // column sits past the end of the row.
                       strategyName = col_info[colStrategyIndex];
                     }
                     if (isTypeInstrument)
@@ -471,10 +471,10 @@ namespace DormeMex.commands
                       InstrumentHelper instrument = new InstrumentHelper();
                       List<string> colRow = new List<string>();
                       int index = -1;
-                      for (int j = 0; j < col_info.Length; j++)
+                      for (int j = 0; j < col_info.Length && j < cols_header.Length; j++)
                       {
-                        // cols_header[j] assumes the row has no more columns than the header; a
-                        // longer row indexes past the header array.
+                        // Cells of a row longer than the header, past the last header column, are
+                        // ignored.
                         if (j != colStrategyIndex && !string.IsNullOrWhiteSpace(cols_header[j]))
                         {
                           // A repeated column name starts the next instrument block: the first
@@ -515,7 +515,7 @@ namespace DormeMex.commands
                     else if (isTypeSignal)
                     {
                       SignalHelper signal = new SignalHelper();
-                      for (int j = 0; j < col_info.Length; j++)
+                      for (int j = 0; j < col_info.Length && j < cols_header.Length; j++)
                       {
                         if (j != colStrategyIndex && !string.IsNullOrWhiteSpace(cols_header[j]))
                         {
