@@ -142,8 +142,11 @@ namespace DormeMex.views
         {
             // Mode-driven items ignore the command's own Enabled flag here; only the mode mask
             // decides.
-            item.Enabled = cur == (cur & m_mode_t);
             m_current = cur;
+            if (mode_updatable)
+                item.Enabled = cur == (cur & m_mode_t);
+            else
+                UpdateState();
         }
 
         private void CommandChangedHandler(object data)
