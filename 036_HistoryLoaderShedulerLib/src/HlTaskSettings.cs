@@ -142,7 +142,7 @@ namespace HistoryLoaderShedulerLib
                 string item = string.Format(Resources.RepString_InstrumentLine,inf.Name,inf.DataFeedName,inf.ExchangeName,inf.Category.ToString(), GetResolution(inf.Fields));
                 instrList = string.Format("{0}\r\n\r\n{1}", instrList, item);
             }            
-            instrList = instrList.Remove(0, 4);
+            if (instrList.Length > 0) instrList = instrList.Remove(0, 4);
 
             string dataRange;
             if(IntervalType == HlIntervalType.TimesBack)
@@ -197,7 +197,7 @@ namespace HistoryLoaderShedulerLib
                     {
                         dofw = string.Format("{0}, {1}", dofw, day);
                     }
-                    dofw = dofw.Remove(0, 1).Trim();
+                    if (dofw.Length > 0) dofw = dofw.Remove(0, 1).Trim();
                     runPeriod = string.Format("Recur every {0} every {1} {2}", dofw, RecurEvery, (RecurEvery > 1) ? "weeks" : "week");
                     break;
                 case TaskPeriodTypes.Monthly:
@@ -209,7 +209,7 @@ namespace HistoryLoaderShedulerLib
                     {
                         mUnths = string.Format("{0}, {1}", mUnths, month);
                     }
-                    mUnths = mUnths.Remove(0, 1).Trim();
+                    if (mUnths.Length > 0) mUnths = mUnths.Remove(0, 1).Trim();
                     var days2 = "";
                     if (MonthDaysOption == eMonthlyDaysOption.DaysOfMonth)
                     {
@@ -218,7 +218,7 @@ namespace HistoryLoaderShedulerLib
                         {
                             days2 = string.Format("{0}, {1}", days2, doM);
                         }
-                        days2 = days2.Remove(0, 1).Trim();
+                        if (days2.Length > 0) days2 = days2.Remove(0, 1).Trim();
                         runPeriod = string.Format("Recure on day {0} of {1} ", days2, mUnths);
                     }
                     else
@@ -231,12 +231,12 @@ namespace HistoryLoaderShedulerLib
                         {
                             wbd = string.Format("{0}, {1}", wbd, countByWeek);
                         }
-                        wbd = wbd.Remove(0, 1).Trim();
+                        if (wbd.Length > 0) wbd = wbd.Remove(0, 1).Trim();
                         foreach (eDaysOfWeek dayOfWeek in sdwf)
                         {
                             dwf = string.Format("{0}, {1}", dwf, dayOfWeek);
                         }
-                        dwf = dwf.Remove(0, 1).Trim();
+                        if (dwf.Length > 0) dwf = dwf.Remove(0, 1).Trim();
                         runPeriod = string.Format("Runs on the {0}, {1}, each {2}", wbd, dwf, mUnths);
                     }
 
