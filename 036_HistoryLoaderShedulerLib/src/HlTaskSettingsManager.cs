@@ -53,7 +53,7 @@ namespace HistoryLoaderShedulerLib
 
         public bool Contains(string taskName)
         {
-            return CurrentTasks.ContainsKey(taskName);
+            return CurrentTasks.ContainsKey(KeyFromTask(taskName, false, false));
         }
 
         public HlTaskSettings GetTask(string taskName)
