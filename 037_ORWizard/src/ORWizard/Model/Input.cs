@@ -585,16 +585,15 @@ namespace ORWizard.Model {
 
             if (IsRange) {
                 uint countIndex = 0;
-                // Only positive steps are walked. For a descending range or a zero step, the
-                // result stays CurrentValue.
-                if (_step > 0) {
+                // Both directions are walked. For a zero step, the result stays CurrentValue.
+                if (_step != 0) {
                     // This walks the grid from start by step until index+1 values are passed. The
-                    // result is the value at that index, or the last value not above the end.
-                    for (double i = _startValue; i <= _endValue; i += _step) {
+                    // result is the value at that index, and a partial last step gives the end.
+                    for (double i = _startValue; _step > 0 ? i < _endValue + _step : i > _endValue + _step; i += _step) {
                         result = i;
                         countIndex++;
 
-                        if (i > _endValue)
+                        if (_step > 0 ? i > _endValue : i < _endValue)
                             result = _endValue;
 
                         if (countIndex > index)
@@ -681,10 +680,8 @@ namespace ORWizard.Model {
                             double result2 = (EndValue - StartValue - 1) / (double)MaxStepCount;
 
                             // When the quotient has a fraction, the divisor is lowered by one.
-                            // This also permanently decrements MaxStepCount, because the indexer
-                            // mutates it.
                             if ((result2 - Math.Ceiling(result2)) < 0 && MaxStepCount > 1)
-                                result2 = (EndValue - StartValue - 1) / (double)(--MaxStepCount);
+                                result2 = (EndValue - StartValue - 1) / (double)(MaxStepCount - 1);
 
 
                             // The result is rounded up so the suggested step never exceeds the
