@@ -578,6 +578,8 @@ namespace ORWizard.Model
                 if (isApply )
                 {
                     _isInitialization = true;
+                    try
+                    {
                     IsAwaitResultWFO = false;
                     uint countSamples = 0;
                     // The samples stay locked in the engine while they are read, and are unlocked
@@ -659,8 +661,15 @@ namespace ORWizard.Model
                         }
                         CountOOSView = CalcOOS;
                     }
-
-                    _isInitialization = false;
+                    }
+                    catch (Exception E)
+                    {
+                        System.Diagnostics.Trace.TraceError("ApplyCalcWFO: {0}", E.Message);
+                    }
+                    finally
+                    {
+                        _isInitialization = false;
+                    }
                     IsHasErrorsWFO = GetHasErrors();
                 }
             }
