@@ -69,10 +69,9 @@ namespace ORWizard.ViewElements.WFO
             if (this.WfoGrid.IsLayoutSuspended)
                 return;
             DataGridView dt = sender as DataGridView;
-            if (dt != null)
+            if (dt != null && e.Value is DateTime)
             {
-                // Every formatted cell value is cast to DateTime, so a non-date value or a null
-                // cell throws here.
+                // Only date cell values are formatted; other values keep the default formatting.
                 e.Value = ((DateTime)e.Value).GetDateTimeFormat();
                 e.FormattingApplied = true;
             }
