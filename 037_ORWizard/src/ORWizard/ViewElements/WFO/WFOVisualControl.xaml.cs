@@ -50,7 +50,7 @@ namespace ORWizard.ViewElements.WFO
                 // With break logic off and more runs than MaxViewRuns, only MaxViewRuns rows are
                 // drawn and the total is shown as a label.
                 bool isLogicTotalRuns = !IsBreakLogic && Runs > MaxViewRuns;
-                int viewRuns = isLogicTotalRuns ? MaxViewRuns : 1;
+                int viewRuns = isLogicTotalRuns ? MaxViewRuns : (IsBreakLogic ? 1 : Runs);
                 
 				CanvasWfo.Children.Clear();
 
