@@ -361,6 +361,7 @@ namespace TaskSchedulerLib
                 // Subfolders must be emptied before deletion, since the scheduler will not delete
                 // a folder that still holds tasks or folders.
                 RemoveAllInFolder(folder);
+                RemoveTasksInFolder(folder, null);
 
                 ITaskFolder parent = GetFolderService(this.GetParentPath(folder.Path), false);
                 if (parent != null)
