@@ -658,7 +658,8 @@ namespace Renko
             m_trend = ECustomBarTrendType.Trend_UP;
             m_LastTrend = ECustomBarTrendType.Trend_UP;
 
-            // m_OHLCRealPriceInprogress is not cleared here.
+            // All running OHLC values start again with the next price.
+            m_OHLCRealPriceInprogress.Clear();
             m_OHLC.Clear();
             m_OHLCInprogress.Clear();
         }
