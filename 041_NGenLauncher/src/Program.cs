@@ -87,11 +87,16 @@ namespace NGenLauncher
 
 				Process _ngen = Process.Start(_info);
 
+				var _error = new System.Text.StringBuilder();
+				_ngen.ErrorDataReceived += (s, e) => { if (e.Data != null) _error.AppendLine(e.Data); };
+				_ngen.BeginErrorReadLine();
+				string _output = _ngen.StandardOutput.ReadToEnd();
+
 				_ngen.WaitForExit();
 
 				Console.WriteLine(@"Command args:{0}", _cmd_args);
-				Console.WriteLine(_ngen.StandardError.ReadToEnd());
-				Console.WriteLine(_ngen.StandardOutput.ReadToEnd());
+				Console.WriteLine(_error.ToString());
+				Console.WriteLine(_output);
 			}
 			catch (System.Exception _ex)
 			{
