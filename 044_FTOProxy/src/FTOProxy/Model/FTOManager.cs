@@ -207,8 +207,8 @@ namespace FTOProxy.Model
             #region Check IsWork
             bool _isMethodWork = true;
             // Lets only one loop run at a time: the first caller sets _isJobTimer and proceeds,
-            // and later callers return at once. _isJobTimer is never cleared, so once this loop
-            // exits, later Subscribe calls do not start a new one.
+            // and later callers return at once. _isJobTimer is cleared when this loop exits, so a
+            // later Subscribe call starts a new one.
             lock (_syncSubscribers)
             {
                 if (!_isJobTimer)
@@ -505,6 +505,14 @@ namespace FTOProxy.Model
             // released then.
             foreach (var wrap in connectedContainers)
                 wrap.Value.Dispose();
+
+            lock (_syncSubscribers)
+            {
+                _isJobTimer = false;
+            }
+            // A subscriber added while the loop was ending would otherwise be left unpolled.
+            if (_subscribers.Any())
+                TimerJob();
         }
 
         /// <summary>
