@@ -592,9 +592,9 @@ namespace FTOProxy.Model.MCData {
                     } else {
                         result = new MCOrder(item, this);
                         ActiveOrders.Insert(i, result);
-                        // Active orders are added to Orders only in the other view types. The
-                        // generated view adds them only during a rebuild in CheckOrders.
-                        if (_typeOrdersView != ETypeOrdersView.GeneratedActivedFilled) {
+                        // Active orders are added to Orders in the views that show them, after
+                        // the generated orders when those lead Orders.
+                        if (_typeOrdersView == ETypeOrdersView.DynamicFilled || _typeOrdersView == ETypeOrdersView.GeneratedActivedFilled) {
                             Orders.Insert(i + indexSincronize, result);
                         }
                         list.Add(result);
@@ -604,7 +604,7 @@ namespace FTOProxy.Model.MCData {
             for (int i = 0; i < ActiveOrders.Count; i++) {
                 MCOrder item = ActiveOrders[i];
                 if (!list.Contains(item)) {
-                    if (_typeOrdersView != ETypeOrdersView.GeneratedActivedFilled) {
+                    if (_typeOrdersView == ETypeOrdersView.DynamicFilled || _typeOrdersView == ETypeOrdersView.GeneratedActivedFilled) {
                         Orders.Remove(item);
                     }
                     ActiveOrders.Remove(item);
