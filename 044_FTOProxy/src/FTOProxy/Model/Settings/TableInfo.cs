@@ -154,8 +154,8 @@ namespace FTOProxy.Model.Settings
 
         /// <summary>
         /// Makes the column set exactly match the names given: unknown names are appended checked,
-        /// columns not named are removed. Adding matches ignoring case, but removal uses exact
-        /// case.
+        /// columns not named are removed. Adding and removal both match names ignoring
+        /// case, and a kept column takes the name's case as given.
         /// </summary>
         public void CheckColumns(string[] columns)
         {
@@ -170,10 +170,14 @@ namespace FTOProxy.Model.Settings
                 {
                     Columns.Add(new ColumnInfo { Name = columnTmp, RealIndex = Columns.Count, IsChecked = true } );
                 }
+                else
+                {
+                    column.Name = columnTmp;
+                }
             }
             for (int i = 0; i < Columns.Count; i++)
             {
-                if (!columns.Contains(Columns[i].Name))
+                if (!columns.Contains(Columns[i].Name, StringComparer.InvariantCultureIgnoreCase))
                 {
                     Columns.RemoveAt(i);
                     // Step back so the element shifted into slot i is not skipped.
