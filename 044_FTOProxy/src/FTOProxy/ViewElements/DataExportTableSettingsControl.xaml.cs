@@ -240,9 +240,9 @@ namespace FTOProxy.ViewElements
 						if (list.Items.Count > 0)
 						{
 							Point point = e.GetPosition(list);
-							Point firstItemPoint = (list.ItemContainerGenerator.ContainerFromIndex(0) as ListViewItem).TranslatePoint(new Point(0, 0), list);
+							ListViewItem firstItem = list.ItemContainerGenerator.ContainerFromIndex(0) as ListViewItem;
 
-							if (point.Y < firstItemPoint.Y)
+							if (firstItem != null && point.Y < firstItem.TranslatePoint(new Point(0, 0), list).Y)
 							{
 								index = 0;
 							}
