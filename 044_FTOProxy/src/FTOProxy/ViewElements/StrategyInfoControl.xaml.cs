@@ -679,6 +679,7 @@ namespace FTOProxy.ViewElements
                 }
                 else {
                     tableChecked.Columns.Insert(tColumnIndex, _tableOrdersInfo.Columns[i].Copy());
+                    tColumnIndex++;
                 }
             }
             _tableOrdersInfo.Columns.Clear();
