@@ -628,12 +628,16 @@ namespace FTOProxy.ViewModel
                 try
                 {
                     // An existing file is deleted up front. If that fails, an error is shown and
-                    // the export stops, but the subscribers are not disposed on this path.
+                    // the export stops.
                     if (File.Exists(path)) File.Delete(path);
                 }
                 catch (Exception ex)
                 {
                     MessageBox.Show(owner, ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
+
+                    eSubscriber.ForEach(s => s.Dispose());
+                    eSubscriber = null;
+                    IsAwaitSnapShot = false;
 
                     return;
                 }
@@ -863,15 +867,19 @@ namespace FTOProxy.ViewModel
                             try
                             {
                                 // -4143 saves in the legacy workbook format, which matches the
-                                // .xls filter in the save dialog. A failed save is logged but the
-                                // export still counts as done, so the path is kept and the file
-                                // open below may fail.
+                                // .xls filter in the save dialog. A failed save is logged, the
+                                // workbook is closed unsaved, the user is told and the path is
+                                // cleared so that nothing is opened below.
                                 wb.SaveAs(path, -4143, missing, missing, missing, missing, 2, missing, missing, missing, missing, missing);
                                 wb.Close();
                             }
                             catch (Exception ex)
                             {
                                 Trace.TraceInformation("Save fail: {0}", ex.Message);
+                                path = null;
+                                try { wb.Close(false); }
+                                catch (Exception) { }
+                                MessageBox.Show(ex.Message, Title, MessageBoxButton.OK, MessageBoxImage.Error);
                             }
                             ExportProgressValue += 1;
                         }
