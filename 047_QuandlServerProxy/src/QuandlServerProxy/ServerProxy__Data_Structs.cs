@@ -36,8 +36,8 @@ namespace QuandlServerProxy
 
 		public static SymbolInfoHelper Empty { get { return s_empty; } }
 		/// <summary>
-		/// Compares through Equals, which calls Name.Equals on this instance; on Empty itself Name
-		/// is null and this throws NullReferenceException.
+		/// Compares through Equals, which treats null string fields as equal to each other, so
+		/// Empty itself reports true.
 		/// </summary>
 		public bool IsEmpty { get { return this == Empty; } }
 
@@ -70,18 +70,18 @@ namespace QuandlServerProxy
 
 		/// <summary>
 		/// Resolutions is left out, so two symbols that differ only in their resolution lists
-		/// compare equal. Every string field must be non-null on this side or the call throws.
+		/// compare equal. Null string fields compare equal to each other.
 		/// </summary>
 		public bool Equals(SymbolInfoHelper obj)
 		{
-			return Name.Equals(obj.Name)
+			return String.Equals(Name, obj.Name)
 			       && Category.Equals(obj.Category)
-			       && Root.Equals(obj.Root)
-			       && Description.Equals(obj.Description)
-			       && Exchange.Equals(obj.Exchange)
+			       && String.Equals(Root, obj.Root)
+			       && String.Equals(Description, obj.Description)
+			       && String.Equals(Exchange, obj.Exchange)
 			       && Start_date.Equals(obj.Start_date)
 			       && Exp_date.Equals(obj.Exp_date)
-			       && Currency.Equals(obj.Currency)
+			       && String.Equals(Currency, obj.Currency)
 			       && PriceScale.Equals(obj.PriceScale)
 			       && PointValue.Equals(obj.PointValue)
 			       && MinMovement.Equals(obj.MinMovement);
@@ -98,16 +98,16 @@ namespace QuandlServerProxy
 
 		public override int GetHashCode()
 		{
-			// Throws when Name or any other string field is null. Resolutions is left out here
+			// A null string field hashes as 0. Resolutions is left out here
 			// too, matching Equals.
-			int hashCode = Name.GetHashCode();
+			int hashCode = Name != null ? Name.GetHashCode() : 0;
 			hashCode = (hashCode*397) ^ Category.GetHashCode();
-			hashCode = (hashCode*397) ^ Root.GetHashCode();
-			hashCode = (hashCode*397) ^ Description.GetHashCode();
-			hashCode = (hashCode*397) ^ Exchange.GetHashCode();
+			hashCode = (hashCode*397) ^ (Root != null ? Root.GetHashCode() : 0);
+			hashCode = (hashCode*397) ^ (Description != null ? Description.GetHashCode() : 0);
+			hashCode = (hashCode*397) ^ (Exchange != null ? Exchange.GetHashCode() : 0);
 			hashCode = (hashCode*397) ^ Start_date.GetHashCode();
 			hashCode = (hashCode*397) ^ Exp_date.GetHashCode();
-			hashCode = (hashCode*397) ^ Currency.GetHashCode();
+			hashCode = (hashCode*397) ^ (Currency != null ? Currency.GetHashCode() : 0);
 			hashCode = (hashCode*397) ^ PriceScale.GetHashCode();
 			hashCode = (hashCode*397) ^ PointValue.GetHashCode();
 			hashCode = (hashCode*397) ^ MinMovement.GetHashCode();
@@ -196,12 +196,12 @@ namespace QuandlServerProxy
 		#region IEquatable<StatusLine> members
 
 		/// <summary>
-		/// TotalSize is not compared, so snapshots that differ only in size are equal. Symbol must
-		/// be non-null, which Empty does not satisfy.
+		/// TotalSize is not compared, so snapshots that differ only in size are equal. A null
+		/// Symbol compares equal to another null Symbol.
 		/// </summary>
 		public bool Equals(StatusLine obj)
 		{
-			return Symbol.Equals(obj.Symbol)
+			return String.Equals(Symbol, obj.Symbol)
 			       && Time.Equals(obj.Time)
 			       && BestAsk.Equals(obj.BestAsk)
 			       && BestBid.Equals(obj.BestBid)
@@ -225,7 +225,7 @@ namespace QuandlServerProxy
 		/// </summary>
 		public override int GetHashCode()
 		{
-			int hashCode = Symbol.GetHashCode();
+			int hashCode = Symbol != null ? Symbol.GetHashCode() : 0;
 			hashCode = (hashCode*397) ^ Time.GetHashCode();
 			hashCode = (hashCode*397) ^ BestAsk.GetHashCode();
 			hashCode = (hashCode*397) ^ BestBid.GetHashCode();
