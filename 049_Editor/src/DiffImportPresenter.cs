@@ -224,10 +224,12 @@ internal sealed partial class DiffImportPresenter : IDiffWindowCallback {
             if (string.IsNullOrWhiteSpace(this.groups.First().ExistingText)) {
                 if (overwrite) {
                     this.groups.First().Candidates.RemoveAt(0);
+                } else {
+                    this.groups.First().Candidates.RemoveAt(1);
+                }
+                if (this.groups.First().Candidates.Count > 1) {
                     return;
                 }
-                this.groups.First().Candidates.RemoveAt(1);
-                return;
             } else {
                 if (!overwrite) {
                     this.groups.First().Candidates.RemoveAt(0);
@@ -265,9 +267,9 @@ internal sealed partial class DiffImportPresenter : IDiffWindowCallback {
                     chosen = this.groups.First().Candidates[0];
                 }
             }
-            // Matching is by reference, and a candidate is added only when absent. So at most one
-            // match exists and SingleOrDefault does not throw.
-            var found = this.accepted.SingleOrDefault(c => c == chosen);
+            // Matching is by study ID, and a candidate of a group is added only when none of that
+            // group is present. So at most one match exists and SingleOrDefault does not throw.
+            var found = this.accepted.SingleOrDefault(c => c.Study.ID.Equals(chosen.Study.ID));
             if (found == null) {
                 this.accepted.Add(chosen);
             } else if (found != chosen) {
