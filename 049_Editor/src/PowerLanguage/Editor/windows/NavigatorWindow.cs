@@ -369,7 +369,7 @@ namespace PowerLanguage.Editor.windows
 		{
 			foreach (TreeNodeAdv adv in root.Children)
 			{
-				if (((StudiesNode)adv.Tag).Text == _tech.Name && ((StudiesNode)adv.Tag).Ttype == _tech.Type)
+				if (((StudiesNode)adv.Tag).Text == _tech.Name && StudiesNode.IsTechique(((StudiesNode)adv.Tag).ModelNodeType) && ((StudiesNode)adv.Tag).Ttype == _tech.Type)
 				{
 					return adv;
 				}
@@ -545,7 +545,7 @@ namespace PowerLanguage.Editor.windows
 						else
 							selected_adv = tree.DropPosition.Node.Parent;
 
-						if (((StudiesNode)node.Tag).ModelNodeType == StudiesNode.ModelType.Folder && ((StudiesNode)selected_adv.Tag).ModelNodeType == StudiesNode.ModelType.Folder)
+						if (((StudiesNode)node.Tag).ModelNodeType == StudiesNode.ModelType.Folder && (selected_adv.Tag == null || ((StudiesNode)selected_adv.Tag).ModelNodeType == StudiesNode.ModelType.Folder))
 						{
 							var children = selected_adv.Children;
 							if (children.Any<TreeNodeAdv>(_1 => ((StudiesNode)_1.Tag).Text == ((StudiesNode)node.Tag).Text))
