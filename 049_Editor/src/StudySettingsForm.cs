@@ -172,7 +172,7 @@ internal sealed class StudySettingsForm
 
         StudyDocument studyDocument = m_plEditor.GetStudyWorkspace ().GetDocument ( (IStudy) GetFunctionStudy () );
 
-        // Batch changes are begun on both paths but ended here only on the rename path.
+        // Batch changes are begun on both paths and ended on each of them.
         studyDocument.BeginBatchStudyChanges ();
 
         // Unchanged name: the study is saved in place and its ID is kept.
@@ -180,6 +180,7 @@ internal sealed class StudySettingsForm
                ( (IStudy) GetFunctionStudy () ).Name == m_nameTextBox.Text )
         {
           m_plEditor.GetStudyWorkspace ().Change ( (IStudy) GetFunctionStudy () );
+          studyDocument.EndBatchStudyChanges ();
         }
         else
         {
