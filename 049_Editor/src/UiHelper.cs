@@ -94,7 +94,7 @@ internal static class UiHelper {
       if (value == oldStrategyName)
         return newStrategyName;
 
-      return value == "\"" + oldStrategyName + "\"" ? "\"" + newStrategyName + "\"" : oldStrategyName + value;
+      return value == "\"" + oldStrategyName + "\"" ? "\"" + newStrategyName + "\"" : value.Replace(oldStrategyName, newStrategyName);
     });
     return Regex.Replace(content, RegularExpressions.BeginStudyMask + oldStrategyName + RegularExpressions.BeginStudyMask, replaceStrategiesNumber);
   }
