@@ -175,7 +175,7 @@ namespace PowerLanguage.Common
             bool result = false;
             if (pTypes != null && CollectionChecks.HasItems(pTypes))
                 foreach (PythonType pType in pTypes)
-                    if (_id.FullName.EndsWith(PythonType.Get__name__(pType))) {
+                    if (_id.FullName.Split('.').Last() == PythonType.Get__name__(pType)) {
                         // Functions skip the base-class check; any other study whose class does
                         // not inherit from the study base yields false.
                         if (_id.Type != StudyType.Function && !CSCompiler.InheritsFromStudy(_id, pType.__clrtype__()))
@@ -210,7 +210,7 @@ namespace PowerLanguage.Common
             // name, so CLR types take precedence.
             if (!found && _python_types != null && CollectionChecks.HasItems(_python_types))
                 foreach (PythonType pt in _python_types)
-                    if (id.FullName.EndsWith(PythonType.Get__name__(pt))) {
+                    if (id.FullName.Split('.').Last() == PythonType.Get__name__(pt)) {
                         if (id.Type != StudyType.Function && !CSCompiler.InheritsFromStudy(id, pt.__clrtype__()))
                             return new AssemblyCheckingResults(CSCompiler.CreateErrorList(id, string.Format(ResourceStrings.InvalidBaseClass_Msg, id.FullName, id.BaseClassTypeName)));
                         found = true;
