@@ -163,7 +163,7 @@ runningTechName = __ContextScript.RunningName
 urFileStream = FileStream(plSys.__XlFilesPath(), FileMode.Open)
 try:
     con_sh = plSys.GetContextScriptShare(runningTechName, Data.ContextScriptShare(urFileStream))
-	Share = __ContextScript.GetContextScriptShare(con_sh)
+    Share = __ContextScript.GetContextScriptShare(con_sh)
 finally:
     urFileStream.Close()
 {0}
