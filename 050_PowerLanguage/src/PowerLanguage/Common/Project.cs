@@ -24,10 +24,20 @@ namespace PowerLanguage.Common
             if (ReferenceEquals(null, other)) return false;
             if (ReferenceEquals(this, other)) return true;
 
-            return Equals(propertyGroupField, other.propertyGroupField) && 
-                Equals(itemGroupField, other.itemGroupField) && Equals(importField, other.importField) && 
+            return ArraysEqual(propertyGroupField, other.propertyGroupField, EqualityComparer<ProjectPropertyGroup>.Default) && 
+                ArraysEqual(itemGroupField, other.itemGroupField, EqualityComparer<ProjectItemGroup>.Default) && 
+                ArraysEqual(importField, other.importField, ProjectImport.ProjectFieldComparer) && 
                 string.Equals(toolsVersionField, other.toolsVersionField) && 
                 string.Equals(defaultTargetsField, other.defaultTargetsField);
+        }
+
+        internal static bool ArraysEqual<T>(T[] left, T[] right, IEqualityComparer<T> comparer)
+        {
+            if (ReferenceEquals(left, right)) return true;
+            if (left == null || right == null || left.Length != right.Length) return false;
+            for (int i = 0; i < left.Length; i++)
+                if (!comparer.Equals(left[i], right[i])) return false;
+            return true;
         }
 
         public override bool Equals(Object obj)
@@ -42,9 +52,9 @@ namespace PowerLanguage.Common
         {
             unchecked
             {
-                int result = (propertyGroupField != null ? propertyGroupField.GetHashCode() : 0);
-                result = (result*397) ^ (itemGroupField != null ? itemGroupField.GetHashCode() : 0);
-                result = (result*397) ^ (importField != null ? importField.GetHashCode() : 0);
+                int result = (propertyGroupField != null ? propertyGroupField.Length : 0);
+                result = (result*397) ^ (itemGroupField != null ? itemGroupField.Length : 0);
+                result = (result*397) ^ (importField != null ? importField.Length : 0);
                 result = (result*397) ^ (toolsVersionField != null ? toolsVersionField.GetHashCode() : 0);
                 result = (result*397) ^ (defaultTargetsField != null ? defaultTargetsField.GetHashCode() : 0);
                 return result;
@@ -313,7 +323,9 @@ namespace PowerLanguage.Common
         {
             if (ReferenceEquals(null, other)) return false;
             if (ReferenceEquals(this, other)) return true;
-            return Equals(compileField, other.compileField) && Equals(referenceField, other.referenceField);
+            return Project.ArraysEqual(compileField, other.compileField, ProjectItemGroupInclude.IncludeFieldComparer)
+                && Project.ArraysEqual(embdedField, other.embdedField, ProjectItemGroupInclude.IncludeFieldComparer)
+                && Project.ArraysEqual(referenceField, other.referenceField, EqualityComparer<ProjectItemGroupReference>.Default);
         }
 
         public override bool Equals(Object obj)
@@ -328,8 +340,8 @@ namespace PowerLanguage.Common
         {
             unchecked
             {
-                return ((compileField != null ? compileField.GetHashCode() : 0)*397) ^ 
-                    (referenceField != null ? referenceField.GetHashCode() : 0);
+                return ((compileField != null ? compileField.Length : 0)*397) ^ 
+                    (referenceField != null ? referenceField.Length : 0);
             }
         }
 
@@ -431,8 +443,8 @@ namespace PowerLanguage.Common
             if (ReferenceEquals(null, other)) return false;
             if (ReferenceEquals(this, other)) return true;
             return string.Equals(conditionField, other.conditionField) 
-                && Equals(platformField, other.platformField) 
-                && Equals(configurationField, other.configurationField) 
+                && Project.ArraysEqual(platformField, other.platformField, EqualityComparer<ProjectPropertyGroupPlatform>.Default) 
+                && Project.ArraysEqual(configurationField, other.configurationField, EqualityComparer<ProjectPropertyGroupConfiguration>.Default) 
                 && string.Equals(fileAlignmentField, other.fileAlignmentField) 
                 && string.Equals(targetFrameworkVersionField, other.targetFrameworkVersionField) 
                 && string.Equals(assemblyNameField, other.assemblyNameField) 
@@ -463,8 +475,8 @@ namespace PowerLanguage.Common
             unchecked
             {
                 int result = (conditionField != null ? conditionField.GetHashCode() : 0);
-                result = (result*397) ^ (platformField != null ? platformField.GetHashCode() : 0);
-                result = (result*397) ^ (configurationField != null ? configurationField.GetHashCode() : 0);
+                result = (result*397) ^ (platformField != null ? platformField.Length : 0);
+                result = (result*397) ^ (configurationField != null ? configurationField.Length : 0);
                 result = (result*397) ^ (fileAlignmentField != null ? fileAlignmentField.GetHashCode() : 0);
                 result = (result*397) ^ (targetFrameworkVersionField != null ? targetFrameworkVersionField.GetHashCode() : 0);
                 result = (result*397) ^ (assemblyNameField != null ? assemblyNameField.GetHashCode() : 0);
