@@ -56,8 +56,13 @@ namespace PowerLanguage.Common
             }
             catch (SystemException)
             {
-                // Fields read before the failure keep their loaded entries, so DefaultInitialize
-                // can meet an existing key and throw from Dictionary.Add.
+                // Fields read before the failure are replaced with empty maps, so DefaultInitialize
+                // never meets an existing key.
+                m_OrderArrowStyle = new Dictionary<int, ArrowStyle>();
+                m_PriceArrowStyle = new Dictionary<int, ArrowStyle>();
+                m_SingleLableStyle = new Dictionary<int, LabelStyle>();
+                m_NumOfContractsStyle = new Dictionary<int, LabelStyle>();
+                m_ConnectionLineStype = new ConnectionLineStyle();
                 DefaultInitialize();
             }
         }
