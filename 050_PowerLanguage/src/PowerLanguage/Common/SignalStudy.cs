@@ -2,7 +2,9 @@ namespace PowerLanguage.Common
 {
 
     using System;
+    using System.IO;
     using System.Runtime.Serialization;
+    using System.Runtime.Serialization.Formatters.Binary;
 
     /// <summary>
     /// Strategy study; adds signal display styles and order options to the common study state.
@@ -103,8 +105,8 @@ namespace PowerLanguage.Common
             SignalStudy _st = (SignalStudy)_tech;
             this.m_IOGMode = _st.IOGMode;
             this.m_ExitFromOneEntryOnce = _st.m_ExitFromOneEntryOnce;
-            // Copies the reference, so both studies share one SignalProperties object afterward.
-            this.Properties = _st.Properties;
+            // Copies the SignalProperties object, so each study keeps its own afterward.
+            this.Properties = CopyProperties(_st.Properties);
             this.NextBarOpen = _st.NextBarOpen;
             this.AllowSendOrdersAlways = _st.AllowSendOrdersAlways;
         }
@@ -118,6 +120,17 @@ namespace PowerLanguage.Common
             SignalStudy _st = new SignalStudy(_study, Language);
             _st.Assign(this);
             return _st;
+        }
+
+        private static SignalProperties CopyProperties(SignalProperties _src)
+        {
+            using (MemoryStream _ms = new MemoryStream())
+            {
+                BinaryFormatter _bf = new BinaryFormatter();
+                _bf.Serialize(_ms, _src);
+                _ms.Position = 0;
+                return (SignalProperties)_bf.Deserialize(_ms);
+            }
         }
 
         public SignalProperties Properties
