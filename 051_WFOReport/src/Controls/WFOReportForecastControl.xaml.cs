@@ -379,6 +379,12 @@ namespace WFOReport.Controls
                 collectionView.SortDescriptions.Add(new SortDescription(headerText, ListSortDirection.Ascending));
             }
 
+            foreach (var sortDescription in collectionView.SortDescriptions)
+            {
+                if (sc.Length > 0) sc.Append(", ");
+                sc.Append("[").Append(sortDescription.PropertyName).Append("]")
+                  .Append(sortDescription.Direction == ListSortDirection.Ascending ? " ASC" : " DESC");
+            }
             dc.WFOView.Sort = sc.ToString();
 
             for (int i = 0; i < dGV.Columns.Count; i++)
@@ -568,6 +574,7 @@ namespace WFOReport.Controls
                     Thread.Sleep(100);
                 }
             });
+            thread.IsBackground = true;
             thread.Start();
 
         }
