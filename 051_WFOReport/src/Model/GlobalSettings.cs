@@ -90,8 +90,8 @@ namespace WFOReport.Model
         /// <summary>
         /// Each flag starts from its own default when its registry value is absent or fails to
         /// parse: IS false, OOS true, the other three false. The field initializers of true are
-        /// replaced here, but the Old copies keep true until Apply runs, so Revert before any Apply
-        /// sets every flag to true.
+        /// replaced here, and the Old copies take the loaded values, so Revert before any Apply
+        /// restores the loaded values.
         /// </summary>
         private GlobalSettings()
         {
@@ -127,6 +127,7 @@ namespace WFOReport.Model
             BrineLia.RegHelpers.ReadRegistryString(Settings.Default.RegMain, "ShowDates", ref state, state);
             bool.TryParse(state, out isVisible);
             IsShowDates = isVisible;
+            Apply();
         }
 
         /// <summary>
