@@ -224,10 +224,9 @@ namespace ResourcesManaged.Controls
                 {
                     var p = e.GetPosition(listView);
                     // Needs a generated container for the dragged item. If it has been virtualized
-                    // away, the cast gives null and TranslatePoint fails.
+                    // away, the cast gives null and the drop goes to the last index.
                     var itemMouseDown = (ListViewItem)listView.ItemContainerGenerator.ContainerFromItem(e.Data.GetData("SignalItem"));
-                    var itemP = itemMouseDown.TranslatePoint(new Point(0, 0), listView);
-                    if (p.Y < itemP.Y)
+                    if (itemMouseDown != null && p.Y < itemMouseDown.TranslatePoint(new Point(0, 0), listView).Y)
                     {
                         droptargetIndex = 0;
                     }
