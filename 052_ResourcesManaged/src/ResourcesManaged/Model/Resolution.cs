@@ -59,6 +59,7 @@ namespace ResourcesManaged.Model
 
         public Resolution()
         {
+            _abbreviatedSize = _convDAD.Convert(_size, null, null, CultureInfo.CurrentCulture).ToString();
             IsMouseOver = true;
         }
 
