@@ -304,7 +304,7 @@ namespace ResourcesManaged.ViewModel
             }
             else
             {
-                _startSelectedIndexes = (_startSelectedIndexes ?? new int[0]).Where(i => i < Items.Count).ToArray();
+                _startSelectedIndexes = (_startSelectedIndexes ?? new int[0]).Where(i => i >= 0 && i < Items.Count).ToArray();
             }
 
             if (Items.Count > 0)
@@ -397,7 +397,7 @@ namespace ResourcesManaged.ViewModel
 
                                         // Negative only when the list is now empty, in which case
                                         // the selection is left as is.
-                                        if (minIndex >= 0)
+                                        if (minIndex >= 0 && SelectedItems != null)
                                         {
                                             SelectedItems.Clear();
                                             SelectedItems.Add(Items[minIndex]);
