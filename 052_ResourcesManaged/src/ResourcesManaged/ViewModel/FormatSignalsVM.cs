@@ -254,10 +254,13 @@ namespace ResourcesManaged.ViewModel
             {
                 localItems.Add(this.Items[i]);
             }
-            // Moving in reverse keeps the original relative order: with items A,B and to_index 0,
-            // B moves to 0, then A moves to 0, giving A,B.
-            for (var i = (items.Length - 1); i >= 0; i--)
+            // Moving in reverse keeps the original relative order when moving up: with items A,B
+            // and to_index 0, B moves to 0, then A moves to 0, giving A,B. When every item lies
+            // above to_index, moving in forward order keeps it instead.
+            var down = items.All(el => localItems.IndexOf(el) < to_index);
+            for (var n = 0; n < items.Length; n++)
             {
+                var i = down ? n : (items.Length - 1 - n);
                 localItems.Move(localItems.IndexOf(items[i]), to_index);
             }
             // The host sees the new order before Items is replaced.
