@@ -168,9 +168,11 @@ namespace esSymSearch
 		{
 			try
 			{
+				m_bRun = true;
 				string url = host + sRequest;
 				Trace.TraceInformation($"Download url: {url}");
 				string text = await HttpGet(url);
+				m_bRun = false;
 				Trace.TraceInformation($"Download complete: {text?.Length ?? 0} ({m_bStop})");
 				// Stop during the download suppresses all result events, including OnFinish.
 				if (!m_bStop)
@@ -204,6 +206,7 @@ namespace esSymSearch
 			}
 			catch (HttpRequestException ex)
 			{
+				m_bRun = false;
 				// HTTP failures drop the cached key, on the assumption it may be stale.
 				m_key.OnError();
 				Trace.TraceError(ex.ToString());
@@ -216,6 +219,7 @@ namespace esSymSearch
 			}
 			catch (Exception ex2)
 			{
+				m_bRun = false;
 				Trace.TraceError(ex2.ToString());
 				if (this.OnErrorMsg != null)
 				{
