@@ -34,7 +34,8 @@ namespace LMAX.Server
 				if (s_Cores.ContainsKey(_params.Hash))
 				{
 					Trace.TraceInformation("Existing s_Cores[{0}]", _params.Hash);
-					// An existing core is returned without another AddRef.
+					// An existing core takes another reference for each caller it is returned to.
+					s_Cores[_params.Hash].AddRef();
 					return s_Cores[_params.Hash];
 				}
 				// else:
