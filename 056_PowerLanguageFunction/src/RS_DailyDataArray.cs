@@ -71,7 +71,7 @@ namespace PowerLanguage.Function
             // Walks back numdays plus five days' worth of bars, so the ring is full before the
             // first live bar is processed.
             int lookback = (numdays + 5) * barsPerDay[0];
-            for (int barsAgo = lookback; barsAgo >= 0; barsAgo--)
+            for (int barsAgo = lookback; barsAgo >= 1; barsAgo--)
             {
                 System.DateTime barTime = Bars.Time[barsAgo];
                 // A change of calendar date between this bar and the one before it closes the
