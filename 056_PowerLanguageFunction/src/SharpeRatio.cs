@@ -152,6 +152,7 @@ public class SharpeRatio : FunctionSeries<double>
 				// Trailing zero periods are dropped so idle time at the end does not dilute the
 				// mean.
 				PurgeEnd(ref vCumReturns, 0.0);
+				if (vCumReturns.Length == 0) return this[0];
 				vArraySize = vCumReturns.Length - 1;
 				Array.Resize(ref vNormalReturns, vArraySize + 1);
 				PublicFunctions.CummRatio(vCumReturns, vNormalReturns, vArraySize + 1, _InitialCapital);
