@@ -111,7 +111,7 @@ namespace BeldeRia
 		private void _vm_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
 			// The mode change is forwarded to the callback as its int value.
-			if (e.PropertyName.Equals(this._vm.ViewModeType))
+			if (e.PropertyName.Equals("ViewModeType"))
 				if (this._callBack != null)
 					this._callBack.ProcessResult((int)this._vm.ViewModeType);
 		}
