@@ -71,9 +71,9 @@ namespace BeldeRia
                 else
                     view.WindowStartupLocation = WindowStartupLocation.CenterOwner;
 
-                // A normal or maximized owner is restored before the modal loop starts, so the
+                // A minimized owner is restored before the modal loop starts, so the
                 // dialog appears over a visible owner.
-                if (currState == ShowWindowState.Normal || currState == ShowWindowState.Maximized) {
+                if (currState == ShowWindowState.Minimized) {
                     UIHelper.ShowWindowAsync((IntPtr)parent, (int)ActiveState.Restore);
                 }
             }
