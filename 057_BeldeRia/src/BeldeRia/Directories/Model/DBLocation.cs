@@ -27,9 +27,9 @@ namespace BeldeRia.Directories.Model
         /// </summary>
         protected MCDirsBase()
         {
-            // _dirPath starts empty, so assigning a non-empty read value goes through SetPath and
-            // writes the normalised path back at once.
-            _CachedValue = DirPath = GetPath();
+            // The read value is stored directly in _dirPath, so loading does not go through SetPath
+            // and nothing is written back.
+            _CachedValue = _dirPath = GetPath();
         }
 
         public string DirPath
