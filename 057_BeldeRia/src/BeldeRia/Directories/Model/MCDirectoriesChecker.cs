@@ -173,7 +173,7 @@ namespace BeldeRia.Directories.Model
             while (!checkerInstance.CheckRights(ref problemIdx, ref problemPath))
             {
                 // Only a problem at a later index than the previous one counts as progress.
-                if (prevProblemIdx >= 0 && prevProblemIdx <= problemIdx)
+                if (prevProblemIdx >= 0 && problemIdx <= prevProblemIdx)
                 {
                     // we're unable to go forward
                     break;
