@@ -87,8 +87,8 @@ namespace BeldeRia.WELVIVIK.About.View
                 {
                     // Example: an owner at Left 0 with Width 800 and a window width of 400 gives
                     // 400 - 200 = 200.
-                    top = (int)Math.Round((wpl.rcNormalPosition.Top + wpl.rcNormalPosition.Height) / 2d - height / 2d, 0);
-                    left = (int)Math.Round((wpl.rcNormalPosition.Left + wpl.rcNormalPosition.Width) / 2d - width / 2d, 0);
+                    top = (int)Math.Round(wpl.rcNormalPosition.Top + wpl.rcNormalPosition.Height / 2d - height / 2d, 0);
+                    left = (int)Math.Round(wpl.rcNormalPosition.Left + wpl.rcNormalPosition.Width / 2d - width / 2d, 0);
                     workingArea = BrineLia.UIHelper.WorkingAreaScreenOfHwnd(wndHelper.Owner);
                     isCenterScreen = false;
                 }
