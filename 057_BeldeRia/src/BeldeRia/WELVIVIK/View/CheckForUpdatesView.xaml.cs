@@ -93,9 +93,9 @@ namespace BeldeRia.WELVIVIK.View
                 if (wpl.showWindowState == ShowWindowState.ShowNormal)
                 {
                     // Example: an owner at Top 100 with Height 600 and a window height of 200
-                    // gives (100 + 600) / 2 - 100 = 250.
-                    top = (int)Math.Round((wpl.rcNormalPosition.Top + wpl.rcNormalPosition.Height) / 2d - height / 2d, 0);
-                    left = (int)Math.Round((wpl.rcNormalPosition.Left + wpl.rcNormalPosition.Width) / 2d - width / 2d, 0);
+                    // gives 100 + 600 / 2 - 100 = 300.
+                    top = (int)Math.Round(wpl.rcNormalPosition.Top + wpl.rcNormalPosition.Height / 2d - height / 2d, 0);
+                    left = (int)Math.Round(wpl.rcNormalPosition.Left + wpl.rcNormalPosition.Width / 2d - width / 2d, 0);
                     workingArea = UIHelper.WorkingAreaScreenOfHwnd(wndHelper.Owner);
                     isCenterScreen = false;
                 }
