@@ -82,14 +82,18 @@ namespace BeldeRia.WELVIVIK.ViewElements
         }
 
         /// <summary>
-        /// Opens a mailto link in the default mail client. There is no try/catch here, so a failure
-        /// to start the process propagates from the click handler.
+        /// Opens a mailto link in the default mail client. Any failure to start the process is
+        /// swallowed, so the click then does nothing.
         /// </summary>
         private void SupportButton_Click(object sender, RoutedEventArgs e)
         {
-            System.Diagnostics.Process supportProcess = new System.Diagnostics.Process();
-            supportProcess.StartInfo = new System.Diagnostics.ProcessStartInfo(@"mailto:support@braravex.com");
-            supportProcess.Start();
+            try
+            {
+                System.Diagnostics.Process supportProcess = new System.Diagnostics.Process();
+                supportProcess.StartInfo = new System.Diagnostics.ProcessStartInfo(@"mailto:support@braravex.com");
+                supportProcess.Start();
+            }
+            catch (Exception) { }
         }
 
         private void ForumButton_Click(object sender, RoutedEventArgs e)
