@@ -285,7 +285,7 @@ namespace BrineLia
             public Int16 bmBitsPixel;
             public IntPtr bmBits;
         }
-        private delegate Int32 WindowProc(IntPtr hWnd, Int32 Msg, Int32 wParam, Int32 lParam);
+        private delegate IntPtr WindowProc(IntPtr hWnd, Int32 Msg, IntPtr wParam, IntPtr lParam);
 
         [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "CreateWindowExW", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
         static extern IntPtr CreateWindowEx(
@@ -344,11 +344,11 @@ namespace BrineLia
 
 
         [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "DefWindowProcW", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
-        static extern Int32 DefWindowProc(
+        static extern IntPtr DefWindowProc(
             IntPtr hWnd,
             Int32 Msg,
-            Int32 wParam,
-            Int32 lParam);
+            IntPtr wParam,
+            IntPtr lParam);
 
         [System.Runtime.InteropServices.DllImport("User32.dll", EntryPoint = "LoadCursorW", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
         static extern IntPtr LoadCursor(
@@ -935,6 +935,7 @@ namespace BrineLia
                     Byte[] bytesArray = new Byte[bytes];
                     pManifestResourceStream.Read(bytesArray, 0, bytes);
                     stream.Write(bytesArray, bytes, IntPtr.Zero);
+                    stream.Seek(0, 0, IntPtr.Zero); // STREAM_SEEK_SET
                 }
             }
 
