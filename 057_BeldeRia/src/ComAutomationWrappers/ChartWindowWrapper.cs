@@ -101,10 +101,10 @@ namespace ComAutomationWrappers
 		{
 			get
 			{
-				// Throws if either name is null; ResolutionDisplayName is never reset by
+				// A null name is shown as empty; ResolutionDisplayName is never reset by
 				// FillResolution and stays null if reading it fails on first call, and as-string
 				// casts may yield null.
-				return InstrumentName.ToString() + " - " + ResolutionDisplayName.ToString();
+				return InstrumentName + " - " + ResolutionDisplayName;
 			}
 		}
 		/// <summary>
