@@ -46,10 +46,10 @@ namespace ComAutomationWrappers {
       public TreeViewItemBase(TreeViewItemBase _parent)
       {
         _Parent = _parent;
-        // A child ID is its parent's ID with a new counter value appended. For example, root "1"
-        // with a child created as item 2 gives "12".
+        // A child ID is its parent's ID with a separator and a new counter value appended. For
+        // example, root "1" with a child created as item 2 gives "1.2".
         _uinque_id = (_parent == null) ? (++_items_counter).ToString() :
-                     _parent.UniqueID.ToString() + (++_items_counter).ToString();
+                     _parent.UniqueID.ToString() + "." + (++_items_counter).ToString();
       }
 
       public void IsCheckedChanged()
