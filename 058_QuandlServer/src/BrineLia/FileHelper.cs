@@ -232,7 +232,7 @@ namespace BrineLia
                 {
                     // если определен перечень из каких объектов осуществлять выборку, то проверяем
                     // прежде всего данный объект, чтобы не осуществлялась дальнейшая рекурсия щучего веления
-                    bool isSkepper = sourcesName != null && sourcesName.Length > 0 && !sourcesName.Any(s => path.IndexOf(s) <= 1);
+                    bool isSkepper = sourcesName != null && sourcesName.Length > 0 && !sourcesName.Any(s => path.IndexOf(s) >= 0 && path.IndexOf(s) <= 1);
 
                     // Выполняем определенное действие над файлом
                     if (!isSkepper && !item.IsFolder)
