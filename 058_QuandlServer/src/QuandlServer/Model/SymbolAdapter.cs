@@ -173,7 +173,7 @@ namespace QuandlServer.Model
             if (disposed) return;
             disposed = true;
 
-            lock (this)
+            lock (syncObj)
             {
                 _refHT.Clear();
             }
