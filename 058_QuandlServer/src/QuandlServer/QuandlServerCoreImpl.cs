@@ -346,6 +346,7 @@ namespace QuandlServer
                                 File.Delete(pathExchangeJson);
                             }
                             File.WriteAllText(pathExchangeJson, JsonConvert.SerializeObject(result), Encoding.UTF8);
+                            File.SetCreationTime(pathExchangeJson, DateTime.Now);
                             FileHelper.GrantAccess(pathExchangeJson, true, false, false);
                         }
                         catch (Exception ex)
@@ -534,7 +535,7 @@ namespace QuandlServer
                     }
                     else
                     {
-                        exchanges = fInfo.Select(s => s.Exchange).ToArray();
+                        exchanges = fInfo.Select(s => s.Exchange).Distinct(StringComparer.InvariantCultureIgnoreCase).ToArray();
 
                         // A filter entry with a blank exchange applies to all exchanges. The full
                         // list is merged with the exchanges named explicitly, without duplicates.
@@ -542,7 +543,7 @@ namespace QuandlServer
                         {
                             var exs = ExchangesList(out hasError, out error);
 
-                            exchanges = exs.Union(exchanges.Where(e => !string.IsNullOrWhiteSpace(e))).Distinct().ToArray();
+                            exchanges = exs.Union(exchanges.Where(e => !string.IsNullOrWhiteSpace(e))).Distinct(StringComparer.InvariantCultureIgnoreCase).ToArray();
 
                         }
                     }
@@ -1017,11 +1018,12 @@ namespace QuandlServer
 
                 try
                 {
-                    WebResponse response = request.GetResponse();
-                    Stream dataStream = response.GetResponseStream();
-                    StreamReader reader = new StreamReader(dataStream);
-
-                    json = reader.ReadToEnd();
+                    using (WebResponse response = request.GetResponse())
+                    using (Stream dataStream = response.GetResponseStream())
+                    using (StreamReader reader = new StreamReader(dataStream))
+                    {
+                        json = reader.ReadToEnd();
+                    }
                 }
                 catch (Exception ex)
                 {
@@ -1030,9 +1032,10 @@ namespace QuandlServer
                     WebException wex = ex as WebException;
                     if (wex != null && wex.Response != null)
                     {
-                        Stream dataStreamResp = wex.Response.GetResponseStream();
-                        StreamReader readerResp = new StreamReader(dataStreamResp);
-                        string jsonResp = ExtractJson(readerResp.ReadToEnd());
+                        string jsonResp;
+                        using (Stream dataStreamResp = wex.Response.GetResponseStream())
+                        using (StreamReader readerResp = new StreamReader(dataStreamResp))
+                            jsonResp = ExtractJson(readerResp.ReadToEnd());
 
                         try
                         {
@@ -1751,6 +1754,7 @@ namespace QuandlServer
                                                 }
                                             }
 
+                                            File.SetCreationTime(pathSymbols, DateTime.Now);
                                             FileHelper.GrantAccess(pathSymbols, true, false, false);
                                         }
                                     }
