@@ -135,7 +135,8 @@ namespace HistoryLoaderLib
         {
             get
             {
-                return m_SymbolsToLoad;
+                lock (_synkObj)
+                    return m_SymbolsToLoad.ToList();
             }
         }
 
