@@ -295,8 +295,7 @@ namespace ORV.Controls
 		}
 
 		/// <summary>
-		/// Write errors are ignored and the file is not truncated, so a shorter payload leaves old
-		/// bytes after it.
+		/// Write errors are ignored.
 		/// </summary>
 		public void SaveDefault()
 		{
@@ -304,7 +303,7 @@ namespace ORV.Controls
 			System.Runtime.Serialization.Formatters.Binary.BinaryFormatter formatter = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
 			try
 			{
-				System.IO.FileStream fs = new System.IO.FileStream(FuncSelectorState.FilePath, System.IO.FileMode.OpenOrCreate);
+				System.IO.FileStream fs = new System.IO.FileStream(FuncSelectorState.FilePath, System.IO.FileMode.Create);
 				formatter.Serialize(fs, _default);
 				fs.Close();
 			}
