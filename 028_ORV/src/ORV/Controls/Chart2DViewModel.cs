@@ -891,7 +891,7 @@ namespace ORV.Controls
             var formatter = new BinaryFormatter();
             try
             {
-                using (var stream = new FileStream(file_name, FileMode.OpenOrCreate))
+                using (var stream = new FileStream(file_name, FileMode.Create))
                 {
                     formatter.Serialize(stream, state);
                 }
