@@ -65,7 +65,7 @@ namespace DormeMex
             var data = mainForm.MakeWSPData();
             try
             {
-                using (var file = File.OpenWrite(path))
+                using (var file = File.Create(path))
                 {
                     var serializer = new BinaryFormatter();
                     serializer.Serialize(file, data);
