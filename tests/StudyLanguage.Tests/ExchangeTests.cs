@@ -58,5 +58,28 @@ namespace StudyServerTests
                 }
             }
         }
+
+        [Fact]
+        public void AnExportWrittenOverALongerFileLeavesNoOldBytes()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "exchange-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                IStudy[] studies = Enumerable.Range(0, 5).Select(i => StudyFactory.Get(StudyLanguage.CS).Create(new StudyID("Exported" + i, StudyType.Indicator))).ToArray();
+                ITechniquesExporter exporter = new TechniquesExchanger(null).Exporter;
+                string file = Path.Combine(dir, "studies.pln"), alone = Path.Combine(dir, "alone.pln");
+                exporter.Write(studies, file);
+                exporter.Write(studies.Take(1).ToArray(), file);
+                exporter.Write(studies.Take(1).ToArray(), alone);
+
+                Assert.Equal(new FileInfo(alone).Length, new FileInfo(file).Length);
+                Assert.Equal(studies[0].ID, new TechniquesExchanger(null).Importer.Read(file).Studies.Single().ID);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
+        }
     }
 }
