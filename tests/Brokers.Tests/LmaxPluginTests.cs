@@ -86,6 +86,19 @@ namespace Brokers.Tests
         }
 
         [Fact]
+        public void DisconnectEndsTheBrokerSession()
+        {
+            string login = Login("session");
+            TradingPlugin plugin = Connected(new HostEvents(), login);
+            Assert.True(plugin.IsConnected);
+            plugin.Disconnect();
+            plugin.Uninitialize();
+
+            using (var proxy = new LMAX.Server.Proxy.LMAXServerProxy(LMAX.Common.Utils.FromString<LoginParams>(login), false))
+                Assert.False(proxy.Service.Connection.IsLoggedIn);
+        }
+
+        [Fact]
         public void AnOrderForASymbolTheBrokerDoesNotListIsRejected()
         {
             HostEvents host = new HostEvents();
