@@ -29,7 +29,7 @@ namespace PortfolioCommon
             foreach (GridRangeOwned item in this.selection)
             {
                 GridRangeOwned i = item.ID >= size ? new GridRangeOwned(size - 1, item.Range) : item;
-                if (UpdateRange(ref i))
+                if (size > 0 && UpdateRange(ref i))
                 {
                     r.Add(i);
                 }
