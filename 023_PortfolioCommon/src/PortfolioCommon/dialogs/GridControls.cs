@@ -17,6 +17,7 @@ namespace PortfolioCommon.dialogs
     {
         public static readonly Color DefaultHeaderBackColor = SystemColors.Control;
 
+        private readonly GridSettingsRegistry m_settings;
         private readonly SourceGrid.Cells.Views.Cell m_header_view = new SourceGrid.Cells.Views.Cell { BackColor = DefaultHeaderBackColor };
         private readonly Dictionary<GridColumnSettingsRegistry, SourceGrid.Cells.Views.Cell> m_data_views = new Dictionary<GridColumnSettingsRegistry, SourceGrid.Cells.Views.Cell>();
         private Font m_font_data;
@@ -24,7 +25,15 @@ namespace PortfolioCommon.dialogs
 
         public GridControls(GridSettingsRegistry settings)
         {
-            settings.PropertyChanged += (s, e) => UpdateColors();
+            m_settings = settings;
+            m_settings.PropertyChanged += UpdateColors;
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+                m_settings.PropertyChanged -= UpdateColors;
+            base.Dispose(disposing);
         }
 
         public SourceGrid.Cells.Views.Cell StrategyHeaderView { get; } = new SourceGrid.Cells.Views.Cell { BackColor = DefaultHeaderBackColor };
@@ -72,7 +81,7 @@ namespace PortfolioCommon.dialogs
             return cell;
         }
 
-        private void UpdateColors()
+        private void UpdateColors(object sender, EventArgs e)
         {
             foreach (KeyValuePair<GridColumnSettingsRegistry, SourceGrid.Cells.Views.Cell> v in m_data_views)
                 SetColors(v.Value, v.Key);
