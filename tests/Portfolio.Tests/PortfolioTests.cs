@@ -297,6 +297,21 @@ namespace Portfolio.Tests
         }
 
         [Fact]
+        public void ProgressGrid_PauseSelected_PausesOnlyTheClickedSymbol()
+        {
+            using (MainForm form = new MainForm())
+            {
+                PortfolioCommon.dialogs.GridControls grid = StartRT(form);
+                grid.Selection.SelectCell(new SourceGrid.Position(2, 0), true);
+
+                MenuItem(grid, "Pause Selected").PerformClick();
+
+                Assert.True(form.PortfolioManager.ATRT[0].Strategies[0].Control.Pause);
+                Assert.False(form.PortfolioManager.ATRT[0].Strategies[1].Control.Pause);
+            }
+        }
+
+        [Fact]
         public void ProgressGrid_ColumnWidths_AreKeptForTheNextGridOfTheMode()
         {
             using (MainForm form = new MainForm())
