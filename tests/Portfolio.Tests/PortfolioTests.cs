@@ -312,6 +312,26 @@ namespace Portfolio.Tests
         }
 
         [Fact]
+        public void ProgressGrid_FontChange_AfterRealTimeEnds_LeavesTheClosedGridAlone()
+        {
+            using (MainForm form = new MainForm())
+            {
+                StartRT(form);
+                form.Commands.GetCommand(UICommandID.FinishRT).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+                BrineLia.GridUISettings.GridSettingsRegistry settings = PortfolioCommon.GlobalSettings.Instance.RTPerfomance_Grid;
+                float before = settings.FontSizeData;
+                try
+                {
+                    settings.FontSizeData = before + 1;
+                }
+                finally
+                {
+                    settings.FontSizeData = before;
+                }
+            }
+        }
+
+        [Fact]
         public void ProgressGrid_ColumnWidths_AreKeptForTheNextGridOfTheMode()
         {
             using (MainForm form = new MainForm())
