@@ -277,10 +277,8 @@ namespace WFOReport.Controls
                 string sHeader = grid.Columns[e.ColumnIndex].HeaderText.ToString();
 
                 var wfoItems = (this.DataContext as WFOReportVM).WFOItems;
-                // A column is found by checking whether its header contains a model item name, and
-                // the first match wins, so a shorter name contained in another header can match
-                // first.
-                var wfoColumn = wfoItems.Where(item => sHeader.Contains(item.Name)).FirstOrDefault();
+                // A column is found by the model item whose name is its header.
+                var wfoColumn = wfoItems.Where(item => sHeader.Equals(item.Name)).FirstOrDefault();
                 if (wfoColumn != null)
                 {
                     e.Value = wfoColumn.GetValueToStringFormat(e.Value);
@@ -341,7 +339,7 @@ namespace WFOReport.Controls
                 for (int i = 0; i < collectionView.SortDescriptions.Count; i++)
                 {
                     //Без Shift остальные сортировки сбрасываются
-                    if (!collectionView.SortDescriptions[i].PropertyName.Contains(headerText))
+                    if (!collectionView.SortDescriptions[i].PropertyName.Equals(headerText))
                     {
                         if ((Keyboard.Modifiers & ModifierKeys.Shift) != ModifierKeys.Shift)
                         {
@@ -391,10 +389,10 @@ namespace WFOReport.Controls
             {
                 var columnHeader = dGV.Columns[i].HeaderText;
                 // Sort descriptions are matched to columns by header text, so the glyph follows
-                // the description whose property name contains that header.
-                if (collectionView.SortDescriptions.Any(sortCol => sortCol.PropertyName.Contains(columnHeader)))
+                // the description whose property name is that header.
+                if (collectionView.SortDescriptions.Any(sortCol => sortCol.PropertyName.Equals(columnHeader)))
                 {
-                    dGV.Columns[i].HeaderCell.SortGlyphDirection = collectionView.SortDescriptions.Single(sortCol => sortCol.PropertyName.Contains(columnHeader)).Direction == ListSortDirection.Ascending ? SortOrder.Ascending : SortOrder.Descending;
+                    dGV.Columns[i].HeaderCell.SortGlyphDirection = collectionView.SortDescriptions.Single(sortCol => sortCol.PropertyName.Equals(columnHeader)).Direction == ListSortDirection.Ascending ? SortOrder.Ascending : SortOrder.Descending;
                 }
             }
 
