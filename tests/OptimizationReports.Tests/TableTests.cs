@@ -97,6 +97,23 @@ namespace OptimizationReports.Tests
         }
 
         [Fact]
+        public void ACsvThatCannotBeWrittenIsReportedToTheCaller()
+        {
+            using (var table = NewTable(out string file))
+            using (var form = new Form())
+            using (var grid = new DataGridView { AllowUserToAddRows = false })
+            {
+                File.Delete(file);
+                form.Controls.Add(grid);
+                form.CreateControl();
+                grid.DataSource = table.View;
+                string missing = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"), "report.csv");
+
+                Assert.ThrowsAny<IOException>(() => table.SaveAsCSV(missing, grid));
+            }
+        }
+
+        [Fact]
         public void TheHollowDataCountIsRightUnderParallelCalls()
         {
             for (int round = 0; round < 50; round++)
