@@ -178,11 +178,14 @@ namespace BrineLia
                 act();
             else
             {
-                var thread = new Thread(() => act());
+                Exception error = null;
+                var thread = new Thread(() => { try { act(); } catch (Exception ex) { error = ex; } });
                 thread.SetApartmentState(ApartmentState.STA);
                 thread.IsBackground = true;
                 thread.Start();
                 thread.Join();
+                if (error != null)
+                    throw error;
             }
 
             files = lFiles.ToArray();
