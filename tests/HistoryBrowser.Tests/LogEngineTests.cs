@@ -236,6 +236,19 @@ namespace HistoryBrowser.Tests
             Assert.Equal(new[] { T0, T0.AddSeconds(1), T0.AddSeconds(1.5) }, records.Select(r => r.RecTime).ToArray());
         }
 
+        [Fact]
+        public void TextSearchFindsEveryLineThatHoldsTheText()
+        {
+            // "xxy" holds "xy" after a partial match, and the last line, which has no line break
+            // after it, follows a line with a match.
+            var path = Path.Combine(m_dir, LogName + ".txt");
+            File.WriteAllText(path, string.Join("\r\n", Old(T0, "one xxy"), Old(T0.AddSeconds(1), "two xy"), Old(T0.AddSeconds(2), "three xy")));
+            var module = Index(path);
+            bool isFull = true;
+
+            Assert.Equal(new long[] { 0, 1, 2 }, module.GetLinesSearch("xy", false, ref isFull));
+        }
+
         /// <summary>A record's fields: the first ones given, the others empty (their defaults).</summary>
         private static string FirstFields(string[] properties, params string[] values)
         {
