@@ -249,6 +249,19 @@ namespace HistoryBrowser.Tests
             Assert.Equal(new long[] { 0, 1, 2 }, module.GetLinesSearch("xy", false, ref isFull));
         }
 
+        [Fact]
+        public void LineLongerThanTheReadBufferDoesNotCutOffTheRestOfTheLog()
+        {
+            var path = WriteLog(m_dir, LogName,
+                Coded("M0", T0, "1;1234;A"),
+                Old(T0.AddSeconds(1), new string('x', 10000)),
+                Coded("M0", T0.AddSeconds(2), "2;1234;B"));
+
+            var module = Index(path);
+
+            Assert.Equal(new long[] { 0, 2 }, module.MapCodes["M0"].ToArray());
+        }
+
         /// <summary>A record's fields: the first ones given, the others empty (their defaults).</summary>
         private static string FirstFields(string[] properties, params string[] values)
         {
