@@ -124,6 +124,32 @@ namespace Portfolio.Tests
         }
 
         [Fact]
+        public void Instruments_PastedRowLongerThanTheHeader_StillPaste()
+        {
+            OnSta(() =>
+            {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                form.Environment.EventsGenerators.GetGenerator(EventsID.GridContentChange).Generate(null);
+                form.TreeWindow.Tree.SelectedNode = form.TreeWindow.Tree.Root.Children[0];
+                form.Commands.GetCommand(UICommandID.CopyCSVInstruments).Do();
+                SettleClipboard();
+
+                // The data row ends in a tab: one cell more than the header.
+                string[] rows = ClipboardUtils.GetText().Replace("\r", "").Split('\n');
+                ClipboardUtils.SetTextToClipboard(rows[0] + "\r\n" + rows[1] + "\t");
+                SettleClipboard();
+                form.CreateWorkspace(1, WspCreateType.New);
+                form.Commands.GetCommand(UICommandID.PasteAllCSV).Do();
+
+                Assert.Equal("ESZ6", form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0].Name);
+            }
+            });
+        }
+
+        [Fact]
         public void Signals_CopiedAsTabSeparatedText_WithTheirInputs()
         {
             OnSta(() =>
