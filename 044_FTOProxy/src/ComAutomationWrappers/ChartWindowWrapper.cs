@@ -22,10 +22,10 @@ namespace ComAutomationWrappers
 		public int ResolutionType { get; private set; } // resolution's type
 		public string ResolutionDisplayName { get; private set; } // resolution's display name
 		/// <summary>
-		/// Throws NullReferenceException if ResolutionDisplayName was never set, since
-		/// FillResolution only assigns it after both attributes read successfully.
+		/// A name that was never set, since FillResolution only assigns it after both attributes
+		/// read successfully, is shown as empty.
 		/// </summary>
-		public string ChartDisplayName { get { return InstrumentName.ToString() + " - " + ResolutionDisplayName.ToString(); } } // chart display name
+		public string ChartDisplayName { get { return InstrumentName + " - " + ResolutionDisplayName; } } // chart display name
 
 		public string StrategyName { get; private set; } // strategies name
 		public string ProfileName { get; private set; } // profile name
