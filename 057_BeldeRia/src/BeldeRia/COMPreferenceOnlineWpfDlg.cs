@@ -74,7 +74,7 @@ namespace BeldeRia
                     dialog.WindowStartupLocation = System.Windows.WindowStartupLocation.CenterOwner;
 
                 // A minimized or hidden owner is restored so the modal dialog is visible.
-                if (state == ShowWindowState.Minimize || state == ShowWindowState.Hide)
+                if (state == ShowWindowState.Minimized || state == ShowWindowState.Hide)
                     UIHelper.ShowWindowAsync(new IntPtr(parent), (int)ShowWindowState.Restore);
             }
             bool? retval = dialog.ShowDialog();
