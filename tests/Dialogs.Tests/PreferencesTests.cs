@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using BeldeRia.Directories.Model;
 using BeldeRia.Preferences.Trading.ViewModel;
 using BeldeRia.WELVIVIK.LicenseManager.ViewModel;
 using BraraVex;
@@ -43,24 +44,28 @@ namespace Dialogs.Tests
         /// <summary>Puts the registry keys back as they were: values restored, keys the test made removed.</summary>
         private sealed class RegistrySnapshot : IDisposable
         {
+            private readonly RegistryKey _root;
             private readonly List<string> _made = new List<string>();
             private readonly Dictionary<string, Dictionary<string, Tuple<object, RegistryValueKind>>> _kept =
                 new Dictionary<string, Dictionary<string, Tuple<object, RegistryValueKind>>>();
 
-            public RegistrySnapshot(params string[] keys)
+            public RegistrySnapshot(params string[] keys) : this(Registry.CurrentUser, keys) { }
+
+            public RegistrySnapshot(RegistryKey root, params string[] keys)
             {
+                _root = root;
                 foreach (var key in keys)
                 {
                     // The first missing key on the way down is removed afterwards, with all below it.
                     var parts = key.Split('\\');
                     string missing = Enumerable.Range(1, parts.Length).Select(n => string.Join("\\", parts.Take(n)))
-                        .FirstOrDefault(path => { using (var k = Registry.CurrentUser.OpenSubKey(path)) return k == null; });
+                        .FirstOrDefault(path => { using (var k = _root.OpenSubKey(path)) return k == null; });
                     if (missing != null)
                     {
                         _made.Add(missing);
                         continue;
                     }
-                    using (var k = Registry.CurrentUser.OpenSubKey(key))
+                    using (var k = _root.OpenSubKey(key))
                         _kept[key] = k.GetValueNames().ToDictionary(n => n, n => Tuple.Create(k.GetValue(n), k.GetValueKind(n)));
                 }
             }
@@ -68,10 +73,10 @@ namespace Dialogs.Tests
             public void Dispose()
             {
                 foreach (var key in _made)
-                    Registry.CurrentUser.DeleteSubKeyTree(key, false);
+                    _root.DeleteSubKeyTree(key, false);
                 foreach (var kept in _kept)
                 {
-                    using (var k = Registry.CurrentUser.OpenSubKey(kept.Key, true))
+                    using (var k = _root.OpenSubKey(kept.Key, true))
                     {
                         foreach (var name in k.GetValueNames().Where(n => !kept.Value.ContainsKey(n)))
                             k.DeleteValue(name);
@@ -132,6 +137,26 @@ namespace Dialogs.Tests
                 var reopened = new TradingSettingsAdapterVM(new ContainerWrapper(host), false);
                 Assert.Equal(shown, reopened.ViewModel.CurrenciesNone);
                 Assert.Equal("C$", reopened.ViewModel.CurrenciesNoneSelected);
+            }
+        }
+
+        [Fact]
+        public void Opening_the_database_folder_leaves_a_dictionary_kept_in_another_folder()
+        {
+            string portfolio = ProductPathInfo.ProductPathInfo.ProductRegistry + @"\Databases\Portfolio";
+            string storage = ProductPathInfo.ProductPathInfo.ProductRegistry + @"\Databases\Storage";
+            using (new RegistrySnapshot(Registry.LocalMachine, portfolio, storage))
+            {
+                using (var k = Registry.LocalMachine.CreateSubKey(portfolio))
+                {
+                    k.SetValue("Path", "/data/db/FBPORTFOLIO.GDB");
+                    k.SetValue("DictionaryPath", "/data/dictionary/Dictionary.csv");
+                }
+
+                // The directories page and the start's folder check read the folder: no edit, no write.
+                Assert.Equal("/data/db/", new DBLocation().DirPath);
+                using (var k = Registry.LocalMachine.OpenSubKey(portfolio))
+                    Assert.Equal("/data/dictionary/Dictionary.csv", k.GetValue("DictionaryPath"));
             }
         }
 
