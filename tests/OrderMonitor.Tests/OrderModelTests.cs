@@ -96,6 +96,28 @@ public class OrderModelTests
         Assert.Empty(strategy.GeneratedOrders);
     }
 
+    [Fact]
+    public void TheGeneratedAndActiveViewListsActiveOrdersAfterTheGeneratedOnes()
+    {
+        var settings = FTOGlobalSettings.Instance;
+        var before = settings.TypeOrdersView;
+        settings.TypeOrdersView = ETypeOrdersView.GeneratedActivedFilled;
+        try
+        {
+            var strategy = StrategyFromJson(out _);
+            strategy.AppendGeneratedOrders(Orders(Order("LE1", 0, 1)));
+            strategy.AppendActiveOrders(Orders(Order("SX1", 1, -1)));
+            Assert.Equal(new[] { "LE1", "SX1" }, strategy.Orders.Select(o => o.Name));
+
+            strategy.AppendActiveOrders(Orders());
+            Assert.Equal(new[] { "LE1" }, strategy.Orders.Select(o => o.Name));
+        }
+        finally
+        {
+            settings.TypeOrdersView = before;
+        }
+    }
+
     static object Export(string method, params object[] args) =>
         typeof(FTOVM).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
 
