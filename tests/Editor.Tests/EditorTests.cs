@@ -163,6 +163,32 @@ namespace Editor.Tests
     
 
         [Fact]
+        public void OverwritingTwiceInTheCompareWindowImportsOneVersionAndGoesToTheNextStudy()
+        {
+            var presenter = new DiffImportPresenter(true);
+            var groups = (List<DiffImportPresenter.StudyGroup>)typeof(DiffImportPresenter).GetField("groups", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter);
+            var first = new DiffImportPresenter.StudyGroup(new StudyID("Ind1", StudyType.Indicator)) { Exists = true, ExistingText = "server 1" };
+            var a = new DiffImportPresenter.ImportCandidate(NewStudy("Ind1", StudyType.Indicator), null, "a.pln");
+            var b = new DiffImportPresenter.ImportCandidate(NewStudy("Ind1", StudyType.Indicator), null, "b.pln");
+            first.Add(a);
+            first.Add(b);
+            var second = new DiffImportPresenter.StudyGroup(new StudyID("Ind2", StudyType.Indicator)) { Exists = true, ExistingText = "server 2" };
+            second.Add(new DiffImportPresenter.ImportCandidate(NewStudy("Ind2", StudyType.Indicator), null, "c.pln"));
+            groups.Add(first);
+            groups.Add(second);
+            using (var window = new PLImportDiffDialog.DiffWindow())
+            {
+                typeof(DiffImportPresenter).GetField("diffView", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(presenter, window);
+                // Over the server's text, then over the first candidate: the second one is kept.
+                presenter.UserAction(PLImportDiffDialog.EAction.OverwriteCompare);
+                presenter.UserAction(PLImportDiffDialog.EAction.OverwriteCompare);
+                var accepted = (List<DiffImportPresenter.ImportCandidate>)typeof(DiffImportPresenter).GetField("accepted", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(presenter);
+                Assert.Same(b, accepted.Single());
+                Assert.Equal("Ind2", window.Text);
+            }
+        }
+
+        [Fact]
         public void StudyEditorsShowAsTabsOfTheMainFormsDockPanel()
         {
             using (var form = new Form { Size = new Size(800, 600) })
