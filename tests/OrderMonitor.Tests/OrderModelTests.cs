@@ -118,6 +118,16 @@ public class OrderModelTests
         }
     }
 
+    [Fact]
+    public void AStoredColumnNamedInOtherCaseIsKeptUnderTheColumnsName()
+    {
+        var table = new TableInfo();
+        table.Columns.Add(new ColumnInfo { Name = "inputs", RealIndex = 0, IsChecked = false });
+        table.CheckColumns(new[] { "Inputs", "Mode" });
+        Assert.Equal("Inputs Mode", string.Join(" ", table.Columns.Select(c => c.Name)));
+        Assert.False(table.Columns[0].IsChecked);
+    }
+
     static object Export(string method, params object[] args) =>
         typeof(FTOVM).GetMethod(method, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
 
