@@ -43,6 +43,16 @@ namespace Brokers.Tests
         }
 
         [Fact]
+        public void ASharedLoginStaysOpenUntilItsLastClientLetsGo()
+        {
+            ILMAXServer first = LoggedInServer("shared");
+            ILMAXServer second = new CoreAccessor().Server(new LoginParams("https://broker.invalid", "shared", "pwd", Com.Lmax.Api.ProductType.CFD_DEMO));
+            first.Dispose();
+            Assert.True(second.Connection.IsLoggedIn);
+            second.Dispose();
+        }
+
+        [Fact]
         public void LoginNeedsCompleteParameters()
         {
             ILMAXServer server = new CoreAccessor().Server(new LoginParams("https://broker.invalid", "incomplete", "", Com.Lmax.Api.ProductType.CFD_DEMO));
