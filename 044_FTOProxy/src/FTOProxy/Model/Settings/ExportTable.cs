@@ -183,8 +183,9 @@ namespace FTOProxy.Model.Settings
 
         /// <summary>
         /// Moves the dragged items to to_index. Iterating backwards keeps their relative order, as
-        /// each is moved in front of the previous. The new collection is swapped in, so the handler
-        /// is moved across and a property change raised.
+        /// each is moved in front of the previous; when every item lies above to_index, iterating
+        /// forwards keeps it instead. The new collection is swapped in, so the handler is moved
+        /// across and a property change raised.
         /// </summary>
         public void DragDrop(ExportColumn[] items, int to_index)
         {
@@ -195,8 +196,10 @@ namespace FTOProxy.Model.Settings
 			{
                 colsNew.Add(Columns[i]);
 			}
-            for (int i = items.Length - 1; i >=0; i--)
+            bool down = items.All(c => colsNew.IndexOf(c) < to_index);
+            for (int n = 0; n < items.Length; n++)
             {
+                int i = down ? n : items.Length - 1 - n;
                 colsNew.Move(colsNew.IndexOf(items[i]), to_index);
             }
             Columns.CollectionChanged -= Columns_CollectionChanged;
