@@ -124,6 +124,32 @@ namespace Portfolio.Tests
         }
 
         [Fact]
+        public void Instruments_PastedRowLongerThanTheHeader_StillPaste()
+        {
+            OnSta(() =>
+            {
+            using (MainForm form = new MainForm())
+            {
+                AddStrategy(form);
+                form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                form.Environment.EventsGenerators.GetGenerator(EventsID.GridContentChange).Generate(null);
+                form.TreeWindow.Tree.SelectedNode = form.TreeWindow.Tree.Root.Children[0];
+                form.Commands.GetCommand(UICommandID.CopyCSVInstruments).Do();
+                SettleClipboard();
+
+                // The data row ends in a tab: one cell more than the header.
+                string[] rows = ClipboardUtils.GetText().Replace("\r", "").Split('\n');
+                ClipboardUtils.SetTextToClipboard(rows[0] + "\r\n" + rows[1] + "\t");
+                SettleClipboard();
+                form.CreateWorkspace(1, WspCreateType.New);
+                form.Commands.GetCommand(UICommandID.PasteAllCSV).Do();
+
+                Assert.Equal("ESZ6", form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0].Name);
+            }
+            });
+        }
+
+        [Fact]
         public void Signals_CopiedAsTabSeparatedText_WithTheirInputs()
         {
             OnSta(() =>
@@ -293,6 +319,41 @@ namespace Portfolio.Tests
                 MenuItem(grid, "Close All Positions").PerformClick();
                 Assert.Equal(0, form.PortfolioManager.ATRT[0].Strategies[1].BackTestPerformance.Position);
                 Assert.Equal("", grid[3, 6].ToString());
+            }
+        }
+
+        [Fact]
+        public void ProgressGrid_PauseSelected_PausesOnlyTheClickedSymbol()
+        {
+            using (MainForm form = new MainForm())
+            {
+                PortfolioCommon.dialogs.GridControls grid = StartRT(form);
+                grid.Selection.SelectCell(new SourceGrid.Position(2, 0), true);
+
+                MenuItem(grid, "Pause Selected").PerformClick();
+
+                Assert.True(form.PortfolioManager.ATRT[0].Strategies[0].Control.Pause);
+                Assert.False(form.PortfolioManager.ATRT[0].Strategies[1].Control.Pause);
+            }
+        }
+
+        [Fact]
+        public void ProgressGrid_FontChange_AfterRealTimeEnds_LeavesTheClosedGridAlone()
+        {
+            using (MainForm form = new MainForm())
+            {
+                StartRT(form);
+                form.Commands.GetCommand(UICommandID.FinishRT).DoCmdID(BugSlayerClientNET.IDSGeneratorNet.nextCmdID());
+                BrineLia.GridUISettings.GridSettingsRegistry settings = PortfolioCommon.GlobalSettings.Instance.RTPerfomance_Grid;
+                float before = settings.FontSizeData;
+                try
+                {
+                    settings.FontSizeData = before + 1;
+                }
+                finally
+                {
+                    settings.FontSizeData = before;
+                }
             }
         }
 

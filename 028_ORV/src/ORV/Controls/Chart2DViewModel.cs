@@ -664,12 +664,12 @@ namespace ORV.Controls
         {
             OnPropertyChanged(() => SingleFuncMaxCountView);
             OnPropertyChanged(() => SingleFuncMaxCountViewSlider);
-            if (_singleFuncDiapasonIndexStart > SingleFuncMaxCountView)
+            if (_singleFuncDiapasonIndexStart >= SingleFuncMaxCountView)
             {
-                _singleFuncDiapasonIndexStart = SingleFuncMaxCountView;
+                _singleFuncDiapasonIndexStart = Math.Max(0, SingleFuncMaxCountView - 1);
                 OnPropertyChanged(() => SingleFuncDiapasonIndexStart);
             }
-            if (_singleFuncDiapasonIndexStop == 0 || _singleFuncDiapasonIndexStop > SingleFuncMaxCountView)
+            if (_singleFuncDiapasonIndexStop == 0 || _singleFuncDiapasonIndexStop >= SingleFuncMaxCountView)
             {
                 _singleFuncDiapasonIndexStop = SingleFuncMaxCountView - 1;
                 OnPropertyChanged(() => SingleFuncDiapasonIndexStop);
@@ -891,7 +891,7 @@ namespace ORV.Controls
             var formatter = new BinaryFormatter();
             try
             {
-                using (var stream = new FileStream(file_name, FileMode.OpenOrCreate))
+                using (var stream = new FileStream(file_name, FileMode.Create))
                 {
                     formatter.Serialize(stream, state);
                 }
