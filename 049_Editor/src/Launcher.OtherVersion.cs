@@ -19,7 +19,7 @@ static partial class Launcher
 	/// </summary>
 	static bool HasDataFolderAccess()
 	{
-		string text = InstallContext.yu();
+		string text = InstallContext.DataFolder();
 		AccessFlags rights = 0;
 		DirectoryInfo directoryInfo = new DirectoryInfo(text);
 		DirectorySecurity accessControl;
@@ -58,8 +58,8 @@ static partial class Launcher
 		}
 		string text2 = string.Format(Messages.awv(), (object)text);
 		// When this returns true the user gets only an OK box and launch stops; otherwise Yes
-		// defers to axs().
-		if (InstallContext.axr())
+		// defers to GrantUserAccess().
+		if (InstallContext.CannotGrantUserAccess())
 		{
 			text2 = text2 + Environment.NewLine + Messages.avg();
 			ProductPathInfo.ProductPathInfo.MessageBox(text2, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -69,7 +69,7 @@ static partial class Launcher
 		text2 = text2 + Environment.NewLine + Messages.awx();
 		if (DialogResult.Yes == ProductPathInfo.ProductPathInfo.MessageBox(text2, MessageBoxButtons.YesNo, MessageBoxIcon.Hand))
 		{
-			return InstallContext.axs();
+			return InstallContext.GrantUserAccess();
 		}
 		return false;
 	}

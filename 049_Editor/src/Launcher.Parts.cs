@@ -60,16 +60,16 @@ internal static partial class Launcher
 /// <summary>The editor's data folder and the rights on it.</summary>
 internal static class AppPaths
 {
-    public static string zc() { return ProductPathInfo.ProductPathInfo.ApplicationData; }
+    public static string DataFolder() { return ProductPathInfo.ProductPathInfo.ApplicationData; }
 
     /// <summary>True when the user can't change the folder's rights (not an administrator).</summary>
-    public static bool ayv()
+    public static bool CannotGrantUserAccess()
     {
         return !new WindowsPrincipal(WindowsIdentity.GetCurrent()).IsInRole(WindowsBuiltInRole.Administrator);
     }
 
     /// <summary>Gives the user full rights on the folder.</summary>
-    public static bool ayw() { return DirectoryUtilities.SetUserAccess(zc(), true, true, true); }
+    public static bool GrantUserAccess() { return DirectoryUtilities.SetUserAccess(DataFolder(), true, true, true); }
 }
 
 namespace PowerLanguage.Editor

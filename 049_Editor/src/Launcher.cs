@@ -17,7 +17,7 @@ internal static partial class Launcher
     private static bool CheckAppDataAccess()
     {
         bool granted;
-        string environmentString = AppPaths.zc();
+        string environmentString = AppPaths.DataFolder();
         DirectoryAccess right = DirectoryAccess.NoAccess;
         DirectoryInfo d = new DirectoryInfo(environmentString);
         try
@@ -53,7 +53,7 @@ internal static partial class Launcher
             return true;
         }
         string s = string.Format(UiText.aya(), environmentString);
-        if (AppPaths.ayv())
+        if (AppPaths.CannotGrantUserAccess())
         {
             s = s + Environment.NewLine + UiText.awj();
             ProductPathInfo.ProductPathInfo.MessageBox(s, MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -65,7 +65,7 @@ internal static partial class Launcher
             s = s + Environment.NewLine + UiText.ayc();
             if (DialogResult.Yes == ProductPathInfo.ProductPathInfo.MessageBox(s, MessageBoxButtons.YesNo, MessageBoxIcon.Hand))
             {
-                return AppPaths.ayw();
+                return AppPaths.GrantUserAccess();
             }
             granted = false;
         }
