@@ -26,8 +26,8 @@ static partial class Launcher
 		try
 		{
 			accessControl = directoryInfo.GetAccessControl(AccessControlSections.Access);
-			rights = lt(accessControl);
-			rights = lt(accessControl, rights);
+			rights = CheckAccess(accessControl);
+			rights = CheckDenied(accessControl, rights);
 		}
 		catch (DirectoryNotFoundException)
 		{
@@ -94,32 +94,32 @@ static partial class Launcher
 		}
 		// createdNew is false when another process already owns this named event, making this run
 		// a secondary instance.
-		EventWaitHandle instanceHandle = new EventWaitHandle(false, EventResetMode.ManualReset, lr, out createdNew);
+		EventWaitHandle instanceHandle = new EventWaitHandle(false, EventResetMode.ManualReset, RunningEventName, out createdNew);
 		try
 		{
 			context = new LaunchContext();
-			context.yj = fileArgs;
-			context.yk = new EventWaitHandle(false, EventResetMode.ManualReset, ls);
+			context.State = fileArgs;
+			context.Signal = new EventWaitHandle(false, EventResetMode.ManualReset, SignalEventName);
 			try
 			{
 				BSClientNET.Activate();
-				startupSignal = aus(args);
+				startupSignal = GetHandle(args);
 				list = new List<MainForm.ModuleItem>();
 				if (args.Length > 0)
 				{
 					try
 					{
-						fileArgs.yh = new FileInfo(args[0]);
-						if (fileArgs.yh.Exists)
+						fileArgs.File = new FileInfo(args[0]);
+						if (fileArgs.File.Exists)
 						{
 							// A secondary instance hands the existing file to the running instance
 							// and exits without opening a window.
 							if (!createdNew)
 							{
-								ExternalCommands.ImportInner(fileArgs.yh.FullName);
+								ExternalCommands.ImportInner(fileArgs.File.FullName);
 								return;
 							}
-							list.Add(new MainForm.ModuleItem(fileArgs.yi));
+							list.Add(new MainForm.ModuleItem(fileArgs.ImportAction));
 						}
 					}
 					catch (Exception ex)
@@ -144,7 +144,7 @@ static partial class Launcher
 					Application.EnableVisualStyles();
 					Application.SetCompatibleTextRenderingDefault(false);
 					form = new MainForm();
-					ExternalCommands.gk.asf().asf(form);
+					ExternalCommands.Instance.Get().Attach(form);
 				}
 				finally
 				{
@@ -156,15 +156,15 @@ static partial class Launcher
 					}
 				}
 				// The module from the command-line file, if any, comes before this one.
-				list.Add(new MainForm.ModuleItem(context.yl));
-				form.ajp(list);
+				list.Add(new MainForm.ModuleItem(context.ListenAction));
+				form.RunAfterLoad(list);
 				Application.Run(form);
 			}
 			finally
 			{
-				if (context.yk != null)
+				if (context.Signal != null)
 				{
-					context.yk.Dispose();
+					context.Signal.Dispose();
 				}
 			}
 		}
