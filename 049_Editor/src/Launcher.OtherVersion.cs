@@ -183,21 +183,21 @@ internal sealed partial class MainForm : System.Windows.Forms.Form, IDocumentVie
         {
             if (e.Success)
             {
-                this.ajq(Messages.ava());
-                this.afz.Clear();
+                this.Status(Messages.ava());
+                this.errorListWindow.Clear();
                 return;
             }
-            this.ajq(Messages.auy());
-            this.afz.Activate();
-            this.afz.ShowErrors(e.Errors);
+            this.Status(Messages.auy());
+            this.errorListWindow.Activate();
+            this.errorListWindow.ShowErrors(e.Errors);
         }
-        catch (System.Exception exception_0)
+        catch (System.Exception exception)
         {
-            System.Diagnostics.Trace.TraceError(exception_0.ToString());
+            System.Diagnostics.Trace.TraceError(exception.ToString());
         }
         finally
         {
-            this.ajz();
+            this.ResetIndicators();
         }
     }
 
@@ -211,16 +211,16 @@ internal sealed partial class MainForm : System.Windows.Forms.Form, IDocumentVie
             {
                 foreach (PowerLanguage.Common.IStudy iStudy in e)
                 {
-                    StudyListener listener = __n0b7d27a901dd7f7b4f89858b().__n7df3746e980c03f507a66051(iStudy);
+                    StudyListener listener = GetStudyWorkspace().OpenTechStudy(iStudy);
                     if (null != listener)
                     {
-                        listener.lf(iStudy);
+                        listener.ReloadStudy(iStudy);
                     }
                 }
             }
-            catch (System.Exception exception_0)
+            catch (System.Exception exception)
             {
-                System.Diagnostics.Trace.TraceError(exception_0.ToString());
+                System.Diagnostics.Trace.TraceError(exception.ToString());
             }
         }
     }
