@@ -11,14 +11,14 @@ internal sealed partial class SemanticParserHost : EditorServiceBase, IDisposabl
 {
     public void Dispose()
     {
-        if (apg)
+        if (disposed)
             return;
-        apg = true;
+        disposed = true;
         try
         {
             SemanticParserService.Stop();
-            ((IDisposable)aoy).Dispose();
-            aoy.PruneCache();
+            ((IDisposable)projectResolver).Dispose();
+            projectResolver.PruneCache();
         }
         catch (Exception ex)
         {
@@ -35,13 +35,13 @@ internal sealed partial class SemanticParserHost : EditorServiceBase, IDisposabl
             DirectoryUtilities.SetUserAccess(path, true, false, false);
         }
 
-        aoy.CachePath = path;
-        aoy.CodeSnippetFolders.Clear();
+        projectResolver.CachePath = path;
+        projectResolver.CodeSnippetFolders.Clear();
 
         SemanticParserService.Start();
         try
         {
-            aoy.AddExternalReferenceForMSCorLib();
+            projectResolver.AddExternalReferenceForMSCorLib();
         }
         catch (Exception exception)
         {
@@ -57,7 +57,7 @@ internal sealed partial class SemanticParserHost : EditorServiceBase, IDisposabl
         {
             try
             {
-                aoy.AddExternalReferenceForSystemAssembly(str);
+                projectResolver.AddExternalReferenceForSystemAssembly(str);
             }
             catch (Exception exception)
             {

@@ -231,17 +231,17 @@ internal sealed partial class ParserCacheManager : ParserHostBase, System.IDispo
     #region IDisposable
     public void Dispose()
     {
-        if (any)
+        if (disposed)
         {
             return;
         }
         // Set before the work, so a second call returns at once even if this one threw.
-        any = true;
+        disposed = true;
         try
         {
             ActiproSoftware.SyntaxEditor.SemanticParserService.Stop();
-            anq.Dispose();
-            anq.PruneCache();
+            projectResolver.Dispose();
+            projectResolver.PruneCache();
         }
         catch (System.Exception ex)
         {
@@ -259,14 +259,14 @@ internal sealed partial class ParserCacheManager : ParserHostBase, System.IDispo
             // The cache folder must exist before it is handed to the parser as CachePath.
             directoryInfo.Create(PowerLanguage.Common.Utils.DirSec);
         }
-        this.anq.CachePath = directoryInfo.FullName;
-        this.anq.CodeSnippetFolders.Clear();
+        this.projectResolver.CachePath = directoryInfo.FullName;
+        this.projectResolver.CodeSnippetFolders.Clear();
         // The service is started before references are added; a mscorlib failure is only logged.
         ActiproSoftware.SyntaxEditor.SemanticParserService.Start();
 
         try
         {
-            this.anq.AddExternalReferenceForMSCorLib();
+            this.projectResolver.AddExternalReferenceForMSCorLib();
         }
         catch (System.Exception ex)
         {
@@ -283,7 +283,7 @@ internal sealed partial class ParserCacheManager : ParserHostBase, System.IDispo
             // Each assembly is tried separately, so one failure does not skip the rest.
             try
             {
-                this.anq.AddExternalReferenceForSystemAssembly(assembly);
+                this.projectResolver.AddExternalReferenceForSystemAssembly(assembly);
             }
             catch (System.Exception ex)
             {

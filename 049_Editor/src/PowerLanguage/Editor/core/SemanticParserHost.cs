@@ -13,9 +13,9 @@ internal abstract class EditorServiceBase
 
 internal sealed partial class SemanticParserHost
 {
-    private readonly DotNetProjectResolver aoy = new DotNetProjectResolver();
+    private readonly DotNetProjectResolver projectResolver = new DotNetProjectResolver();
     private readonly Dictionary<StudyID, string> sources = new Dictionary<StudyID, string>();
-    private bool apg;
+    private bool disposed;
 
     public SemanticParserHost(MainForm form) : base(form)
     {
