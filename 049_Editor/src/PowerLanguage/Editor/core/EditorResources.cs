@@ -84,7 +84,7 @@ internal static class ImageResources
     public static Bitmap GetIndicatorImage() { return Blank(); }
     public static Bitmap GetStrategyImage() { return Blank(); }
     public static Bitmap getAppChatInfoIcon() { return Blank(); }
-    public static Bitmap oh() { return Blank(); }
+    public static Bitmap HelpWindowIcon() { return Blank(); }
 }
 
 /// <summary>Scales sizes given for 96 DPI to the screen's DPI.</summary>

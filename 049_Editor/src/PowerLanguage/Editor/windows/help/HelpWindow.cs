@@ -31,7 +31,7 @@ namespace PowerLanguage.Editor.windows.help
 			axWebBrowser1.TabIndex = 0;
 			((ISupportInitialize)axWebBrowser1).EndInit();
 			// This runs after InitializeComponent, so it replaces the icon loaded from resources.
-			this.Icon = Icon.FromHandle(ImageResources.oh().GetHicon());
+			this.Icon = Icon.FromHandle(ImageResources.HelpWindowIcon().GetHicon());
 		}
 
 		public AxSHDocVw.AxWebBrowser AxWebBrowser1
