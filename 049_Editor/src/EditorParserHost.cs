@@ -17,7 +17,7 @@ internal sealed partial class SemanticParserHost : EditorServiceBase, IDisposabl
         try
         {
             SemanticParserService.Stop();
-            ((IDisposable)projectResolver).Dispose();
+            projectResolver.Dispose();
             projectResolver.PruneCache();
         }
         catch (Exception ex)

@@ -56,7 +56,7 @@ static partial class Launcher
 		{
 			return true;
 		}
-		string text2 = string.Format(Messages.awv(), (object)text);
+		string text2 = string.Format(Messages.awv(), text);
 		// When this returns true the user gets only an OK box and launch stops; otherwise Yes
 		// defers to GrantUserAccess().
 		if (InstallContext.CannotGrantUserAccess())
@@ -253,7 +253,7 @@ internal sealed partial class ParserCacheManager : ParserHostBase, System.IDispo
     #region Private methods
     private void InitializeParserCache()
     {
-        System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(string.Format(Strings.aoj(-1126102335), (object)ProductPathInfo.ProductPathInfo.ApplicationData));
+        System.IO.DirectoryInfo directoryInfo = new System.IO.DirectoryInfo(string.Format(Strings.aoj(-1126102335), ProductPathInfo.ProductPathInfo.ApplicationData));
         if (!directoryInfo.Exists)
         {
             // The cache folder must exist before it is handed to the parser as CachePath.

@@ -16,7 +16,6 @@ internal static partial class Launcher
 {
     private static bool CheckAppDataAccess()
     {
-        bool granted;
         string environmentString = AppPaths.DataFolder();
         DirectoryAccess right = DirectoryAccess.NoAccess;
         DirectoryInfo d = new DirectoryInfo(environmentString);
@@ -57,7 +56,7 @@ internal static partial class Launcher
         {
             s = s + Environment.NewLine + UiText.awj();
             ProductPathInfo.ProductPathInfo.MessageBox(s, MessageBoxButtons.OK, MessageBoxIcon.Hand);
-            granted = false;
+            return false;
         }
         else
         {
@@ -67,9 +66,8 @@ internal static partial class Launcher
             {
                 return AppPaths.GrantUserAccess();
             }
-            granted = false;
+            return false;
         }
-        return granted;
     }
 
     [STAThread]

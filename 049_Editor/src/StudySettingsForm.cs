@@ -117,7 +117,7 @@ internal sealed class StudySettingsForm
     {
       // The comparison is exact and case-sensitive, so changing only letter case still runs the
       // check and later goes down the rename path.
-      if ( ( (IStudy) GetFunctionStudy () ).Name != m_nameTextBox.Text )
+      if ( GetFunctionStudy ().Name != m_nameTextBox.Text )
       {
         try
         {
@@ -156,7 +156,7 @@ internal sealed class StudySettingsForm
     /// </summary>
     private void StudyToUI ()
     {
-        m_nameTextBox.Text = ( (IStudy) GetFunctionStudy () ).Name;
+        m_nameTextBox.Text = GetFunctionStudy ().Name;
         m_typeCombo.SelectedItem = GetFunctionStudy ().ReturnType;
         m_isSimpleRadioButton.Checked = GetFunctionStudy ().IsSimple;
         m_isFullRadioButton.Checked = !GetFunctionStudy ().IsSimple;
@@ -170,16 +170,16 @@ internal sealed class StudySettingsForm
         GetFunctionStudy ().IsSimple = m_isSimpleRadioButton.Checked;
         GetFunctionStudy ().ReturnType = (Type) m_typeCombo.SelectedItem;
 
-        StudyDocument studyDocument = m_plEditor.GetStudyWorkspace ().GetDocument ( (IStudy) GetFunctionStudy () );
+        StudyDocument studyDocument = m_plEditor.GetStudyWorkspace ().GetDocument ( GetFunctionStudy () );
 
         // Batch changes are begun on both paths and ended on each of them.
         studyDocument.BeginBatchStudyChanges ();
 
         // Unchanged name: the study is saved in place and its ID is kept.
         if (  
-               ( (IStudy) GetFunctionStudy () ).Name == m_nameTextBox.Text )
+               GetFunctionStudy ().Name == m_nameTextBox.Text )
         {
-          m_plEditor.GetStudyWorkspace ().Change ( (IStudy) GetFunctionStudy () );
+          m_plEditor.GetStudyWorkspace ().Change ( GetFunctionStudy () );
           studyDocument.EndBatchStudyChanges ();
         }
         else
@@ -188,7 +188,7 @@ internal sealed class StudySettingsForm
           // document refers to.
           studyDocument.EndBatchStudyChanges ();
 
-          IStudy oldStudy = (IStudy) GetFunctionStudy ();
+          IStudy oldStudy = GetFunctionStudy ();
           // A rename makes a new study under a new ID instead of changing the ID of the existing
           // one.
           IStudy newStudy = oldStudy.Clone ( new StudyID ( m_nameTextBox.Text , StudyType.Function ) );

@@ -192,7 +192,7 @@ namespace PowerLanguage.Editor.windows
         /// </summary>
         private void ErrorList_VisibleChanged(object sender, System.EventArgs e)
         {
-            ((HostContext)(object)m_cursor_position).SyncDockMenus();
+            ((HostContext)m_cursor_position).SyncDockMenus();
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace PowerLanguage.Editor.windows
         /// </summary>
         private void ErrorListWindow_VisibleChanged(object sender, System.EventArgs e)
         {
-            ((MainForm)(object)m_cursor_position).SyncDockMenus();
+            ((MainForm)m_cursor_position).SyncDockMenus();
         }
 
         #endregion 
