@@ -41,13 +41,13 @@ internal sealed partial class MainForm
         {
             try
             {
-                AbcEditor watcher;
+                AbcEditor editor;
                 foreach (IStudy study in studies)
                 {
-                    watcher = editors.OpenTechStudy(study);
-                    if (watcher != null)
+                    editor = editors.OpenTechStudy(study);
+                    if (editor != null)
                     {
-                        watcher.ReloadStudy(study);
+                        editor.ReloadStudy(study);
                     }
                 }
             }

@@ -1028,9 +1028,9 @@ internal sealed partial class MainForm : Form, IEditorMainForm, IStatusIndicator
 		compiledLabel.Visible = false;
 	}
 
-	public void RegisterPendingActions(IEnumerable<FormCallback> Referencers)
+	public void RegisterPendingActions(IEnumerable<FormCallback> actions)
 	{
-		pendingActions.AddRange(Referencers);
+		pendingActions.AddRange(actions);
 	}
 
 	private void howToBeginToolStripMenuItem_Click(object sender, EventArgs e)
