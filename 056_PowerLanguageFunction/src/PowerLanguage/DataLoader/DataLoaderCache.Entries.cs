@@ -4,64 +4,64 @@ namespace PowerLanguage.DataLoader
 {
 	public sealed partial class DataLoaderCache
 	{
-		private sealed partial class u
+		private sealed partial class CallerResult
 		{
-			private void eg(object state)
+			private void set_state(object state)
 			{
-				ee = state;
+				m_state = state;
 			}
 
-			private void eg(DataLoadedEvent e)
+			private void set_event(DataLoadedEvent e)
 			{
-				ef = e;
+				m_event = e;
 			}
 
 			/// <summary>Hands an event of the shared load to this caller's callback.</summary>
-			public void ep(DataLoadedEvent e)
+			public void notify(DataLoadedEvent e)
 			{
-				eg(e);
-				ec(this);
+				set_event(e);
+				m_sink(this);
 			}
 		}
 
 		/// <summary>One shared load: its loader result and the callers' results that follow it.</summary>
-		private sealed partial class v
+		private sealed partial class Entry
 		{
-			public IDataLoaderResult en()
+			public IDataLoaderResult get_result()
 			{
-				return ek;
+				return m_result;
 			}
 
-			public void en(u o)
+			public void add_caller(CallerResult o)
 			{
-				lock ( em )
+				lock ( m_callers )
 				{
-					em.Add(o);
+					m_callers.Add(o);
 				}
 			}
 
 			/// <summary>Callback of the loader: every caller's result gets the event.</summary>
-			private void en(IDataLoaderResult r)
+			private void on_loaded(IDataLoaderResult r)
 			{
-				u[] _targets;
-				lock ( em )
+				CallerResult[] _targets;
+				lock ( m_callers )
 				{
-					_targets = em.ToArray();
+					_targets = m_callers.ToArray();
 				}
-				foreach ( u _t in _targets )
+				foreach ( CallerResult _t in _targets )
 				{
-					_t.ep(r.Event);
+					_t.notify(r.Event);
 				}
 			}
 
 			/// <summary>Drops a caller; the load ends with its last caller.</summary>
-			public void eo(u o)
+			public void remove_caller(CallerResult o)
 			{
 				bool _last;
-				lock ( em )
+				lock ( m_callers )
 				{
-					em.Remove(o);
-					_last = em.Count == 0;
+					m_callers.Remove(o);
+					_last = m_callers.Count == 0;
 				}
 				if ( _last )
 				{

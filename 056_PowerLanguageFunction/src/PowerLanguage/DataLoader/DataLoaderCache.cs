@@ -14,11 +14,11 @@ namespace PowerLanguage.DataLoader
 		/// </summary>
 		private CDataLoader m_loader; 
 		private static DataLoaderCache s_instance; 
-		private readonly Dictionary<string, v> m_entries;
+		private readonly Dictionary<string, Entry> m_entries;
 
 		private DataLoaderCache()
 		{
-			this.m_entries = new Dictionary<string, v>();
+			this.m_entries = new Dictionary<string, Entry>();
 		}
 
 		public static IDataLoader Instance
@@ -46,13 +46,13 @@ namespace PowerLanguage.DataLoader
 		/// </summary>
 		public IDataLoaderResult BeginLoadData(InstrumentDataRequest Request, LoadDataCallback Sink, object state)
 		{
-            v _entry;
+            Entry _entry;
             string _key = this.make_key(Request);
 			lock ( this )
 			{
 				if ( !this.m_entries.ContainsKey(_key) )
 				{
-					_entry = new v(this, Request);
+					_entry = new Entry(this, Request);
 					this.m_entries[_key] = _entry;
 				}
 				else
@@ -60,7 +60,7 @@ namespace PowerLanguage.DataLoader
 					_entry = this.m_entries[_key];
 				}
 
-                return new u(_entry, Sink, state);
+                return new CallerResult(_entry, Sink, state);
             }
 		}
 
@@ -68,11 +68,11 @@ namespace PowerLanguage.DataLoader
 		/// The key is rebuilt from the entry's request, so it matches only while that request's
 		/// fields have not changed since insertion.
 		/// </summary>
-		private void remove_entry(v o)
+		private void remove_entry(Entry o)
 		{
 			lock ( this )
 			{
-				this.m_entries.Remove(this.make_key(o.en().Request));
+				this.m_entries.Remove(this.make_key(o.get_result().Request));
 			}
 		}
 
@@ -130,28 +130,28 @@ namespace PowerLanguage.DataLoader
 		{
 		}
 
-        private sealed partial class u : IDataLoaderResult, IDisposable
+        private sealed partial class CallerResult : IDataLoaderResult, IDisposable
         {
-            private readonly v eb;
-            private readonly LoadDataCallback ec;
-            private volatile bool ed;
-            private object ee;
-            private DataLoadedEvent ef;
+            private readonly Entry m_entry;
+            private readonly LoadDataCallback m_sink;
+            private volatile bool m_disposed;
+            private object m_state;
+            private DataLoadedEvent m_event;
 
             /// <summary>
             /// If the shared load has already finished, the callback runs at once inside the
             /// constructor with a Completed event.
             /// </summary>
-            public u(v o, LoadDataCallback sink, object state)
+            public CallerResult(Entry o, LoadDataCallback sink, object state)
             {
-                eb = o;
-                ec = sink;
-                this.eg(state);
-                eb.en(this);
+                m_entry = o;
+                m_sink = sink;
+                this.set_state(state);
+                m_entry.add_caller(this);
                 if ( this.IsCompleted )
                 {
-                    this.eg(DataLoadedEvent.Completed);
-                    ec(this);
+                    this.set_event(DataLoadedEvent.Completed);
+                    m_sink(this);
                 }
             }
 
@@ -161,19 +161,19 @@ namespace PowerLanguage.DataLoader
             /// </summary>
             public void Dispose()
             {
-                if ( ed )
+                if ( m_disposed )
                 {
                     return;
                 }
-                ed = true;
-                eb.eo(this);
+                m_disposed = true;
+                m_entry.remove_caller(this);
             }
 
             public bool IsCompleted
             {
                 get
                 {
-                    return eb.en().IsCompleted;
+                    return m_entry.get_result().IsCompleted;
                 }
             }
 
@@ -181,7 +181,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return ee;
+                    return m_state;
                 }
             }
 
@@ -189,7 +189,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return eb.en().Data;
+                    return m_entry.get_result().Data;
                 }
             }
 
@@ -197,7 +197,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return eb.en().Data2;
+                    return m_entry.get_result().Data2;
                 }
             }
 
@@ -205,7 +205,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return eb.en().TPOData;
+                    return m_entry.get_result().TPOData;
                 }
             }
 
@@ -213,7 +213,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return eb.en().Request;
+                    return m_entry.get_result().Request;
                 }
             }
 
@@ -221,7 +221,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return eb.en().RTData;
+                    return m_entry.get_result().RTData;
                 }
                 set
                 {
@@ -233,7 +233,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return eb.en().RTData2;
+                    return m_entry.get_result().RTData2;
                 }
                 set
                 {
@@ -245,7 +245,7 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return eb.en().RTTPOData;
+                    return m_entry.get_result().RTTPOData;
                 }
                 set
                 {
@@ -269,39 +269,39 @@ namespace PowerLanguage.DataLoader
             {
                 get
                 {
-                    return ef;
+                    return m_event;
                 }
             }
         }
 
-		private sealed partial class v : IDisposable
+		private sealed partial class Entry : IDisposable
 		{
 
-			private volatile bool eh;
-			private readonly DataLoaderCache ei;
-			private readonly CDataLoader ej;
-			private readonly IDataLoaderResult ek;
-			private readonly InstrumentDataRequest el;
-			private readonly List<u> em = new List<u>();
+			private volatile bool m_disposed;
+			private readonly DataLoaderCache m_cache;
+			private readonly CDataLoader m_loader;
+			private readonly IDataLoaderResult m_result;
+			private readonly InstrumentDataRequest m_request;
+			private readonly List<CallerResult> m_callers = new List<CallerResult>();
 
 			/// <summary>
 			/// If BeginLoadData throws, the new loader is disposed and the exception is rethrown,
 			/// so no entry is added to the cache.
 			/// </summary>
-			public v(DataLoaderCache o, InstrumentDataRequest r)
+			public Entry(DataLoaderCache o, InstrumentDataRequest r)
 			{
-				ei = o;
-				el = r;
-				ej = new CDataLoader();
+				m_cache = o;
+				m_request = r;
+				m_loader = new CDataLoader();
 				try
 				{
-					ek = ej.BeginLoadData(el, en, null);
+					m_result = m_loader.BeginLoadData(m_request, on_loaded, null);
 				}
 				catch ( Exception )
 				{
-					ej.Dispose();
-					ej = null;
-					ei = null;
+					m_loader.Dispose();
+					m_loader = null;
+					m_cache = null;
 					throw;
 				}
 			}
@@ -312,14 +312,14 @@ namespace PowerLanguage.DataLoader
 			/// </summary>
 			public void Dispose()
 			{
-				if ( eh )
+				if ( m_disposed )
 				{
 					return;
 				}
-				eh = true;
-				ej.EndLoadData(ek);
-				ei.remove_entry(this);
-				ej.Dispose();
+				m_disposed = true;
+				m_loader.EndLoadData(m_result);
+				m_cache.remove_entry(this);
+				m_loader.Dispose();
 			}
 		}
 	}
