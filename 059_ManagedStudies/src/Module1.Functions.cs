@@ -7,13 +7,13 @@ using PowerLanguage;
 internal partial class Module1
 {
     /// <summary>Enters the context of a function: its data stream, barsAgo bars back.</summary>
-    internal static void bxn(IStudyHost stub, bool series, int barsAgo, int dataStream)
+    internal static void EnterFunctionContext(IStudyHost stub, bool series, int barsAgo, int dataStream)
     {
         stub.Enter(dataStream, barsAgo);
     }
 
-    /// <summary>Leaves the context that the matching bxn entered.</summary>
-    internal static void bxo(IStudyHost stub)
+    /// <summary>Leaves the context that the matching EnterFunctionContext entered.</summary>
+    internal static void LeaveFunctionContext(IStudyHost stub)
     {
         stub.Leave();
     }

@@ -70,14 +70,14 @@ namespace PowerLanguage.Function
                 m_calculating = true;
                 try
                 {
-                    global::Module1.bxn(m_unmanaged_stub, true, 0, my_ds());
+                    global::Module1.EnterFunctionContext(m_unmanaged_stub, true, 0, my_ds());
 
                     if (_recover_first)
                         _recover();
 
                     m_var.Value = CalcBar();
 
-                    global::Module1.bxo(m_unmanaged_stub);
+                    global::Module1.LeaveFunctionContext(m_unmanaged_stub);
                 }
                 finally
                 {
@@ -149,10 +149,10 @@ namespace PowerLanguage.Function
             // switches the context and restores it afterwards.
             bool isNeedRestoreStub = (!(0 == my_ds() && 0 == bars_ago));
             if (isNeedRestoreStub)
-                global::Module1.bxn(m_unmanaged_stub, false, bars_ago, my_ds());
+                global::Module1.EnterFunctionContext(m_unmanaged_stub, false, bars_ago, my_ds());
             T ret = CalcBar();
             if (isNeedRestoreStub)
-                global::Module1.bxo(m_unmanaged_stub);
+                global::Module1.LeaveFunctionContext(m_unmanaged_stub);
             m_calculated = true;
             return ret;
         }
