@@ -3,7 +3,7 @@ internal unsafe partial class Module1 {
     /// Appends one 28-byte element, building it in place when spare capacity remains. The layout
     /// read here is first at offset 4, last at offset 8 and the end of storage at offset 12.
     /// </summary>
-    internal static void VectorPushBack(STLLight.ax* vector, STLLight.az* value) {
+    internal static void VectorPushBack(STLLight.string_vector* vector, STLLight.@string* value) {
         byte* first = *(byte**)((byte*)vector + 4);
         byte* last = *(byte**)((byte*)vector + 8);
         if (first != null) {
@@ -12,13 +12,13 @@ internal unsafe partial class Module1 {
             // one free 28-byte slot past last. For example, a 56-byte span over 84 bytes of
             // storage is 2 < 3.
             if ((uint)((last - first) / 28) < (uint)((end - first) / 28)) {
-                Construct((STLLight.be*)vector, (STLLight.az*)last, value);
+                Construct((STLLight.string_allocator*)vector, (STLLight.@string*)last, value);
                 *(byte**)((byte*)vector + 8) = last + 28;
                 return;
             }
         }
         // With no storage, or with storage full, VectorInsert at the end handles growth.
-        VectorInsert(vector, (STLLight.az*)last, value);
+        VectorInsert(vector, (STLLight.@string*)last, value);
     }
 
     /// <summary>
@@ -43,7 +43,7 @@ internal unsafe partial class Module1 {
     /// A vector that has never allocated has a null first pointer and reports size 0 instead of
     /// subtracting null pointers.
     /// </summary>
-    internal static uint VectorSize(STLLight.ax* vector) {
+    internal static uint VectorSize(STLLight.string_vector* vector) {
         byte* first = *(byte**)((byte*)vector + 4);
         if (first == null) {
             return 0u;
@@ -55,7 +55,7 @@ internal unsafe partial class Module1 {
     /// Records where as an index before bev runs, because bev may reallocate and leave where
     /// dangling. The result is rebuilt from the first pointer after the call.
     /// </summary>
-    internal static STLLight.az* VectorInsert(STLLight.ax* vector, STLLight.az* where, STLLight.az* value) {
+    internal static STLLight.@string* VectorInsert(STLLight.string_vector* vector, STLLight.@string* where, STLLight.@string* value) {
         byte* first = *(byte**)((byte*)vector + 4);
         int index = 0;
         // An empty vector yields index 0 whatever where holds.
@@ -63,20 +63,20 @@ internal unsafe partial class Module1 {
             index = (int)(((byte*)where - first) / 28);
         }
         bev(vector, where, 1u, value);
-        return (STLLight.az*)(*(byte**)((byte*)vector + 4) + index * 28);
+        return (STLLight.@string*)(*(byte**)((byte*)vector + 4) + index * 28);
     }
 
     /// <summary>
     /// Copy-constructs count copies of value into raw 28-byte slots. The slots must be
     /// unconstructed and the caller tracks the new end; a count of 0 writes nothing.
     /// </summary>
-    internal static STLLight.az* UninitializedFill(STLLight.ax* vector, STLLight.az* where, uint count, STLLight.az* value) {
+    internal static STLLight.@string* UninitializedFill(STLLight.string_vector* vector, STLLight.@string* where, uint count, STLLight.@string* value) {
         byte* item = (byte*)where;
         for (uint remaining = count; remaining > 0u; remaining--) {
-            Construct((STLLight.be*)vector, (STLLight.az*)item, value);
+            Construct((STLLight.string_allocator*)vector, (STLLight.@string*)item, value);
             item += 28;
         }
-        return (STLLight.az*)((byte*)where + count * 28u);
+        return (STLLight.@string*)((byte*)where + count * 28u);
     }
 
     internal static uint VectorSize(STLLight.ay* vector) {
@@ -145,11 +145,11 @@ internal unsafe partial class Module1 {
         _EL_free(where);
     }
 
-    internal static void DestroyRange(STLLight.ax* vector, STLLight.az* first, STLLight.az* last) {
-        DestroyRange(first, last, (STLLight.be*)vector);
+    internal static void DestroyRange(STLLight.string_vector* vector, STLLight.@string* first, STLLight.@string* last) {
+        DestroyRange(first, last, (STLLight.string_allocator*)vector);
     }
 
-    internal static void Deallocate(STLLight.be* allocator, STLLight.az* where, uint count) {
+    internal static void Deallocate(STLLight.string_allocator* allocator, STLLight.@string* where, uint count) {
         _EL_free(where);
     }
 
@@ -162,23 +162,23 @@ internal unsafe partial class Module1 {
         return (boost.bb*)target;
     }
 
-    internal static STLLight.az* UninitializedCopy(STLLight.ax* vector, STLLight.az* first, STLLight.az* last, STLLight.az* dest) {
+    internal static STLLight.@string* UninitializedCopy(STLLight.string_vector* vector, STLLight.@string* first, STLLight.@string* last, STLLight.@string* dest) {
         byte* target = (byte*)dest;
         for (byte* source = (byte*)first; source != (byte*)last; source += 28) {
-            Construct((STLLight.be*)vector, (STLLight.az*)target, (STLLight.az*)source);
+            Construct((STLLight.string_allocator*)vector, (STLLight.@string*)target, (STLLight.@string*)source);
             target += 28;
         }
-        return (STLLight.az*)target;
+        return (STLLight.@string*)target;
     }
 
     /// <summary>
     /// Assigns value to every 28-byte string in the range. It skips the element that is value
     /// itself, so self-assignment never reaches bgg.
     /// </summary>
-    internal static void Fill(STLLight.az* first, STLLight.az* last, STLLight.az* value) {
+    internal static void Fill(STLLight.@string* first, STLLight.@string* last, STLLight.@string* value) {
         for (byte* item = (byte*)first; item != (byte*)last; item += 28) {
-            if ((STLLight.az*)item != value) {
-                bgg((STLLight.az*)item, value, 0u, uint.MaxValue);
+            if ((STLLight.@string*)item != value) {
+                bgg((STLLight.@string*)item, value, 0u, uint.MaxValue);
             }
         }
     }
@@ -187,15 +187,15 @@ internal unsafe partial class Module1 {
     /// Copies from the back so that overlapping ranges with dest past first stay intact. Returns
     /// the new start of the destination.
     /// </summary>
-    internal static STLLight.az* CopyBackward(STLLight.az* first, STLLight.az* last, STLLight.az* dest) {
+    internal static STLLight.@string* CopyBackward(STLLight.@string* first, STLLight.@string* last, STLLight.@string* dest) {
         byte* source = (byte*)last;
         byte* target = (byte*)dest;
         while (source != (byte*)first) {
             source -= 28;
             target -= 28;
-            bfk((STLLight.az*)target, (STLLight.az*)source);
+            bfk((STLLight.@string*)target, (STLLight.@string*)source);
         }
-        return (STLLight.az*)target;
+        return (STLLight.@string*)target;
     }
 
     internal static boost.bb* CopyBackward(boost.bb* first, boost.bb* last, boost.bb* dest) {
@@ -213,10 +213,10 @@ internal unsafe partial class Module1 {
     /// Releases each string's heap buffer through StringTidy and leaves it empty. The null check
     /// only matters for a null first.
     /// </summary>
-    internal static void DestroyRange(STLLight.az* first, STLLight.az* last, STLLight.be* allocator) {
+    internal static void DestroyRange(STLLight.@string* first, STLLight.@string* last, STLLight.string_allocator* allocator) {
         for (byte* item = (byte*)first; item != (byte*)last; item += 28) {
             if (item != null) {
-                StringTidy((STLLight.az*)item);
+                StringTidy((STLLight.@string*)item);
             }
         }
     }
@@ -225,7 +225,7 @@ internal unsafe partial class Module1 {
     /// A null text leaves the string unchanged. Otherwise the length is measured up to the
     /// terminating zero and bgg assigns that many bytes.
     /// </summary>
-    internal static STLLight.az* StringAssign(STLLight.az* str, sbyte* text) {
+    internal static STLLight.@string* StringAssign(STLLight.@string* str, sbyte* text) {
         if (text == null) {
             return str;
         }
@@ -240,7 +240,7 @@ internal unsafe partial class Module1 {
     /// Puts the slot into the empty small-buffer state first (capacity 15, size 0, zero terminator
     /// at offset 4) so that bgg copies into a valid string.
     /// </summary>
-    internal static void Construct(STLLight.be* allocator, STLLight.az* where, STLLight.az* value) {
+    internal static void Construct(STLLight.string_allocator* allocator, STLLight.@string* where, STLLight.@string* value) {
         if (where != null) {
             *(int*)((byte*)where + 24) = 15;
             *(int*)((byte*)where + 20) = 0;
@@ -253,7 +253,7 @@ internal unsafe partial class Module1 {
     /// Capacity 16 or more means the text lives on the heap at offset 4. Below that it sits inline
     /// in the 16-byte buffer, so there is nothing to free.
     /// </summary>
-    internal static void StringTidy(STLLight.az* str) {
+    internal static void StringTidy(STLLight.@string* str) {
         if (16u <= *(uint*)((byte*)str + 24)) {
             _EL_free(*(void**)((byte*)str + 4));
         }
@@ -266,12 +266,12 @@ internal unsafe partial class Module1 {
     /// Tells whether text points into this string's own current characters. Callers use it to
     /// detect assignment from a part of the same string.
     /// </summary>
-    internal static bool StringInside(STLLight.az* str, sbyte* text) {
+    internal static bool StringInside(STLLight.@string* str, sbyte* text) {
         byte* buffer = 16u <= *(uint*)((byte*)str + 24) ? *(byte**)((byte*)str + 4) : (byte*)str + 4;
         return (byte*)text >= buffer && buffer + *(int*)((byte*)str + 20) > (byte*)text;
     }
 
-    internal static sbyte* AllocateChars(STLLight.gi* allocator, uint count) {
+    internal static sbyte* AllocateChars(STLLight.char_allocator* allocator, uint count) {
         return (sbyte*)_EL_malloc(count);
     }
 
@@ -279,7 +279,7 @@ internal unsafe partial class Module1 {
     /// Builds an empty string, then copies a zero-terminated text if one is given. A null text
     /// leaves it empty.
     /// </summary>
-    internal static STLLight.az* StringConstruct(STLLight.az* str, sbyte* text) {
+    internal static STLLight.@string* StringConstruct(STLLight.@string* str, sbyte* text) {
         *(int*)((byte*)str + 24) = 15;
         *(int*)((byte*)str + 20) = 0;
         *((sbyte*)str + 4) = 0;
@@ -297,7 +297,7 @@ internal unsafe partial class Module1 {
     /// Wide-char version of the construct above. The inline buffer holds 7 chars plus terminator,
     /// so capacity starts at 7.
     /// </summary>
-    internal static STLLight.gu* StringConstruct(STLLight.gu* str, char* text) {
+    internal static STLLight.wstring* StringConstruct(STLLight.wstring* str, char* text) {
         *(int*)((byte*)str + 24) = 7;
         *(int*)((byte*)str + 20) = 0;
         *(short*)((byte*)str + 4) = 0;
@@ -314,7 +314,7 @@ internal unsafe partial class Module1 {
     /// <summary>
     /// Wide strings switch to heap storage at capacity 8, matching the 8-char inline buffer.
     /// </summary>
-    internal static void StringTidy(STLLight.gu* str) {
+    internal static void StringTidy(STLLight.wstring* str) {
         if (8u <= *(uint*)((byte*)str + 24)) {
             _EL_free(*(void**)((byte*)str + 4));
         }
@@ -327,7 +327,7 @@ internal unsafe partial class Module1 {
     /// An offset past the size raises through _EL_Xran. An overlong count is clipped to the tail.
     /// For example, size 10, offset 4, count 9 removes 6 chars.
     /// </summary>
-    internal static STLLight.gu* StringErase(STLLight.gu* str, uint offset, uint count) {
+    internal static STLLight.wstring* StringErase(STLLight.wstring* str, uint offset, uint count) {
         uint size = *(uint*)((byte*)str + 20);
         if (size < offset) {
             _EL_Xran();
@@ -348,12 +348,12 @@ internal unsafe partial class Module1 {
         return str;
     }
 
-    internal static bool StringInside(STLLight.gu* str, char* text) {
+    internal static bool StringInside(STLLight.wstring* str, char* text) {
         byte* buffer = 8u <= *(uint*)((byte*)str + 24) ? *(byte**)((byte*)str + 4) : (byte*)str + 4;
         return (byte*)text >= buffer && buffer + *(int*)((byte*)str + 20) * 2 > (byte*)text;
     }
 
-    internal static char* AllocateChars(STLLight.he* allocator, uint count) {
+    internal static char* AllocateChars(STLLight.wchar_allocator* allocator, uint count) {
         // The count is in chars; the shift doubles it into bytes for the 2-byte chars.
         return (char*)_EL_malloc(count << 1);
     }
@@ -362,14 +362,14 @@ internal unsafe partial class Module1 {
     /// A zeroed first, last and end triple is the empty state that VectorSize and VectorTidy test
     /// for.
     /// </summary>
-    internal static STLLight.km* VectorConstruct(STLLight.km* vector) {
+    internal static STLLight.study_vector* VectorConstruct(STLLight.study_vector* vector) {
         *(int*)((byte*)vector + 4) = 0;
         *(int*)((byte*)vector + 8) = 0;
         *(int*)((byte*)vector + 12) = 0;
         return vector;
     }
 
-    internal static void VectorTidy(STLLight.km* vector) {
+    internal static void VectorTidy(STLLight.study_vector* vector) {
         void* first = *(void**)((byte*)vector + 4);
         if (first != null) {
             _EL_free(first);
@@ -379,7 +379,7 @@ internal unsafe partial class Module1 {
         *(int*)((byte*)vector + 12) = 0;
     }
 
-    internal static uint VectorSize(STLLight.km* vector) {
+    internal static uint VectorSize(STLLight.study_vector* vector) {
         byte* first = *(byte**)((byte*)vector + 4);
         if (first == null) {
             return 0u;
@@ -391,7 +391,7 @@ internal unsafe partial class Module1 {
     /// <summary>
     /// Does no bounds check; position must be below VectorSize.
     /// </summary>
-    internal static IUserBaseStudy** VectorAt(STLLight.km* vector, uint position) {
+    internal static IUserBaseStudy** VectorAt(STLLight.study_vector* vector, uint position) {
         return (IUserBaseStudy**)(*(byte**)((byte*)vector + 4) + position * 4u);
     }
 }

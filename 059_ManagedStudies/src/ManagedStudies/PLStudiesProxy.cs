@@ -401,7 +401,7 @@ internal unsafe partial class Module1 {
         return 0 > lstrcmpiA(leftName, rightName);
     }
 
-    internal static std.bg* StringConstruct(std.bg* str, char* text) {
+    internal static std.wstring* StringConstruct(std.wstring* str, char* text) {
         *(int*)((byte*)str + 20) = 7;
         *(int*)((byte*)str + 16) = 0;
         *(short*)str = 0;
@@ -602,7 +602,7 @@ internal unsafe partial class Module1 {
     internal static void VarHostInit(IUserStudyVarHost* host, _ELAPI_.variables.IInitIndexes* indexes) {
     }
 
-    internal static bool StringInside(std.bg* str, char* text) {
+    internal static bool StringInside(std.wstring* str, char* text) {
         if (text != null) {
             byte* buffer = 8u <= *(uint*)((byte*)str + 20) ? *(byte**)str : (byte*)str;
             if ((byte*)text >= buffer && buffer + *(int*)((byte*)str + 16) * 2 > (byte*)text) {
@@ -612,7 +612,7 @@ internal unsafe partial class Module1 {
         return false;
     }
 
-    internal static void StdStringTidy(std.bg* str) {
+    internal static void StdStringTidy(std.wstring* str) {
         if (8u <= *(uint*)((byte*)str + 20)) {
             @delete(*(void**)str);
         }
@@ -695,7 +695,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyPlotDeclareInfo(SPlotDeclareInfo* info) {
-        StringTidy((STLLight.az*)((byte*)info + 24));
+        StringTidy((STLLight.@string*)((byte*)info + 24));
     }
 
     /// <summary>
@@ -828,7 +828,7 @@ internal unsafe partial class Module1 {
         return pointer;
     }
 
-    internal static void DestroyVector(std.ju* vector) {
+    internal static void DestroyVector(std.wstring_vector* vector) {
         VectorTidy(vector);
     }
 
@@ -836,7 +836,7 @@ internal unsafe partial class Module1 {
     /// A value inside the vector is located again by index after bso may grow the storage. The new
     /// slot is set to an empty wide string before blc copies into it.
     /// </summary>
-    internal static void VectorPushBack(std.ju* vector, std.bg* value) {
+    internal static void VectorPushBack(std.wstring_vector* vector, std.wstring* value) {
         byte* first = *(byte**)vector;
         byte* last = *(byte**)((byte*)vector + 4);
         bool inside = (byte*)value < last && first <= (byte*)value;
@@ -845,8 +845,8 @@ internal unsafe partial class Module1 {
         if (last == *(byte**)((byte*)vector + 8)) {
             bso(vector, 1u);
         }
-        std.bg* source = inside ? (std.bg*)(*(byte**)vector + index * 28) : value;
-        std.bg* target = *(std.bg**)((byte*)vector + 4);
+        std.wstring* source = inside ? (std.wstring*)(*(byte**)vector + index * 28) : value;
+        std.wstring* target = *(std.wstring**)((byte*)vector + 4);
         if (target != null) {
             *(int*)((byte*)target + 20) = 7;
             *(int*)((byte*)target + 16) = 0;
@@ -946,12 +946,12 @@ internal unsafe partial class Module1 {
         VariantClear((tagVARIANT*)((byte*)pair + 8));
     }
 
-    internal static void VectorTidy(std.ju* vector) {
+    internal static void VectorTidy(std.wstring_vector* vector) {
         if (*(int*)vector != 0) {
             cnl((std._Container_base0*)vector);
             byte* last = *(byte**)((byte*)vector + 4);
             for (byte* item = *(byte**)vector; item != last; item += 28) {
-                StdStringTidy((std.bg*)item);
+                StdStringTidy((std.wstring*)item);
             }
             @delete(*(void**)vector);
         }
@@ -1004,13 +1004,13 @@ internal unsafe partial class Module1 {
         *(int*)((byte*)vector + 8) = 0;
     }
 
-    internal static void DestroyRange(std.ju* vector, std.bg* first, std.bg* last) {
+    internal static void DestroyRange(std.wstring_vector* vector, std.wstring* first, std.wstring* last) {
         for (byte* item = (byte*)first; item != (byte*)last; item += 28) {
-            StdStringTidy((std.bg*)item);
+            StdStringTidy((std.wstring*)item);
         }
     }
 
-    internal static void Deallocate(std.kn* allocator, std.bg* where, uint count) {
+    internal static void Deallocate(std.wstring_allocator* allocator, std.wstring* where, uint count) {
         @delete(where);
     }
 
@@ -1024,7 +1024,7 @@ internal unsafe partial class Module1 {
             *((sbyte*)iterator + 84) = 0;
             std.aa* next = (std.aa*)((byte*)iterator + 88);
             std.aa* end = (std.aa*)((byte*)iterator + 92);
-            bool valid = *(int*)next != *(int*)end && bug((boost.jm*)iterator, next, *end, (std.bg*)((byte*)iterator + 100));
+            bool valid = *(int*)next != *(int*)end && bug((boost.jm*)iterator, next, *end, (std.wstring*)((byte*)iterator + 100));
             *(bool*)((byte*)iterator + 96) = valid;
         }
     }
@@ -1090,9 +1090,9 @@ internal unsafe partial class Module1 {
         return (int*)pair;
     }
 
-    internal static std.bg* UninitializedCopy(std.ju* vector, std.bg* first, std.bg* last, std.bg* dest) {
+    internal static std.wstring* UninitializedCopy(std.wstring_vector* vector, std.wstring* first, std.wstring* last, std.wstring* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return bvk(first, last, dest, (std.kn*)((byte*)vector + 12), 0, tag);
+        return bvk(first, last, dest, (std.wstring_allocator*)((byte*)vector + 12), 0, tag);
     }
 
     internal static uint ReleaseCoclass(atl_coclass_helper.details.ky* coclass) {
@@ -1122,14 +1122,14 @@ internal unsafe partial class Module1 {
         }
     }
 
-    internal static void Destroy(std.kn* allocator, std.bg* where) {
+    internal static void Destroy(std.wstring_allocator* allocator, std.wstring* where) {
         StdStringTidy(where);
     }
 
     /// <summary>
     /// Gives the raw slot a valid empty state, so that StringMoveAssign can tidy it safely.
     /// </summary>
-    internal static void Construct(std.kn* allocator, std.bg* where, std.bg* value) {
+    internal static void Construct(std.wstring_allocator* allocator, std.wstring* where, std.wstring* value) {
         if (where != null) {
             *(int*)((byte*)where + 20) = 7;
             *(int*)((byte*)where + 16) = 0;
@@ -1161,7 +1161,7 @@ internal unsafe partial class Module1 {
         cni((std.exception*)exception);
     }
 
-    internal static void WideCharFill(std.bg* str, uint offset, uint count, char ch) {
+    internal static void WideCharFill(std.wstring* str, uint offset, uint count, char ch) {
         char* buffer = 8u <= *(uint*)((byte*)str + 20) ? *(char**)str : (char*)str;
         for (uint i = 0u; i < count; i++) {
             buffer[offset + i] = ch;
@@ -1229,7 +1229,7 @@ internal unsafe partial class Module1 {
     /// size chars plus the zero. A heap string has its pointer stolen instead. Either way other is
     /// left with size and capacity 0.
     /// </summary>
-    internal static std.bg* StringMoveAssign(std.bg* str, std.bg* other) {
+    internal static std.wstring* StringMoveAssign(std.wstring* str, std.wstring* other) {
         if (str != other) {
             StdStringTidy(str);
             if (*(uint*)((byte*)other + 20) < 8u) {
