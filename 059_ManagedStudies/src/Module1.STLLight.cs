@@ -31,7 +31,7 @@ internal unsafe partial class Module1 {
         if (first != null) {
             byte* end = *(byte**)((byte*)vector + 12);
             if ((uint)((last - first) >> 3) < (uint)((end - first) >> 3)) {
-                bfn((STLLight.bd*)vector, (boost.bb*)last, value);
+                Construct((STLLight.bd*)vector, (boost.bb*)last, value);
                 *(byte**)((byte*)vector + 8) = last + 8;
                 return;
             }
@@ -52,7 +52,7 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// Records where as an index before bev runs, because bev may reallocate and leave where
+    /// Records where as an index before the four-argument VectorInsert runs, because it may reallocate and leave where
     /// dangling. The result is rebuilt from the first pointer after the call.
     /// </summary>
     internal static STLLight.@string* VectorInsert(STLLight.string_vector* vector, STLLight.@string* where, STLLight.@string* value) {
@@ -62,7 +62,7 @@ internal unsafe partial class Module1 {
         if (first != null && (*(byte**)((byte*)vector + 8) - first) / 28 != 0) {
             index = (int)(((byte*)where - first) / 28);
         }
-        bev(vector, where, 1u, value);
+        VectorInsert(vector, where, 1u, value);
         return (STLLight.@string*)(*(byte**)((byte*)vector + 4) + index * 28);
     }
 
@@ -88,7 +88,7 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// The 8-byte counterpart of the insert above. The index survives a reallocation done by bew.
+    /// The 8-byte counterpart of the insert above. The index survives a reallocation done by the four-argument VectorInsert.
     /// </summary>
     internal static boost.bb* VectorInsert(STLLight.ay* vector, boost.bb* where, boost.bb* value) {
         byte* first = *(byte**)((byte*)vector + 4);
@@ -96,12 +96,12 @@ internal unsafe partial class Module1 {
         if (first != null && (*(byte**)((byte*)vector + 8) - first) >> 3 != 0) {
             index = (int)(((byte*)where - first) >> 3);
         }
-        bew(vector, where, 1u, value);
+        VectorInsert(vector, where, 1u, value);
         return (boost.bb*)(*(byte**)((byte*)vector + 4) + index * 8);
     }
 
     /// <summary>
-    /// Shifts [last, end) down over [first, last) with bfi, then runs beh on the leftover tail so
+    /// Shifts [last, end) down over [first, last) with bfi, then runs Destroy on the leftover tail so
     /// each element is destroyed once. An empty range (first == last) changes nothing.
     /// </summary>
     internal static boost.bb* VectorErase(STLLight.ay* vector, boost.bb* first, boost.bb* last) {
@@ -116,7 +116,7 @@ internal unsafe partial class Module1 {
             // whose trailing slots now hold moved-from elements.
             byte* oldEnd = *(byte**)((byte*)vector + 8);
             for (byte* item = dest; item != oldEnd; item += 8) {
-                beh((boost.bb*)item);
+                Destroy((boost.bb*)item);
             }
             *(byte**)((byte*)vector + 8) = dest;
         }
@@ -125,14 +125,14 @@ internal unsafe partial class Module1 {
 
     internal static void DestroyRange(STLLight.ay* vector, boost.bb* first, boost.bb* last) {
         for (byte* item = (byte*)first; item != (byte*)last; item += 8) {
-            beh((boost.bb*)item);
+            Destroy((boost.bb*)item);
         }
     }
 
     internal static boost.bb* UninitializedFill(STLLight.ay* vector, boost.bb* where, uint count, boost.bb* value) {
         byte* item = (byte*)where;
         for (uint remaining = count; remaining > 0u; remaining--) {
-            bfn((STLLight.bd*)vector, (boost.bb*)item, value);
+            Construct((STLLight.bd*)vector, (boost.bb*)item, value);
             item += 8;
         }
         return (boost.bb*)((byte*)where + count * 8u);
@@ -156,7 +156,7 @@ internal unsafe partial class Module1 {
     internal static boost.bb* UninitializedCopy(STLLight.ay* vector, boost.bb* first, boost.bb* last, boost.bb* dest) {
         byte* target = (byte*)dest;
         for (byte* source = (byte*)first; source != (byte*)last; source += 8) {
-            bfn((STLLight.bd*)vector, (boost.bb*)target, (boost.bb*)source);
+            Construct((STLLight.bd*)vector, (boost.bb*)target, (boost.bb*)source);
             target += 8;
         }
         return (boost.bb*)target;
@@ -173,12 +173,12 @@ internal unsafe partial class Module1 {
 
     /// <summary>
     /// Assigns value to every 28-byte string in the range. It skips the element that is value
-    /// itself, so self-assignment never reaches bgg.
+    /// itself, so self-assignment never reaches StringAssign.
     /// </summary>
     internal static void Fill(STLLight.@string* first, STLLight.@string* last, STLLight.@string* value) {
         for (byte* item = (byte*)first; item != (byte*)last; item += 28) {
             if ((STLLight.@string*)item != value) {
-                bgg((STLLight.@string*)item, value, 0u, uint.MaxValue);
+                StringAssign((STLLight.@string*)item, value, 0u, uint.MaxValue);
             }
         }
     }
@@ -193,7 +193,7 @@ internal unsafe partial class Module1 {
         while (source != (byte*)first) {
             source -= 28;
             target -= 28;
-            bfk((STLLight.@string*)target, (STLLight.@string*)source);
+            StringAssign((STLLight.@string*)target, (STLLight.@string*)source);
         }
         return (STLLight.@string*)target;
     }
@@ -223,7 +223,7 @@ internal unsafe partial class Module1 {
 
     /// <summary>
     /// A null text leaves the string unchanged. Otherwise the length is measured up to the
-    /// terminating zero and bgg assigns that many bytes.
+    /// terminating zero and StringAssign assigns that many bytes.
     /// </summary>
     internal static STLLight.@string* StringAssign(STLLight.@string* str, sbyte* text) {
         if (text == null) {
@@ -233,19 +233,19 @@ internal unsafe partial class Module1 {
         while (*end != 0) {
             end++;
         }
-        return bgg(str, text, (uint)(end - text));
+        return StringAssign(str, text, (uint)(end - text));
     }
 
     /// <summary>
     /// Puts the slot into the empty small-buffer state first (capacity 15, size 0, zero terminator
-    /// at offset 4) so that bgg copies into a valid string.
+    /// at offset 4) so that StringAssign copies into a valid string.
     /// </summary>
     internal static void Construct(STLLight.string_allocator* allocator, STLLight.@string* where, STLLight.@string* value) {
         if (where != null) {
             *(int*)((byte*)where + 24) = 15;
             *(int*)((byte*)where + 20) = 0;
             *((sbyte*)where + 4) = 0;
-            bgg(where, value, 0u, uint.MaxValue);
+            StringAssign(where, value, 0u, uint.MaxValue);
         }
     }
 
@@ -288,7 +288,7 @@ internal unsafe partial class Module1 {
             while (*end != 0) {
                 end++;
             }
-            bgg(str, text, (uint)(end - text));
+            StringAssign(str, text, (uint)(end - text));
         }
         return str;
     }
@@ -306,7 +306,7 @@ internal unsafe partial class Module1 {
             while (*end != '\0') {
                 end++;
             }
-            bjh(str, text, (uint)(end - text));
+            StringAssign(str, text, (uint)(end - text));
         }
         return str;
     }

@@ -90,7 +90,7 @@ internal unsafe partial class Module1 {
 
     /// <summary>
     /// Builds the refcounted _bstr_t payload: wide text at offset 0, narrow cache at 4 (none yet),
-    /// refcount at 8 starting at 1. If cnc throws, the half-built block is deleted, so only a fully
+    /// refcount at 8 starting at 1. If ConvertStringToBSTR throws, the half-built block is deleted, so only a fully
     /// built payload is stored.
     /// </summary>
     internal static _bstr_t* BstrConstruct(_bstr_t* bstr, sbyte* text) {
@@ -100,7 +100,7 @@ internal unsafe partial class Module1 {
             try {
                 *(int*)((byte*)data + 4) = 0;
                 *(int*)((byte*)data + 8) = 1;
-                *(char**)data = cnc(text);
+                *(char**)data = ConvertStringToBSTR(text);
                 constructed = true;
             } finally {
                 if (!constructed) {
@@ -193,7 +193,7 @@ internal unsafe partial class Module1 {
         }
         sbyte** narrow = (sbyte**)((byte*)data + 4);
         if (*narrow == null) {
-            *narrow = cnd(*(char**)data);
+            *narrow = ConvertBSTRToString(*(char**)data);
         }
         return *narrow;
     }
@@ -257,11 +257,11 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyIdValuePair(std.gw* pair) {
-        bip((std.gx*)pair);
+        DestroyIdValuePair((std.gx*)pair);
     }
 
     internal static void DestroyIdMap(std.gy* map) {
-        bjb((std.hb*)map);
+        DestroyTree((std.hb*)map);
     }
 
     /// <summary>
@@ -270,7 +270,7 @@ internal unsafe partial class Module1 {
     internal static void ReleaseSharedHolder(boost.ha* holder) {
         void* counter = *(void**)holder;
         if (counter != null) {
-            cch(counter);
+            ReleaseCounter(counter);
         }
     }
 
@@ -332,7 +332,7 @@ internal unsafe partial class Module1 {
         while (*((byte*)root + 53) == 0) {
             EraseSubtree(tree, *(std.hi._Node**)((byte*)root + 8));
             std.hi._Node* left = *(std.hi._Node**)root;
-            bip((std.gx*)((byte*)root + 12));
+            DestroyIdValuePair((std.gx*)((byte*)root + 12));
             @delete(root);
             root = left;
         }
@@ -343,7 +343,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static void Destroy(std.hf* allocator, std.gw* where) {
-        bip((std.gx*)where);
+        DestroyIdValuePair((std.gx*)where);
     }
 
     internal static void* GetDeleter(boost.detail.hm* holder, type_info* type) {
@@ -353,7 +353,7 @@ internal unsafe partial class Module1 {
     internal static void Construct(std.hf* allocator, std.gw* where, std.gw* value) {
         if (where != null) {
             // The boost.gv part of the value starts at offset 32, right after the IDPair.
-            cqt((std.gx*)where, (ITS_StudyEdit.IDPair*)value, (boost.gv*)((byte*)value + 32));
+            IdValuePairConstruct((std.gx*)where, (ITS_StudyEdit.IDPair*)value, (boost.gv*)((byte*)value + 32));
         }
     }
 
@@ -382,7 +382,7 @@ internal unsafe partial class Module1 {
         while (*end != 0) {
             end++;
         }
-        bgt(str, text, (uint)(end - text));
+        StringAssign(str, text, (uint)(end - text));
         return str;
     }
 
@@ -409,7 +409,7 @@ internal unsafe partial class Module1 {
         while (*end != '\0') {
             end++;
         }
-        blc(str, text, (uint)(end - text));
+        StringAssign(str, text, (uint)(end - text));
         return str;
     }
 
@@ -440,7 +440,7 @@ internal unsafe partial class Module1 {
             try {
                 *(int*)((byte*)data + 4) = 0;
                 *(int*)((byte*)data + 8) = 1;
-                *(char**)data = cnc(text);
+                *(char**)data = ConvertStringToBSTR(text);
                 constructed = true;
             } finally {
                 if (!constructed) {
@@ -464,7 +464,7 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// Builds the concatenation with bmi before releasing the old payload, since bmi reads from
+    /// Builds the concatenation with BstrDataConcat before releasing the old payload, since BstrDataConcat reads from
     /// bstr. If the build throws, the raw block is deleted and bstr is left untouched.
     /// </summary>
     internal static _bstr_t* BstrAppend(_bstr_t* bstr, _bstr_t* other) {
@@ -473,7 +473,7 @@ internal unsafe partial class Module1 {
         if (memory != null) {
             bool constructed = false;
             try {
-                data = bmi(memory, bstr, other);
+                data = BstrDataConcat(memory, bstr, other);
                 constructed = true;
             } finally {
                 if (!constructed) {
@@ -644,7 +644,7 @@ internal unsafe partial class Module1 {
     internal static void ActivatorRelease(ManagedStudies.Activator* activator) {
         void* counter = *(void**)activator;
         if (counter != null) {
-            cch(counter);
+            ReleaseCounter(counter);
         }
     }
 
@@ -673,15 +673,15 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// Destroys each 8-byte element with bor before freeing the block, then resets the vector to
+    /// Destroys each 8-byte element with Destroy before freeing the block, then resets the vector to
     /// the empty all-null state.
     /// </summary>
     internal static void VectorTidy(std.im* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             byte* last = *(byte**)((byte*)vector + 4);
             for (byte* item = *(byte**)vector; item != last; item += 8) {
-                bor((boost.iq*)item);
+                Destroy((boost.iq*)item);
             }
             @delete(*(void**)vector);
         }
@@ -728,7 +728,7 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// When value points into this vector, its index is saved before boy may reallocate, and the
+    /// When value points into this vector, its index is saved before VectorReserve may reallocate, and the
     /// element is re-read from the new storage afterwards.
     /// </summary>
     internal static void VectorPushBack(std.im* vector, boost.iq* value) {
@@ -738,12 +738,12 @@ internal unsafe partial class Module1 {
         if ((byte*)value < last && first <= (byte*)value) {
             long index = ((byte*)value - first) >> 3;
             if (last == *(byte**)((byte*)vector + 8)) {
-                boy(vector, 1u);
+                VectorReserve(vector, 1u);
             }
             bpa(allocator, *(boost.iq**)((byte*)vector + 4), (boost.iq*)(*(byte**)vector + index * 8));
         } else {
             if (last == *(byte**)((byte*)vector + 8)) {
-                boy(vector, 1u);
+                VectorReserve(vector, 1u);
             }
             bpb(allocator, *(boost.iq**)((byte*)vector + 4), value);
         }
@@ -752,7 +752,7 @@ internal unsafe partial class Module1 {
 
     internal static boost.iq* UninitializedCopy(std.im* vector, boost.iq* first, boost.iq* last, boost.iq* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return bpl(first, last, dest, (std.io*)((byte*)vector + 12), 0, tag);
+        return UninitializedCopy(first, last, dest, (std.io*)((byte*)vector + 12), 0, tag);
     }
 
     internal static void* GetDeleter(boost.detail.ix* holder, type_info* type) {
@@ -793,7 +793,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyException(boost.escaped_list_error* exception) {
-        cni((std.exception*)exception);
+        DestroyException((std.exception*)exception);
     }
 
     internal static void DestroyTokenIterator(boost.jo* iterator) {
@@ -816,7 +816,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyCustomParams(custom_params.CCustomParams* parameters) {
-        brf((std.jv*)parameters);
+        DestroyTree((std.jv*)parameters);
     }
 
     internal static PriceSeries CreatePriceSeries(void* host, int dataNumber) {
@@ -833,8 +833,8 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// A value inside the vector is located again by index after bso may grow the storage. The new
-    /// slot is set to an empty wide string before blc copies into it.
+    /// A value inside the vector is located again by index after VectorReserve may grow the storage. The new
+    /// slot is set to an empty wide string before StringAssign copies into it.
     /// </summary>
     internal static void VectorPushBack(std.wstring_vector* vector, std.wstring* value) {
         byte* first = *(byte**)vector;
@@ -843,7 +843,7 @@ internal unsafe partial class Module1 {
         // 28 is the size of the wide string element.
         long index = inside ? ((byte*)value - first) / 28 : 0;
         if (last == *(byte**)((byte*)vector + 8)) {
-            bso(vector, 1u);
+            VectorReserve(vector, 1u);
         }
         std.wstring* source = inside ? (std.wstring*)(*(byte**)vector + index * 28) : value;
         std.wstring* target = *(std.wstring**)((byte*)vector + 4);
@@ -851,7 +851,7 @@ internal unsafe partial class Module1 {
             *(int*)((byte*)target + 20) = 7;
             *(int*)((byte*)target + 16) = 0;
             *(short*)target = 0;
-            blc(target, source, 0u, uint.MaxValue);
+            StringAssign(target, source, 0u, uint.MaxValue);
         }
         *(byte**)((byte*)vector + 4) += 28;
     }
@@ -862,7 +862,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static std.jk* IteratorIncrement(std.jk* iterator) {
-        bsw((std.jx*)iterator);
+        IteratorIncrement((std.jx*)iterator);
         return iterator;
     }
 
@@ -872,7 +872,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorTidy(std.kb* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -948,7 +948,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorTidy(std.wstring_vector* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             byte* last = *(byte**)((byte*)vector + 4);
             for (byte* item = *(byte**)vector; item != last; item += 28) {
                 StdStringTidy((std.wstring*)item);
@@ -996,7 +996,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorRelease(std.kb* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -1024,7 +1024,7 @@ internal unsafe partial class Module1 {
             *((sbyte*)iterator + 84) = 0;
             std.aa* next = (std.aa*)((byte*)iterator + 88);
             std.aa* end = (std.aa*)((byte*)iterator + 92);
-            bool valid = *(int*)next != *(int*)end && bug((boost.jm*)iterator, next, *end, (std.wstring*)((byte*)iterator + 100));
+            bool valid = *(int*)next != *(int*)end && ParseNextToken((boost.jm*)iterator, next, *end, (std.wstring*)((byte*)iterator + 100));
             *(bool*)((byte*)iterator + 96) = valid;
         }
     }
@@ -1058,7 +1058,7 @@ internal unsafe partial class Module1 {
     /// </summary>
     internal static ITS_DataSeriesBuffer.SBar* UninitializedFill(std.kb* vector, ITS_DataSeriesBuffer.SBar* where, uint count, ITS_DataSeriesBuffer.SBar* value) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        bvg(where, count, value, (std.kp*)((byte*)vector + 12), 0, tag);
+        UninitializedFill(where, count, value, (std.kp*)((byte*)vector + 12), 0, tag);
         return (ITS_DataSeriesBuffer.SBar*)((byte*)where + count * 96u);
     }
 
@@ -1071,10 +1071,10 @@ internal unsafe partial class Module1 {
     /// </summary>
     internal static void IteratorAdvance(std.jk* where, int offset) {
         for (; 0 < offset; offset--) {
-            bsw((std.jx*)where);
+            IteratorIncrement((std.jx*)where);
         }
         for (; offset < 0; offset++) {
-            but((std.jx*)where);
+            IteratorDecrement((std.jx*)where);
         }
     }
 
@@ -1092,7 +1092,7 @@ internal unsafe partial class Module1 {
 
     internal static std.wstring* UninitializedCopy(std.wstring_vector* vector, std.wstring* first, std.wstring* last, std.wstring* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return bvk(first, last, dest, (std.wstring_allocator*)((byte*)vector + 12), 0, tag);
+        return UninitializedCopy(first, last, dest, (std.wstring_allocator*)((byte*)vector + 12), 0, tag);
     }
 
     internal static uint ReleaseCoclass(atl_coclass_helper.details.ky* coclass) {
@@ -1100,7 +1100,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static std.jk* IteratorDecrement(std.jk* iterator) {
-        but((std.jx*)iterator);
+        IteratorDecrement((std.jx*)iterator);
         return iterator;
     }
 
@@ -1154,11 +1154,11 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyException(std.ios_base.failure* exception) {
-        cni((std.exception*)exception);
+        DestroyException((std.exception*)exception);
     }
 
     internal static void DestroyException(std.system_error* exception) {
-        cni((std.exception*)exception);
+        DestroyException((std.exception*)exception);
     }
 
     internal static void WideCharFill(std.wstring* str, uint offset, uint count, char ch) {
@@ -1221,7 +1221,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyException(std.runtime_error* exception) {
-        cni((std.exception*)exception);
+        DestroyException((std.exception*)exception);
     }
 
     /// <summary>
@@ -1318,7 +1318,7 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// Allocates 32 bytes and constructs the stub with bxj. If bxj throws, the raw block is freed.
+    /// Allocates 32 bytes and constructs the stub with FunctionStubConstruct. If that throws, the raw block is freed.
     /// A failed allocation returns null instead of raising.
     /// </summary>
     internal static ManagedStudies.details._function_stub* CreateFunctionStub(CStudyControl master, IFunctionManageEx owner, bool isSeries) {
@@ -1328,7 +1328,7 @@ internal unsafe partial class Module1 {
         if (memory != null) {
             bool constructed = false;
             try {
-                stub = bxj(memory, owner, host, isSeries, master.parent_host_id.ToPointer());
+                stub = FunctionStubConstruct(memory, owner, host, isSeries, master.parent_host_id.ToPointer());
                 constructed = true;
             } finally {
                 if (!constructed) {
@@ -1429,11 +1429,11 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyException(std.logic_error* exception) {
-        cni((std.exception*)exception);
+        DestroyException((std.exception*)exception);
     }
 
     internal static void DestroyException(std.out_of_range* exception) {
-        cni((std.exception*)exception);
+        DestroyException((std.exception*)exception);
     }
 
     /// <summary>
@@ -1496,18 +1496,18 @@ internal unsafe partial class Module1 {
 
     internal static void Construct(std.na* allocator, ITS_StudyEdit.IDPair* where, ITS_StudyEdit.IDPair* value) {
         if (where != null) {
-            bfu(where, value);
+            CopyConstruct(where, value);
         }
     }
 
     internal static void ConstructMoved(std.na* allocator, ITS_StudyEdit.IDPair* where, ITS_StudyEdit.IDPair* value) {
         if (where != null) {
-            bfu(where, value);
+            CopyConstruct(where, value);
         }
     }
 
     internal static void DestroyTree(std.qc* tree) {
-        cde((std.qo*)tree);
+        DestroyTree((std.qo*)tree);
     }
 
     internal static string ServerAssemblyPath(ManagedStudies.CSimpleCServ* server) {
@@ -1560,7 +1560,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorTidy(std.qm* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -1590,8 +1590,8 @@ internal unsafe partial class Module1 {
 
     internal static void VectorTidy(std.qa* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
-            cdq(vector, *(SStudyParamsEx**)vector, *(SStudyParamsEx**)((byte*)vector + 4));
+            OrphanAll((std._Container_base0*)vector);
+            DestroyRange(vector, *(SStudyParamsEx**)vector, *(SStudyParamsEx**)((byte*)vector + 4));
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -1641,7 +1641,7 @@ internal unsafe partial class Module1 {
 
     internal static SStudyParamsEx* UninitializedCopy(std.qa* vector, SStudyParamsEx* first, SStudyParamsEx* last, SStudyParamsEx* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return cgd(first, last, dest, (std.qs*)((byte*)vector + 12), 0, tag);
+        return UninitializedCopy(first, last, dest, (std.qs*)((byte*)vector + 12), 0, tag);
     }
 
     internal static std.qr* AddressOf(std.qr* value) {
@@ -1649,18 +1649,18 @@ internal unsafe partial class Module1 {
     }
 
     internal static void Destroy(std.qy* allocator, std.qr* where) {
-        cdn(where);
+        Destroy(where);
     }
 
     internal static void Construct(std.qy* allocator, std.qr* where, std.qr* value) {
         if (where != null) {
-            cfs((std.qt*)where, (std.qt*)value);
+            CopyConstruct((std.qt*)where, (std.qt*)value);
         }
     }
 
     internal static void VectorTidy(std.qd* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -1674,7 +1674,7 @@ internal unsafe partial class Module1 {
 
     internal static NameCoordInfoImpl* UninitializedCopy(std.ms* vector, std.py first, std.py last, NameCoordInfoImpl* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return cgl(first, last, dest, (std.ng*)((byte*)vector + 12), tag);
+        return UninitializedCopy(first, last, dest, (std.ng*)((byte*)vector + 12), tag);
     }
 
     internal static bool ComPtrIsSet(jt* pointer) {
@@ -1682,7 +1682,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyVector(std.rg* vector) {
-        cfw(vector);
+        VectorTidy(vector);
     }
 
     internal static void Deallocate(std.rh* allocator, qn* where, uint count) {
@@ -1695,11 +1695,11 @@ internal unsafe partial class Module1 {
 
     internal static qn* UninitializedCopy(std.rg* vector, qn* first, qn* last, qn* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return cgs(first, last, dest, (std.rh*)((byte*)vector + 12), 0, tag);
+        return UninitializedCopy(first, last, dest, (std.rh*)((byte*)vector + 12), 0, tag);
     }
 
     /// <summary>
-    /// An inside value is re-read by index after cgj may reallocate. The two ints are then copied
+    /// An inside value is re-read by index after VectorReserve may reallocate. The two ints are then copied
     /// into the new end slot.
     /// </summary>
     internal static void VectorPushBack(std.qd* vector, std.qx* value) {
@@ -1708,7 +1708,7 @@ internal unsafe partial class Module1 {
         bool inside = (byte*)value < last && first <= (byte*)value;
         long index = inside ? ((byte*)value - first) >> 3 : 0;
         if (last == *(byte**)((byte*)vector + 8)) {
-            cgj(vector, 1u);
+            VectorReserve(vector, 1u);
         }
         int* source = inside ? (int*)(*(byte**)vector + index * 8) : (int*)value;
         int* target = *(int**)((byte*)vector + 4);
@@ -1728,7 +1728,7 @@ internal unsafe partial class Module1 {
 
     internal static std.qx* UninitializedCopy(std.qd* vector, std.qx* first, std.qx* last, std.qx* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return cgv(first, last, dest, (std.re*)((byte*)vector + 12), 0, tag);
+        return UninitializedCopy(first, last, dest, (std.re*)((byte*)vector + 12), 0, tag);
     }
 
     internal static bool IteratorNotEquals(std.py* left, std.py* right) {
@@ -1737,13 +1737,13 @@ internal unsafe partial class Module1 {
 
     internal static void Construct(std.ng* allocator, NameCoordInfoImpl* where, NameCoordInfoImpl* value) {
         if (where != null) {
-            cgw(where, value);
+            CopyConstruct(where, value);
         }
     }
 
     internal static SPosData* UninitializedCopy(std.mr* vector, std.ao first, std.ao last, SPosData* dest) {
         std._Nonscalar_ptr_iterator_tag tag = default(std._Nonscalar_ptr_iterator_tag);
-        return cgz(first, last, dest, (std.mz*)((byte*)vector + 12), tag);
+        return UninitializedCopy(first, last, dest, (std.mz*)((byte*)vector + 12), tag);
     }
 
     internal static bool IteratorNotEquals(std.ao* left, std.ao* right) {
@@ -1752,7 +1752,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorTidy(std.mx* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             byte* last = *(byte**)((byte*)vector + 4);
             for (byte* item = *(byte**)vector; item != last; item += 28) {
                 StdStringTidy((std.gd*)item);
@@ -1770,7 +1770,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorTidy(std.mw* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -1780,7 +1780,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorTidy(std.mr* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -1790,7 +1790,7 @@ internal unsafe partial class Module1 {
 
     internal static void VectorRelease(std.mr* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             @delete(*(void**)vector);
         }
         *(int*)vector = 0;
@@ -1799,14 +1799,14 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// NameCoordInfoImpl elements are 168 bytes, each destroyed by chn before the block is freed.
+    /// NameCoordInfoImpl elements are 168 bytes, each destroyed by Destroy before the block is freed.
     /// </summary>
     internal static void VectorTidy(std.ms* vector) {
         if (*(int*)vector != 0) {
-            cnl((std._Container_base0*)vector);
+            OrphanAll((std._Container_base0*)vector);
             byte* last = *(byte**)((byte*)vector + 4);
             for (byte* item = *(byte**)vector; item != last; item += 168) {
-                chn((NameCoordInfoImpl*)item);
+                Destroy((NameCoordInfoImpl*)item);
             }
             @delete(*(void**)vector);
         }
@@ -1889,7 +1889,7 @@ internal unsafe partial class Module1 {
     }
 
     internal static void DestroyMap(std.mh* map) {
-        cil((std.mv*)map);
+        DestroyTree((std.mv*)map);
     }
 
     internal static IUnknown* ComUnknown(jt* pointer) {
@@ -1920,11 +1920,11 @@ internal unsafe partial class Module1 {
     }
 
     /// <summary>
-    /// E_NOINTERFACE is tolerated and leaves the pointer as cjh set it; any other failure is
+    /// E_NOINTERFACE is tolerated and leaves the pointer as ComPtrQueryInterface set it; any other failure is
     /// raised.
     /// </summary>
     internal static jt* ComPtrAttach(jt* pointer, PowerLanguage.Strategy.ComPortfolioManagedHolder* holder) {
-        int result = cjh(pointer, holder);
+        int result = ComPtrQueryInterface(pointer, holder);
         if (result < 0 && result != E_NOINTERFACE) {
             _com_issue_error(result);
         }
