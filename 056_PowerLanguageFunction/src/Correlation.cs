@@ -20,7 +20,7 @@ namespace PowerLanguage.Function
 						num++;
 					}
 				}
-				return 2.0 * (double)num / (double)length - 1.0;
+				return 2.0 * num / length - 1.0;
 			}
 			return -2.0;
 		}

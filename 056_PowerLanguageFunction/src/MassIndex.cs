@@ -67,7 +67,7 @@ namespace PowerLanguage.Function
 				  // back to 0.
 				  if(PublicFunctions.DoubleGreater(myIXAvgresults, 0))
 				  {
-					  myPriceRange.Value = (double)myMassIndexCalcs.Value / myIXAvgresults;
+					  myPriceRange.Value = myMassIndexCalcs.Value / myIXAvgresults;
 				  }
 				  else
 				  {

@@ -91,8 +91,7 @@ public class PivotHighVS : FunctionSimple<Double>
 		Int32 PHCR = 0;
 		// PHCR is passed by reference to receive the pivot's bar offset, which this variant
 		// ignores.
-		Double PHSV = PublicFunctions.PivotHigh( this, price, length, leftstrength, rightstrength, instance, ref PHCR );
-		return PHSV;
+		return PublicFunctions.PivotHigh( this, price, length, leftstrength, rightstrength, instance, ref PHCR );
 	}
 
 }

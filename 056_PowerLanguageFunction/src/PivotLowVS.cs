@@ -91,8 +91,7 @@ public class PivotLowVS : FunctionSimple<Double>
 		Int32 PLCR = 0;
 		// PLCR is passed by reference to receive the pivot's bar offset, which this variant
 		// ignores.
-		Double PLSV = PublicFunctions.PivotLow( this, price, length, leftstrength, rightstrength, instance, ref PLCR );
-		return PLSV;
+		return PublicFunctions.PivotLow( this, price, length, leftstrength, rightstrength, instance, ref PLCR );
 	}
 
 }

@@ -55,8 +55,7 @@ namespace PowerLanguage.Function
 
         public sealed override void BeforeConstructImpl()
         {
-            T var_val = default(T);
-            m_var = new VariableSeries<T>(this, var_val, my_ds());
+            m_var = new VariableSeries<T>(this, default(T), my_ds());
 
         }
         public sealed override void DestroyImpl()
