@@ -245,10 +245,9 @@ namespace SAXO_API
                     // processed.
                     try
                     {
-                        string sActivityType = order.ActivityType;
                         // Only "Orders" activities are forwarded. Other activity types are logged
                         // above and dropped.
-                        if (sActivityType == "Orders")
+                        if (order.ActivityType == "Orders")
                         {
                             OnNewOrderState(order);
                         }

@@ -351,8 +351,7 @@ namespace HistoryBrowserProxy.Model.Logs
         }
         static IEnumerable<RecordData> GetRelationRecords(RecordData record, bool? IsUpTime= null)
         {
-            List<RecordData> list = new List<RecordData>();
-            return list;
+            return new List<RecordData>();
         }
     }
 }

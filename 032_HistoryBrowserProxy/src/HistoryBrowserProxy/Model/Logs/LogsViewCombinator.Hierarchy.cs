@@ -209,8 +209,7 @@ namespace HistoryBrowserProxy.Model.Logs {
             // already placed elsewhere can therefore be attached here as well.
             if (AllRecords.Any())
             {
-                IEnumerable<RecordData> searchParents = null;
-                searchParents = AllRecords.Where(r => r.Data is eltavio.PlaceSimpleCmd);
+                IEnumerable<RecordData> searchParents = AllRecords.Where(r => r.Data is eltavio.PlaceSimpleCmd);
                 if (searchParents.Any())
                 {
                     foreach (var searchParent in searchParents)
@@ -231,10 +230,9 @@ namespace HistoryBrowserProxy.Model.Logs {
 
             if (AllRecords.Any())
             {
-                IEnumerable<RecordData> searchParents = null;
                 // This is a lazy query, so Count() and ElementAt(i) re-scan AllRecords on every
                 // iteration. The loop is quadratic in the number of records.
-                searchParents = AllRecords.Where(r => r.Data is eltavio.ATPRealOrderCancel);
+                IEnumerable<RecordData> searchParents = AllRecords.Where(r => r.Data is eltavio.ATPRealOrderCancel);
                 if (searchParents.Any())
                 {
                     for (var i = 0; i < searchParents.Count(); i++)

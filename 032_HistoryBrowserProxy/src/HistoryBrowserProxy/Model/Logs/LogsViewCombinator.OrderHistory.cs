@@ -29,7 +29,7 @@ namespace HistoryBrowserProxy.Model.Logs
                     where id == mcOrderID
                     select id).Any<int>()))));
             }, null, isBreak, GetCodesByInterfase(new Type[] { typeof(IMCOrderID), typeof(IATMCOrder), typeof(IATMCOrders), typeof(IATPOrders) }))
-                            orderby (long) o.IndexFromModule descending
+                            orderby o.IndexFromModule descending
                             orderby o.RecTime descending
                             select o);
             if (!AllRecords.Any<RecordData>())
@@ -40,17 +40,16 @@ namespace HistoryBrowserProxy.Model.Logs
                 typeof(IMCCommand), typeof(ICommandEventLink), typeof(ICommandGenCommandLink), typeof(IFromProcessCommandGenCommandLink), typeof(IEvent), typeof(IEventGenEventLink), typeof(IFromProcessEventGenEventLink), typeof(IATOrderPackage), typeof(IATMHostID),
                 typeof(IAutoTradingObject)
              });
-            LinesBaseFilter[] filterTA = (from m in (IEnumerable<ILogsModuleExt>)modules
+            LinesBaseFilter[] filterTA = (from m in modules
                                           select new LinesCodeFilterInfo(m, filterTALogCodes)).ToArray<LinesCodeFilterInfo>();
             // One millisecond past the newest record, so the backward scan also covers lines
             // stamped exactly at that time.
             DateTime time = AllRecords.Max(r => r.RecTime).AddMilliseconds(1.0);
-            double poss = LogsCombinator.GetPositionByDateTime(time, null, filterTA);
             FillLinesCache cache = new FillLinesCache();
             // Each chunk covers readByPosition lines, and a position step equals readByPosition /
             // 100. For example, 100000 lines means stepping 1000 position units back.
             int readByPosition = 100000;
-            double positionForRead = poss;
+            double positionForRead = LogsCombinator.GetPositionByDateTime(time, null, filterTA);
             double nextPosition = positionForRead - readByPosition / 100.0;
             // Near the start of the log the chunk shrinks to what is left. From position 250 it
             // reads 25000 lines starting at 0. The next pass then computes 0 lines, which ends the
@@ -171,7 +170,7 @@ namespace HistoryBrowserProxy.Model.Logs
                                                           select o).First<RecordData>();
                         // The B4 place commands for this mcID are searched only in the event's own
                         // process, from that first command up to the event.
-                        AllRecords.AddRange(GetRecords(modules.Where<ILogsModuleExt>(m => (m.ProcessId == searchData.Module.ProcessId)).ToArray<ILogsModuleExt>(), new DateTime?(firstReplayPackData.RecTime), new DateTime?(searchData.RecTime), delegate (RecordData r) {
+                        AllRecords.AddRange(GetRecords(modules.Where<ILogsModuleExt>(m => (m.ProcessId == searchData.Module.ProcessId)).ToArray<ILogsModuleExt>(), firstReplayPackData.RecTime, searchData.RecTime, delegate (RecordData r) {
                             CBrokerPlaceOrderCmd placeCmd = r.Data as CBrokerPlaceOrderCmd;
                             return (placeCmd != null) && (placeCmd.orderID == (searchData.Data as OrderPlaced2tradingPluginEvent).mcID);
                         }, GetFilterStops(AllRecords), isBreak, new string[] { "B4" }));
@@ -185,7 +184,7 @@ namespace HistoryBrowserProxy.Model.Logs
                               select r).ToArray<RecordData>();
                 if (replayData.Any<RecordData>())
                 {
-                    AllRecords.AddRange(GetRecords(modules.Where<ILogsModuleExt>(m => (m.ProcessId == replayData.First<RecordData>().Module.ProcessId)).ToArray<ILogsModuleExt>(), new DateTime?(replayData.First<RecordData>().RecTime), null, delegate (RecordData r) {
+                    AllRecords.AddRange(GetRecords(modules.Where<ILogsModuleExt>(m => (m.ProcessId == replayData.First<RecordData>().Module.ProcessId)).ToArray<ILogsModuleExt>(), replayData.First<RecordData>().RecTime, null, delegate (RecordData r) {
                         CBrokerCancelOrderCmd cancelCmd = r.Data as CBrokerCancelOrderCmd;
                         return (cancelCmd != null) && (cancelCmd.orderID == (replayData.First<RecordData>().Data as IMCOrderID).mcID);
                     }, GetFilterStops(AllRecords), isBreak, new string[] { "B6" }));
@@ -210,7 +209,7 @@ namespace HistoryBrowserProxy.Model.Logs
                     }
                     AllRecords.AddRange(GetRecords((from m in modules
                                                     where dictProcessProfiles.Select<KeyValuePair<int, int>, int>(pp => pp.Key).Contains<int>(m.ProcessId)
-                                                    select m).ToArray<ILogsModuleExt>(), null, new DateTime?(maxDataRecTime), delegate (RecordData r) {
+                                                    select m).ToArray<ILogsModuleExt>(), null, maxDataRecTime, delegate (RecordData r) {
                         IProfileObject profileObject = r.Data as IProfileObject;
                         return (profileObject != null) && dictProcessProfiles.Any<KeyValuePair<int, int>>(pp => (pp.Key == r.Module.ProcessId) && (pp.Value == profileObject.profileID));
                     }, GetFilterStops(AllRecords), isBreak, new string[] { "TC", "TD", "TE" }));
@@ -222,7 +221,7 @@ namespace HistoryBrowserProxy.Model.Logs
             // The last orderby is primary. Records sort by RecTime, then OrderZ, then
             // IndexFromModule.
             return (from o in AllRecords
-                    orderby (long) o.IndexFromModule
+                    orderby o.IndexFromModule
                     orderby o.OrderZ
                     orderby o.RecTime
                     select o).ToList<RecordData>();

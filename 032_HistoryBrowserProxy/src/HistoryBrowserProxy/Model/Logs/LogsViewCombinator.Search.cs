@@ -28,7 +28,7 @@ namespace HistoryBrowserProxy.Model.Logs
 
                 // The query is deferred. The module records are read when the result is
                 // enumerated, and the ids come out ascending without duplicates.
-                var l_ids = l_records_order_id.SelectMany(
+                return l_records_order_id.SelectMany(
                         r =>
                         {
                             // Records of other kinds, or with a null order or orders list, give no
@@ -48,8 +48,6 @@ namespace HistoryBrowserProxy.Model.Logs
                         })
                         .OrderBy(o => o)
                         .Distinct();
-
-                return l_ids;
             }
 
             return new int[] { };

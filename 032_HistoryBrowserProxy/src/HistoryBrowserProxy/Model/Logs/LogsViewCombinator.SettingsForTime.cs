@@ -418,8 +418,6 @@ namespace HistoryBrowserProxy.Model.Logs
 
                     if (l_startATCommands.Any())
                     {
-                        List<KeyValuePair<int, int>> l_ProcessCommands = new List<KeyValuePair<int, int>>();
-
                         ILogsModuleExt[] arrLogsModuleCommut = l_arrLogsModuleActiveTrading.Where(p => p.ProcessType == ProductType.ProxyClient).ToArray();
 
                         // The 03 records from proxy clients are fetched, but the next assignment
