@@ -61,7 +61,7 @@ namespace LMAX.TradingPlugin
         }
         #region Plugin interface
 
-        #region ITradingPluginInfo
+        #region ITradingPlugin
 
         private LMAX.Common.ITrading Trading
         {

@@ -115,14 +115,14 @@ namespace HistoryBrowserProxy.Model.Logs
                                                 wspDT.DTStop,
                                                 r =>
                                                 {
-                                                    IEvent event_item_outIDvent = r.Data as IEvent;
+                                                    IEvent candidateEvent = r.Data as IEvent;
                                                     // Candidates must come from the same process as the
                                                     // current record and fall between its time and the
                                                     // workspace stop. The collected list is handed to
                                                     // baseFilterFunc with each candidate.
-                                                    return (baseFilterFunc(containerList_CommandLink, r)) && (event_item_outIDvent != null) && 
+                                                    return (baseFilterFunc(containerList_CommandLink, r)) && (candidateEvent != null) && 
                                                         (r.Module.ProcessId == recordTemp.Module.ProcessId) &&
-                                                        (event_item_outIDvent.eventID == (recordTemp.Data as ICommandEventLink).eventID);
+                                                        (candidateEvent.eventID == (recordTemp.Data as ICommandEventLink).eventID);
                                                 }, null, isBreak, typeof(IEvent))
                                                 );
                                     }
@@ -137,10 +137,10 @@ namespace HistoryBrowserProxy.Model.Logs
                                                 wspDT.DTStop,
                                                 r =>
                                                 {
-                                                    IMCCommand command_item_outIDvent = r.Data as IMCCommand;
-                                                    return (baseFilterFunc(containerList_CommandLink, r)) && (command_item_outIDvent != null) && 
+                                                    IMCCommand candidateCommand = r.Data as IMCCommand;
+                                                    return (baseFilterFunc(containerList_CommandLink, r)) && (candidateCommand != null) && 
                                                         (r.Module.ProcessId == recordTemp.Module.ProcessId) &&
-                                                        (command_item_outIDvent.cmdID == (recordTemp.Data as ICommandEventLink).cmdID);
+                                                        (candidateCommand.cmdID == (recordTemp.Data as ICommandEventLink).cmdID);
                                                 }, null, isBreak, typeof(IMCCommand))
                                                 );
                                     }
@@ -157,10 +157,10 @@ namespace HistoryBrowserProxy.Model.Logs
                                             wspDT.DTStop,
                                             r =>
                                             {
-                                                ICommandGenCommandLink command_item_outIDvent = r.Data as ICommandGenCommandLink;
-                                                return (baseFilterFunc(containerList_CommandLink, r)) && (command_item_outIDvent != null) && 
+                                                ICommandGenCommandLink candidateLink = r.Data as ICommandGenCommandLink;
+                                                return (baseFilterFunc(containerList_CommandLink, r)) && (candidateLink != null) && 
                                                     (r.Module.ProcessId == recordTemp.Module.ProcessId) &&
-                                                    (command_item_outIDvent.SrcCmdID == (recordTemp.Data as IMCCommand).cmdID);
+                                                    (candidateLink.SrcCmdID == (recordTemp.Data as IMCCommand).cmdID);
                                             }, null, isBreak, typeof(ICommandGenCommandLink))
                                         );
                                     // Then come command-to-event links that carry this command's
@@ -172,10 +172,10 @@ namespace HistoryBrowserProxy.Model.Logs
                                             wspDT.DTStop,
                                             r =>
                                             {
-                                                ICommandEventLink event_item_outIDvent = r.Data as ICommandEventLink;
-                                                return (baseFilterFunc(containerList_CommandLink, r)) && (event_item_outIDvent != null) && 
+                                                ICommandEventLink candidateLink = r.Data as ICommandEventLink;
+                                                return (baseFilterFunc(containerList_CommandLink, r)) && (candidateLink != null) && 
                                                     (r.Module.ProcessId == recordTemp.Module.ProcessId) &&
-                                                    (event_item_outIDvent.cmdID == (recordTemp.Data as IMCCommand).cmdID);
+                                                    (candidateLink.cmdID == (recordTemp.Data as IMCCommand).cmdID);
                                             }, null, isBreak, typeof(ICommandEventLink))
                                         );
                                 }
@@ -190,10 +190,10 @@ namespace HistoryBrowserProxy.Model.Logs
                                             wspDT.DTStop,
                                             r =>
                                             {
-                                                ICommandEventLink event_item_outIDvent = r.Data as ICommandEventLink;
-                                                return (baseFilterFunc(containerList_CommandLink, r)) && (event_item_outIDvent != null) && 
+                                                ICommandEventLink candidateLink = r.Data as ICommandEventLink;
+                                                return (baseFilterFunc(containerList_CommandLink, r)) && (candidateLink != null) && 
                                                     (r.Module.ProcessId == recordTemp.Module.ProcessId) &&
-                                                    (event_item_outIDvent.eventID == (recordTemp.Data as IEvent).eventID);
+                                                    (candidateLink.eventID == (recordTemp.Data as IEvent).eventID);
                                             }, null, isBreak, typeof(ICommandEventLink))
                                         );
                                 }
@@ -211,10 +211,10 @@ namespace HistoryBrowserProxy.Model.Logs
                                         wspDT.DTStop,
                                         r =>
                                         {
-                                            IMCCommand command_item_outIDvent = r.Data as IMCCommand;
-                                            return (baseFilterFunc(containerList_CommandLink, r)) && (command_item_outIDvent != null) && 
+                                            IMCCommand candidateCommand = r.Data as IMCCommand;
+                                            return (baseFilterFunc(containerList_CommandLink, r)) && (candidateCommand != null) && 
                                                 (r.Module.ProcessId == recordTemp.Module.ProcessId) &&
-                                                (command_item_outIDvent.cmdID == (recordTemp.Data as ICommandGenCommandLink).NewCmdID);
+                                                (candidateCommand.cmdID == (recordTemp.Data as ICommandGenCommandLink).NewCmdID);
                                         }, null, isBreak, typeof(IMCCommand))
                                     );
                             }
@@ -274,8 +274,8 @@ namespace HistoryBrowserProxy.Model.Logs
                     // and TD records of one profile are grouped by profileID.
                     var logRecordsTC = GetRecords(modules, tsDT.DTStart, tsDT.DTStop, null, null, isBreak, "TC", "TE", "TD").OrderBy(o => o.RecTime).ToArray();
 
-                    var SymbolIdLst = logRecordsTC.Select(s => (s.Data as IProfileObject).profileID).Distinct();
-                    foreach (var item_ProfileID in SymbolIdLst)
+                    var profileIds = logRecordsTC.Select(s => (s.Data as IProfileObject).profileID).Distinct();
+                    foreach (var item_ProfileID in profileIds)
                     {
                         var targetConnect = logRecordsTC.Where(r => (r.Data as IProfileObject).profileID == item_ProfileID).ToArray();
 
