@@ -5,7 +5,7 @@ namespace HistoryBrowserProxy.Model_COM
     using IxteTo.GuidsDefinitions;
 
     /// <summary>
-    /// Simplified HistoryBrowser service interface for ISC-175.
+    /// Simplified HistoryBrowser service interface.
     /// </summary>
     [Guid(GUIDS.HistoryBrowserCallBack_UUID)]
     [ComVisible(true)]
@@ -33,7 +33,7 @@ namespace HistoryBrowserProxy.Model_COM
     }
 
     /// <summary>
-    /// HistoryBrowserProxy ISC-175
+    /// HistoryBrowserProxy
     /// </summary>
     [Guid(GUIDS.HistoryBrowserProxy_UUID)]
     [ComVisible(true)]

@@ -197,7 +197,7 @@ namespace BeldeRia.AutoTrading.ViewModel
             _viewModel.CancelMarketSeconds = (uint)(_viewModel.IsCancelMarket ? reg_int_2 / 1000 : 40);
             // Forced on after the timeout was read, so the seconds above still depend on the
             // stored flag.
-            _viewModel.IsCancelMarket = true; //WELVIVIK issue 7338 lets fix value for this setting forever
+            _viewModel.IsCancelMarket = true; // the value of this setting is fixed for good
 
             // Sound settings are read only when audio is enabled, so otherwise the view model
             // keeps its own values.
