@@ -405,7 +405,7 @@ namespace RestApi20
             // process's streaming connection.
             string response = MakeRequest(requestString, "", "PUT", newAccessToken, ref status);
             bool res = status.IsOK();
-            Log("UpdateAccessToken Finish responseString= " + response + " res= " + ((bool)(res)).ToString());
+            Log("UpdateAccessToken Finish responseString= " + response + " res= " + res.ToString());
             return res;
         }
 

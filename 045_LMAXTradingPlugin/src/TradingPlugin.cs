@@ -774,7 +774,7 @@ namespace LMAX.TradingPlugin
         {
             get
             {            
-                return  (MTPA_ModifiableOrderFields)(MTPA_ModifiableOrderFields.MTPA_SL 
+                return  (MTPA_ModifiableOrderFields.MTPA_SL 
                     | MTPA_ModifiableOrderFields.MTPA_TP 
                     | MTPA_ModifiableOrderFields.MTPA_EXPIRATION
                     | MTPA_ModifiableOrderFields.MTPA_ORDER_QTY);

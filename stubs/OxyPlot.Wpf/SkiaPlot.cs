@@ -22,7 +22,7 @@ namespace OxyPlot.Wpf
             using (var rc = new SkiaRenderContext { RenderTarget = RenderTarget.PixelGraphic, SkCanvas = canvas, DpiScale = (float)scale })
             {
                 canvas.Clear(new SKColor(background.R, background.G, background.B, background.A));
-                lock ((object)(model as Model)?.SyncRoot ?? model)
+                lock ((model as Model)?.SyncRoot ?? model)
                     model.Render(rc, new OxyRect(0, 0, width, height));
                 canvas.Flush();
             }

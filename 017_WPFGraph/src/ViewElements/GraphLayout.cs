@@ -807,7 +807,7 @@ namespace WPFGraph.ViewElements {
 
                     Size[] curMapsSizes = curMaps.Select(m => m.Val2).ToArray();
 
-                    int valIndex = curMaps.Select(m => (object)m.Val3).ToList().IndexOf(item);
+                    int valIndex = curMaps.Select(m => m.Val3).ToList().IndexOf(item);
 
                     if(context.OrientationGraph == Orientation.Vertical) {
 

@@ -135,7 +135,7 @@ namespace FlexRenko
                 }
                 else
                 {
-                    _params.SetValue((int)EParamType.BoxSize, (double)DefaultSettings.BoxSize);
+                    _params.SetValue((int)EParamType.BoxSize, DefaultSettings.BoxSize);
                     BoxSizeEdit.Text = DefaultSettings.BoxSize.ToString();
                 }
 
@@ -146,8 +146,8 @@ namespace FlexRenko
                 }
                 else
                 {
-                    _params.SetValue((int)EParamType.ShowWick, (bool)DefaultSettings.ShowWick);
-                    ShowWickCheck.Checked = (bool)DefaultSettings.ShowWick;
+                    _params.SetValue((int)EParamType.ShowWick, DefaultSettings.ShowWick);
+                    ShowWickCheck.Checked = DefaultSettings.ShowWick;
                 }
 
                 _params.GetValue((int)EParamType.ShowPhantomBars, out val);
@@ -157,8 +157,8 @@ namespace FlexRenko
                 }
                 else
                 {
-                    _params.SetValue((int)EParamType.ShowPhantomBars, (bool)DefaultSettings.ShowPhantomBars);
-                    ShowPhantomCheck.Checked = (bool)DefaultSettings.ShowPhantomBars;
+                    _params.SetValue((int)EParamType.ShowPhantomBars, DefaultSettings.ShowPhantomBars);
+                    ShowPhantomCheck.Checked = DefaultSettings.ShowPhantomBars;
                 }
 
                 // Real open depends on wicks. While wicks are off, the stored value is neither
@@ -173,8 +173,8 @@ namespace FlexRenko
                     }
                     else
                     {
-                        _params.SetValue((int)EParamType.ShowRealOpen, (bool)DefaultSettings.ShowRealOpen);
-                        ShowRealOpenCheck.Checked = (bool)DefaultSettings.ShowRealOpen;
+                        _params.SetValue((int)EParamType.ShowRealOpen, DefaultSettings.ShowRealOpen);
+                        ShowRealOpenCheck.Checked = DefaultSettings.ShowRealOpen;
                     }
                 }
                 else
@@ -189,8 +189,8 @@ namespace FlexRenko
                 }
                 else
                 {
-                    _params.SetValue((int)EParamType.NewBarWhenExceeded, (bool)DefaultSettings.NewBarWhenExceeded);
-                    ClassicCheck.Checked = (bool)DefaultSettings.NewBarWhenExceeded;
+                    _params.SetValue((int)EParamType.NewBarWhenExceeded, DefaultSettings.NewBarWhenExceeded);
+                    ClassicCheck.Checked = DefaultSettings.NewBarWhenExceeded;
                 }
 
                 _params.GetValue((int)EParamType.TrendOffset, out val);
@@ -231,8 +231,8 @@ namespace FlexRenko
                     }
                     else
                     {
-                        _params.SetValue((int)EParamType.ShowTrendRealPriceOnly, (bool)DefaultSettings.ShowTrendRealPriceOnly);
-                        ShowTrendRealPriceOnlyCheck.Checked = (bool)DefaultSettings.ShowTrendRealPriceOnly;
+                        _params.SetValue((int)EParamType.ShowTrendRealPriceOnly, DefaultSettings.ShowTrendRealPriceOnly);
+                        ShowTrendRealPriceOnlyCheck.Checked = DefaultSettings.ShowTrendRealPriceOnly;
                     }
                 }
                 else

@@ -153,8 +153,8 @@ namespace BeldeRia
             vm.Window = m_popup;
 
             // Show the dialog
-            m_popup.Width = (int)m_size.Width;
-            m_popup.Height = (int)m_size.Height;
+            m_popup.Width = m_size.Width;
+            m_popup.Height = m_size.Height;
             m_popup.Show();
             m_popup.SetPosition(m_position);
         }

@@ -124,7 +124,7 @@ namespace BrineLia
                 var items = folder.GetFolder.Items();
                 if (items is Shell32.FolderItems)
                 {
-                    Shell32.FolderItems folderItems = items as Shell32.FolderItems;
+                    Shell32.FolderItems folderItems = items;
                     foreach (Shell32.FolderItem item in folderItems)
                     {
                         string path = item.Path.Substring(zipFile.Length);

@@ -512,7 +512,7 @@ namespace ORV.Controls
                             return view;
                         }
                     }
-                    return rendersLegend[parent] as Chart2DLegendControl;
+                    return rendersLegend[parent];
                 };
             }
         }
@@ -561,7 +561,7 @@ namespace ORV.Controls
                             return view;
                         }
                     }
-                    return rendersCombo[parent] as ComboBox;
+                    return rendersCombo[parent];
                 };
             }
         }
@@ -602,7 +602,7 @@ namespace ORV.Controls
                             return view;
                         }
                     }
-                    return rendersError[parent] as Chart2DErrorControl;
+                    return rendersError[parent];
                 };
             }
         }

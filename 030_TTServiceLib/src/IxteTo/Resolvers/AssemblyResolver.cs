@@ -38,7 +38,7 @@ namespace IxteTo.Resolvers
 							using (Stream stream = Assembly.GetExecutingAssembly().GetManifestResourceStream(embedded.FirstOrDefault(n => n.EndsWith(finalname))))
 							{
 								var bytes = new byte[(int)stream.Length];
-								stream.Read(bytes, 0, (int)bytes.Length);
+								stream.Read(bytes, 0, bytes.Length);
 								// Ignore any load error
 								return Assembly.Load(bytes);
 							}

@@ -74,7 +74,7 @@ namespace HistoryBrowserProxy.ViewElements
 
         public object OpenFileCommandParameter
         {
-            get { return (object)GetValue(OpenFileCommandParameterProperty); }
+            get { return GetValue(OpenFileCommandParameterProperty); }
             set { SetValue(OpenFileCommandParameterProperty, value); }
         }
         public static readonly DependencyProperty OpenFileCommandParameterProperty =
@@ -97,7 +97,7 @@ namespace HistoryBrowserProxy.ViewElements
 
         public object OpenFolderCommandParameter
         {
-            get { return (object)GetValue(OpenFolderCommandParameterProperty); }
+            get { return GetValue(OpenFolderCommandParameterProperty); }
             set { SetValue(OpenFolderCommandParameterProperty, value); }
         }
         public static readonly DependencyProperty OpenFolderCommandParameterProperty =
@@ -152,7 +152,7 @@ namespace HistoryBrowserProxy.ViewElements
 
         public object OpenTempPathCommandParameter
         {
-            get { return (object)GetValue(OpenTempPathCommandParameterProperty); }
+            get { return GetValue(OpenTempPathCommandParameterProperty); }
             set { SetValue(OpenTempPathCommandParameterProperty, value); }
         }
         public static readonly DependencyProperty OpenTempPathCommandParameterProperty =

@@ -528,14 +528,14 @@ namespace HistoryBrowserProxy.ViewElements
                     var selBrush = BaseLogsVM != null ? BaseLogsVM.GetViewModule(el.Module).LogsBrush : Brushes.White;
 
                     //смена цвета начнем при каждой новой таске
-                    if (curModule != (object)el.Module)
+                    if (curModule != el.Module)
                     {
                         countLay++;
                     }
                     curModule = el.Module;
 
                     //номер строки в другом документе
-                    numberb.AppendLine($"{((decimal)Math.Round((decimal)el.LinePos * 100, 0) + 1)}" + "\r\n");
+                    numberb.AppendLine($"{(Math.Round((decimal)el.LinePos * 100, 0) + 1)}" + "\r\n");
 
                     //ЛГВтэшная приписка
                     str.AppendLine($"{el.GetServiseLine(null, TextViewType.Date)}\t" +

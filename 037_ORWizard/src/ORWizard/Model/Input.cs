@@ -326,9 +326,9 @@ namespace ORWizard.Model {
                     {
                         // Casting through decimal avoids binary rounding in the division, so a
                         // step such as 0.1 divides evenly where double would leave a remainder.
-                        decimal startValue = (decimal)(double)_startValue;
-                        decimal step = (decimal)(double)_step;
-                        decimal endValue = (decimal)(double)_endValue;
+                        decimal startValue = (decimal)_startValue;
+                        decimal step = (decimal)_step;
+                        decimal endValue = (decimal)_endValue;
 
                         if (startValue < endValue && step > 0)
                         {

@@ -57,7 +57,7 @@ namespace FTOProxy.Helper
             // property change until it succeeds; handlers are attached only once.
             if (!isInit && this.DataGridOwner != null)
             {
-                scroll = this.DataGridOwner.Descendants<ScrollViewer>().FirstOrDefault() as ScrollViewer;
+                scroll = this.DataGridOwner.Descendants<ScrollViewer>().FirstOrDefault();
 
                 if (scroll != null)
                 {

@@ -270,7 +270,7 @@ namespace FTOProxy.ViewElements
             this.VMContext.PostChangeCollection += new EventHandler(VMContext_PostChangeCollection);
             // The ScrollViewer only exists once the template is applied, so it cannot be looked up
             // in the constructor.
-            _dGridScrollViewer = this.dGrid.Descendants<ScrollViewer>().FirstOrDefault() as ScrollViewer;
+            _dGridScrollViewer = this.dGrid.Descendants<ScrollViewer>().FirstOrDefault();
             if (_dGridScrollViewer != null)
             {
                 _dGridScrollViewer.ScrollChanged += new ScrollChangedEventHandler(_dGridScrollViewer_ScrollChanged);

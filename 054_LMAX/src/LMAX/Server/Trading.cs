@@ -46,7 +46,7 @@ namespace LMAX.Server
 						m_orders.Add(_params, _order_id);
 						m_ctx.Session.PlaceLimitOrder(
 							new LimitOrderSpecification(_order_id, _params.InstrumentID
-								, (decimal)(double)_params.Price, _params.ConractsForPlace, _params.TIF)
+								, (decimal)_params.Price, _params.ConractsForPlace, _params.TIF)
 							, id => { Trace.Assert(_order_id == id); }
 							, Utils.FailureCallback(string.Format("place order {0} failed", _params))
 						);
@@ -64,7 +64,7 @@ namespace LMAX.Server
 						m_orders.Add(_params, _order_id);
 						m_ctx.Session.PlaceStopOrder(
 							new StopOrderSpecification(_order_id, _params.InstrumentID
-								, (decimal)(double)_params.Price, _params.ConractsForPlace, _params.TIF)
+								, (decimal)_params.Price, _params.ConractsForPlace, _params.TIF)
 								, id => { Trace.Assert(_order_id == id); }
 							, Utils.FailureCallback(string.Format("place order {0} failed", _params))
 						);

@@ -216,7 +216,7 @@ namespace BeldeRia.CmdOnChart
             if (lst!=null)
             {                
                 if (_scroll == null)
-                    _scroll = lst.Descendants<ScrollViewer>().FirstOrDefault() as ScrollViewer;
+                    _scroll = lst.Descendants<ScrollViewer>().FirstOrDefault();
                 if (_scroll != null)
                 {
                     // Above 45 units the list always shows; below that it is hidden only while its

@@ -73,7 +73,7 @@ namespace PortfolioCommon.dialogs.controls
         {
             if ((index < 0) || (index >= m_cache.Count))
                 return double.NaN;
-            return (double)(m_cache[index]).Y;
+            return m_cache[index].Y;
         }
         public int Count
         {
@@ -178,12 +178,12 @@ namespace PortfolioCommon.dialogs.controls
                 // Reaching the cache end appends; earlier indexes are overwritten in place.
                 if (i == m_cache.Count)
                 {
-                    m_cache.Add(new ZedGraph.PointPair(time_line[i], (double)this.fixed_value));
+                    m_cache.Add(new ZedGraph.PointPair(time_line[i], this.fixed_value));
                     expanded = true;
                 }
                 else
                 {
-                    m_cache[i] = new ZedGraph.PointPair(time_line[i], (double)this.fixed_value);
+                    m_cache[i] = new ZedGraph.PointPair(time_line[i], this.fixed_value);
                 }
             }
             return expanded;

@@ -718,11 +718,11 @@ namespace ORV.Controls.Chart3D_LightningChart
             OnPropertyChanged(() => Objects3DNoPopulateInput);
 
             double percProc = 0.1;
-            // When any GA surface is shown, the padding percent becomes the largest GA FigureSize,
-            // cut to a whole number. This keeps the spheres at the edges inside the axes.
+            // When any GA surface is shown, the padding percent becomes the largest GA FigureSize
+            // (a whole number). This keeps the spheres at the edges inside the axes.
             if (Surfaces.Any(s => s.StateSettings.SurfaceType == ESurfaceType.eGA))
             {
-                percProc = (int)Surfaces.Where(s => s.StateSettings.SurfaceType == ESurfaceType.eGA).Max(s => s.StateSettings.FigureSize);
+                percProc = Surfaces.Where(s => s.StateSettings.SurfaceType == ESurfaceType.eGA).Max(s => s.StateSettings.FigureSize);
             }
             var minY = view3D.YAxisPrimary3D.Minimum;
             var maxY = view3D.YAxisPrimary3D.Maximum;

@@ -43,7 +43,7 @@ namespace ORV.Controls.TableHelper
                 return 1;
             }
             // Any value other than 0 means descending.
-            set { Direction = (ListSortDirection)(value == 0 ? ListSortDirection.Ascending : ListSortDirection.Descending); }
+            set { Direction = value == 0 ? ListSortDirection.Ascending : ListSortDirection.Descending; }
         }
 
         string _name;

@@ -194,7 +194,7 @@ namespace BeldeRia.AutoTrading.ViewModel
             _brokerSettings.get_CancelMarketTimeOut(ref reg_int_2);
             // The timeout is stored in milliseconds and shown in seconds, so 40000 becomes 40;
             // when cancelling was off, 40 is shown instead.
-            _viewModel.CancelMarketSeconds = (uint)(_viewModel.IsCancelMarket ? reg_int_2 / 1000 : 40);
+            _viewModel.CancelMarketSeconds = _viewModel.IsCancelMarket ? reg_int_2 / 1000 : 40;
             // Forced on after the timeout was read, so the seconds above still depend on the
             // stored flag.
             _viewModel.IsCancelMarket = true; // the value of this setting is fixed for good

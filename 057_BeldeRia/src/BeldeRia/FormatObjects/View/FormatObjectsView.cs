@@ -70,7 +70,7 @@ namespace BeldeRia.FormatObjects.View
 
             BrineLia.SimplesWPF.ButtonsHidder.CreateHidder(this);
 
-			BrineLia.UIHelper.SetWindowOwner(this, (object)parent, forceShowActivated:true);
+			BrineLia.UIHelper.SetWindowOwner(this, parent, forceShowActivated:true);
 
 			// A null instruments container means an empty view model; the other containers are
 			// passed through unchecked.
