@@ -344,8 +344,7 @@ namespace TaskSchedulerLib
                 return path;
             }
 
-            string res = path.LastIndexOf("\\") > 0 ? path.Substring(0, path.LastIndexOf("\\")) : "";
-            return res;
+            return path.LastIndexOf("\\") > 0 ? path.Substring(0, path.LastIndexOf("\\")) : "";
         }
 
 

@@ -237,8 +237,7 @@ namespace ComAutomationWrappers
 		{
 			IMCStrategy mcstrategy = chart.Strategy;
 			if (mcstrategy == null) return null;
-			bool ret = mcstrategy.ShowATStartWarningDialog((Int64)hWnd);
-			return ret;
+			return mcstrategy.ShowATStartWarningDialog((Int64)hWnd);
 		}
 
 		public void Dispose()

@@ -1201,8 +1201,7 @@ namespace ORV.Controls
 
         private static ORVChart2DViewController createPlotController()
         {
-            ORVChart2DViewController ret = new ORVChart2DViewController();
-            return ret;
+            return new ORVChart2DViewController();
         }
 
         private BitmapSource makeImgeSource()

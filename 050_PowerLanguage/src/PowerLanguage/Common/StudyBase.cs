@@ -240,8 +240,7 @@ namespace PowerLanguage.Common
       {
         return false;
       }
-      bool _res = m_references.Contains(missingRefFile);
-      return _res;
+      return m_references.Contains(missingRefFile);
     }
 
     #endregion

@@ -50,8 +50,7 @@ namespace BeldeRia.CmdOnChart {
     public bool Equals(FastCommand other) {
       // Equality is by CommandName only, compared ordinally and case-sensitively; Description is
       // ignored. Calling this on an instance whose CommandName is null throws.
-      var res = other != null && CommandName.Equals(other.CommandName);
-      return res;
+      return other != null && CommandName.Equals(other.CommandName);
     }
 
     public override bool Equals(object obj) {

@@ -30,8 +30,7 @@ namespace HistoryBrowserProxy.Model.HistoryOrder
             {
                 // This is null when the payload does not implement IViewHistoryOrder. Title and
                 // tooltip then fall back to a text naming the code and the data type.
-                var temp = RData.Data as IViewHistoryOrder;
-                return temp;
+                return RData.Data as IViewHistoryOrder;
             }
         }
 
