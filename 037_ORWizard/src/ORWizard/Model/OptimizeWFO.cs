@@ -379,8 +379,8 @@ namespace ORWizard.Model
                                     IS_size = (uint)CalcItemIS,
                                     num_of_runs = (uint)CalcRuns,
                                     OOS_size = (uint)(ByRuns ? CalcOOS : CalcItemOOS),
-                                    OOS_size_type = (OptimizeManager.interop.EWFOOSSizelType)(SelectedCalcTypeOOS == 1 ? 0 : 1),
-                                    segment_type = (OptimizeManager.interop.EWFSegmentType)(ByRuns ? 0 : 1)
+                                    OOS_size_type = SelectedCalcTypeOOS == 1 ? OptimizeManager.interop.EWFOOSSizelType.eWFOOS_AsStatedInBars : OptimizeManager.interop.EWFOOSSizelType.eWFOOS_AsPercentOfFirstRun,
+                                    segment_type = ByRuns ? OptimizeManager.interop.EWFSegmentType.eWFST_NumOfRuns : OptimizeManager.interop.EWFSegmentType.eWFST_IS_and_OOS
                                 };
                             }
                             else if (!IsHasErrorsMORuns && !IsHasErrorsMOOOS)
