@@ -175,16 +175,16 @@ namespace HistoryBrowserProxy.Model.SettingsForTime
 			StrategyPropertiesViewModel.AccountCurrency = NorvoTor.EtagTSCURRENCYHelper.ToIndex((NorvoTor.EtagTSCURRENCY)((dataEvent.accountCurrency >= 0) ? dataEvent.accountCurrency : 0));
 			StrategyPropertiesViewModel.IsPyramiding = !(dataEvent.pyramidingOptions == CSGeneratorEnums.EPyramidingOptions.eNoPyramiding);
 			StrategyPropertiesViewModel.IsPyramidingDifferent = (dataEvent.pyramidingOptions == CSGeneratorEnums.EPyramidingOptions.eAllowDifferent);
-			StrategyPropertiesViewModel.MaxPyramidingPos = (int)dataEvent.maxPyramidingPos;
-			StrategyPropertiesViewModel.MaxSharesPerPosition = (int)dataEvent.maxSharesPerPosition;
+			StrategyPropertiesViewModel.MaxPyramidingPos = dataEvent.maxPyramidingPos;
+			StrategyPropertiesViewModel.MaxSharesPerPosition = dataEvent.maxSharesPerPosition;
 			StrategyPropertiesViewModel.IsTradeSizeModeFixed = (dataEvent.tradeSizeMode == CSGeneratorEnums.ETradeSizeMode.eFixedShares);
 			StrategyPropertiesViewModel.IsTradeSizeModePerTrade = (dataEvent.tradeSizeMode == CSGeneratorEnums.ETradeSizeMode.eDollarsPerTrade);
 			StrategyPropertiesViewModel.IsTradeSizeModePercentOfEquity = (dataEvent.tradeSizeMode == CSGeneratorEnums.ETradeSizeMode.ePercentOfEquity);
-			StrategyPropertiesViewModel.DefaultContracts = (int)dataEvent.defaultContracts;
+			StrategyPropertiesViewModel.DefaultContracts = dataEvent.defaultContracts;
 			StrategyPropertiesViewModel.DollarsPerTrade = (int)dataEvent.dollarsPerTrade;
 			StrategyPropertiesViewModel.PercentOfEquity = (int)dataEvent.PercentOfEquity;
 			StrategyPropertiesViewModel.RoundDownTo = (int)dataEvent.roundDownTo;
-			StrategyPropertiesViewModel.MinShares = (int)dataEvent.minShares;
+			StrategyPropertiesViewModel.MinShares = dataEvent.minShares;
 			if (data != null && data.NoneSign != null)
 			{
 				StrategyPropertiesViewModel.CustomCurrencyNoneCode = data.NoneSign;
@@ -198,7 +198,7 @@ namespace HistoryBrowserProxy.Model.SettingsForTime
 			AutoTradingViewModel.AudioPath = dataCommand.SoundFilePath;
 			// The recorded timeout is in milliseconds and is shown in seconds, so 5500 becomes 5.
 			// When cancelling is off, 40 is shown.
-			AutoTradingViewModel.CancelMarketSeconds = (uint)(dataEvent.need_cancel_MarketOrders ? (int)(dataEvent.CancelMarketTimeOut / 1000) : 40);
+			AutoTradingViewModel.CancelMarketSeconds = (uint)(dataEvent.need_cancel_MarketOrders ? dataEvent.CancelMarketTimeOut / 1000 : 40);
 			AutoTradingViewModel.IsCantWaitStop = dataCommand.Stop_AT_If_NotWaitOrderStatus;
 			AutoTradingViewModel.RejectMaxCount = (uint)dataCommand.ATRejectLimit;
 			// Both the limit and the current count come from the same ATRejectLimit value.
@@ -207,13 +207,13 @@ namespace HistoryBrowserProxy.Model.SettingsForTime
 			AutoTradingViewModel.StopLimitOrdersSelected = EPriceOrdersEmulationHelper.ToIndex(HBUtility.ToEStopOrdersEmulation(dataCommand.StopLimitOrdersMode));
 			AutoTradingViewModel.LimitOrdersSelected = EPriceOrdersEmulationHelper.ToIndex(HBUtility.ToELimitOrdersEmulation(dataCommand.LimitOrdersMode));
 			AutoTradingViewModel.IsConvertUnexecEntryOrders = dataEvent.convertEntryPricedOrders;
-			AutoTradingViewModel.ConvertUnexecEntryOrdersSeconds = (int)dataEvent.convertEntryTimeOut;
+			AutoTradingViewModel.ConvertUnexecEntryOrdersSeconds = dataEvent.convertEntryTimeOut;
 			AutoTradingViewModel.IsConvertUnexecExitOrders = dataEvent.convertExitPricedOrders;
-			AutoTradingViewModel.ConvertUnexecExitOrdersSeconds = (int)dataEvent.convertExitTimeOut;
+			AutoTradingViewModel.ConvertUnexecExitOrdersSeconds = dataEvent.convertExitTimeOut;
 			AutoTradingViewModel.IsConvertPartialEntryOrders = dataEvent.convertPartFillEntryPricedOrders;
-			AutoTradingViewModel.ConvertPartialEntryOrdersSeconds = (int)dataEvent.convertPartFillEntryTimeOut;
+			AutoTradingViewModel.ConvertPartialEntryOrdersSeconds = dataEvent.convertPartFillEntryTimeOut;
 			AutoTradingViewModel.IsConvertPartialExitOrders = dataEvent.convertPartFillExitPricedOrders;
-			AutoTradingViewModel.ConvertPartialExitOrdersSeconds = (int)dataEvent.converPartFilltExitTimeOut;
+			AutoTradingViewModel.ConvertPartialExitOrdersSeconds = dataEvent.converPartFilltExitTimeOut;
 			AutoTradingViewModel.IsModeSelectionConfirmationSynck = dataCommand.IsAT_SA_Mode;
 			AutoTradingViewModel.IsRecalcMarketPosChange = marp.recalcOnMarketPositionChange;
 			AutoTradingViewModel.IsRecalcOrderFilled = marp.recalcOnOrderFilled;
