@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 using System.Xml.Serialization;
 
 namespace PowerLanguage.Common
@@ -34,10 +35,7 @@ namespace PowerLanguage.Common
         internal static bool ArraysEqual<T>(T[] left, T[] right, IEqualityComparer<T> comparer)
         {
             if (ReferenceEquals(left, right)) return true;
-            if (left == null || right == null || left.Length != right.Length) return false;
-            for (int i = 0; i < left.Length; i++)
-                if (!comparer.Equals(left[i], right[i])) return false;
-            return true;
+            return left != null && right != null && left.SequenceEqual(right, comparer);
         }
 
         public override bool Equals(Object obj)
