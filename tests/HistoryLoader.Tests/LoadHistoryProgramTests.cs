@@ -46,10 +46,29 @@ namespace HistoryLoader.Tests
             return m_trace.Text.ToString();
         }
 
+        /// <summary>
+        /// Runs 033 from bin/ in a process of its own, as some Mono builds abort the whole process
+        /// where the loader creates its server by CLSID, and returns the trace file 046 writes for it.
+        /// </summary>
+        private static string RunApart(string task)
+        {
+            var exe = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "..", "bin", "qmLoadHistory.exe");
+            using (var process = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + task) { UseShellExecute = false, RedirectStandardError = true, RedirectStandardOutput = true }))
+            {
+                process.StandardOutput.ReadToEndAsync();
+                process.StandardError.ReadToEnd();
+                process.WaitForExit();
+                var file = System.IO.Directory.GetFiles(ProductPathInfo.ProductPathInfo.ProductLogPath, "*_" + process.Id + "_Trace.txt")[0];
+                string trace = System.IO.File.ReadAllText(file);
+                System.IO.File.Delete(file);
+                return trace;
+            }
+        }
+
         [Fact]
         public void SavedTaskRunsUpToTheLoaderWhoseServerMonoCannotCreate()
         {
-            string trace = Run("ProgramES");
+            string trace = RunApart("ProgramES");
             Assert.Contains("[DEBUG INFO] Task found", trace);
             Assert.Contains("HistoryLoader() <--", trace);
             Assert.DoesNotContain("Message Center", trace);
