@@ -103,11 +103,12 @@ namespace FeedBack
         {
             if (isPrimaryInstance)
             {
-                // The listener must start before app.Run, which blocks until exit.
-                StartListenBringToForegroundEvent();
-
                 app = new WpfApp();
                 app.InitializeComponent();
+
+                // The listener must start before app.Run, which blocks until exit, and after app is
+                // set, as a signal may already be waiting for it.
+                StartListenBringToForegroundEvent();
                 app.Run();
             }
             else
