@@ -25,9 +25,8 @@ namespace HistoryLoaderDialogs.Windows
 
         /// <summary>
         /// Prompts only when closing without a true DialogResult, opened from the scheduler, with
-        /// unsaved edits and not yet run. Apply closes only if CheckApply succeeds. Cancel resets
-        /// the change flag and keeps the window open. Any other answer closes and discards the
-        /// edits.
+        /// unsaved edits and not yet run. Yes saves and closes only if CheckApply succeeds. Cancel
+        /// keeps the window open with the edits. Any other answer closes and discards the edits.
         /// </summary>
         public void Window_Closing(object sender, System.ComponentModel.CancelEventArgs e)
         {
@@ -41,17 +40,20 @@ namespace HistoryLoaderDialogs.Windows
                             VMContext.MVTitle, WPFControls.CustomMessageBoxButtons.YesNoCancel, WPFControls.CustomMessageBoxImage.Question, 
                             WPFControls.CustomMessageBoxResult.Cancel, this))
                         {
-                            case WPFControls.CustomMessageBoxResult.Apply:
+                            case WPFControls.CustomMessageBoxResult.Yes:
                                 {
                                     if (!VMContext.CheckApply(this))
                                     {
                                         e.Cancel = true;
                                     }
+                                    else
+                                    {
+                                        DialogResult = true;
+                                    }
                                     break;
                                 }
                             case WPFControls.CustomMessageBoxResult.Cancel:
                                 {
-                                    VMContext.ResetWasChanged();
                                     e.Cancel = true;
                                     break;
                                 }
