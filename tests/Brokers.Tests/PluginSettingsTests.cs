@@ -70,6 +70,29 @@ namespace Brokers.Tests
             }
         }
 
+        [Fact]
+        public void BridaRoPropertiesCancelLeavesTheHostAsItWas()
+        {
+            Host host = new Host();
+            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
+            user.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                    if (form is bridaro::PrireVio.BridaRoSettings)
+                    {
+                        user.Stop();
+                        Find<System.Windows.Forms.TextBox>(form).Text = "edited";
+                        ((System.Windows.Forms.Button)form.CancelButton).PerformClick();
+                        return;
+                    }
+            };
+            user.Start();
+            new bridaro::PrireVio.BridaRoPropertiesWindow().ShowProperties(0, host, new MTPA_MCSymbolInfo2());
+
+            Assert.Null(host.ConnectionParams);
+            Assert.Null(host.TraderAdditionalParams);
+        }
+
         static T Find<T>(System.Windows.Forms.Control _parent) where T : System.Windows.Forms.Control
         {
             foreach (System.Windows.Forms.Control c in _parent.Controls)

@@ -20,15 +20,15 @@ namespace PrireVio
          	
 			DialogResult res = f.ShowDialog(Control.FromHandle((IntPtr)(long)ParentHWND));
 			
-			// Cancel also stores the form's current values, so the host is updated the same way as
-			// on OK.
-			if (res == DialogResult.Cancel || res == DialogResult.OK)
+			// Only OK hands the form's values to the host; Cancel leaves the host's values as they
+			// were.
+			if (res == DialogResult.OK)
 			{
 				Host.ConnectionParams = f.GetSettings();
 				Host.TraderAdditionalParams  = f.GetSimulated();
 
             }
-            else
+            else if (res != DialogResult.Cancel)
 			{
 				// Any dialog result other than OK or Cancel reaches the host as a COM failure with
 				// HRESULT 1.
