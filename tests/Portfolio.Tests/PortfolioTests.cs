@@ -461,6 +461,23 @@ namespace Portfolio.Tests
             });
         }
 
+        [Fact]
+        public void InstrumentList_DeleteKey_ClearsTheSelectedInstrument()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                AddStrategy(form);
+                form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                DormeMex.viewmodels.grid.GridPortfolio grid = form.GridWindow.Grid;
+                grid.Selection.SelectCell(new SourceGrid.Position(2, 0), true);
+
+                PressKeys(grid, System.Windows.Forms.Keys.Delete);
+
+                Assert.True(form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0].Empty);
+            }
+        }
+
         /// <summary>A press of the right mouse button on the tree's node, which selects it as the real control does.</summary>
         private static Aga.Controls.Tree.TreeNodeAdv RightButtonDown(MainForm _form, Aga.Controls.Tree.TreeNodeAdv _node)
         {
