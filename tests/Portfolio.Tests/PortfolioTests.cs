@@ -636,5 +636,28 @@ namespace Portfolio.Tests
             Assert.Equal(1, list.Items.Count(p => p == a));
             Assert.Equal(list.Items, new RecentPortfolioList().Items);
         }
+
+        /// <summary>A group command that follows the mode, as the portfolio's commands subscribe to their categories.</summary>
+        private sealed class ModeGroupCommand : PortfolioCommon.AggCommand
+        {
+            public int Updates;
+            public ModeGroupCommand(PMAdapterInterface.environment.IEnvironment _environment) : base(_environment) { AddChangeCategory(ChangesCategory.CurrentModeChanged); }
+            public override bool UpdateState() { Updates++; return false; }
+        }
+
+        [Fact]
+        public void GroupCommand_OnceDisposed_NoLongerHearsItsCategories()
+        {
+            using (PortfolioCommon.Environment env = new PortfolioCommon.Environment(IntPtr.Zero))
+            {
+                ModeGroupCommand cmd = new ModeGroupCommand(env);
+                env.CurrentMode = Mode.RT;
+                Assert.Equal(1, cmd.Updates);
+
+                cmd.Dispose();
+                env.CurrentMode = Mode.Original;
+                Assert.Equal(1, cmd.Updates);
+            }
+        }
     }
 }

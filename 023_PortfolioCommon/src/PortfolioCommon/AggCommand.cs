@@ -27,7 +27,6 @@ namespace PortfolioCommon
         {
             if ( disposed )
                 return;
-            disposed = true;
 
             foreach ( ICommand cmd in m_items )
                 cmd.Changed -= OnChangeEvent;
