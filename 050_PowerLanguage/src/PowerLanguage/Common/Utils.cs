@@ -38,6 +38,8 @@ namespace PowerLanguage.Common {
 		static Utils()
         {
 			GetDataRoot = new FileInfo(Assembly.GetExecutingAssembly().Location).DirectoryName;
+			DirSecValue = new DirectorySecurity();
+			DirSec.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, AccessControlType.Allow));
 			CommonData = CommonRoot.CreateSubdirectory("data", DirSec);
 			CommonDataAssemblies = CommonData.CreateSubdirectory("bin", DirSec);
 			CommonDataAssembliesExport = CommonData.CreateSubdirectory("export", DirSec);
@@ -69,9 +71,6 @@ namespace PowerLanguage.Common {
 				string.Empty, string.Empty,
 				ExporterExprPath,
 				ResourceStrings.SLExporter_2010_exp());
-
-			DirSecValue = new DirectorySecurity();
-			DirSec.AddAccessRule(new FileSystemAccessRule(new SecurityIdentifier(WellKnownSidType.WorldSid, null), FileSystemRights.FullControl, AccessControlType.Allow));
         }
 
 		/// <summary>The start of a compiled studies assembly's file name in the assemblies folder.</summary>
