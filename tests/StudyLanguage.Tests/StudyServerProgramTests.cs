@@ -153,6 +153,16 @@ namespace StudyServerTests
         }
 
         [Fact]
+        public void APythonStudyWhoseScriptFailsIsReportedWithThePythonError()
+        {
+            IStudy ind = StudyFactory.Get(StudyLanguage.PY).Create(new StudyID("BrokenPyInd", StudyType.Indicator));
+            ind.Text = "class BrokenPyInd(object):\n    length = undefinedLength\n";
+            AssemblyCompileResults res = m_program.Client.Compile(StudiesCompileMode.Release, ind);
+            Assert.False(res.Success);
+            Assert.Contains(res.Errors, e => e.Study.Equals(ind.ID) && !e.IsWarning && e.Error.Contains("undefinedLength"));
+        }
+
+        [Fact]
         public void AStudyCallsABuiltInFunctionAndGetsItsValue()
         {
             IStudy ind = StudyFactory.Get(StudyLanguage.CS).Create(new StudyID("AvgOfCloses", StudyType.Indicator));

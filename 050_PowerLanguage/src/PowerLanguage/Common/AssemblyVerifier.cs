@@ -136,9 +136,9 @@ namespace PowerLanguage.Common
         }
 
         /// <summary>
-        /// Runs the script and keeps only the top-level variables that are Python types. Any
-        /// failure in running the script or reading a variable is swallowed, so broken scripts
-        /// yield an empty or partial array.
+        /// Runs the script and keeps only the top-level variables that are Python types. A
+        /// failure in running the script is thrown to the caller with its message; a variable
+        /// that can't be read is skipped.
         /// </summary>
         public static PythonType[] GetPythonTypes(string codeSource, ScriptEngine engine = null)
         {
@@ -163,6 +163,7 @@ namespace PowerLanguage.Common
             }
             catch (Exception)
             {
+                throw;
             }
 
             return result.ToArray();
