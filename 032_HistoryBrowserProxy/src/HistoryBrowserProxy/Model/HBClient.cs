@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Runtime.CompilerServices;
 using System.Threading;
 using HistoryBrowserProxy.Model.DataContractObjects;
 using HistoryBrowserProxy.Model_COM;
@@ -26,6 +27,11 @@ namespace HistoryBrowserProxy.Model
         /// </summary>
         private Interface.IHBService Proxy { get; set; }
 
+        /// <summary>
+        /// The factory of the current channel; closing it closes the channel too.
+        /// </summary>
+        private System.ServiceModel.ChannelFactory _factory;
+
         #endregion
 
         #region Methods
@@ -34,6 +40,7 @@ namespace HistoryBrowserProxy.Model
         /// Returns false when there is no channel. A failed ping drops the channel, so the next
         /// call reconnects.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public bool Ping()
         {
             bool v = false;
@@ -46,7 +53,7 @@ namespace HistoryBrowserProxy.Model
                 catch (Exception ex)
                 {
                     Trace.TraceError(ex.Message);
-                    Proxy = null;
+                    DropProxy();
                     v = false;
                 }
             }
@@ -125,14 +132,16 @@ namespace HistoryBrowserProxy.Model
         /// <summary>
         /// Runs act up to countCallInit times, 500 ms apart, rebuilding the channel after each
         /// failure. Errors are only traced and never rethrown, so callers cannot tell a failure
-        /// from an empty result.
+        /// from an empty result. Calls on one client run one at a time, so no call drops or
+        /// closes the channel of another that is still running.
         /// </summary>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         private void BaseCall(IHBCallBack callBack, bool isNewChanel, Action act)
         {
             if (isNewChanel)
             {
                 // Dropping the channel makes Init build a fresh one.
-                Proxy = null;
+                DropProxy();
             }
             if (Init(callBack))
             {
@@ -149,7 +158,7 @@ namespace HistoryBrowserProxy.Model
                     {
                         Trace.TraceError(ex.Message);
                         res = false;
-                        Proxy = null;
+                        DropProxy();
                         Init(callBack);
                         count--;
                         Thread.Sleep(500);
@@ -184,7 +193,7 @@ namespace HistoryBrowserProxy.Model
             }
             if (isRuning)
             {
-                Proxy = null;
+                DropProxy();
                 var pathForStarting = FileHelper.Combine(ProductPathInfo.ProductPathInfo.ProductPath, "HistoryBrowser.exe");
                 if (System.IO.File.Exists(pathForStarting))
                 {
@@ -210,9 +219,10 @@ namespace HistoryBrowserProxy.Model
                 DateTime dtoutTime = DateTime.Now.AddSeconds(10);
                 while (!res)
                 {
-                    // A new factory is created on every attempt. A failed Ping sets Proxy to null,
-                    // which sends the loop round again.
+                    // A new factory is created on every attempt. A failed Ping drops it and its
+                    // channel, which sends the loop round again.
                     var clientFactory = new System.ServiceModel.DuplexChannelFactory<Interface.IHBService>(activated, HBService.Binding, HBService.Address);
+                    _factory = clientFactory;
                     Proxy = clientFactory.CreateChannel();
                     res = Ping();
                     if (!res || Proxy == null)
@@ -225,9 +235,32 @@ namespace HistoryBrowserProxy.Model
             return Proxy != null;
         }
 
+        /// <summary>
+        /// Drops the channel and closes its factory, aborting it when the close fails, as it does
+        /// on a faulted channel.
+        /// </summary>
+        private void DropProxy()
+        {
+            var factory = _factory;
+            Proxy = null;
+            _factory = null;
+            if (factory != null)
+            {
+                try
+                {
+                    factory.Close();
+                }
+                catch (Exception)
+                {
+                    factory.Abort();
+                }
+            }
+        }
+
         public void Dispose()
         {
-            // Only drops the reference to the channel; it does not close the channel.
+            // Only drops the reference to the channel; it does not close the channel, as the
+            // server may still call back through it (a window opened by Show reports its close).
             Proxy = null;
         }
         #endregion
