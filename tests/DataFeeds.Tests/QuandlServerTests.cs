@@ -71,5 +71,22 @@ namespace DataFeeds.Tests
             Assert.Equal((SymbolCategory.eSC_INDEX, 2.0, "AAPL", "WIKI"), (info.Category, info.PointValue, info.Name, info.Exchange));
             Assert.Equal(SymbolCategory.eSC_STOCK, QuandlUtils.ToSymbolInfoHelper(symbol, new List<ExchangeSettings>()).Category);
         }
+
+        [Fact]
+        public void ArchiveFoldersAreListedOnlyInsideTheFolderAsked()
+        {
+            string zip = Path.Combine(Path.GetTempPath(), "quandl-" + Guid.NewGuid().ToString("N") + ".zip");
+            using (var archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+                foreach (var entry in new[] { "db/a/b/x.csv", "db/c/x.csv", "other/d/x.csv" })
+                    archive.CreateEntry(entry);
+            try
+            {
+                Assert.Equal(new[] { "\\db\\a", "\\db\\a\\b", "\\db\\c" }, ShellFileZip.GetDirectoriesRecurcive(zip, "db").OrderBy(d => d).ToArray());
+            }
+            finally
+            {
+                File.Delete(zip);
+            }
+        }
     }
 }

@@ -113,6 +113,20 @@ namespace HistoryBrowser.Tests
         }
 
         [Fact]
+        public void ArchiveFoldersAreListedOnlyInsideTheFolderAsked()
+        {
+            var src = Path.Combine(m_dir, "src");
+            foreach (var dir in new[] { "logs/a/b", "logs/c", "other/d" })
+                WriteLog(Directory.CreateDirectory(Path.Combine(src, dir)).FullName, LogName);
+            var zip = Path.Combine(m_dir, "logs.zip");
+            ZipFile.CreateFromDirectory(src, zip);
+
+            var dirs = BrineLia.ShellFileZip.GetDirectoriesRecurcive(zip, "logs");
+
+            Assert.Equal(new[] { @"\logs\a", @"\logs\a\b", @"\logs\c" }, dirs.OrderBy(d => d).ToArray());
+        }
+
+        [Fact]
         public void LineWithACodeTheTableDoesNotKnowIsIndexedButGivesNoMessage()
         {
             var path = WriteLog(m_dir, LogName, Coded("Qq", T0, "1;2;3"), Coded("M0", T0.AddSeconds(1), "7;1234;P"));

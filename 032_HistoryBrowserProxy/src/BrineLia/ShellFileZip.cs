@@ -333,6 +333,7 @@ namespace BrineLia
         /// Извлечь все папки в архиве
         /// </summary>
         /// <param name="zipFile">архив</param>
+        /// <param name="directoryPath">folder in the archive ("logs" or "\logs") whose folders, at any depth, are returned; null or empty gives all</param>
         /// <param name="iProgress">для отслеживания хода работы </param>
         public static string[] GetDirectoriesRecurcive(string zipFile, string directoryPath, string searchPattern = null,
             bool isSearchPatternPath = true, IShellFileZipProgress iProgress = null)
@@ -340,7 +341,8 @@ namespace BrineLia
             string[] dirs;
             string[] files;
             ShellFileZip.GetSourcesRecurcive(zipFile, out files, out dirs, searchPattern, isSearchPatternPath, iProgress);
-            return dirs;
+            string dir = (directoryPath ?? string.Empty).Trim('\\');
+            return dirs.Where(d => dir.Length == 0 || d.StartsWith("\\" + dir + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
         }
 
         /// <summary> 

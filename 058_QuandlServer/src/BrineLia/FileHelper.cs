@@ -201,8 +201,8 @@ namespace BrineLia
         }
 
         /// <summary>
-        /// The directoryPath argument is not used; the result is every matching directory in the
-        /// archive.
+        /// The matching directories, at any depth, inside directoryPath ("logs" or "\logs"); a null
+        /// or empty directoryPath gives every matching directory in the archive.
         /// </summary>
         public static string[] GetDirectoriesRecurcive(string zipFile, string directoryPath,
                                                        string searchPattern = null, bool isSearchPatternPath = true, 
@@ -210,7 +210,8 @@ namespace BrineLia
         {
             string[] files, directories;
             GetSourcesRecurcive(zipFile, out files, out directories, searchPattern, isSearchPatternPath, iProgress);
-            return directories;
+            string dir = (directoryPath ?? string.Empty).Trim('\\');
+            return directories.Where(d => dir.Length == 0 || d.StartsWith("\\" + dir + "\\", StringComparison.OrdinalIgnoreCase)).ToArray();
         }
 
         /// <summary>
