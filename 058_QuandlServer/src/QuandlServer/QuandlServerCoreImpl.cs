@@ -1285,6 +1285,10 @@ namespace QuandlServer
                         JobWBData.TryAdd(Thread.CurrentThread.ManagedThreadId, countJob);
 
                         wb.Navigate(url);
+                        // The control has no managed NavigateError event, so the handler is joined
+                        // to DWebBrowserEvents2 (dispid 271) of its ActiveX object, which Navigate
+                        // has created; the error arrives later, through this thread's dispatcher.
+                        System.Runtime.InteropServices.ComEventsHelper.Combine(wb.ActiveXInstance, new Guid("34A715A0-6587-11D0-924A-0020AFC7AC4D"), 271, new NavigateErrorHandler(axBrowser_NavigateError));
 
                     }, false);
 
@@ -1337,6 +1341,8 @@ namespace QuandlServer
                 hasError = countJob < 0;
                 return data;
             }
+
+            private delegate void NavigateErrorHandler(object pDisp, ref object URL, ref object Frame, ref object StatusCode, ref bool Cancel);
 
             private void axBrowser_NavigateError(object pDisp, ref object URL, ref object Frame, ref object StatusCode, ref bool Cancel)
             {
