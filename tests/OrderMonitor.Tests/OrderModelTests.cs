@@ -151,6 +151,16 @@ public class OrderModelTests
     }
 
     [Fact]
+    public void TheActionTypeColumnNamesTheSideAndTheDirection()
+    {
+        var strategy = StrategyFromJson(out _);
+        strategy.AppendActiveOrders(Orders(Order("LE1", 1, 1), Order("SX1", 1, -1, @",""type"":1")));
+        var column = new ExportColumn(ETypeExport.ActionType, ETypeSorting.None);
+        Assert.Equal("Enter Long", Export("GetOrderValue", column, strategy.ActiveOrders.Single(o => o.Name == "LE1"), false));
+        Assert.Equal("Exit Short", Export("GetOrderValue", column, strategy.ActiveOrders.Single(o => o.Name == "SX1"), false));
+    }
+
+    [Fact]
     public void ExportTableKeepsStoredColumnsOrFallsBackToDefaults()
     {
         var table = new ExportTable(ETypeTableExport.FilledOrders);

@@ -50,7 +50,7 @@ namespace FTOProxy.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Exit Long.
+        ///   Looks up a localized string similar to Enter Long.
         /// </summary>
         public static string ActionType_LE {
             get {
@@ -59,7 +59,7 @@ namespace FTOProxy.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Enter Long.
+        ///   Looks up a localized string similar to Exit Long.
         /// </summary>
         public static string ActionType_LX {
             get {
@@ -68,7 +68,7 @@ namespace FTOProxy.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Exit Short.
+        ///   Looks up a localized string similar to Enter Short.
         /// </summary>
         public static string ActionType_SE {
             get {
@@ -77,7 +77,7 @@ namespace FTOProxy.Properties {
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Enter Short.
+        ///   Looks up a localized string similar to Exit Short.
         /// </summary>
         public static string ActionType_SX {
             get {
