@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using System.Threading;
@@ -28,6 +29,31 @@ namespace Eltavio.Tests
                 Assert.Single(lines);
                 Assert.Matches(@"^P6-[0-9A-F]{4}-\d\d\.\d\d\.\d{4}/\d\d:\d\d:\d\d\.\d{3} 5;"
                     + (int)EUIElementType.eUIMenu + ";\"Close all\"$", lines[0]);
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
+
+        [Fact]
+        public void APlainMessageFromATraceSourceIsWrittenAsItIs()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".txt");
+            try
+            {
+                using (var listener = new TextWriterTraceListenerExt(path, true))
+                {
+                    var source = new TraceSource("Eltavio.Tests", SourceLevels.All);
+                    source.Listeners.Clear();
+                    source.Listeners.Add(listener);
+                    // What TraceInformation passes on: the message as the format, with no argument array.
+                    source.TraceEvent(TraceEventType.Information, 0, "Loaded {workspace}", null);
+                    source.TraceEvent(TraceEventType.Warning, 2, "{0} of {1}", 1, 3);
+                }
+                string[] lines = File.ReadAllLines(path);
+                Assert.EndsWith(" Loaded {workspace}", lines[0]);
+                Assert.Contains(lines, line => line.EndsWith(" 1 of 3"));
             }
             finally
             {

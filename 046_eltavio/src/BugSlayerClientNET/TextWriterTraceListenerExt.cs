@@ -186,8 +186,9 @@ namespace BugSlayerClientNET
     ////////////////////////////////////////////////////////////////
     public override void TraceEvent(TraceEventCache eventCache, string source, TraceEventType eventType, int id, string _format, params object[] _objs)
     {
-      // Formatting runs before the filter is consulted. A null format throws here.
-      TraceEvent( eventCache, source, eventType, id, string.Format( _format, _objs ) );
+      // Formatting runs before the filter is consulted. With no argument array the format is the
+      // message itself and is written as it is; a null format with arguments throws here.
+      TraceEvent( eventCache, source, eventType, id, _objs == null ? _format : string.Format( _format, _objs ) );
     }
 
 
