@@ -2,6 +2,7 @@ using System;
 using System.CodeDom.Compiler;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using PowerLanguage.Common;
 using PowerLanguage.Server;
 using Xunit;
@@ -80,6 +81,18 @@ namespace StudyServerTests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void AFileHoldingATypeThatNoExportWritesIsRefused()
+        {
+            string file = Path.Combine(StudyEnv.NewFolder(), "studies.pln");
+            IStudy ind = StudyFactory.Get(StudyLanguage.CS).Create(new StudyID("Refused", StudyType.Indicator));
+            new Written(typeof(TechniquesExchanger.PersistentContent).FullName, "Server",
+                "version", 1, "storage", new[] { ind }, "other", new Version(1, 0)).WriteTo(file);
+
+            Assert.Throws<SerializationException>(() => new TechniquesExchanger(null).Importer.Read(file));
+            Directory.Delete(Path.GetDirectoryName(file), true);
         }
     }
 }

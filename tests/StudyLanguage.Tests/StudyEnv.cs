@@ -1,5 +1,8 @@
 using System;
 using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using ICSharpCode.SharpZipLib.GZip;
 using Microsoft.Win32;
 using PowerLanguage.Common;
 using Xunit;
@@ -91,6 +94,40 @@ namespace StudyServerTests
                    "    public int Calc() { " + body + " }\n" +
                    "  }\n" +
                    "}\n";
+        }
+    }
+
+    /// <summary>
+    /// An object that the formatter records as the named type with the given members (name, value,
+    /// name, value...), as another program could write the study files.
+    /// </summary>
+    [Serializable]
+    internal sealed class Written : ISerializable
+    {
+        private readonly string m_type;
+        private readonly string m_assembly;
+        private readonly object[] m_members;
+
+        public Written(string type, string assembly, params object[] members)
+        {
+            m_type = type;
+            m_assembly = assembly;
+            m_members = members;
+        }
+
+        void ISerializable.GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            info.FullTypeName = m_type;
+            info.AssemblyName = m_assembly;
+            for (int i = 0; i < m_members.Length; i += 2)
+                info.AddValue((string)m_members[i], m_members[i + 1]);
+        }
+
+        /// <summary>Writes it gzipped, as the exports and the server's cache are.</summary>
+        public void WriteTo(string file)
+        {
+            using (var stream = new GZipOutputStream(File.Create(file)))
+                new BinaryFormatter().Serialize(stream, this);
         }
     }
 }

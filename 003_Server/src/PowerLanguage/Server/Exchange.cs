@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
@@ -28,7 +29,9 @@ namespace PowerLanguage.Server
 			)
 		{
 			using (Stream stream = new GZipInputStream(_dst_stream) {IsStreamOwner = false})
-				return (TechniquesExchanger.PersistentContent)new BinaryFormatter().Deserialize(stream);
+				return (TechniquesExchanger.PersistentContent)new BinaryFormatter {Binder = new StudyDataBinder(
+					typeof(TechniquesExchanger.PersistentContent), typeof(ExtReferenceData), typeof(HashSet<StudyID>))
+					}.Deserialize(stream);
 		}
 
 		public static IStudy[] DeserializeFromStream(
