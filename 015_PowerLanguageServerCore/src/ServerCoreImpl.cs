@@ -274,6 +274,8 @@ namespace PowerLanguage.ServerCore
                     using (FileStream s = File.Open(filePath, FileMode.Open))
                     {
                         System.Runtime.Serialization.Formatters.Binary.BinaryFormatter bf = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                        bf.Binder = new StudyDataBinder(typeof(PersistentContent), typeof(TechStorage), typeof(StudiesCompileParams),
+                            typeof(StudiesCompileMode), typeof(Dictionary<StudyID, IStudy>), typeof(KeyValuePair<StudyID, IStudy>));
                         m_content = (PersistentContent)bf.Deserialize(new ICSharpCode.SharpZipLib.GZip.GZipInputStream(s));
                         if (m_content != null)
                         m_content.Storage.dumpAllTechs();

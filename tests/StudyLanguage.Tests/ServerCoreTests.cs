@@ -117,6 +117,35 @@ namespace StudyServerTests
                 }
             }
         }
+
+        [Fact]
+        public void ACacheHoldingATypeThatTheServerNeverWritesIsNotLoaded()
+        {
+            string[] files = { Utils.CommonAppDataPath + "Cache.tss", Utils.CommonAppDataPath + "CopyCache.tss" };
+            byte[][] kept = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
+            IStudy fn = StudyFactory.Get(StudyLanguage.CS).CreateF(StudyLanguage.CS, "CachedFn", true, typeof(double));
+            new Written("PowerLanguage.ServerCore.ServerCoreImpl+PersistManager+PersistentContent", "PowerLanguageServerCore",
+                "version", 1, "LastAssemblyPath", null, "other", new Version(1, 0),
+                "m_storage", new Written("PowerLanguage.ServerCore.ServerCoreImpl+TechStorage", "PowerLanguageServerCore",
+                    "version", 1, "m_techniques", new Dictionary<StudyID, IStudy> { { fn.ID, fn } })).WriteTo(files[0]);
+            try
+            {
+                using (IStudyServer server = new Factory())
+                    Assert.DoesNotContain(server.Studies(), s => s.ID == fn.ID);
+            }
+            finally
+            {
+                if (File.Exists(fn.FileName))
+                    File.Delete(fn.FileName);
+                for (int i = 0; i < files.Length; i++)
+                {
+                    if (kept[i] != null)
+                        File.WriteAllBytes(files[i], kept[i]);
+                    else
+                        File.Delete(files[i]);
+                }
+            }
+        }
     }
 
     internal static class ServerExtensions
