@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using HistoryLoaderSchedulerLib.Properties;
@@ -10,6 +11,8 @@ using ProductPathInfo;
 using BrineLia;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
+using ASCIIExportSchedulerLib;
+using TsBaseEnums;
 
 namespace HistoryLoaderShedulerLib
 {
@@ -164,6 +167,7 @@ namespace HistoryLoaderShedulerLib
                             }
 
                             var bin = new BinaryFormatter();
+                            bin.Binder = new TasksFileBinder();
                             var readTasks = (Dictionary<string, HlTaskSettings>)bin.Deserialize(stream);
 
                             if (readTasks != null && readTasks.Any())
@@ -243,6 +247,7 @@ namespace HistoryLoaderShedulerLib
                     try
                     {
                         BinaryFormatter bin = new BinaryFormatter();
+                        bin.Binder = new TasksFileBinder();
                         CurrentTasks = (Dictionary<string, HlTaskSettings>) bin.Deserialize(stream);
                     } catch (Exception)
                     {
@@ -298,6 +303,41 @@ namespace HistoryLoaderShedulerLib
             catch (Exception ex)
             {
                 Trace.TraceError(ex.Message);
+            }
+        }
+
+        /// <summary>
+        /// Binds only the types that Save writes into a tasks file; any other type is refused with a
+        /// SerializationException.
+        /// </summary>
+        private sealed class TasksFileBinder : SerializationBinder
+        {
+            private static readonly Type[] s_types =
+            {
+                typeof(Dictionary<string, HlTaskSettings>), typeof(KeyValuePair<string, HlTaskSettings>), typeof(HlTaskSettings),
+                typeof(List<InstrumentForLoad>), typeof(InstrumentForLoad), typeof(TagTsCategories), typeof(Interval),
+                typeof(Dictionary<string, HlDataFeedSettings>), typeof(KeyValuePair<string, HlDataFeedSettings>),
+                typeof(HlDataFeedSettings), typeof(TimeZoneTypes), typeof(TaskPeriodTypes), typeof(eMonthlyDaysOption),
+                typeof(HashSet<eDaysOfWeek>), typeof(eDaysOfWeek), typeof(HashSet<eMonths>), typeof(eMonths),
+                typeof(HashSet<int>), typeof(HashSet<eCountByWeeks>), typeof(eCountByWeeks),
+                typeof(HlIntervalType), typeof(HlTimesBack), typeof(string), typeof(int)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type != null && (s_types.Contains(type) || IsKeyComparer(type)))
+                    return type;
+                throw new SerializationException("Unexpected type in tasks file: " + typeName);
+            }
+
+            /// <summary>
+            /// The runtime's own equality comparer, which a dictionary or set of the keys above writes.
+            /// </summary>
+            private static bool IsKeyComparer(Type type)
+            {
+                return type.IsGenericType && type.Assembly == typeof(object).Assembly && s_types.Contains(type.GetGenericArguments()[0])
+                    && typeof(EqualityComparer<>).MakeGenericType(type.GetGenericArguments()[0]).IsAssignableFrom(type);
             }
         }
     }

@@ -106,5 +106,25 @@ namespace HistoryLoader.Tests
                 File.Delete(path);
             }
         }
+
+        [Fact]
+        public void AFileHoldingATypeThatNoSaveWritesIsNotLoaded()
+        {
+            var path = Path.Combine(Path.GetTempPath(), "hl-tasks-" + Guid.NewGuid().ToString("N") + ".bin");
+            var tasks = new Dictionary<string, HlTaskSettings>(StringComparer.OrdinalIgnoreCase) { { "Storetest", NewTask("Store test") } };
+            using (var stream = File.Create(path))
+                new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Serialize(stream, tasks);
+            try
+            {
+                string error;
+                var store = new HlTaskSettingsManager();
+                Assert.False(store.Load(path, out error));
+                Assert.False(store.Contains("Store test"));
+            }
+            finally
+            {
+                File.Delete(path);
+            }
+        }
     }
 }
