@@ -908,6 +908,7 @@ namespace ORV.Controls
             if (!File.Exists(file_name))
                 return false;
             var formatter = new BinaryFormatter();
+            formatter.Binder = new StateFileBinder();
             try
             {
                 Chart2DState state;
@@ -925,6 +926,28 @@ namespace ORV.Controls
                 FuncSelector.LoadFromRegistry();
             }
             return false;
+        }
+
+        /// <summary>
+        /// Binds only the types that SaveState writes into a state file; any other type is refused
+        /// with a SerializationException, and LoadState falls back as for an unreadable file.
+        /// </summary>
+        private sealed class StateFileBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private static readonly Type[] s_types =
+            {
+                typeof(Chart2DState), typeof(Chart2D_OxyPlot.FunctionSelectorState.FuncSelectorState),
+                typeof(Dictionary<string, SeraiaAttrState>), typeof(KeyValuePair<string, SeraiaAttrState>), typeof(SeraiaAttrState),
+                typeof(InputSelectorState), typeof(List<InputInfoState>), typeof(InputInfoState)
+            };
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                var type = Type.GetType(typeName + ", " + assemblyName, false);
+                if (type != null && (s_types.Contains(type) || type == EqualityComparer<string>.Default.GetType()))
+                    return type;
+                throw new System.Runtime.Serialization.SerializationException("Unexpected type in chart state file: " + typeName);
+            }
         }
 
         private void SetYAxis(int index)
