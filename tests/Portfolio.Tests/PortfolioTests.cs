@@ -461,6 +461,23 @@ namespace Portfolio.Tests
             });
         }
 
+        [Fact]
+        public void InstrumentList_DeleteKey_ClearsTheSelectedInstrument()
+        {
+            using (MainForm form = new MainForm())
+            {
+                form.Show();
+                AddStrategy(form);
+                form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0] = Symbol("ESZ6", EResolution.Minute, 5);
+                DormeMex.viewmodels.grid.GridPortfolio grid = form.GridWindow.Grid;
+                grid.Selection.SelectCell(new SourceGrid.Position(2, 0), true);
+
+                PressKeys(grid, System.Windows.Forms.Keys.Delete);
+
+                Assert.True(form.PortfolioManager.Strategies[0].Grid.Symbols[0, 0].Empty);
+            }
+        }
+
         /// <summary>A press of the right mouse button on the tree's node, which selects it as the real control does.</summary>
         private static Aga.Controls.Tree.TreeNodeAdv RightButtonDown(MainForm _form, Aga.Controls.Tree.TreeNodeAdv _node)
         {
@@ -635,6 +652,29 @@ namespace Portfolio.Tests
             Assert.Equal(new[] { a, b }, list.Items.Take(2));
             Assert.Equal(1, list.Items.Count(p => p == a));
             Assert.Equal(list.Items, new RecentPortfolioList().Items);
+        }
+
+        /// <summary>A group command that follows the mode, as the portfolio's commands subscribe to their categories.</summary>
+        private sealed class ModeGroupCommand : PortfolioCommon.AggCommand
+        {
+            public int Updates;
+            public ModeGroupCommand(PMAdapterInterface.environment.IEnvironment _environment) : base(_environment) { AddChangeCategory(ChangesCategory.CurrentModeChanged); }
+            public override bool UpdateState() { Updates++; return false; }
+        }
+
+        [Fact]
+        public void GroupCommand_OnceDisposed_NoLongerHearsItsCategories()
+        {
+            using (PortfolioCommon.Environment env = new PortfolioCommon.Environment(IntPtr.Zero))
+            {
+                ModeGroupCommand cmd = new ModeGroupCommand(env);
+                env.CurrentMode = Mode.RT;
+                Assert.Equal(1, cmd.Updates);
+
+                cmd.Dispose();
+                env.CurrentMode = Mode.Original;
+                Assert.Equal(1, cmd.Updates);
+            }
         }
     }
 }
