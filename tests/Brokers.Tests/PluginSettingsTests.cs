@@ -45,19 +45,11 @@ namespace Brokers.Tests
                 using (RegistryKey k = Registry.CurrentUser.CreateSubKey(key))
                     k.SetValue("SimulatedVisible", "true");
                 Host host = new Host();
-                System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
-                user.Tick += (s, e) =>
+                WhenTheSettingsOpen(form =>
                 {
-                    foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
-                        if (form is bridaro::PrireVio.BridaRoSettings)
-                        {
-                            user.Stop();
-                            Find<System.Windows.Forms.CheckBox>(form).Checked = true;
-                            ((System.Windows.Forms.Button)form.AcceptButton).PerformClick();
-                            return;
-                        }
-                };
-                user.Start();
+                    Find<System.Windows.Forms.CheckBox>(form).Checked = true;
+                    ((System.Windows.Forms.Button)form.AcceptButton).PerformClick();
+                });
                 Assert.True(new bridaro::PrireVio.BridaRoPropertiesWindow().ShowProperties(0, host, new MTPA_MCSymbolInfo2()));
 
                 Assert.True(((bridaro::AdditionalParams)host.TraderAdditionalParams).Simulated);
@@ -74,23 +66,32 @@ namespace Brokers.Tests
         public void BridaRoPropertiesCancelLeavesTheHostAsItWas()
         {
             Host host = new Host();
-            System.Windows.Forms.Timer user = new System.Windows.Forms.Timer { Interval = 100 };
-            user.Tick += (s, e) =>
+            WhenTheSettingsOpen(form =>
             {
-                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
-                    if (form is bridaro::PrireVio.BridaRoSettings)
-                    {
-                        user.Stop();
-                        Find<System.Windows.Forms.TextBox>(form).Text = "edited";
-                        ((System.Windows.Forms.Button)form.CancelButton).PerformClick();
-                        return;
-                    }
-            };
-            user.Start();
+                Find<System.Windows.Forms.TextBox>(form).Text = "edited";
+                ((System.Windows.Forms.Button)form.CancelButton).PerformClick();
+            });
             new bridaro::PrireVio.BridaRoPropertiesWindow().ShowProperties(0, host, new MTPA_MCSymbolInfo2());
 
             Assert.Null(host.ConnectionParams);
             Assert.Null(host.TraderAdditionalParams);
+        }
+
+        /// <summary>Acts as the user on the BridaRo settings form once ShowProperties has opened it.</summary>
+        static void WhenTheSettingsOpen(System.Action<System.Windows.Forms.Form> _user)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (System.Windows.Forms.Form form in System.Windows.Forms.Application.OpenForms)
+                    if (form is bridaro::PrireVio.BridaRoSettings)
+                    {
+                        timer.Stop();
+                        _user(form);
+                        return;
+                    }
+            };
+            timer.Start();
         }
 
         static T Find<T>(System.Windows.Forms.Control _parent) where T : System.Windows.Forms.Control
